@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class BullentinLabel : MonoBehaviour
+{
+	public UILabel mContent;
+	public BoxCollider mCollider;
+}

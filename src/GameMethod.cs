@@ -1,0 +1,39 @@
+using UnityEngine;
+
+
+/// <summary>
+/// 设计一个方法类包装，用于方便回调
+/// </summary>
+public class GameMethod
+{
+    public GameObject obj;
+    public string method;
+    public object param;
+    public GameMethod(GameObject obj, string method)
+    {
+        this.method = method;
+        this.obj = obj;
+    }
+
+    private void SetResult(object result)
+    {
+        this.param = result;
+    }
+    public void Invoke(object param)
+    {
+        SetResult(param);
+        this.Invoke();
+    }
+    public void Invoke()
+    {
+        if(this.obj == null) return;
+        this.obj.SendMessage(method, param);
+    }
+
+    public bool Equals(GameMethod method)
+    {
+        if (this.obj != method.obj) return false;
+        if (method.method != this.method) return false;
+        return true;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GroupPage : MonoBehaviour
+{
+    public GameObject grid;
+
+    public GameObject GetGrid()
+    {
+        return this.grid;
+    }
+}

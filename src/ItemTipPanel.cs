@@ -1,0 +1,1566 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using AFEngine;
+using InterMsg;
+using UnityEngine;
+
+public class ItemTipPanel : MonoBehaviour
+{
+	public const float deleyTime = 0.25f;
+
+	public UIMsgReceive _UiMsgReceive;
+
+	public UIPanel mItemTipPanel;
+
+	public GameObject Content;
+
+	public List<UILabel> mLabel_Item_Name = new List<UILabel>();
+
+	public List<UILabel> mLabel_Item_Power = new List<UILabel>();
+
+	public List<GameObject> mLabel_Item_PowerTips = new List<GameObject>();
+
+	public UILabel mLabelUpgradeCount_One;
+
+	public UILabel mLabelUpgradeCount_Two;
+
+	public UILabel mLabelUpgradeCount_Three;
+
+	public UISprite ItemEffect_One;
+
+	public UISprite ItemEffect_Two;
+
+	public UISprite ItemEffect_Three;
+
+	public Transform mLabelTipDataBG_One;
+
+	public Transform mLabelTipDataBG_Two;
+
+	public Transform mLabelTipDataBG_Three;
+
+	public List<UILabel> mLabelTipData_One = new List<UILabel>();
+
+	public List<UILabel> mLabelTipData_Two = new List<UILabel>();
+
+	public List<UILabel> mLabelTipData_Three = new List<UILabel>();
+
+	public List<UISprite> mSeparated_One = new List<UISprite>();
+
+	public List<UISprite> mSeparated_Two = new List<UISprite>();
+
+	public List<UISprite> mSeparated_Three = new List<UISprite>();
+
+	public List<Transform> mStoneItemList_One = new List<Transform>();
+
+	public List<Transform> mStoneItemList_Two = new List<Transform>();
+
+	public List<Transform> mStoneItemList_Three = new List<Transform>();
+
+	public List<UISprite> mStoneItemRingList_One = new List<UISprite>();
+
+	public List<UISprite> mStoneItemRingList_Two = new List<UISprite>();
+
+	public List<UISprite> mStoneItemRingList_Three = new List<UISprite>();
+
+	public List<UITexture> mStoneItemTextureList_One = new List<UITexture>();
+
+	public List<UITexture> mStoneItemTextureList_Two = new List<UITexture>();
+
+	public List<UITexture> mStoneItemTextureList_Three = new List<UITexture>();
+
+	public List<UISprite> mUpgradeCountList_One = new List<UISprite>();
+
+	public List<UISprite> mUpgradeCountList_Two = new List<UISprite>();
+
+	public List<UISprite> mUpgradeCountList_Three = new List<UISprite>();
+
+	public List<UISprite> mCubeBoxList = new List<UISprite>();
+
+	public ExplanationBG mTip_BG_One;
+
+	public ExplanationBG mTip_BG_Two;
+
+	public ExplanationBG mTip_BG_Three;
+
+	public GameObject mTip_Obj_One;
+
+	public GameObject mTip_Obj_Two;
+
+	public GameObject mTip_Obj_Three;
+
+	public UIPanel mTip_LabeL_Panel_One;
+
+	public UIPanel mTip_LabeL_Panel_Two;
+
+	public UIPanel mTip_LabeL_Panel_Three;
+
+	private UIPanel mTip_Panel_One;
+
+	private UIPanel mTip_BG_Panel_One;
+
+	private UIPanel mTip_BG_Panel_Two;
+
+	public Transform DownAnchor;
+
+	public Transform TopAnchor;
+
+	public Transform RightAnchor;
+
+	public Transform LeftAnchor;
+
+	public GameObject Windows_BG;
+
+	public GameObject littlePanel;
+
+	public bool ePanelOpenEffect;
+
+	public bool mPanel1OpenEffect;
+
+	public bool mPanel2OpenEffect;
+
+	public string ePanelEffectColor = string.Empty;
+
+	public string mPanelEffectColor = string.Empty;
+
+	public string mPanel2EffectColor = string.Empty;
+
+	public Dictionary<string, string> mMainTips;
+
+	public Dictionary<string, string> mOneTips;
+
+	public Dictionary<string, string> mTwoTips;
+
+	public Shader Item_Shader;
+
+	public UISprite spriteTag1;
+
+	public UISprite spriteTag2;
+
+	public UISprite spriteTag3;
+
+	private InterMsg.InterItemDef itemDef1;
+
+	private InterMsg.InterItemDef itemDef2;
+
+	private InterMsg.InterItemDef itemDef3;
+
+	private InterMsg.InterItem interItem_one;
+
+	private InterMsg.InterItem interItem_two;
+
+	private InterMsg.InterItem interItem_three;
+
+	private Dictionary<string, string> UpdataIconQueue = new Dictionary<string, string>();
+
+	public UITexture Binding_Sprite_Main;
+
+	public UITexture Binding_Sprite_One;
+
+	public UITexture Binding_Sprite_Two;
+
+	public Texture Res_Binding;
+
+	public Texture Res_UnBinding;
+
+	public Texture Res_Default;
+
+	public UIGrid ButtonGrid;
+
+	private GameObject ButtonSendTarget;
+
+	public List<ItemTipButtonMsg> ButtonArr = new List<ItemTipButtonMsg>();
+
+	private Dictionary<string, ItemTipButtonMsg> mButtonList = new Dictionary<string, ItemTipButtonMsg>();
+
+	private float mSpeed = 0.25f;
+
+	public int mEffectID;
+
+	private float mItemEffectTime;
+
+	private string ImageFormat = ".png";
+
+	private ItemTipPanelHelper helper = new ItemTipPanelHelper();
+
+	private Color mPurpleColor = new Color(0.95f, 0f, 1f);
+
+	private Color mOrangeColor = new Color(1f, 0.52f, 0f);
+
+	private Color mBlueColor = new Color(0f, 0.7f, 1f);
+
+	private Color mYellowColor = new Color(1f, 0.98f, 0f);
+
+	public GameObject mTargetTip;
+
+	public Transform ClickClose;
+
+	public Transform RuneSellTf;
+
+	public UILabel RuneSellNum;
+
+	public bool readyClose = true;
+
+	public void InitItemTipPanel()
+	{
+		InitData();
+		for (int i = 0; i < this.ButtonArr.Count; i++)
+		{
+			this.ButtonArr[i].SetItemTipPanel(this);
+			this.mButtonList.Add(this.ButtonArr[i].name, this.ButtonArr[i]);
+		}
+	}
+
+	private void Update()
+	{
+		this.mItemEffectTime += Time.deltaTime / Time.timeScale;
+		if ((double)this.mItemEffectTime >= (double)this.mSpeed)
+		{
+			this.mItemEffectTime = 0f;
+			this.mLabelTipDataBG_One.localPosition = new Vector3(this.mTip_BG_One.ItemIcon.transform.localPosition.x, this.mTip_BG_One.ItemIcon.transform.localPosition.y, -3f);
+			if (this.mLabelTipDataBG_Two != null)
+			{
+				this.mLabelTipDataBG_Two.localPosition = new Vector3(this.mTip_BG_Two.ItemIcon.transform.localPosition.x, this.mTip_BG_Two.ItemIcon.transform.localPosition.y, -3f);
+			}
+			if (this.mLabelTipDataBG_Three != null)
+			{
+				this.mLabelTipDataBG_Three.localPosition = new Vector3(this.mTip_BG_Three.ItemIcon.transform.localPosition.x, this.mTip_BG_Three.ItemIcon.transform.localPosition.y, -3f);
+			}
+			this.AdjustItemEffectPosition(this.ItemEffect_One, this.ePanelOpenEffect, this.mTip_BG_One);
+			this.AdjustItemEffectPosition(this.ItemEffect_Two, this.mPanel1OpenEffect, this.mTip_BG_Two);
+			this.AdjustItemEffectPosition(this.ItemEffect_Three, this.mPanel2OpenEffect, this.mTip_BG_Three);
+			this.AdjustClickClose();
+			this.mEffectID++;
+			if (this.mEffectID > 3)
+			{
+				this.mEffectID = 0;
+			}
+		}
+	}
+
+	private void AdjustScreen()
+	{
+		if ((float)Screen.width / (float)Screen.height < 1.77777779f)
+		{
+			float num = (float)Screen.height / 720f * 1280f;
+			float num2 = (float)Screen.width / num;
+			base.transform.localScale *= num2;
+		}
+	}
+
+	private void AdjustItemEffectPosition(UISprite itemEffect, bool showEffect, ExplanationBG tipBG)
+	{
+		if (itemEffect == null)
+		{
+			return;
+		}
+		itemEffect.transform.localPosition = new Vector3(tipBG.ItemIcon.transform.localPosition.x, tipBG.ItemIcon.transform.localPosition.y, -4f);
+		itemEffect.gameObject.SetActive(showEffect);
+	}
+
+	private void UpdateIcon(string url)
+	{
+		Dictionary<string, string> dictionary = this.UpdataIconQueue;
+		string text = string.Empty;
+		foreach (string text2 in dictionary.Keys)
+		{
+			text = this.UpdataIconQueue[text2];
+			if (!(text != url))
+			{
+				UITexture uITexture;
+				switch (text2)
+				{
+				case "mTip_BG_One":
+					uITexture = this.mTip_BG_One.ItemIcon;
+					break;
+				case "mTip_BG_Two":
+					uITexture = this.mTip_BG_Two.ItemIcon;
+					break;
+				case "mTip_BG_Three":
+					uITexture = this.mTip_BG_Three.ItemIcon;
+					break;
+				case "mTip_One_Stone_0":
+				case "mTip_One_Stone_1":
+				case "mTip_One_Stone_2":
+				case "mTip_One_Stone_3":
+				{
+					int num = -1;
+					int.TryParse(text2.Substring(text2.Length - 1), out num);
+					if (num >= 0)
+					{
+						uITexture = this.mStoneItemTextureList_One[num];
+					}
+					else
+					{
+						uITexture = null;
+					}
+					break;
+				}
+				case "mTip_Two_Stone_0":
+				case "mTip_Two_Stone_1":
+				case "mTip_Two_Stone_2":
+				case "mTip_Two_Stone_3":
+				{
+					int num = -1;
+					int.TryParse(text2.Substring(text2.Length - 1), out num);
+					if (num >= 0)
+					{
+						uITexture = this.mStoneItemTextureList_Two[num];
+					}
+					else
+					{
+						uITexture = null;
+					}
+					break;
+				}
+				case "mTip_Three_Stone_0":
+				case "mTip_Three_Stone_1":
+				case "mTip_Three_Stone_2":
+				case "mTip_Three_Stone_3":
+				{
+					int num = -1;
+					int.TryParse(text2.Substring(text2.Length - 1), out num);
+					if (num >= 0)
+					{
+						uITexture = this.mStoneItemTextureList_Three[num];
+					}
+					else
+					{
+						uITexture = null;
+					}
+					break;
+				}
+				default:
+					uITexture = null;
+					break;
+				}
+				if (uITexture != null)
+				{
+					Global.netload.LoadData(text, new LoadCallback(this.LoadDone), uITexture, false);
+				}
+			}
+		}
+	}
+
+	private void LoadDone(object retValue, object param)
+	{
+		byte[] data = (byte[])retValue;
+		UITexture uITexture = (UITexture)param;
+		Texture2D texture2D = Global.byte2texture(data);
+		if (texture2D != null)
+		{
+			Material material = new Material(this.Item_Shader);
+			material.mainTexture = texture2D;
+			uITexture.material = material;
+			uITexture.gameObject.SetActive(true);
+		}
+	}
+
+	public void InitButton(Dictionary<string, ItemTipButtonMsg.ClickCallBack> buttonParam)
+	{
+		if (buttonParam == null)
+		{
+			return;
+		}
+		this.ButtonGrid.gameObject.SetActive(false);
+		this.ButtonGrid.transform.localPosition = new Vector3(366f, -140f, 0f);
+		foreach (ItemTipButtonMsg itemTipButtonMsg in this.mButtonList.Values)
+		{
+			itemTipButtonMsg.gameObject.SetActive(false);
+		}
+		int num = 0;
+		foreach (string key in buttonParam.Keys)
+		{
+			if (this.mButtonList.ContainsKey(key))
+			{
+				this.ButtonGrid.transform.localPosition += new Vector3(0f, 20f, 0f);
+				this.mButtonList[key].gameObject.SetActive(true);
+				this.mButtonList[key].name = num + "_" + key;
+				this.mButtonList[key].SetCallBack(buttonParam[key]);
+				num++;
+			}
+		}
+		this.ButtonGrid.gameObject.SetActive(true);
+		this.ButtonGrid.Reposition();
+	}
+
+	public void Init(InterMsg.InterItem interItem, int TypeID, string ItemName, bool contrast = true, bool strong = true, int targetId = -1)
+	{
+		base.transform.localScale = DisplayMap.UICameraSize * Vector3.one;
+		this.InitStatus();
+		this.interItem_one = null;
+		this.interItem_two = null;
+		this.interItem_three = null;
+		if (interItem != null)
+		{
+			this.interItem_one = interItem;
+			TypeID = interItem.mTypeID;
+		}
+		else if (TypeID <= 0)
+		{
+			if (ItemName == string.Empty)
+			{
+				Debug.Log("所需参数不足");
+				return;
+			}
+			bool flag = false;
+			lock (Global.mInterClient.mItemDesp2)
+			{
+				foreach (InterMsg.InterItemDef interItemDef in Global.mInterClient.mItemDesp2.Values)
+				{
+					if (interItemDef.mName == ItemName)
+					{
+						flag = true;
+						TypeID = interItemDef.mTypeID;
+						break;
+					}
+				}
+				if (!flag)
+				{
+					Global.mInterClient.GetItemDesp(0, ItemName);
+					Dictionary<string, object> value = new Dictionary<string, object>
+					{
+						{
+							"interItem",
+							interItem
+						},
+						{
+							"TypeID",
+							TypeID
+						},
+						{
+							"ItemName",
+							ItemName
+						}
+					};
+					base.gameObject.SetActive(true);
+					base.StartCoroutine("UpdataInterDef", value);
+					return;
+				}
+			}
+		}
+		InterMsg.InterItemDef interItemDef2;
+		string text;
+		string text2;
+		lock (Global.mInterClient.mItemDesp2)
+		{
+			if (!Global.mInterClient.mItemDesp2.ContainsKey(TypeID))
+			{
+				Global.mInterClient.GetItemDesp(TypeID, string.Empty);
+				Dictionary<string, object> value2 = new Dictionary<string, object>
+				{
+					{
+						"interItem",
+						interItem
+					},
+					{
+						"TypeID",
+						TypeID
+					},
+					{
+						"ItemName",
+						ItemName
+					}
+				};
+				base.gameObject.SetActive(true);
+				base.StartCoroutine("UpdataInterDef", value2);
+				return;
+			}
+			interItemDef2 = Global.mInterClient.mItemDesp2[TypeID];
+			this.itemDef1 = interItemDef2;
+			text = ToolsID2String.tran(Global.mInterClient.mItemDesp2[TypeID].mIconID);
+			text2 = "data/i/" + text + this.ImageFormat;
+			this.mTip_BG_One.mTypeID = TypeID;
+			this.SetItemColor(TypeID, 0);
+			if (EquipUtil.IsHeroEquip(interItemDef2.mTypeID))
+			{
+				if (interItem != null)
+				{
+					List<int> list = new List<int>();
+					list.Add(interItem.mStone1);
+					list.Add(interItem.mStone2);
+					list.Add(interItem.mStone3);
+					list.Add(interItem.mStone4);
+					this.SetStoneTexture(list, "One", interItemDef2);
+				}
+				else
+				{
+					this.SetStoneTexture(null, "One", interItemDef2);
+				}
+			}
+		}
+		Texture2D des = null;
+		Texture2D des2 = null;
+		Texture2D des3 = null;
+		InterMsg.InterItemDef itemDef = null;
+		InterMsg.InterItemDef itemDef2 = null;
+		if (contrast)
+		{
+			itemDef = this.GetItemDef(TypeID, 0, out this.interItem_two);
+			itemDef2 = this.GetItemDef(TypeID, 1, out this.interItem_three);
+		}
+		bool flag2 = false;
+		if (itemDef != null && itemDef2 == null)
+		{
+			flag2 = true;
+		}
+		this.mMainTips = Global.mInterClient.ItemTip(interItem, interItemDef2, this.interItem_two, itemDef, flag2, false, strong, targetId);
+		this.SetUpgradeCount(interItem, "One");
+		this.UpdataIconQueue.Add("mTip_BG_One", text2);
+		this.UpdateIcon(text2);
+		if (itemDef != null)
+		{
+			this.itemDef2 = itemDef;
+			this.mOneTips = Global.mInterClient.ItemTip(this.interItem_two, itemDef, interItem, interItemDef2, true, false, strong, -1);
+			this.mTip_Obj_Two.SetActive(true);
+			this.SetUpgradeCount(this.interItem_two, "Two");
+			int num = this.helper.CheckRoleId(TypeID, 0);
+			if (num != 0)
+			{
+				lock (Global.mInterClient.mItemDesp2)
+				{
+					text = ToolsID2String.tran(Global.mInterClient.mItemDesp2[num].mIconID);
+					text2 = "data/i/" + text + this.ImageFormat;
+					this.SetItemColor(num, 1);
+				}
+				this.UpdataIconQueue.Add("mTip_BG_Two", text2);
+				this.UpdateIcon(text2);
+				this.mTip_BG_Two.IconUrl = text2;
+				this.mTip_BG_Two.mTypeID = num;
+			}
+			if (EquipUtil.IsHeroEquip(itemDef.mTypeID))
+			{
+				if (this.interItem_two != null)
+				{
+					List<int> list2 = new List<int>();
+					list2.Add(this.interItem_two.mStone1);
+					list2.Add(this.interItem_two.mStone2);
+					list2.Add(this.interItem_two.mStone3);
+					list2.Add(this.interItem_two.mStone4);
+					this.SetStoneTexture(list2, "Two", itemDef);
+				}
+				else
+				{
+					this.SetStoneTexture(null, "Two", itemDef);
+				}
+			}
+			if (itemDef2 != null)
+			{
+				this.itemDef3 = itemDef2;
+				this.mTwoTips = Global.mInterClient.ItemTip(this.interItem_three, itemDef2, interItem, interItemDef2, true, false, strong, -1);
+				this.mTip_Obj_Three.SetActive(true);
+				this.SetUpgradeCount(this.interItem_three, "Three");
+				num = this.helper.CheckRoleId(TypeID, 1);
+				if (num != 0)
+				{
+					lock (Global.mInterClient.mItemDesp2)
+					{
+						text = ToolsID2String.tran(Global.mInterClient.mItemDesp2[num].mIconID);
+						text2 = "data/i/" + text + this.ImageFormat;
+						this.SetItemColor(num, 2);
+					}
+					this.UpdataIconQueue.Add("mTip_BG_Three", text2);
+					this.UpdateIcon(text2);
+					this.mTip_BG_Three.IconUrl = text2;
+					this.mTip_BG_Three.mTypeID = num;
+				}
+				if (EquipUtil.IsHeroEquip(itemDef2.mTypeID))
+				{
+					if (this.interItem_three != null)
+					{
+						List<int> list3 = new List<int>();
+						list3.Add(this.interItem_three.mStone1);
+						list3.Add(this.interItem_three.mStone2);
+						list3.Add(this.interItem_three.mStone3);
+						list3.Add(this.interItem_three.mStone4);
+						this.SetStoneTexture(list3, "Three", itemDef2);
+					}
+					else
+					{
+						this.SetStoneTexture(null, "Three", itemDef2);
+					}
+				}
+			}
+			else
+			{
+				this.mTip_Obj_Three.SetActive(false);
+			}
+		}
+		else
+		{
+			this.mTip_Obj_Three.SetActive(false);
+			if (itemDef2 != null)
+			{
+				this.mOneTips = Global.mInterClient.ItemTip(this.interItem_three, itemDef2, interItem, interItemDef2, true, false, strong, -1);
+				Dictionary<string, string> dictionary = this.mOneTips;
+				dictionary["Name"] = "[00ff00]" + PromptString.cItemTipEquiped + "[-]" + dictionary["Name"];
+				this.mTip_Obj_Two.SetActive(true);
+				this.SetUpgradeCount(this.interItem_three, "Two");
+				int num2 = this.helper.CheckRoleId(TypeID, 1);
+				if (num2 != 0)
+				{
+					lock (Global.mInterClient.mItemDesp2)
+					{
+						text = ToolsID2String.tran(Global.mInterClient.mItemDesp2[num2].mIconID);
+						text2 = "data/i/" + text + this.ImageFormat;
+						this.SetItemColor(num2, 1);
+					}
+					this.UpdataIconQueue.Add("mTip_BG_Two", text2);
+					this.UpdateIcon(text2);
+					this.mTip_BG_Two.IconUrl = text2;
+					this.mTip_BG_Two.mTypeID = num2;
+				}
+				if (EquipUtil.IsHeroEquip(itemDef2.mTypeID))
+				{
+					if (this.interItem_three != null)
+					{
+						List<int> list4 = new List<int>();
+						list4.Add(this.interItem_three.mStone1);
+						list4.Add(this.interItem_three.mStone2);
+						list4.Add(this.interItem_three.mStone3);
+						list4.Add(this.interItem_three.mStone4);
+						this.SetStoneTexture(list4, "Two", itemDef2);
+					}
+					else
+					{
+						this.SetStoneTexture(null, "Two", itemDef2);
+					}
+				}
+			}
+			else
+			{
+				this.mTip_Obj_Two.SetActive(false);
+			}
+		}
+		if (base.gameObject.activeSelf)
+		{
+			this.readyClose = false;
+		}
+		else
+		{
+			base.gameObject.SetActive(true);
+		}
+		this.StartItemEffect();
+		this.StartSpriteTag();
+		this.CheckDesp(des, des2, des3, interItem, this.interItem_two, this.interItem_three);
+		this.AdjustScreen();
+	}
+
+	public void InitStatus()
+	{
+		base.StopCoroutine("UpdataInterDef");
+		this.mTip_Obj_One.transform.localPosition = Vector3.zero;
+		this.mTip_Obj_Two.transform.localPosition = new Vector3(-105f, -62.8f, -40f);
+		this.mTip_Obj_Three.transform.localPosition = new Vector3(-105f, -62.8f, -40f);
+		base.transform.localPosition = new Vector3(0f, 62f, -200f);
+		this.mTip_BG_One.ItemIcon.material = null;
+		this.mTip_BG_Two.ItemIcon.material = null;
+		this.mTip_BG_Three.ItemIcon.material = null;
+		this.mMainTips = null;
+		this.mOneTips = null;
+		this.mTwoTips = null;
+		this.mItemTipPanel.alpha = 0f;
+		this.Binding_Sprite_Main.mainTexture = this.Res_Default;
+		this.Binding_Sprite_One.mainTexture = this.Res_Default;
+		this.Binding_Sprite_Two.mainTexture = this.Res_Default;
+		for (int i = 0; i < this.mLabelTipData_One.Count; i++)
+		{
+			this.mLabelTipData_One[i].text = string.Empty;
+			this.mLabelTipData_One[i].gameObject.SetActive(false);
+		}
+		for (int j = 0; j < this.mLabelTipData_Two.Count; j++)
+		{
+			this.mLabelTipData_Two[j].text = string.Empty;
+			this.mLabelTipData_Two[j].gameObject.SetActive(false);
+		}
+		for (int k = 0; k < this.mLabelTipData_Three.Count; k++)
+		{
+			this.mLabelTipData_Three[k].text = string.Empty;
+			this.mLabelTipData_Three[k].gameObject.SetActive(false);
+		}
+		this.UpdataIconQueue.Clear();
+		for (int l = 0; l < this.mStoneItemTextureList_One.Count; l++)
+		{
+			this.mStoneItemTextureList_One[l].material = null;
+			this.mStoneItemTextureList_Two[l].material = null;
+			this.mStoneItemTextureList_Three[l].material = null;
+		}
+		for (int m = 0; m < 4; m++)
+		{
+			this.mStoneItemList_One[m].gameObject.SetActive(false);
+			this.mStoneItemList_Two[m].gameObject.SetActive(false);
+			this.mStoneItemList_Three[m].gameObject.SetActive(false);
+		}
+		if (this.mTargetTip != null)
+		{
+			if (this.mTargetTip.activeSelf)
+			{
+				this.mTargetTip.SetActive(false);
+			}
+			this.mTargetTip = null;
+		}
+	}
+
+	private void AdjustClickClose()
+	{
+		Vector3 localPosition = this.ClickClose.localPosition;
+		localPosition.x = -this.Content.transform.localPosition.x;
+		localPosition.y = -this.Content.transform.localPosition.y;
+		this.ClickClose.localPosition = localPosition;
+	}
+
+	private void SetStoneTexture(List<int> stoneID, string tag, InterItemDef interItemDef)
+	{
+		List<Transform> list;
+		List<UITexture> list2;
+		List<UISprite> list3;
+		switch (tag)
+		{
+		case "One":
+			list = this.mStoneItemList_One;
+			list2 = this.mStoneItemTextureList_One;
+			list3 = this.mStoneItemRingList_One;
+			break;
+		case "Two":
+			list = this.mStoneItemList_Two;
+			list2 = this.mStoneItemTextureList_Two;
+			list3 = this.mStoneItemRingList_Two;
+			break;
+		case "Three":
+			list = this.mStoneItemList_Three;
+			list2 = this.mStoneItemTextureList_Three;
+			list3 = this.mStoneItemRingList_Three;
+			break;
+		default:
+			return;
+		}
+		int num2 = -1;
+		if (stoneID != null)
+		{
+			for (int i = 0; i < stoneID.Count; i++)
+			{
+				list2[i].mainTexture = null;
+				list[i].gameObject.SetActive(true);
+				if (stoneID[i] == 0)
+				{
+					num2 = (interItemDef.mHoldType >> i * 8 & 255) - 1;
+					if (num2 < 0)
+					{
+						list[i].gameObject.SetActive(false);
+					}
+					else
+					{
+						list3[i].color = Color.clear;
+					}
+				}
+				else
+				{
+					switch ((stoneID[i] - 130000) / 100)
+					{
+					case 0:
+						list3[i].color = this.mPurpleColor;
+						break;
+					case 1:
+						list3[i].color = this.mOrangeColor;
+						break;
+					case 2:
+						list3[i].color = Color.green;
+						break;
+					case 3:
+						list3[i].color = Color.red;
+						break;
+					case 4:
+						list3[i].color = this.mBlueColor;
+						break;
+					case 5:
+						list3[i].color = this.mYellowColor;
+						break;
+					default:
+						list3[i].color = Color.clear;
+						break;
+					}
+					if (Global.mInterClient.mItemDesp2.ContainsKey(stoneID[i]))
+					{
+						InterMsg.InterItemDef interItemDef2 = Global.mInterClient.mItemDesp2[stoneID[i]];
+						string url = "data/i/" + ToolsID2String.tran(Global.mInterClient.mItemDesp2[interItemDef2.mTypeID].mIconID) + this.ImageFormat;
+						Global.netload.LoadData(url, new LoadCallback(this.LoadDone1), list2[i], false);
+						string text = interItemDef2.mTypeID.ToString();
+						int num3 = 0;
+						int.TryParse(text.Substring(text.Length - 2), out num3);
+						num3 = ((num3 <= 10) ? num3 : 10);
+						list2[i].width = 30 + num3 * 3;
+						list2[i].height = 30 + num3 * 3;
+					}
+				}
+			}
+		}
+		else
+		{
+			for (int j = 0; j < 4; j++)
+			{
+				list2[j].mainTexture = null;
+				num2 = (interItemDef.mHoldType >> j * 8 & 255) - 1;
+				if (num2 < 0)
+				{
+					list[j].gameObject.SetActive(false);
+				}
+				else
+				{
+					list[j].gameObject.SetActive(true);
+				}
+				list3[j].color = Color.clear;
+			}
+		}
+	}
+
+	private void LoadDone1(object retValue, object param)
+	{
+		byte[] data = (byte[])retValue;
+		UITexture uITexture = (UITexture)param;
+		Texture2D texture2D = Global.byte2texture(data);
+		if (texture2D != null)
+		{
+			uITexture.mainTexture = texture2D;
+		}
+	}
+
+	private void SetUpgradeCount(InterMsg.InterItem interItem, string tag)
+	{
+		List<UISprite> list = null;
+		UILabel uILabel = null;
+		switch (tag)
+		{
+		case "One":
+			list = this.mUpgradeCountList_One;
+			uILabel = this.mLabelUpgradeCount_One;
+			break;
+		case "Two":
+			list = this.mUpgradeCountList_Two;
+			uILabel = this.mLabelUpgradeCount_Two;
+			break;
+		case "Three":
+			list = this.mUpgradeCountList_Three;
+			uILabel = this.mLabelUpgradeCount_Three;
+			break;
+		}
+		for (int i = 0; i < list.Count; i++)
+		{
+			list[i].gameObject.SetActive(false);
+		}
+		uILabel.text = string.Empty;
+		if (interItem == null || interItem.mUpgradeCount == 0)
+		{
+			return;
+		}
+		int num = interItem.mUpgradeCount;
+		uILabel.text = "+" + num;
+		for (int j = 0; j < list.Count; j++)
+		{
+			if (num != 0)
+			{
+				list[j].spriteName = "huangguan_a";
+				num--;
+			}
+			else
+			{
+				list[j].spriteName = "huangguan_b";
+			}
+			list[j].gameObject.SetActive(true);
+		}
+	}
+
+	private void CheckDesp(Texture2D des, Texture2D des1, Texture2D des2, InterMsg.InterItem interItem_One, InterMsg.InterItem interItem_Two, InterMsg.InterItem interItem_Three)
+	{
+		if (this.mMainTips != null)
+		{
+			this.SetDesp(this.mMainTips, this.mLabelTipData_One, this.mSeparated_One, this.mStoneItemList_One, this.mUpgradeCountList_One, this.mCubeBoxList[0], interItem_One, this.mLabel_Item_Name[0], this.mLabel_Item_Power[0], this.mLabel_Item_PowerTips[0]);
+		}
+		if (this.mOneTips != null)
+		{
+			this.SetDesp(this.mOneTips, this.mLabelTipData_Two, this.mSeparated_Two, this.mStoneItemList_Two, this.mUpgradeCountList_Two, this.mCubeBoxList[1], interItem_Two, this.mLabel_Item_Name[1], this.mLabel_Item_Power[1], this.mLabel_Item_PowerTips[1]);
+		}
+		if (this.mTwoTips != null)
+		{
+			this.SetDesp(this.mTwoTips, this.mLabelTipData_Three, this.mSeparated_Three, this.mStoneItemList_Three, this.mUpgradeCountList_Three, this.mCubeBoxList[2], interItem_Three, this.mLabel_Item_Name[2], this.mLabel_Item_Power[2], this.mLabel_Item_PowerTips[2]);
+		}
+		base.StartCoroutine(this.wait(des, des1, des2));
+	}
+
+	private void SetDesp(Dictionary<string, string> param, List<UILabel> labelList, List<UISprite> separated, List<Transform> stoneItemList, List<UISprite> upgradeCountList, UISprite box, InterMsg.InterItem interItem, UILabel labelName, UILabel labelPower, GameObject powerTips)
+	{
+		int num = 0;
+		int num2 = 0;
+		List<TipsItem> list = new List<TipsItem>();
+		string[] array = new string[]
+		{
+			"Need",
+			"UpgradeCount",
+			"Dissipative",
+			"Attribute",
+			"LingHunSuoLian",
+			"Suit",
+			"ShenQi",
+			"Strengthen",
+			"Stone",
+			"SellPrice",
+			"Desp"
+		};
+		if (param.ContainsKey("Name"))
+		{
+			labelName.text = this.TipStringHander(param["Name"]);
+		}
+		if (param.ContainsKey("Power") && !param["Power"].Equals(string.Empty))
+		{
+			labelPower.text = param["Power"];
+			powerTips.SetActive(true);
+		}
+		else
+		{
+			labelPower.text = string.Empty;
+			powerTips.SetActive(false);
+		}
+		for (int i = 0; i < array.Length; i++)
+		{
+			if (param.ContainsKey(array[i]) && param[array[i]] != string.Empty)
+			{
+				TipsItem tipsItem = new TipsItem();
+				if (array[i] == "Need")
+				{
+					tipsItem = this.helper.TipStringNeedHander(tipsItem, param[array[i]], labelList);
+					tipsItem.mTipsType = TipsItem.TipsType.Need;
+					list.Add(tipsItem);
+					if (param.Count > 0)
+					{
+						if (separated.Count > num)
+						{
+							tipsItem = new TipsItem();
+							tipsItem.mTipsType = TipsItem.TipsType.Separated;
+							tipsItem.mSeparatedSprite = separated[num];
+							list.Add(tipsItem);
+						}
+						else
+						{
+							tipsItem = new TipsItem();
+							UISprite component = UnityEngine.Object.Instantiate<GameObject>(separated[0].gameObject).GetComponent<UISprite>();
+							component.gameObject.transform.parent = separated[0].gameObject.transform.parent;
+							component.gameObject.transform.localScale = new Vector3(3f, 2f, 1f);
+							tipsItem.mTipsType = TipsItem.TipsType.Separated;
+							tipsItem.mSeparatedSprite = component;
+							separated.Add(component);
+							list.Add(tipsItem);
+						}
+					}
+					num += 2;
+				}
+				else
+				{
+					if (labelList.Count > num)
+					{
+						labelList[num].text = this.TipStringHander(param[array[i]]);
+					}
+					else
+					{
+						UILabel component2 = UnityEngine.Object.Instantiate<GameObject>(labelList[0].gameObject).GetComponent<UILabel>();
+						component2.gameObject.transform.parent = labelList[0].gameObject.transform.parent;
+						component2.gameObject.transform.localScale = Vector3.one;
+						component2.text = this.TipStringHander(param[array[i]]);
+						labelList.Add(component2);
+					}
+					labelList[num].fontSize = 22;
+					switch (array[i])
+					{
+					case "Stone":
+						tipsItem.mTipsType = TipsItem.TipsType.Stone;
+						tipsItem.mStoneItemList = stoneItemList;
+						break;
+					case "Power":
+						labelList[num].fontSize = 24;
+						break;
+					case "UpgradeCount":
+						tipsItem.mTipsType = TipsItem.TipsType.UpgradeCount;
+						tipsItem.mUpgradeCountList = upgradeCountList;
+						break;
+					}
+					tipsItem.mDesp = labelList[num];
+					list.Add(tipsItem);
+					if (param.Count > 0)
+					{
+						if (separated.Count > num)
+						{
+							tipsItem = new TipsItem();
+							tipsItem.mTipsType = TipsItem.TipsType.Separated;
+							tipsItem.mSeparatedSprite = separated[num];
+							list.Add(tipsItem);
+						}
+						else
+						{
+							tipsItem = new TipsItem();
+							UISprite component3 = UnityEngine.Object.Instantiate<GameObject>(separated[0].gameObject).GetComponent<UISprite>();
+							component3.gameObject.transform.parent = separated[0].gameObject.transform.parent;
+							component3.gameObject.transform.localScale = new Vector3(3f, 2f, 1f);
+							tipsItem.mTipsType = TipsItem.TipsType.Separated;
+							tipsItem.mSeparatedSprite = component3;
+							separated.Add(component3);
+							list.Add(tipsItem);
+						}
+					}
+					num++;
+				}
+				param.Remove(array[i]);
+			}
+			else
+			{
+				num2++;
+			}
+		}
+		this.Reposition(list, box);
+		if (interItem != null && InterItemDef.IsRune(interItem.mTypeID))
+		{
+			this.RuneSellTf.gameObject.SetActive(true);
+			if (Global.mInterClient.mItemDesp2.ContainsKey(interItem.mTypeID))
+			{
+				InterMsg.InterItemDef interItemDef = Global.mInterClient.mItemDesp2[interItem.mTypeID];
+				this.RuneSellNum.text = interItemDef.mPrice.ToString();
+			}
+		}
+		else
+		{
+			this.RuneSellTf.gameObject.SetActive(false);
+		}
+	}
+
+	private void Reposition(List<TipsItem> tips, UISprite box)
+	{
+		float num = this.mTip_BG_One.BgSprite.transform.localPosition.x + 30f;
+		float num2 = 77f;
+		box.transform.localPosition = new Vector3(-70f, 62f, 0f);
+		int numSpace = 0;
+		for (int i = 0; i < tips.Count; i++)
+		{
+			TipsItem.TipsType mTipsType = tips[i].mTipsType;
+			switch (mTipsType)
+			{
+			case TipsItem.TipsType.Normal:
+				tips[i].mDesp.transform.localPosition = new Vector3(num, -num2, 0f);
+				num2 += (float)tips[i].mDesp.height;
+				tips[i].mDesp.gameObject.SetActive(true);
+				continue;
+			case TipsItem.TipsType.Need:
+				tips[i].mDesp.transform.localPosition = new Vector3(num, -num2, 0f);
+				if (tips[i].mDesp1.text.Contains("需要性别"))
+				{
+					tips[i].mDesp1.transform.localPosition = new Vector3(num + 175f, -num2, 0f);
+				}
+				else
+				{
+					tips[i].mDesp1.transform.localPosition = new Vector3(num + 175f, -num2 - 50f, 0f);
+				}
+				num2 += (float)tips[i].mDesp.height;
+				tips[i].mDesp.gameObject.SetActive(true);
+				tips[i].mDesp1.gameObject.SetActive(true);
+				continue;
+			case TipsItem.TipsType.UpgradeCount:
+				tips[i].mDesp.transform.localPosition = new Vector3(num, -num2, 0f);
+				for (int j = 0; j < tips[i].mUpgradeCountList.Count; j++)
+				{
+					tips[i].mUpgradeCountList[j].transform.localPosition = new Vector3((float)(21 + 24 * j), -num2 - 8f, 0f);
+				}
+				num2 += (float)tips[i].mDesp.height;
+				tips[i].mDesp.gameObject.SetActive(true);
+				continue;
+			case TipsItem.TipsType.Stone:
+				tips[i].mDesp.transform.localPosition = new Vector3(num, -num2, 0f);
+				for (int k = 0; k < tips[i].mStoneItemList.Count; k++)
+				{
+					if (tips[i].mStoneItemList[k].gameObject.activeSelf)
+					{
+						tips[i].mStoneItemList[k].transform.localPosition = new Vector3(num + 35f, -num2 - 70f + (float)((k - numSpace) * -74), 0f);
+					}
+				}
+				num2 += (float)tips[i].mDesp.height;
+				tips[i].mDesp.gameObject.SetActive(true);
+				continue;
+			case TipsItem.TipsType.Separated:
+				break;
+			default:
+				continue;
+			}
+			if (i == tips.Count - 1)
+			{
+				tips[i].mSeparatedSprite.transform.localPosition = Vector3.zero;
+				tips[i].mSeparatedSprite.gameObject.SetActive(false);
+			}
+			else
+			{
+				int num3 = 26;
+				tips[i].mSeparatedSprite.transform.localPosition = new Vector3(num, -num2 - (float)num3 * 0.5f, 0f);
+				num2 += (float)num3;
+				tips[i].mSeparatedSprite.gameObject.SetActive(true);
+			}
+		}
+		box.width = 380;
+		box.height = Mathf.Abs(-66 - (int)num2);
+		if (box.height < 643)
+		{
+			box.height = (int)(643f * UICamera.mainCamera.orthographicSize);
+		}
+	}
+
+	private IEnumerator wait(Texture2D des, Texture2D des1, Texture2D des2)
+	{
+		yield return new WaitForSeconds(0.05f);
+		this.InitPos(des, des1, des2);
+		base.StartCoroutine(this.SetMainPanelAlpha());
+		yield break;
+	}
+
+	private IEnumerator SetMainPanelAlpha()
+	{
+		yield return new WaitForSeconds(0.05f);
+		this.mItemTipPanel.alpha = 1f;
+		yield break;
+	}
+
+	private void SetBindingSprite(InterMsg.InterItem item, UITexture TargetSprite)
+	{
+		if ((1 & item.mItemFlags) != 0 || !InterMsg.InterItemDef.IsDissipative(item.mTypeID))
+		{
+			if ((1 & item.mItemFlags) != 0)
+			{
+				TargetSprite.mainTexture = this.Res_Binding;
+			}
+			else if ((item.mItemFlags & 2) != 0)
+			{
+				TargetSprite.mainTexture = this.Res_Binding;
+			}
+			else
+			{
+				TargetSprite.mainTexture = this.Res_UnBinding;
+			}
+		}
+		else
+		{
+			TargetSprite.mainTexture = this.Res_UnBinding;
+		}
+	}
+
+	private IEnumerator UpdataInterDef(object data)
+	{
+		yield return new WaitForSeconds(0.5f);
+		GameObject Tips = this.mTargetTip;
+		Dictionary<string, object> param = data as Dictionary<string, object>;
+		this.Init((InterMsg.InterItem)param["interItem"], (int)param["TypeID"], (string)param["ItemName"], true, true, -1);
+		this.mTargetTip = Tips;
+		if (this.mTargetTip != null)
+		{
+			this.mTargetTip.SetActive(true);
+		}
+		yield break;
+	}
+
+	private InterMsg.InterItemDef GetItemDef(int typeId, int keyPos, out InterMsg.InterItem item)
+	{
+		int num = 0;
+		item = null;
+		if (!InterMsg.InterItemDef.IsEquipment(typeId) && !InterMsg.InterItemDef.IsMagicEquipment(typeId))
+		{
+			return null;
+		}
+		switch (typeId / 10000)
+		{
+		case 2:
+		case 3:
+		case 4:
+		case 7:
+		case 8:
+		case 9:
+		case 10:
+		case 11:
+		case 12:
+		case 19:
+		case 20:
+		case 21:
+		case 22:
+		case 23:
+		case 24:
+		case 31:
+		case 61:
+		case 62:
+		case 63:
+		case 64:
+		case 42:
+		case 43:
+			num = ((keyPos != 0) ? 0 : (-(typeId / 10000 * 2)));
+			break;
+		case 5:
+			num = ((keyPos != 0) ? -11 : -10);
+			break;
+		case 6:
+			num = ((keyPos != 0) ? -13 : -12);
+			break;
+		}
+		if (num == 0)
+		{
+			return null;
+		}
+		lock (Global.mInterClient.mMainCharacter.mItems)
+		{
+			foreach (object obj in Global.mInterClient.mMainCharacter.mItems.Values)
+			{
+				item = (InterMsg.InterItem)obj;
+				if (item.mPosition == num)
+				{
+					lock (Global.mInterClient.mItemDesp2)
+					{
+						if (Global.mInterClient.mItemDesp2.ContainsKey(item.mTypeID))
+						{
+							InterMsg.InterItemDef result = Global.mInterClient.mItemDesp2[item.mTypeID];
+							return result;
+						}
+					}
+				}
+			}
+		}
+		return null;
+	}
+
+	private string TipStringHander(string desp)
+	{
+		if (!string.IsNullOrEmpty(desp))
+		{
+			desp = desp.Replace("<br>", "\n");
+			desp = desp.Replace("<br/>", "\n");
+			desp = desp.Replace("</br>", string.Empty);
+			desp = desp.Replace("<font color='#", "[");
+			desp = desp.Replace("'>", "]");
+			desp = desp.Replace("</font>", string.Empty);
+		}
+		return desp;
+	}
+
+	private string TipNameHander(string desp, InterMsg.InterItem interItem)
+	{
+		int startIndex = 0;
+		int num = 1;
+		int num2 = 4;
+		desp = "                " + desp;
+		while (desp.IndexOf("\n", startIndex) >= 0)
+		{
+			startIndex = desp.IndexOf("\n", startIndex) + 1;
+			desp = desp.Insert(startIndex, "                ");
+			num++;
+			if (num == num2)
+			{
+				return desp;
+			}
+		}
+		num = num2 - num;
+		for (int i = 0; i < num; i++)
+		{
+			desp += "\n";
+		}
+		return desp;
+	}
+
+	private void SetItemColor(int typeID, int num)
+	{
+		int mQuality = Global.mInterClient.mItemDesp2[typeID].mQuality;
+		InterMsg.InterItem item = null;
+		switch (num)
+		{
+		case 0:
+			item = this.interItem_one;
+			break;
+		case 1:
+			item = this.interItem_two;
+			break;
+		case 2:
+			item = this.interItem_three;
+			break;
+		}
+		string effectColor = EquipUtil.GetEffectColor(mQuality, item);
+		if (!effectColor.Equals(string.Empty))
+		{
+			switch (num)
+			{
+			case 0:
+				this.ePanelEffectColor = effectColor;
+				this.ePanelOpenEffect = true;
+				break;
+			case 1:
+				this.mPanelEffectColor = effectColor;
+				this.mPanel1OpenEffect = true;
+				break;
+			case 2:
+				this.mPanel2EffectColor = effectColor;
+				this.mPanel2OpenEffect = true;
+				break;
+			}
+		}
+		else
+		{
+			switch (num)
+			{
+			case 0:
+				this.ePanelOpenEffect = false;
+				break;
+			case 1:
+				this.mPanel1OpenEffect = false;
+				break;
+			case 2:
+				this.mPanel2OpenEffect = false;
+				break;
+			}
+		}
+	}
+
+	private void InitData()
+	{
+		if (this.mTip_Obj_One != null)
+		{
+			this.mTip_Panel_One = this.mTip_Obj_One.GetComponent<UIPanel>();
+		}
+		if (this.mTip_BG_One != null)
+		{
+			this.mTip_BG_Panel_One = this.mTip_BG_One.gameObject.GetComponent<UIPanel>();
+		}
+		if (this.mTip_BG_Two != null)
+		{
+			this.mTip_BG_Panel_Two = this.mTip_BG_Two.gameObject.GetComponent<UIPanel>();
+		}
+		if (this.ItemEffect_One != null)
+		{
+			this.ItemEffect_One.atlas = this._UiMsgReceive.Res_ItemEffect;
+		}
+		if (this.ItemEffect_Two != null)
+		{
+			this.ItemEffect_Two.atlas = this._UiMsgReceive.Res_ItemEffect;
+		}
+		if (this.ItemEffect_Three != null)
+		{
+			this.ItemEffect_Three.atlas = this._UiMsgReceive.Res_ItemEffect;
+		}
+		if (this.mTip_BG_Two != null)
+		{
+			this.mTip_BG_Two.DownAnchor = this.DownAnchor;
+			this.mTip_BG_Two.RightAnchor = this.RightAnchor;
+			this.mTip_BG_Two.DatePanel = base.gameObject;
+			this.mTip_BG_Two.Panel = this.Windows_BG;
+			this.mTip_BG_Two.mPanelObj = this.mTip_Obj_Two;
+			if (this.mTip_BG_Three != null)
+			{
+				this.mTip_BG_Three.DownAnchor = this.DownAnchor;
+				this.mTip_BG_Three.RightAnchor = this.RightAnchor;
+				this.mTip_BG_Three.DatePanel = base.gameObject;
+				this.mTip_BG_Three.Panel = this.Windows_BG;
+				this.mTip_BG_Three.mPanelObj = this.mTip_Obj_Three;
+			}
+		}
+		if (this.mTip_BG_One != null)
+		{
+			this.mTip_BG_One.DownAnchor = this.DownAnchor;
+			this.mTip_BG_One.RightAnchor = this.RightAnchor;
+			this.mTip_BG_One.DatePanel = base.gameObject;
+			this.mTip_BG_One.Panel = this.Windows_BG;
+			this.mTip_BG_One.mPanelObj = this.mTip_Obj_One;
+		}
+	}
+
+	public void SetLocalPositionX(float x)
+	{
+		Vector3 localPosition = this.Content.transform.localPosition;
+		localPosition.x = x;
+		this.Content.transform.localPosition = localPosition;
+	}
+
+	public void InitPos(Texture2D ePanelIcon, Texture2D mPanelIcon, Texture2D mPanelIcon2)
+	{
+		base.gameObject.transform.localPosition = new Vector3(0f, 0f, 0f);
+		this.Content.transform.localPosition = new Vector3(this.Content.transform.localPosition.x, 232f, this.Content.transform.localPosition.z);
+		int num = 785;
+		if (this.littlePanel != null)
+		{
+			this.littlePanel.transform.localPosition = Vector3.zero;
+		}
+		this.mTip_BG_One.MaskPanel.clipOffset = Vector2.zero;
+		this.mTip_BG_Two.MaskPanel.clipOffset = Vector2.zero;
+		this.mTip_BG_Three.MaskPanel.clipOffset = Vector2.zero;
+		this.mTip_BG_One.height = num;
+		this.mTip_BG_One.width = 380;
+		this.mTip_BG_One.ScaleHander(ePanelIcon);
+		float y = -259f;
+		this.mTip_BG_One.MaskPanel.baseClipRegion = new Vector4(this.mTip_BG_One.MaskPanel.baseClipRegion.x, y, this.mTip_BG_One.MaskPanel.baseClipRegion.z, this.mTip_BG_One.MaskPanel.baseClipRegion.w);
+		this.mTip_BG_One.MaskPanel.transform.localPosition = Vector3.zero;
+		SpringPanel component = this.mTip_BG_One.MaskPanel.gameObject.GetComponent<SpringPanel>();
+		if (component != null)
+		{
+			component.target = Vector3.zero;
+			component.enabled = true;
+		}
+		if (this.mTip_Obj_Two != null && this.mTip_Obj_Two.activeSelf)
+		{
+			if (this.mTip_Obj_Three.activeSelf)
+			{
+				this.mTip_Obj_Two.transform.localPosition = new Vector3(this.mTip_Obj_One.transform.localPosition.x - (float)this.mTip_BG_One.width, this.mTip_Obj_One.transform.localPosition.y, this.mTip_Obj_One.transform.localPosition.z);
+				this.mTip_BG_Two.height = num;
+			}
+			else
+			{
+				this.mTip_Obj_Two.transform.localPosition = new Vector3(this.mTip_Obj_One.transform.localPosition.x - (float)this.mTip_BG_One.width, this.mTip_Obj_One.transform.localPosition.y, this.mTip_Obj_One.transform.localPosition.z);
+				this.mTip_BG_Two.height = num;
+			}
+			this.mTip_BG_Two.ScaleHander(mPanelIcon);
+			this.mTip_BG_Two.gameObject.SetActive(true);
+			this.mTip_BG_Two.MaskPanel.baseClipRegion = new Vector4(this.mTip_BG_Two.MaskPanel.baseClipRegion.x, y, this.mTip_BG_Two.MaskPanel.baseClipRegion.z, this.mTip_BG_Two.MaskPanel.baseClipRegion.w);
+			this.mTip_BG_Two.MaskPanel.transform.localPosition = Vector3.zero;
+			SpringPanel component2 = this.mTip_BG_Two.MaskPanel.gameObject.GetComponent<SpringPanel>();
+			if (component2 != null)
+			{
+				component2.target = Vector3.zero;
+				component2.enabled = true;
+			}
+			if (this.mTip_Obj_Three != null && this.mTip_Obj_Three.activeSelf)
+			{
+				this.mTip_Obj_Three.transform.localPosition = new Vector3(this.mTip_Obj_Two.transform.localPosition.x - (float)this.mTip_BG_Two.width, this.mTip_Obj_Two.transform.localPosition.y, this.mTip_Obj_Two.transform.localPosition.z);
+				this.mTip_BG_Three.height = num;
+				this.mTip_BG_Three.gameObject.SetActive(true);
+				this.mTip_BG_Three.littlePanel = this.littlePanel;
+				this.mTip_BG_Three.ScaleHander(mPanelIcon2);
+				SpringPanel component3 = this.mTip_BG_Two.MaskPanel.gameObject.GetComponent<SpringPanel>();
+				if (component3 != null)
+				{
+					component3.target = Vector3.zero;
+					component3.enabled = true;
+				}
+				this.mTip_BG_Three.MaskPanel.baseClipRegion = new Vector4(this.mTip_BG_Three.MaskPanel.baseClipRegion.x, y, this.mTip_BG_Three.MaskPanel.baseClipRegion.z, this.mTip_BG_Three.MaskPanel.baseClipRegion.w);
+				this.mTip_BG_Three.MaskPanel.transform.localPosition = Vector3.zero;
+				SpringPanel component4 = this.mTip_BG_Three.MaskPanel.gameObject.GetComponent<SpringPanel>();
+				if (component4 != null)
+				{
+					component4.target = Vector3.zero;
+					component4.enabled = true;
+				}
+			}
+		}
+		this.mTip_BG_One.gameObject.SetActive(true);
+		base.StartCoroutine(this.WaitSetPanelAlpha());
+		if (this.mTip_Obj_Two.activeSelf)
+		{
+			if (this.mTip_Obj_Three.activeSelf)
+			{
+				float num2 = (float)(160.0 + (DisplayMap.UICameraSize - 0.8000000715255737) / 0.100000001490116 * 20.0);
+				num2 = 207f;
+				if (this.Content.transform.localPosition.x < num2)
+				{
+					this.Content.transform.localPosition = new Vector3(num2, this.Content.transform.localPosition.y, 0f);
+				}
+			}
+			else if (this.Content.transform.localPosition.x - 641f < this.LeftAnchor.localPosition.x)
+			{
+				this.Content.transform.localPosition = new Vector3(this.LeftAnchor.localPosition.x + 641f, this.Content.transform.localPosition.y, 0f);
+			}
+		}
+		else if (this.Content.transform.localPosition.x - 210f < this.LeftAnchor.localPosition.x)
+		{
+			this.Content.transform.localPosition = new Vector3(this.LeftAnchor.localPosition.x + 210f, this.Content.transform.localPosition.y, 0f);
+		}
+	}
+
+	private IEnumerator WaitSetPanelAlpha()
+	{
+		yield return new WaitForSeconds(0.2f);
+		this.SetPanelAlpha(true);
+		yield break;
+	}
+
+	public void SetPanelAlpha(bool FullAlpha)
+	{
+		float value = (!FullAlpha) ? 0f : 1f;
+		this.SetAlpha(this.mTip_Panel_One, value);
+		this.SetAlpha(this.mTip_BG_Panel_One, value);
+		this.SetAlpha(this.mTip_LabeL_Panel_One, value);
+		this.SetAlpha(this.mTip_BG_Panel_Two, value);
+		this.SetAlpha(this.mTip_LabeL_Panel_Two, value);
+		this.SetAlpha(this.mTip_LabeL_Panel_Two, value);
+		this.SetAlpha(this.mTip_LabeL_Panel_Three, value);
+		this.mTip_LabeL_Panel_One.gameObject.SetActive(false);
+		this.mTip_LabeL_Panel_Two.gameObject.SetActive(false);
+		this.mTip_LabeL_Panel_Three.gameObject.SetActive(false);
+		this.mTip_LabeL_Panel_One.gameObject.SetActive(true);
+		this.mTip_LabeL_Panel_Two.gameObject.SetActive(true);
+		this.mTip_LabeL_Panel_Three.gameObject.SetActive(true);
+	}
+
+	private void SetAlpha(UIPanel panel, float value)
+	{
+		if (panel != null)
+		{
+			panel.alpha = value;
+		}
+	}
+
+	public void ButtonClickHander(string FunctionName)
+	{
+		if (this.ButtonSendTarget != null)
+		{
+			this.readyClose = true;
+			this.ButtonSendTarget.SendMessage(FunctionName);
+		}
+		if (this.readyClose)
+		{
+			this.CloseTip();
+		}
+	}
+
+	public void CloseTip()
+	{
+		if (this.mTargetTip != null)
+		{
+			if (this.mTargetTip.activeSelf)
+			{
+				this.mTargetTip.SetActive(false);
+			}
+			this.mTargetTip = null;
+		}
+		this.ButtonSendTarget = null;
+		for (int i = 0; i < this.ButtonArr.Count; i++)
+		{
+			this.ButtonArr[i].gameObject.SetActive(false);
+		}
+		this.SetPanelAlpha(false);
+		this.mTip_BG_One.gameObject.SetActive(false);
+		this.mTip_BG_Two.gameObject.SetActive(false);
+		this.mTip_BG_Three.gameObject.SetActive(false);
+		base.gameObject.SetActive(false);
+		this.mTip_BG_One.IconUrl = string.Empty;
+		this.mTip_BG_Two.IconUrl = string.Empty;
+		this.mTip_BG_Three.IconUrl = string.Empty;
+		this.mTip_BG_One.mTypeID = 0;
+		this.mTip_BG_Two.mTypeID = 0;
+		this.mTip_BG_Three.mTypeID = 0;
+	}
+
+	public void ClickSound()
+	{
+		Global.OpenCloseSound();
+	}
+
+	public Transform GetUseButtonTransform()
+	{
+		return this.mButtonList["UseButton"].gameObject.transform;
+	}
+
+	private void StartItemEffect()
+	{
+		EquipUtil.AddItemEffect(this.ItemEffect_One, this.ePanelEffectColor, this.interItem_one);
+		EquipUtil.AddItemEffect(this.ItemEffect_Two, this.mPanelEffectColor, this.interItem_two);
+		EquipUtil.AddItemEffect(this.ItemEffect_Three, this.mPanel2EffectColor, this.interItem_three);
+	}
+
+	private void StartSpriteTag()
+	{
+		EquipUtil.SetEquipTag(this.spriteTag1, this.itemDef1);
+		EquipUtil.SetEquipTag(this.spriteTag2, this.itemDef2);
+		EquipUtil.SetEquipTag(this.spriteTag3, this.itemDef3);
+	}
+}
