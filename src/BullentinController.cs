@@ -4,6 +4,7 @@ using System.IO;
 using System.Text;
 using Config;
 using UnityEngine;
+using InterMsg;
 
 public class BullentinController : CustomBehavior
 {

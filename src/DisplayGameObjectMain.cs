@@ -770,7 +770,7 @@ public class DisplayGameObjectMain : DisplayObjectPlayer
 		return (dx * dx + dy * dy);
 	}
 	
-	public bool autoAttack (int skillID,bool isFind)
+	public bool autoAttack (int skillID,bool isFind = true)
 	{
 		if (isFind == true) {
 			if (AttackTarget == null) {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using AFEngine;
 
-public class DisplayMap
+public partial class DisplayMap
 {
 	public const int mNPCLastClothID = 3005;
 	public const int mPlayerLastWomanClothID = 1008;

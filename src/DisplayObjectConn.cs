@@ -1,5 +1,3 @@
-using FastBuf;
-using Proto;
 using System;
 using UnityEngine;
 

@@ -1,5 +1,3 @@
-using FastBuf;
-using Proto;
 using UnityEngine;
 
 public class DisplayObjectItem : DisplayPixesObject

@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using AFEngine;
+using InterMsg;
 
 public class FBCOUNTTIME : MonoBehaviour
 {

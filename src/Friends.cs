@@ -92,7 +92,7 @@ public class Friends : CustomBehavior
         Global.mInterClient.IconTalk("friendrecomm", "", "100");
     }
 
-    public override void Requestor(InterMsg.FullShieldWindowMsg menu)
+    public override void Requestor(FullShieldWindowMsg menu)
     {
         Global.mInterClient.FriendFresh();
         setInitData();

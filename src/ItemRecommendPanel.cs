@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using InterMsg;
 using InterSource;
+using AFEngine;
 
 public class ItemRecommendPanel : MonoBehaviour
 {

@@ -13,6 +13,7 @@ using System.Xml.Linq;
 
 using System.Linq;
 using LitJson;
+using InterMsg;
 
 using UnityEngine;
 
@@ -228,7 +229,7 @@ public class NewLogin : MonoBehaviour
         PlayerPrefs.SetString("login_name", mID.text);
         InterSource.Msgparam param = new InterSource.Msgparam();
         param.msgType = (int)ENMU_MESSAGE_TYPE.SHOW_SERVER_LIST;
-        param.msgDirection = (int)InterSource.Msgparam.Direction.NEGATIVE;
+        param.msgDirection = (int)InterSource.Direction.NEGATIVE;
         if (_uiMsgRec != null && _uiMsgRec._LoginController.mServerData != null)
         {
             param.param = new FullShieldWindowMsg("选择服务器", null, _uiMsgRec._LoginController.mServerData);

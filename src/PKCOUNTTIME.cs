@@ -1,5 +1,6 @@
 using UnityEngine;
 using AFEngine;
+using InterMsg;
 
 public class PKCOUNTTIME : MonoBehaviour
 {

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using InterMsg;
 using System;
+using AFEngine;
 
 public class Transaction : MonoBehaviour
 {

@@ -796,7 +796,7 @@ public partial class UIMsgReceive : MonoBehaviour
 					UpdateAfWindow("邮件",null,"SuccessLingqu",msg.param);
 					break;
 				
-				case InterRecEvent.ZHUANSHENGSUCESS:
+				case InterRecEvent.ZHUANSHENGSUCCESS:
 					uint playID = (uint)msg.param;
 					if(DisplayMap.mTarget != null && playID.Equals(DisplayMap.mTarget.mParam))
 					{

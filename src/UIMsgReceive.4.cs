@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using AFEngine;
+using InterMsg;
 
 /// <summary>
 /// 接收UI消息管理器

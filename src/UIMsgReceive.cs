@@ -24,20 +24,20 @@ public partial class UIMsgReceive : MonoBehaviour
         }
 		switch (param.msgType)
 		{
-			case InterSource.SmallMenu1	:
+			case InterSource.MsgCode.SmallMenu1	:
 				_DisplayGround._LeftTopController.HideRolePanel(true);
 			break;
-			case InterSource.SmallMenu2:
+			case InterSource.MsgCode.SmallMenu2:
 				_DisplayGround._LeftTopController.HideRolePanel(false);
 			break;
-			case InterSource.ActiveInit:
+			case InterSource.MsgCode.ActiveInit:
 			break;
-			case InterSource.ActiveBegin:
+			case InterSource.MsgCode.ActiveBegin:
 			break;
-			case InterSource.RoleLevelUpFail :
+			case InterSource.MsgCode.RoleLevelUpFail :
 				_DisplayGround._LeftTopController.RebornlevelUp();
 			break;
-			case InterSource.NEWSELFHELP :
+			case InterSource.MsgCode.NEWSELFHELP :
 				if(null == newPlayerTipsPanel){
 					PanelOut(true);
 					JiaZai.SetActive(true);
@@ -45,7 +45,7 @@ public partial class UIMsgReceive : MonoBehaviour
 					loadAssetBundle("newplayertips", loadNewPlayerTips);
 				}
 			break;
-			case InterSource.RESTORE :
+			case InterSource.MsgCode.RESTORE :
 				PanelOut(true,false);
 
 				if(!littleMap.gameObject.activeSelf){
@@ -59,10 +59,10 @@ public partial class UIMsgReceive : MonoBehaviour
 				}
 				AddMainPanelAlpha = true;
 			break;
-			case InterSource.RefreshPack:
+			case InterSource.MsgCode.RefreshPack:
 				fullShiledMgr.UpdateUI(new FullShieldUpdateMsg("角色", "背包", "SellRep", null));
 				break;
-			case InterSource.PlayerDie :
+			case InterSource.MsgCode.PlayerDie :
 				_GameCameraEffect.enabled = true;
 				SecPanel = false;
 				IsDie = true;
@@ -72,7 +72,7 @@ public partial class UIMsgReceive : MonoBehaviour
 					loadAssetBundle("revivalpanel",loadRevival);
 				}
 			break;
-			case InterSource.PlayerLive:
+			case InterSource.MsgCode.PlayerLive:
 
 				_GameCameraEffect.enabled = false;
 				WhoKillMe = string.Empty;
@@ -103,28 +103,28 @@ public partial class UIMsgReceive : MonoBehaviour
 					mDeadGift = null;
 				}
 			break ;
-			case InterSource.FRIENDRECOMMEND :
+			case InterSource.MsgCode.FRIENDRECOMMEND :
 				Global.mInterClient.FriendChange((string)param.param,ITEMRECOMMENDPANEL);
 			break;
 			
-			case InterSource.TEAM:
+			case InterSource.MsgCode.TEAM:
 				
 				FullShieldWindowMsg  team = new FullShieldWindowMsg("组队", null, null);
 				InterSource.Msgparam msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, team);
 				Global.mUIReceive.SendMessage("uiToui", msg);
 			break ;
 				
-			case InterSource.TEAM_REQ:
+			case InterSource.MsgCode.TEAM_REQ:
 				Global.mInterClient.FastTeam((string)param.param);
 			break ;
 				
-			case InterSource.TEAM_STATUS:
+			case InterSource.MsgCode.TEAM_STATUS:
 			break ;
 				
-			case InterSource.TEAM_MEMBER:
+			case InterSource.MsgCode.TEAM_MEMBER:
 			break ;
 
-			case InterSource.TEAM_OPEN:
+			case InterSource.MsgCode.TEAM_OPEN:
 				if(teaminvitePanel != null){
 					GameObject.Destroy(teaminvitePanel);
 					teaminvitePanel = null;
@@ -134,7 +134,7 @@ public partial class UIMsgReceive : MonoBehaviour
 				}
 			break;
 			
-			case InterSource.TEAM_CLOSE:
+			case InterSource.MsgCode.TEAM_CLOSE:
 				if(teamreqPanel != null){
 					GameObject.Destroy(teamreqPanel);
 					teamreqPanel = null;
@@ -144,39 +144,39 @@ public partial class UIMsgReceive : MonoBehaviour
 				}
 			break;
 				
-			case InterSource.VIPDiscountShopMsg:
+			case InterSource.MsgCode.VIPDiscountShopMsg:
 				FullShieldWindowMsg vipDiscount = new FullShieldWindowMsg ("VIP福利",null,null);
 				InterSource.Msgparam vipDiscountSetSet = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, vipDiscount);
 				Global.mUIReceive.SendMessage("uiToui", vipDiscountSetSet);
 			break;
 				
-			case InterSource.MoneyShopMsg:
+			case InterSource.MsgCode.MoneyShopMsg:
 				FullShieldWindowMsg moneyShop = new FullShieldWindowMsg ("充值",null,null);
 				InterSource.Msgparam moneyShopSet = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, moneyShop);
 				Global.mUIReceive.SendMessage("uiToui", moneyShopSet);
 			break;
 			
-			case InterSource.FBKILLMANMSG :
+			case InterSource.MsgCode.FBKILLMANMSG :
 				if (DisplayMap.mTarget != null) {
 					DisplayMap.SetGhostName (Global.mInterClient.mMainCharacter, DisplayMap.mTarget);
 				}
 			break ;
 			
-			case InterSource.VIPproperty :
+			case InterSource.MsgCode.VIPproperty :
 				FullShieldWindowMsg VIPproperty = new FullShieldWindowMsg ("至尊会员",null,null,"menu_others");
 				InterSource.Msgparam msgVIPproperty = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, VIPproperty);
 				Global.mUIReceive.SendMessage("uiToui", msgVIPproperty);
 			break ;
 
 			#region //提示框     
-			case InterSource.IntoActivity:
+			case InterSource.MsgCode.IntoActivity:
 				if(activityTipsPanel == null){
 					TipsPanelState = ACTIPS;
 					TipsNum.Add(ACTIPS);
 					SetTipsPanel(param.param);
 				}
 			break;
-			case InterSource.CloseActivity:
+			case InterSource.MsgCode.CloseActivity:
 				if(param.param != null){
 					flag = (bool)param.param;
 				}
@@ -184,17 +184,17 @@ public partial class UIMsgReceive : MonoBehaviour
 				
 				_ChatMessage.isShowingActTip = false;
 			break;
-			case InterSource.IntoActivate:
+			case InterSource.MsgCode.IntoActivate:
 				if(activateTipsPanel == null){
 					TipsPanelState = AVATIPS;
 					TipsNum.Add(AVATIPS);
 					SetTipsPanel(param.param);
 				}
 			break;
-			case InterSource.CloseActivate:
+			case InterSource.MsgCode.CloseActivate:
 				ClosePanel(AVATIPS, flag);
 			break;
-			case InterSource.IntoEquip:
+			case InterSource.MsgCode.IntoEquip:
 				if(equipTipsPanel == null){
 					TipsPanelState = EQTIPS;
 					TipsNum.Add(EQTIPS);
@@ -205,18 +205,18 @@ public partial class UIMsgReceive : MonoBehaviour
 					ClosePanel(EQTIPS, true);
 				}
 			break;
-			case InterSource.CloseEquip:
+			case InterSource.MsgCode.CloseEquip:
 				ClosePanel(EQTIPS, flag);
 			break;
-			case InterSource.IntoTs:
+			case InterSource.MsgCode.IntoTs:
 				TipsPanelState = TSTIPS;
 				TipsNum.Add(TSTIPS);
 				SetTipsPanel(param.param);
 			break;
-			case InterSource.CloseTs:
+			case InterSource.MsgCode.CloseTs:
 				ClosePanel(TSTIPS, flag);
 			break;
-			case InterSource.IntoChangItem:
+			case InterSource.MsgCode.IntoChangItem:
 				if(mNewFunctionTipsSpecial != null)
 				{
 					return;
@@ -229,20 +229,20 @@ public partial class UIMsgReceive : MonoBehaviour
 				TipsNum.Add(CITIPS);
 				SetTipsPanel(param);
 			break;
-			case InterSource.CloseChangItem:
+			case InterSource.MsgCode.CloseChangItem:
 				ClosePanel(CITIPS, flag);
 			break;
-			case InterSource.IntoVipAlert:
+			case InterSource.MsgCode.IntoVipAlert:
 				if(vipalertPanel == null){
 					TipsPanelState = VIPALERT;
 					TipsNum.Add(VIPALERT);
 					SetTipsPanel(param.param);
 				}
 			break;
-			case InterSource.CloseVipAlert:
+			case InterSource.MsgCode.CloseVipAlert:
 				ClosePanel(VIPALERT, flag);
 			break;
-			case InterSource.IntoHdTsMsg:
+			case InterSource.MsgCode.IntoHdTsMsg:
 				if(GuidePanel != null || DisplayMap.mTarget == null)
 				{
 					return;
@@ -254,15 +254,15 @@ public partial class UIMsgReceive : MonoBehaviour
 				TipsNum.Add(HDTSMSG);
 				SetTipsPanel(param.param);
 			break;
-			case InterSource.CloseHdTsMsg:
+			case InterSource.MsgCode.CloseHdTsMsg:
 				ClosePanel(HDTSMSG, flag);
 			break;
-			case InterSource.IntoZhSuccess:
+			case InterSource.MsgCode.IntoZhSuccess:
 				ClosePanel(ZHUANSHENSUCESS, true);
 			break;
 			#endregion
 
-			case InterSource.OpenActive:
+			case InterSource.MsgCode.OpenActive:
 				int activeType = (int)param.msgDirection;
 				switch(activeType){
 				case 0:	//每日活动
@@ -278,12 +278,12 @@ public partial class UIMsgReceive : MonoBehaviour
 				}
 			break;
 
-            case InterSource.OpenSevenDaysGift:
+            case InterSource.MsgCode.OpenSevenDaysGift:
                 FullShieldWindowMsg sevenDaysGift = new FullShieldWindowMsg("七日豪礼", null, null);
                 InterSource.Msgparam sevenDaysGiftSet = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, sevenDaysGift);
                 Global.mUIReceive.SendMessage("uiToui", sevenDaysGiftSet);
                 break;
-            case InterSource.OpenActivityReward:
+            case InterSource.MsgCode.OpenActivityReward:
                 int actiType = (int)param.param;
                 switch (actiType)
                 {
@@ -299,12 +299,12 @@ public partial class UIMsgReceive : MonoBehaviour
                         break;
                 }
                 break;
-            case InterSource.OpenDailySignReward:
+            case InterSource.MsgCode.OpenDailySignReward:
                 FullShieldWindowMsg dailySignIn = new FullShieldWindowMsg("每日签到", null, null);
                 InterSource.Msgparam dailySignInSet = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, dailySignIn);
                 Global.mUIReceive.SendMessage("uiToui", dailySignInSet);
                 break;
-            case InterSource.OpenOnlineReward:
+            case InterSource.MsgCode.OpenOnlineReward:
                 int activityType = (int)param.param;
                 switch (activityType)
                 {
@@ -320,7 +320,7 @@ public partial class UIMsgReceive : MonoBehaviour
                         break;
                 }
                 break;
-            case InterSource.OpenGrowthFund:
+            case InterSource.MsgCode.OpenGrowthFund:
                 FullShieldWindowMsg GrowthFund = new FullShieldWindowMsg("成长基金", null, null,"menu_others");
                 InterSource.Msgparam GrowthFundSet = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, GrowthFund);
                 Global.mUIReceive.SendMessage("uiToui", GrowthFundSet);
@@ -335,51 +335,51 @@ public partial class UIMsgReceive : MonoBehaviour
 		}
 		switch (param.msgType)
 		{
-			case InterSource.MainCityBtnBackClick:
+			case InterSource.MsgCode.MainCityBtnBackClick:
 				PanelOut(true, false);
 				break;
-			case InterSource.ShowRolePanel :
+			case InterSource.MsgCode.ShowRolePanel :
 				FullShieldWindowMsg show = new FullShieldWindowMsg("设置", null, null);
 				InterSource.Msgparam showSetting = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, show);
 				this.uiToui(showSetting);
 			break;
-			case InterSource.JystOpen :
+			case InterSource.MsgCode.JystOpen :
 				ShowJoystic();
 			break;
-			case InterSource.HPSKILLSHOW :
+			case InterSource.MsgCode.HPSKILLSHOW :
 				AddSkillEffect(param.param);
 			break;
-			case InterSource.HPROTARY :
+			case InterSource.MsgCode.HPROTARY :
 				AddRotary(param.param);
 			break;
-			case InterSource.HPROTARYEND :
+			case InterSource.MsgCode.HPROTARYEND :
 				Rotary.BeginSkillCD((int)param.param,param.msgDirection);
 			break;
-			case InterSource.OpenGameShop :
+			case InterSource.MsgCode.OpenGameShop :
 				FullShieldWindowMsg shopping = new FullShieldWindowMsg("商城", null, null);
 				InterSource.Msgparam shoppingSet = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, shopping);
 				Global.mUIReceive.SendMessage("uiToui", shoppingSet);
 			break;
-			case InterSource.RequestShopList:
+			case InterSource.MsgCode.RequestShopList:
 				Global.mInterClient.VcoinShopList(0, 0);
 			break;
-			case InterSource.CloseShop :
+			case InterSource.MsgCode.CloseShop :
 				PanelOut(true, false);
 			break;
-			case InterSource.EnterChat :
+			case InterSource.MsgCode.EnterChat :
 				PanelOut(true, false);
 				_ChatMessage.OpenChatButton();
 			break;
-			case InterSource.PlayerInfoHeadClick :
+			case InterSource.MsgCode.PlayerInfoHeadClick :
 				openOtherPlayerPanel(param.param);
 			break;
-			case InterSource.FameHallButtonClick:
+			case InterSource.MsgCode.FameHallButtonClick:
 				FullShieldWindowMsg fameHall = new FullShieldWindowMsg("元神殿堂",null,param.param);
 				InterSource.Msgparam fameHallSet = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, fameHall);
 				Global.mUIReceive.SendMessage("uiToui", fameHallSet);
 			break;
 
-			case InterSource.TaskBtnClick :
+			case InterSource.MsgCode.TaskBtnClick :
 				if(GuidePanel != null)
 				{
 					return;
@@ -404,10 +404,10 @@ public partial class UIMsgReceive : MonoBehaviour
 
 				}
 			break;
-			case InterSource.CloseTaskPanel :
+			case InterSource.MsgCode.CloseTaskPanel :
 				PanelOut(true, false);
 			break;
-			case InterSource.TALKOPEN :
+			case InterSource.MsgCode.TALKOPEN :
 				if(GuidePanel != null)
 				{
 					return;
@@ -536,7 +536,7 @@ public partial class UIMsgReceive : MonoBehaviour
 					}
 				}
 			break;
-			case InterSource.TALOSCLOSE :
+			case InterSource.MsgCode.TALOSCLOSE :
 				if(_dialogController.gameObject.activeSelf) 
 				{
 					_dialogController.CleanData();
@@ -556,7 +556,7 @@ public partial class UIMsgReceive : MonoBehaviour
 				Resources.UnloadUnusedAssets();
 				System.GC.Collect();
 			break;
-			case InterSource.TASKDATAUPDATE :
+			case InterSource.MsgCode.TASKDATAUPDATE :
 				_xmlDataParse.UpdateTaskData();
 				if(taskPanel != null){
 					InterSource.Msgparam msgTask = new InterSource.Msgparam();
@@ -564,24 +564,24 @@ public partial class UIMsgReceive : MonoBehaviour
 					uiToui(msgTask);
 				}
 			break;
-			case InterSource.TASKPADATAUPDATE :
+			case InterSource.MsgCode.TASKPADATAUPDATE :
 				if(taskPanel != null){
 					TaskController _task = taskPanel.GetComponent<TaskController>() as TaskController;
 					_task.UpdateTaskUI();
 				}
 			break;
-			case InterSource.TALKUPDATE :
+			case InterSource.MsgCode.TALKUPDATE :
 				if(_dialogController != null) {
 					_dialogController.UpdateDialogUI();
 				}
 			break;
-			case InterSource.LOGINBG :
+			case InterSource.MsgCode.LOGINBG :
 				if(bgPanel == null){
 					OpenLoginUI(BGPANEL);
 				}
-				MsgDispatch.SendMsg("ui" + InterSource.LOGINBG, null);
+				MsgDispatch.SendMsg("ui" + InterSource.MsgCode.LOGINBG, null);
 			break;
-			case InterSource.CLOSELOGINBG :
+			case InterSource.MsgCode.CLOSELOGINBG :
 				if(bgPanel != null)
 				{
 					flag = true;
@@ -591,7 +591,7 @@ public partial class UIMsgReceive : MonoBehaviour
 					ClosePanel(BGPANEL,flag);
 				}
 			break;
-			case InterSource.OPENLOGIN :
+			case InterSource.MsgCode.OPENLOGIN :
 				if(loginPanel == null)
 				{
 					ClosePanel(mLoginUIState, true);
@@ -607,7 +607,7 @@ public partial class UIMsgReceive : MonoBehaviour
 					}
 				}	
 			break;
-			case InterSource.CLOSELOGIN :
+			case InterSource.MsgCode.CLOSELOGIN :
 				if(loginPanel != null)
 				{
 					ClosePanel(LOGINPANEL, true);
@@ -617,10 +617,10 @@ public partial class UIMsgReceive : MonoBehaviour
 					_LoginController.ShowStaticBG();
 				}
 			break;
-			case InterSource.loginOpeousberuserpanel:
+			case InterSource.MsgCode.loginOpeousberuserpanel:
 				ClosePanel(AIFENGLOGIN, true);
 			break;
-			case InterSource.CHAR :
+			case InterSource.MsgCode.CHAR :
 				if(mCharacterPanel == null || (mCharacterPanel != null && mCharacterPanel.mType != CharacterPanel.CharPanelType.Select))
 				{
 					ClosePanel(mLoginUIState, true);
@@ -628,7 +628,7 @@ public partial class UIMsgReceive : MonoBehaviour
 					OpenLoginUI(CHAR,1);
 				}
 			break;
-			case InterSource.CLOSECHAR :
+			case InterSource.MsgCode.CLOSECHAR :
 				if(mCharacterPanel != null && mCharacterPanel.mType == CharacterPanel.CharPanelType.Select)
 				{
 					JiaZai.SetActive(false);
@@ -638,7 +638,7 @@ public partial class UIMsgReceive : MonoBehaviour
 					}
 				}
 			break;
-			case InterSource.CREATECHAR :
+			case InterSource.MsgCode.CREATECHAR :
 				if(mCharacterPanel == null || (mCharacterPanel != null && mCharacterPanel.mType != CharacterPanel.CharPanelType.Create))
 				{
                     ClosePanel(mLoginUIState, true);
@@ -646,7 +646,7 @@ public partial class UIMsgReceive : MonoBehaviour
 					OpenLoginUI(CHAR,0);
 				}
 			break;
-			case InterSource.CLOSECREATECHAR :
+			case InterSource.MsgCode.CLOSECREATECHAR :
 				if(mCharacterPanel != null && mCharacterPanel.mType == CharacterPanel.CharPanelType.Create)
 				{
 					ClosePanel(CHAR,true);
@@ -655,20 +655,20 @@ public partial class UIMsgReceive : MonoBehaviour
 					}
 				}
 			break;
-			case InterSource.SELECTSERV :
+			case InterSource.MsgCode.SELECTSERV :
 				if(selectServerPanel == null)
 				{
 					mLoginUIState = SELECTSERV;
 					OpenLoginUI(SELECTSERV,param.param);
 				}
 			break;
-			case InterSource.CLOSESELECTSERV :
+			case InterSource.MsgCode.CLOSESELECTSERV :
 				if(selectServerPanel != null)
 				{
 					ClosePanel(SELECTSERV,true);
 				}
 			break;
-			case InterSource.LOADING :
+			case InterSource.MsgCode.LOADING :
 				if(loadingPanel == null)
 				{
 					OpenLoginUI(LOADING);
@@ -676,7 +676,7 @@ public partial class UIMsgReceive : MonoBehaviour
 					LoadingComplete();
 				}
 			break;
-			case InterSource.CLOSELOADING :
+			case InterSource.MsgCode.CLOSELOADING :
 				if(loadingPanel != null)
 				{
 					flag = true;
@@ -694,27 +694,27 @@ public partial class UIMsgReceive : MonoBehaviour
 				}
 				break;
 			//创建角色动画，进入游戏地图的动画，被打动画
-			case InterSource.CharcreateActive :
+			case InterSource.MsgCode.CharcreateActive :
 				GameCameraEffect.StartInstantiate();
 			break;
-			case InterSource.MapActive :
+			case InterSource.MsgCode.MapActive :
 				GameCameraEffect.InMap();
 			break;
-			case InterSource.DamageActive :
+			case InterSource.MsgCode.DamageActive :
 				GameCameraEffect.Shake();
 			break;
-			case InterSource.ENTERTIPS :
+			case InterSource.MsgCode.ENTERTIPS :
 				InterSource.Msgparam fillinfoparm = new InterSource.Msgparam();
-				fillinfoparm.msgType = InterSource.IntoTs;
+				fillinfoparm.msgType = InterSource.MsgCode.IntoTs;
 				fillinfoparm.param = param.param;
 				Global.mUIReceive.SendMessage("uiToui", fillinfoparm);
 			break;
-			case InterSource.TELEPORT :
+			case InterSource.MsgCode.TELEPORT :
 				FullShieldWindowMsg teleport = new FullShieldWindowMsg("传送", null, param.param);
 				InterSource.Msgparam teleportSetting = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, teleport);
 				this.uiToui(teleportSetting);
 			break;
-			case InterSource.SUCCESSLOGIN :
+			case InterSource.MsgCode.SUCCESSLOGIN :
                 Dictionary<string, string> values = (Dictionary<string, string>)param.param;
                 _LoginController.SetSDKData(string.Empty, values["uid"], values["sessionId"], values["pid"]);
 				mBgState = GAME;
@@ -723,7 +723,7 @@ public partial class UIMsgReceive : MonoBehaviour
                     loadAssetBundle("bgpanel", loadBgPanel);
                 }
 			break;
-			case InterSource.FBCOUNTTIMEDESTROY:
+			case InterSource.MsgCode.FBCOUNTTIMEDESTROY:
 				if(fbcounttimePanel != null)
 				{
 					FBCOUNTTIME fbcounttime = fbcounttimePanel.GetComponent<FBCOUNTTIME>() as FBCOUNTTIME;
@@ -738,7 +738,7 @@ public partial class UIMsgReceive : MonoBehaviour
 					System.GC.Collect();
 				}
 			break;
-			case InterSource.CHANGELOGIN:
+			case InterSource.MsgCode.CHANGELOGIN:
 				flag = true;
 				if(param.param != null){
 					flag = (bool)param.param;
@@ -776,7 +776,7 @@ public partial class UIMsgReceive : MonoBehaviour
 					Debug.Log("destroy=====摩天幻境");
 				}
 				break;
-			case InterSource.CHANGECHARACTER:
+			case InterSource.MsgCode.CHANGECHARACTER:
 				BackToSelectChar();
 				_ChatMessage.Clear();
 				if(activityTipsPanel != null){
@@ -818,7 +818,7 @@ public partial class UIMsgReceive : MonoBehaviour
 					Debug.Log("destroy=====摩天幻境");
 				}
 				break;
-			case InterSource.CLOSEALLTIPS:
+			case InterSource.MsgCode.CLOSEALLTIPS:
 				if(activityTipsPanel != null){
 					ActivityTips tip = activityTipsPanel.GetComponent<ActivityTips>() as ActivityTips;
 					flag = true;
@@ -861,51 +861,51 @@ public partial class UIMsgReceive : MonoBehaviour
 				}
 				FunPreNotice.Refresh();
 				break; 
-			case InterSource.NoNetworkRelinkClick:
+			case InterSource.MsgCode.NoNetworkRelinkClick:
 			if(noNetworkTipsPanel == null){
 					ClosePanel(mLoginUIState, true);
 					mLoginUIState = NONETWORKTIPS;
 					OpenLoginUI(NONETWORKTIPS, param.param);
 				}
 				break;
-			case InterSource.CloseNoNetworkRelink:
+			case InterSource.MsgCode.CloseNoNetworkRelink:
 				if(noNetworkTipsPanel != null)
 				{
 					ClosePanel(NONETWORKTIPS, true);
 				}
 				break;
-			case InterSource.ConnectAgainRelinkClick:
+			case InterSource.MsgCode.ConnectAgainRelinkClick:
 				if(connectAgainTipsPanel == null){
 					ClosePanel(mLoginUIState, true);
 					mLoginUIState = CONNECTAGAINTIPS;
 					OpenLoginUI(CONNECTAGAINTIPS, param.param);
 				}
 				break;
-			case InterSource.ConnectAgainRelinkClickRefuse:
+			case InterSource.MsgCode.ConnectAgainRelinkClickRefuse:
 				ShowConnectAgainTips();
 			break;
-			case InterSource.CloseConnectAgainRelink:
+			case InterSource.MsgCode.CloseConnectAgainRelink:
 				if(connectAgainTipsPanel != null)
 				{
 					ClosePanel(CONNECTAGAINTIPS, true);
 				}
 				break;
-            case InterSource.ShowChinaLimitTips:
+            case InterSource.MsgCode.ShowChinaLimitTips:
                 mChinaLimitTipsLab.text = (string)param.param;
                 SetDepth(FCM, NEWPLAYERTIPS); 
                 FCM.SetActive(true);
                 break;
-            case InterSource.CloseChinaLimitTips:
+            case InterSource.MsgCode.CloseChinaLimitTips:
                 FCM.SetActive(false);
                 break;
-			case  InterSource.PKCounttime:
+			case  InterSource.MsgCode.PKCounttime:
 				if(pkcounttimePanel == null)
 				{
 					SecPanel = false;
 					loadAssetBundle("pkcounttime", loadPKCOUNT, param.param);
 				}
 				break;
-		    case InterSource.PKCounttimeDestroy:
+		    case InterSource.MsgCode.PKCounttimeDestroy:
 			if(pkcounttimePanel != null)
 			{
 				GameObject.Destroy(pkcounttimePanel);
@@ -915,10 +915,10 @@ public partial class UIMsgReceive : MonoBehaviour
 				System.GC.Collect();
 			}
 				break;
-			case InterSource.RUNTOSELECTONE:
+			case InterSource.MsgCode.RUNTOSELECTONE:
 				_DisplayGround.ChangeRangeTarget((int)param.param);
 				break;
-        case InterSource.NewFunctionUnlock:
+        case InterSource.MsgCode.NewFunctionUnlock:
             if (GuidePanel != null)
             {
                 DelayNewFunctionParam = (string)param.param;
@@ -953,23 +953,23 @@ public partial class UIMsgReceive : MonoBehaviour
                 mNewFunctionTipsSpecial.Init((string)param.param);
             }
             break;
-        case InterSource.NewFunctionUnlockReceive:
+        case InterSource.MsgCode.NewFunctionUnlockReceive:
             FunPreNotice.Initialze();
             break;
-        case InterSource.DiscountShoppingLaunch:
+        case InterSource.MsgCode.DiscountShoppingLaunch:
             PanelOut(true);
             FullShieldWindowMsg show3 = new FullShieldWindowMsg("close", null, null);
             InterSource.Msgparam showSetting3 = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, (int)InterSource.MsgDirection.Click, null);
             this.uiToui(showSetting3);
             loadAssetBundle("discountshopping", loadDiscountShopping);
             break;
-        case InterSource.CloseDiscountShoppingPanel:
+        case InterSource.MsgCode.CloseDiscountShoppingPanel:
             if (discountShoppingPanel != null)
             {
                 PanelOut(true);
             }
             break;
-        case InterSource.NewDungeonsOpen://副本开启
+        case InterSource.MsgCode.NewDungeonsOpen://副本开启
             if (mNewFunctionTipsSpecial != null)
             {
                 return;
@@ -986,13 +986,13 @@ public partial class UIMsgReceive : MonoBehaviour
             this.uiToui(showSetting3);
             loadAssetBundle("dungeonspanel", loadDungeonsPanel, param.param);
             break;
-        case InterSource.CloseDungeonsPanel:
+        case InterSource.MsgCode.CloseDungeonsPanel:
             if (dungeonsPanel != null)
             {
                 PanelOut(true);
             }
             break;
-        case InterSource.LotteryActivityOn:
+        case InterSource.MsgCode.LotteryActivityOn:
             PanelOut(true);
             show3 = new FullShieldWindowMsg("close", null, null);
             showSetting3 = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, (int)InterSource.MsgDirection.Click, null);
@@ -1001,53 +1001,53 @@ public partial class UIMsgReceive : MonoBehaviour
             showSetting3 = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, show3);
             this.uiToui(showSetting3);
             break;
-        case InterSource.SmallAssistantShow:
+        case InterSource.MsgCode.SmallAssistantShow:
             PanelOut(true);
             show3 = new FullShieldWindowMsg("close", null, null);
             showSetting3 = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, (int)InterSource.MsgDirection.Click, null);
             this.uiToui(showSetting3);
             loadAssetBundle("smallassistantpanel", loadSmallAssistant);
             break;
-        case InterSource.ItemRecommendPanelOpen:
+        case InterSource.MsgCode.ItemRecommendPanelOpen:
             PanelOut(true);
             show3 = new FullShieldWindowMsg("close", null, null);
             showSetting3 = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, (int)InterSource.MsgDirection.Click, null);
             this.uiToui(showSetting3);
             loadAssetBundle("itemrecommendpanel", loadItemRecommendPanel, param.param);
             break;
-        case InterSource.ItemRecommendPanelClose:
+        case InterSource.MsgCode.ItemRecommendPanelClose:
             if (itemRecommendPanel != null)
             {
                 PanelOut(true);
             }
             break;
-		case InterSource.EquipQuickPushOpen:
+		case InterSource.MsgCode.EquipQuickPushOpen:
 			PanelOut(true);
 			show3 = new FullShieldWindowMsg("close", null, null);
 			showSetting3 = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, (int)InterSource.MsgDirection.Click, null);
 			this.uiToui(showSetting3);
 			loadAssetBundle("equipquickpush", loadEquipQuickPush, param.param);
 			break;
-		case InterSource.EquipQuickPushClose:
+		case InterSource.MsgCode.EquipQuickPushClose:
 			if (equipQuickPushPanel != null)
 			{
 				PanelOut(true);
 			}
 			break;
-		case InterSource.NewUtimateSkillTipOpen:
+		case InterSource.MsgCode.NewUtimateSkillTipOpen:
 			PanelOut(true);
 			show3 = new FullShieldWindowMsg("close", null, null);
 			showSetting3 = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, (int)InterSource.MsgDirection.Click, null);
 			this.uiToui(showSetting3);
 			loadAssetBundle("utimateskilltippanel", loadUtimateSkillTipPanel, param.param);
 			break;
-		case InterSource.NewUtimateSkillTipClose:
+		case InterSource.MsgCode.NewUtimateSkillTipClose:
 			if (utimateSkillTipPanel != null)
 			{
 				PanelOut(true);
 			}
 			break;
-		case InterSource.NewUnlockPanelOpen:
+		case InterSource.MsgCode.NewUnlockPanelOpen:
 			if (GuidePanel != null)
 			{
 				DelayNewUnlockParam = (NewUnlockDef)param.param;
@@ -1060,20 +1060,20 @@ public partial class UIMsgReceive : MonoBehaviour
 			this.uiToui(showSetting3);
 			loadAssetBundle("newunlockpanel", loadNewUnlockPanel, param.param);
 			break;
-		case InterSource.NewUnlockPanelClose:
+		case InterSource.MsgCode.NewUnlockPanelClose:
 			if (newUnlockPanel != null)
 			{
 				PanelOut(true);
 			}
 			break;
-        case InterSource.SmallAssistantHide: //因副本需求隐藏助手
+        case InterSource.MsgCode.SmallAssistantHide: //因副本需求隐藏助手
             if (smallAssistantPanel != null)
             {
                 PanelOut(true);
             }
             break;
         //新春相关：攻击战力榜
-        case InterSource.OpenAttackList:
+        case InterSource.MsgCode.OpenAttackList:
             PanelOut(true);
             show3 = new FullShieldWindowMsg("close", null, null);
             showSetting3 = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, (int)InterSource.MsgDirection.Click, null);
@@ -1084,7 +1084,7 @@ public partial class UIMsgReceive : MonoBehaviour
             this.uiToui(showSetting3);
             break;
         //新春相关：时装抢购
-        case InterSource.OpenSpringFashion:
+        case InterSource.MsgCode.OpenSpringFashion:
             PanelOut(true);
             show3 = new FullShieldWindowMsg("close", null, null);
             showSetting3 = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, (int)InterSource.MsgDirection.Click, null);

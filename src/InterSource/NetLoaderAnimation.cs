@@ -30,6 +30,7 @@ namespace InterSource
                 mKeyFrameCount = (int)animvda["keyframe"];
                 mFrameCount = (int)animvda["frametotal"];
                 mFrameData = (int[])animvda["framedata"];
+                mLoaded = true;
             }
             if (islocal) //普通地图资源加载
             {
@@ -175,7 +176,7 @@ namespace InterSource
 			mPreL=null;
             mPreLoader = null;
         }
-        public DisplayAnim LoadAnim(string url, bool islocal, bool addpre = false)
+        public DisplayAnim LoadAnim(string url, bool islocal = false, bool addpre = false)
         {
             if (!mLoaderMap.ContainsKey(url))
             {
