@@ -1,0 +1,129 @@
+// Stand-in for Unity's engine (UnityEngine.dll): the device (Input, Screen, SystemInfo, network reachability,
+// Android's Java bridge). A device nobody holds: no key, button or touch unless a test or the start program sets one.
+using System;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace UnityEngine
+{
+    public enum KeyCode
+    {
+        None = 0,
+        Backspace = 8,
+        Tab = 9,
+        Return = 13,
+        Escape = 27,
+        Space = 32,
+        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+        Mouse0 = 323, Mouse1, Mouse2
+    }
+
+    public enum TouchPhase
+    {
+        Began,
+        Moved,
+        Stationary,
+        Ended,
+        Canceled
+    }
+
+    public struct Touch
+    {
+        public Vector2 position { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    public static class Input
+    {
+        private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+        private static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
+        private static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
+        private static Touch[] touches = new Touch[0];
+
+        public static Vector3 mousePosition { get; set; }
+
+        /// <summary>Presses (true) or releases (false) a key; GetKeyDown sees it during the next frame.</summary>
+        public static void SetKey(KeyCode key, bool pressed)
+        {
+            if (pressed && held.Add(key)) down.Add(key);
+            if (!pressed && held.Remove(key)) up.Add(key);
+        }
+
+        /// <summary>Presses or releases mouse button 0, 1 or 2.</summary>
+        public static void SetMouseButton(int button, bool pressed) { SetKey(KeyCode.Mouse0 + button, pressed); }
+
+        /// <summary>The touches of the coming frames (none by default).</summary>
+        public static void SetTouches(params Touch[] current) { touches = current ?? new Touch[0]; }
+
+        public static bool GetKey(KeyCode key) { return held.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
+        public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }
+        public static bool GetMouseButtonDown(int button) { return down.Contains(KeyCode.Mouse0 + button); }
+        public static bool GetMouseButtonUp(int button) { return up.Contains(KeyCode.Mouse0 + button); }
+
+        public static int touchCount { get { return touches.Length; } }
+        public static Touch GetTouch(int index) { return touches[index]; }
+
+        internal static void EndFrame()
+        {
+            down.Clear();
+            up.Clear();
+        }
+
+        internal static void Clear()
+        {
+            held.Clear();
+            EndFrame();
+            touches = new Touch[0];
+            mousePosition = Vector3.zero;
+        }
+    }
+
+    public static class Screen
+    {
+        public static int width { get { return 1280; } }
+        public static int height { get { return 720; } }
+    }
+
+    public static class SystemInfo
+    {
+        // Stable for this machine, as a device's identifier is.
+        public static string deviceUniqueIdentifier
+        {
+            get
+            {
+                byte[] hash = SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName));
+                return Convert.ToHexString(hash).ToLowerInvariant();
+            }
+        }
+    }
+
+    public enum NetworkReachability
+    {
+        NotReachable,
+        ReachableViaCarrierDataNetwork,
+        ReachableViaLocalAreaNetwork
+    }
+
+    // No Java VM here: as on a desktop player, every call into Android's classes fails.
+    public class AndroidJavaClass : IDisposable
+    {
+        private readonly string m_ClassName;
+
+        public AndroidJavaClass(string className)
+        {
+            m_ClassName = className;
+            throw NoJavaVm();
+        }
+
+        private Exception NoJavaVm() { return new Exception("JNI: no Java VM on this device (class " + m_ClassName + ")"); }
+
+        public void CallStatic(string methodName, params object[] args) { throw NoJavaVm(); }
+        public T CallStatic<T>(string methodName, params object[] args) { throw NoJavaVm(); }
+
+        public void Dispose() { }
+    }
+}
