@@ -111,18 +111,21 @@ namespace UnityEngine
     // No Java VM here: as on a desktop player, every call into Android's classes fails.
     public class AndroidJavaClass : IDisposable
     {
+        // The Java classes this device has: a platform library's stand-in registers its static methods here.
+        public static readonly Dictionary<string, Func<string, object[], object>> Classes = new Dictionary<string, Func<string, object[], object>>();
+
         private readonly string m_ClassName;
+        private readonly Func<string, object[], object> m_Class;
 
         public AndroidJavaClass(string className)
         {
             m_ClassName = className;
-            throw NoJavaVm();
+            if (!Classes.TryGetValue(className, out m_Class))
+                throw new Exception("JNI: class " + className + " not found on this device");
         }
 
-        private Exception NoJavaVm() { return new Exception("JNI: no Java VM on this device (class " + m_ClassName + ")"); }
-
-        public void CallStatic(string methodName, params object[] args) { throw NoJavaVm(); }
-        public T CallStatic<T>(string methodName, params object[] args) { throw NoJavaVm(); }
+        public void CallStatic(string methodName, params object[] args) { m_Class(methodName, args); }
+        public T CallStatic<T>(string methodName, params object[] args) { return (T)m_Class(methodName, args); }
 
         public void Dispose() { }
     }

@@ -251,7 +251,7 @@ namespace UnityEngine
                 c.destroyed = true;
                 if (mb != null) { RemoveRef(behaviours, mb); RemoveRef(pendingStart, mb); }
             }
-            if (comp != null && comp.gameObject != null) RemoveRef(comp.gameObject.components, comp);
+            if ((object)comp != null && comp.gameObject != null) RemoveRef(comp.gameObject.components, comp);
             if (go != null)
             {
                 Transform parent = go.transform.parent;

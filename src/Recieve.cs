@@ -1,0 +1,64 @@
+// The scripts name JsonData both with and without `using LitJson;` (AchieveSystem, RMBRankingPanel, ...): one global using
+// serves them all.
+global using LitJson;
+using System.Collections.Generic;
+using UnityEngine;
+
+// The game's receiver of the platform SDK's answers, on the GameObject "AF_Recieve": signs in through the SDK, hands the
+// account to the login, and tells the SDK what the player does (server chosen, role created, gift code, account switch).
+public class Recieve : MonoBehaviour
+{
+    public string uid = string.Empty;
+
+    void Start()
+    {
+        SDKApi.U3D_SendToAndroid("A_Login");
+    }
+
+    // SDK answer to a sign-in: {"uid":..,"sessionId":..,"pid":..}
+    public void OnLogin(string message)
+    {
+        JsonData data = JsonMapper.ToObject(message);
+        uid = (string)data["uid"];
+        Dictionary<string, string> values = new Dictionary<string, string>();
+        values["uid"] = uid;
+        values["sessionId"] = (string)data["sessionId"];
+        values["pid"] = (string)data["pid"];
+        Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(InterSource.MsgCode.SUCCESSLOGIN, values));
+    }
+
+    public static string GetSDKValue(string key)
+    {
+        return SDKApi.U3D_GetFromLibrary<string>("A_GetSDKValue", key);
+    }
+
+    public string getChannel()
+    {
+        return SDKApi.U3D_GetFromLibrary<string>("A_GetChannel");
+    }
+
+    public void SwitchAccount()
+    {
+        SDKApi.U3D_SendToAndroid("A_SwitchAccount");
+    }
+
+    public void OpenAccountsManager()
+    {
+        SDKApi.U3D_SendToAndroid("A_OpenAccountsManager");
+    }
+
+    public void OnChoosedServer()
+    {
+        SDKApi.U3D_SendToAndroid("A_OnChoosedServer", PlayerPrefs.GetString("server_id"));
+    }
+
+    public void OnRoleCreate(string name, int job, int sex)
+    {
+        SDKApi.U3D_SendToAndroid("A_OnRoleCreate", name, job, sex);
+    }
+
+    public void ExchangeGiftCode(string code)
+    {
+        SDKApi.U3D_SendToAndroid("A_ExchangeGiftCode", code);
+    }
+}
