@@ -1,0 +1,166 @@
+// Stand-in for NGUI's helpers: EventDelegate (a callback list entry), BetterList<T> and NGUITools (hierarchy helpers).
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public class EventDelegate
+{
+	public delegate void Callback();
+
+	private MonoBehaviour mTarget;
+	private string mMethodName;
+	private Callback mCallback;
+
+	public EventDelegate(MonoBehaviour target, string methodName)
+	{
+		mTarget = target;
+		mMethodName = methodName;
+	}
+
+	public EventDelegate(Callback call)
+	{
+		mCallback = call;
+	}
+
+	private bool isValid
+	{
+		get { return mCallback != null || (mTarget != null && !string.IsNullOrEmpty(mMethodName)); }
+	}
+
+	// Calls the held callback, or the target's method of that name (any visibility, no parameters).
+	public void Execute()
+	{
+		if (mCallback != null)
+		{
+			mCallback();
+			return;
+		}
+		if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return;
+		for (Type t = mTarget.GetType(); t != null; t = t.BaseType)
+		{
+			MethodInfo m = t.GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+			if (m != null)
+			{
+				m.Invoke(mTarget, null);
+				return;
+			}
+		}
+		Debug.LogWarning("EventDelegate: " + mTarget.GetType().Name + " has no method " + mMethodName);
+	}
+
+	public override bool Equals(object obj)
+	{
+		EventDelegate d = obj as EventDelegate;
+		if (d == null) return false;
+		if (mCallback != null || d.mCallback != null) return mCallback == d.mCallback;
+		return ReferenceEquals(mTarget, d.mTarget) && mMethodName == d.mMethodName;
+	}
+
+	public override int GetHashCode()
+	{
+		return mCallback != null ? mCallback.GetHashCode() : (mMethodName ?? "").GetHashCode();
+	}
+
+	// Runs every entry of the list; the list may change while it runs.
+	public static void Execute(List<EventDelegate> list)
+	{
+		if (list == null) return;
+		foreach (EventDelegate d in list.ToArray())
+			if (d != null) d.Execute();
+	}
+
+	public static bool IsValid(List<EventDelegate> list)
+	{
+		if (list == null) return false;
+		foreach (EventDelegate d in list)
+			if (d != null && d.isValid) return true;
+		return false;
+	}
+
+	public static void Add(List<EventDelegate> list, EventDelegate ev)
+	{
+		if (list != null && ev != null && !list.Contains(ev)) list.Add(ev);
+	}
+
+	public static void Set(List<EventDelegate> list, EventDelegate ev)
+	{
+		if (list == null) return;
+		list.Clear();
+		Add(list, ev);
+	}
+
+	public static bool Remove(List<EventDelegate> list, EventDelegate ev)
+	{
+		return list != null && list.Remove(ev);
+	}
+}
+
+public class BetterList<T>
+{
+	private readonly List<T> mList = new List<T>();
+
+	public int size { get { return mList.Count; } }
+
+	public T this[int i]
+	{
+		get { return mList[i]; }
+		set { mList[i] = value; }
+	}
+
+	public void Add(T item) { mList.Add(item); }
+	public bool Remove(T item) { return mList.Remove(item); }
+	public void Clear() { mList.Clear(); }
+}
+
+public static class NGUITools
+{
+	// Instantiates the prefab under the parent, at its origin, on its layer.
+	public static GameObject AddChild(GameObject parent, GameObject prefab)
+	{
+		GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
+		if (go != null && parent != null)
+		{
+			Transform t = go.transform;
+			t.parent = parent.transform;
+			t.localPosition = Vector3.zero;
+			t.localRotation = Quaternion.identity;
+			t.localScale = Vector3.one;
+			go.layer = parent.layer;
+		}
+		return go;
+	}
+
+	// Destroys the object; a GameObject leaves its parent at once, so grids and child counts see it gone.
+	public static void Destroy(UnityEngine.Object obj)
+	{
+		if (obj == null) return;
+		GameObject go = obj as GameObject;
+		if (go != null) go.transform.parent = null;
+		UnityEngine.Object.Destroy(obj);
+	}
+
+	public static void DestroyChildren(Transform t)
+	{
+		for (int i = t.childCount - 1; i >= 0; i--)
+			Destroy(t.GetChild(i).gameObject);
+	}
+
+	// The nearest T on the object or its parents, active or not.
+	internal static T FindInParents<T>(GameObject go) where T : Component
+	{
+		for (Transform t = go != null ? go.transform : null; t != null; t = t.parent)
+		{
+			T comp = Own<T>(t.gameObject);
+			if (comp != null) return comp;
+		}
+		return null;
+	}
+
+	// The object's own T if it has one (never adds one, even to a placeholder).
+	internal static T Own<T>(GameObject go) where T : Component
+	{
+		T[] found = go.GetComponents<T>();
+		return found.Length > 0 ? found[0] : null;
+	}
+}
