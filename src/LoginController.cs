@@ -47,6 +47,9 @@ public class LoginController : MonoBehaviour
 
     public delegate void FindErrorProcess(int retCode);
 
+    // FindServerInfo 交给 FindErrorProcess 的结果
+    public enum FindErrorCode { EC_SUCCESS = 0, EC_NULLRESPONSE = -1, EC_PARSERFAIL = -2 }
+
 
     public string mPassword;
     public string mCharacterName;

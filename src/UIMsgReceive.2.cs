@@ -141,7 +141,7 @@ public partial class UIMsgReceive : MonoBehaviour
 				case InterRecEvent.CREATE_CHARACTER_SUCCEES :
 					if(mCharacterPanel != null)
 					{
-						if((int)mCharacterPanel.mType == (int)mCharacter.CharPanelType.Create)
+						if((int)mCharacterPanel.mType == (int)mCharacter.CharPanelType.Creat)
 						{
 							Dictionary<string,object> param = (Dictionary<string,object>)msg.param;
 							if((int)param["result"] == 100)

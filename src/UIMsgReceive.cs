@@ -621,7 +621,7 @@ public partial class UIMsgReceive : MonoBehaviour
 				ClosePanel(AIFENGLOGIN, true);
 			break;
 			case InterSource.MsgCode.CHAR :
-				if(mCharacterPanel == null || (mCharacterPanel != null && mCharacterPanel.mType != CharacterPanel.CharPanelType.Select))
+				if(mCharacterPanel == null || (mCharacterPanel != null && mCharacterPanel.mType != mCharacter.CharPanelType.Select))
 				{
 					ClosePanel(mLoginUIState, true);
 					mLoginUIState = CHAR;
@@ -629,7 +629,7 @@ public partial class UIMsgReceive : MonoBehaviour
 				}
 			break;
 			case InterSource.MsgCode.CLOSECHAR :
-				if(mCharacterPanel != null && mCharacterPanel.mType == CharacterPanel.CharPanelType.Select)
+				if(mCharacterPanel != null && mCharacterPanel.mType == mCharacter.CharPanelType.Select)
 				{
 					JiaZai.SetActive(false);
 					ClosePanel(CHAR,true);
@@ -639,7 +639,7 @@ public partial class UIMsgReceive : MonoBehaviour
 				}
 			break;
 			case InterSource.MsgCode.CREATECHAR :
-				if(mCharacterPanel == null || (mCharacterPanel != null && mCharacterPanel.mType != CharacterPanel.CharPanelType.Create))
+				if(mCharacterPanel == null || (mCharacterPanel != null && mCharacterPanel.mType != mCharacter.CharPanelType.Creat))
 				{
                     ClosePanel(mLoginUIState, true);
 					mLoginUIState = CHAR;
@@ -647,7 +647,7 @@ public partial class UIMsgReceive : MonoBehaviour
 				}
 			break;
 			case InterSource.MsgCode.CLOSECREATECHAR :
-				if(mCharacterPanel != null && mCharacterPanel.mType == CharacterPanel.CharPanelType.Create)
+				if(mCharacterPanel != null && mCharacterPanel.mType == mCharacter.CharPanelType.Creat)
 				{
 					ClosePanel(CHAR,true);
 					if(bgPanel != null){

@@ -166,6 +166,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize { get; set; } = 5f;
+        public int cullingMask { get; set; } = -1;
 
         // The first enabled, active camera tagged "MainCamera".
         public static Camera main

@@ -38,9 +38,17 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                m_Error = e.Message;
+                if (IsBundle(url) && (e is FileNotFoundException || e is DirectoryNotFoundException)) m_Bytes = new byte[0];
+                else m_Error = e.Message;
             }
             m_Done = true;
+        }
+
+        // An asset bundle that no file holds is missing art: it loads as an empty bundle whose prefabs are placeholders.
+        private static bool IsBundle(string url)
+        {
+            string path = url.Split('?')[0];
+            return path.EndsWith(".assetbundle", StringComparison.OrdinalIgnoreCase) || path.EndsWith(".unity3d", StringComparison.OrdinalIgnoreCase);
         }
 
         private void Request(string url, byte[] postData, Dictionary<string, string> headers)
@@ -66,7 +74,8 @@ namespace UnityEngine
                 using (HttpResponseMessage response = client.Send(request))
                 {
                     m_Bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
-                    if (!response.IsSuccessStatusCode) m_Error = (int)response.StatusCode + " " + response.ReasonPhrase;
+                    if (response.StatusCode == System.Net.HttpStatusCode.NotFound && IsBundle(url)) m_Bytes = new byte[0];
+                    else if (!response.IsSuccessStatusCode) m_Error = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
             }
             catch (Exception e)

@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+
+// 公会成员列表中的一个成员
+public class MemberType
+{
+	public string Name;			// 昵称
+	public int Level;			// 等级
+	public int Gongxian;		// 贡献
+	public int Zhiwei;			// 职位：1000 会长 200 长老 102 会员
+	public string Zuijin;		// 最近登录日期
+	public int RebornLevel;		// 转生等级
+
+	public MemberType(string name, int level, int gongxian, int zhiwei, string zuijin, int rebornLevel)
+	{
+		Name = name;
+		Level = level;
+		Gongxian = gongxian;
+		Zhiwei = zhiwei;
+		Zuijin = zuijin;
+		RebornLevel = rebornLevel;
+	}
+
+	public static int Compare(MemberType x, MemberType y, MemberComparerUp.ComparerType type)
+	{
+		switch (type)
+		{
+			case MemberComparerUp.ComparerType.Level:
+				return x.Level.CompareTo(y.Level);
+			case MemberComparerUp.ComparerType.Gongxian:
+				return x.Gongxian.CompareTo(y.Gongxian);
+			case MemberComparerUp.ComparerType.Zhiwei:
+				return x.Zhiwei.CompareTo(y.Zhiwei);
+			default:
+				return x.Name.CompareTo(y.Name);
+		}
+	}
+}
+
+// 成员升序
+public class MemberComparerUp : IComparer<MemberType>
+{
+	public enum ComparerType
+	{
+		Name = 0,
+		Level,
+		Gongxian,
+		Zhiwei,
+	}
+	private ComparerType type;
+	public MemberComparerUp(ComparerType type)
+	{
+		this.type = type;
+	}
+
+	public int Compare(MemberType x, MemberType y)
+	{
+		return MemberType.Compare(x, y, type);
+	}
+}
+
+// 成员降序
+public class MemberComparerDown : IComparer<MemberType>
+{
+	public enum ComparerType
+	{
+		Name = 0,
+		Level,
+		Gongxian,
+		Zhiwei,
+	}
+	private ComparerType type;
+	public MemberComparerDown(ComparerType type)
+	{
+		this.type = type;
+	}
+
+	public int Compare(MemberType x, MemberType y)
+	{
+		return MemberType.Compare(y, x, (MemberComparerUp.ComparerType)type);
+	}
+}
