@@ -4,8 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using InterMsg;
 using System.Text;
-using AFire.Binding;
-using AFire.Binding.View;
 using AFEngine;
 using System.Text.RegularExpressions;
 using System.Diagnostics;

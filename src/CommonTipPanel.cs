@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
 using System;
-using Shared;
 
 /// <summary>
 /// 万用通知面板的数据结构

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using InterMsg;
 using System;
-using CommandEvent;
 
 //炼器系统
 public class FaBao : MonoBehaviour

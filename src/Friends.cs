@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using AF;
-using AF.Report;
 
 
 public class Friends : CustomBehavior

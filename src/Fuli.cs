@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using jalnora;
 using LitJson;
 using System.Collections.Generic;
 

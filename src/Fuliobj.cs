@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using SevenTypeData;
 using System.Collections.Generic;
 
 public class Fuliobj : MonoBehaviour {

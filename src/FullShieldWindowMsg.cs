@@ -14,7 +14,7 @@ public class FullShieldWindowMsg
 	{
 	}
 
-	public FullShieldWindowMsg(string menu, string submenu, object param)
+	public FullShieldWindowMsg(string menu, string submenu = null, object param = null)
 	{
 		this.menu = menu;
 		this.submenu = submenu;

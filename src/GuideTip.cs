@@ -6,6 +6,15 @@ using AFEngine;
 
 public class GuideTip : MonoBehaviour
 {
+    // 箭头方向，即 ShowGuide 的 arrowdirect（见 SetArrowPos）
+    public static class EFingerDir
+    {
+        public const int TOP = 0;
+        public const int BOTTOM = 1;
+        public const int LEFT = 2;
+        public const int RIGHT = 3;
+    }
+
     public UISprite BG;
     public UISprite TipsKuang;
     public UILabel TipsLabel;

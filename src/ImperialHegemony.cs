@@ -821,11 +821,11 @@ public class ImperialHegemony : CustomBehavior
         GetInterGhostArray(lastState, PlayerInfoLoadDone);
     }
 
-    private Action playInfoLoadCompleted;
+    private System.Action playInfoLoadCompleted;
     private string[] playerNames = new string[6];
     private InterGhost[] interGhosts = new InterGhost[6];
     private int curLoadGhost = -1;
-    private void GetInterGhostArray(IHState state, Action completed)
+    private void GetInterGhostArray(IHState state, System.Action completed)
     {
         playInfoLoadCompleted = completed;
         for (int i = 0; i < interGhosts.Length; i++)

@@ -384,7 +384,7 @@ public class ItemTipPanel : MonoBehaviour
 		this.ButtonGrid.Reposition();
 	}
 
-	public void Init(InterMsg.InterItem interItem, int TypeID, string ItemName, bool contrast = true, bool strong = true, int targetId = -1)
+	public void Init(InterMsg.InterItem interItem, int TypeID, string ItemName = "", bool contrast = true, bool strong = true, int targetId = -1)
 	{
 		base.transform.localScale = DisplayMap.UICameraSize * Vector3.one;
 		this.InitStatus();

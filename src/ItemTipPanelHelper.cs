@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using InterMsg;
-using Utils.File;
 
 //tip格式解析
 //一个方法可以返回两个string

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using jalnora;
 using LitJson;
 using InterMsg;
 public class Jihuoma : MonoBehaviour {

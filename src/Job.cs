@@ -1,5 +1,12 @@
 internal class Job
 {
+	// SkillUtil 按职业判断技能号段：1xx、4xx、5xx（与 DisplayMap 按 mJob 预载的技能特效一致）
+	public const int FAQI = 100;
+
+	public const int DAOSHI = 101;
+
+	public const int MOQI = 102;
+
 	public const int ZHANSHI_INDEX = 100;
 
 	public const int FASHI_INDEX = 101;

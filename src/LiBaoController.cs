@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using AFEngine;
-using Shared;
 
 public class LiBaoController : CustomBehavior {
     public string mType = string.Empty;

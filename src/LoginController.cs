@@ -9,7 +9,6 @@ using System.Text;
 using LitJson;
 using System.Net;
 using System.Security.Cryptography;
-using Mosframe;
 using AFEngine;
 
 public class ServerArea

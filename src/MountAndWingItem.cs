@@ -1,7 +1,6 @@
 using UnityEngine;
 using InterMsg;
 using AFEngine;
-using InterMission;
 using InterSource;
 
 public class MountAndWingItem : MonoBehaviour

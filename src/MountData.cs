@@ -1,7 +1,6 @@
 using UnityEngine;
 using AFEngine;
 using InterMsg;
-using InterMission;
 using InterSource;
 
 public class MountData

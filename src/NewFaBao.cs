@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using AFEngine;
 using InterMsg;
 using UnityEngine;
-using InterMission;
 using InterSource;
 
 public class NewFaBao : MonoBehaviour

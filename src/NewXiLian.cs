@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using InterMsg;
-using Tools;
 using AFEngine;
 
 public class NewXiLian : MonoBehaviour {

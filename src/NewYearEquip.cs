@@ -1,5 +1,4 @@
 using UnityEngine;
-using AFMsg;
 using InterMsg;
 using AFEngine;
 using System.Collections.Generic;

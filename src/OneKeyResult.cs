@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using AFEngine;
 using InterMsg;
-using InterMission;
 using InterSource;
 
 public class OneKeyResult : MonoBehaviour

@@ -1,6 +1,5 @@
 using UnityEngine;
 using InterMsg;
-using InterMission;
 using InterSource;
 using AFEngine;
 using LitJson;

@@ -3,7 +3,6 @@ using System.Collections;
 using AFEngine;
 using InterMsg;
 using System.Collections.Generic;
-using InterMission;
 using InterSource;
 using LitJson;
 

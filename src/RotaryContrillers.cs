@@ -1153,7 +1153,7 @@ public class RotaryContrillers : MonoBehaviour
             if (ReadyFlagID == 0)
             {
                 InterMsg.InterItemDef ItemDef = Global.mInterClient.mItemDesp2[ReadyTargetID];
-                url = "data/i/" + ItemDef.mIconID.tran() + ImageFormat;
+                url = "data/i/" + ToolsID2String.tran(ItemDef.mIconID) + ImageFormat;
             }
             else
             {

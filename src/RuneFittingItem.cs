@@ -92,7 +92,7 @@ public class RuneFittingItem : MonoBehaviour
                     RuneSystemManager.CurrentRuneType = (RuneSystemManager.RuneType)RuneType;
                     RuneSystemManager.DressTargetIndex = Index;
                     //刷新背包界面(RuneType,TargetIndex)
-                    MsgDispatch.SendMsg((int)uiMsgID.msgRune, new RuneSendLocalMsgStr(RuneSystemManager.ButtonEventType.Fitting_RuneBag));
+                    MsgDispatch.SendMsg((int)MessageType.LOCALMSG_RUNE_BUTTON_REQUEST, new RuneSendLocalMsgStr(RuneSystemManager.ButtonEventType.Fitting_RuneBag));
                     SelectAction(transform.localPosition);
                     break;
                 }
@@ -103,7 +103,7 @@ public class RuneFittingItem : MonoBehaviour
                     msg.Add("Index", Index);
                     msg.Add("RuneType", RuneType);
                     RuneSystemManager.CurrentRuneType = (RuneSystemManager.RuneType)RuneType;
-                    MsgDispatch.SendMsg((int)uiMsgID.msgRune, new RuneSendLocalMsgStr(RuneSystemManager.ButtonEventType.Fitting_RuneAtt, msg));
+                    MsgDispatch.SendMsg((int)MessageType.LOCALMSG_RUNE_BUTTON_REQUEST, new RuneSendLocalMsgStr(RuneSystemManager.ButtonEventType.Fitting_RuneAtt, msg));
                     SelectAction(transform.localPosition);
                     break;
                 }

@@ -109,7 +109,7 @@ public class RuneFittingPanel : MonoBehaviour
     {
         SetSelectFrame(index);
         RuneSystemManager.Instance().ReqRuneMainInfo(type);
-        MsgDispatch.SendMsg((int)uiMsgID.msgRune, new RuneSendLocalMsgStr(RuneSystemManager.ButtonEventType.Default));
+        MsgDispatch.SendMsg((int)MessageType.LOCALMSG_RUNE_BUTTON_REQUEST, new RuneSendLocalMsgStr(RuneSystemManager.ButtonEventType.Default));
     }
 
 

@@ -38,12 +38,12 @@ public class RuneInfoPanel : MonoBehaviour
 
     void ChangeButtonHandle(GameObject obj)
     {
-        MsgDispatch.SendMsg((int)uiMsgID.msgRune, new RuneSendLocalMsgStr(RuneSystemManager.ButtonEventType.OneAtt_OpenChange, msgDic));
+        MsgDispatch.SendMsg((int)MessageType.LOCALMSG_RUNE_BUTTON_REQUEST, new RuneSendLocalMsgStr(RuneSystemManager.ButtonEventType.OneAtt_OpenChange, msgDic));
     }
 
     void CloseButtonHandle(GameObject obj)
     {
-        MsgDispatch.SendMsg((int)uiMsgID.msgRune, new RuneSendLocalMsgStr(RuneSystemManager.ButtonEventType.Default));
+        MsgDispatch.SendMsg((int)MessageType.LOCALMSG_RUNE_BUTTON_REQUEST, new RuneSendLocalMsgStr(RuneSystemManager.ButtonEventType.Default));
     }
 
     public void UpdateInfo(object param)

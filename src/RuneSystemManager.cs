@@ -1,5 +1,4 @@
 using AFEngine;
-using Cutscene;
 using InterMsg;
 using System.Collections.Generic;
 using UnityEngine;
@@ -493,7 +492,7 @@ public class RuneSendLocalMsgStr
     public RuneSystemManager.ButtonEventType Type;
     public object Param;
 
-    public RuneSendLocalMsgStr(RuneSystemManager.ButtonEventType type, object param)
+    public RuneSendLocalMsgStr(RuneSystemManager.ButtonEventType type, object param = null)
     {
         this.Type = type;
         this.Param = param;

@@ -1,12 +1,9 @@
 using UnityEngine;
 using AFEngine;
 using System.Collections.Generic;
-using Cutscene;
 using System;
 using InterMsg;
 using InterSource;
-using CSQCData;
-using CControllerSystem;
 
 public class RuneSystemPanel : MonoBehaviour
 {

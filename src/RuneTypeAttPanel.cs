@@ -1,6 +1,5 @@
 using AFEngine;
 using InterMsg;
-using LuaInterface;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

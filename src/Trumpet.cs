@@ -113,7 +113,7 @@ public class Trumpet : MonoBehaviour {
 	/// <param name='isVIP'>
 	/// 是否显示VIP图标
 	/// </param>
-	public void Init(string nameText, string text, bool isVIP) {
+	public void Init(string nameText, string text, bool isVIP = false) {
 		gameObject.SetActive(true);
 		nameTrumpt.text = nameText;
 		

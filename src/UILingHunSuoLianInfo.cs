@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using InterMsg;
-using Utils.File;
 public class LingHunSuoLianDefLoader
 {
     List<InterMsg.LingHunSuoLianDef> defList = new List<LingHunSuoLianDef>();

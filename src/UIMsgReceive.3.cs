@@ -237,9 +237,9 @@ public partial class UIMsgReceive:MonoBehaviour
                             break;
                         case 4:
                             {
-                                FullShieldUpdateMsg msg1 = new FullShieldUpdateMsg( "离线经验", null, "Clear", null );
-                                InterSource.Msgparam param1 = new InterSource.Msgparam( (int)AfCommand.UpdateFullShielUI, 0, msg1 );
-                                Global.mUIReceive.SendMessage( "uiToui", param1 );
+                                FullShieldUpdateMsg msg4 = new FullShieldUpdateMsg( "离线经验", null, "Clear", null );
+                                InterSource.Msgparam param4 = new InterSource.Msgparam( (int)AfCommand.UpdateFullShielUI, 0, msg4 );
+                                Global.mUIReceive.SendMessage( "uiToui", param4 );
                             }
                             break;
                     }

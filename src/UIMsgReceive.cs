@@ -1,11 +1,8 @@
 using AFEngine;
-using DataFactory;
 using InterMsg;
 using System;
 using System.Collections.Generic;
-using UIFramework.DataBase;
 using UnityEngine;
-using UIFramework;
 
 public partial class UIMsgReceive : MonoBehaviour
 {    

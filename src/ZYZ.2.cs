@@ -1,8 +1,4 @@
 using System.Text.RegularExpressions;
-using AppGlobal;
-using CampBattle;
-using Network;
-using NetMessages;
 using System;
 using UnityEngine;
 

@@ -1,8 +1,4 @@
 using System.Collections.Generic;
-using AppGlobal;
-using CampBattle;
-using Network;
-using NetMessages;
 using System;
 using UnityEngine;
 

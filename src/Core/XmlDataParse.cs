@@ -402,6 +402,12 @@ public class XmlDataParse : MonoBehaviour
         isShowItem = true;
     }
 
+    /// <summary>按物品类型显示物品提示面板（活跃度奖励等）</summary>
+    public void ShowItemTips(int typeId)
+    {
+        Global.uiMsgReceive.itemTipPanel.Init(null, typeId);
+    }
+
     public void ShowBuyVIPPanel(int type)
     {
         Global.uiMsgReceive.uiToui(new InterSource.Msgparam((int)InterSource.MsgType.mtSmallVipPanel, type, null));

@@ -25,7 +25,7 @@ namespace InterSource
     
     public class NetLoadData
     {
-        public object LoadData(string url, LoadCallback loadCompleted, object param,bool IsSaveFile=false)
+        public object LoadData(string url, LoadCallback loadCompleted, object param = null,bool IsSaveFile=false)
         {
             TextAsset asset = Resources.Load(ReplaceSuffix(url), typeof(TextAsset)) as TextAsset;
             if (asset != null)
@@ -43,7 +43,7 @@ namespace InterSource
             return Loader.Instance.Load(info);
         }
 
-        public object LoadText(string url, LoadCallback loadCompleted, object param, bool IsSaveFile = false)
+        public object LoadText(string url, LoadCallback loadCompleted, object param = null, bool IsSaveFile = false)
         {
             TextAsset asset = Resources.Load(ReplaceSuffix(url), typeof(TextAsset)) as TextAsset;
             if (asset != null)

@@ -10,6 +10,7 @@ public class UIPanel : MonoBehaviour
 
 	public int depth;
 	public int sortingOrder;
+	public string sortingLayerName = "Default";
 	public int startingRenderQueue = 3000;
 	public UIDrawCall.Clipping clipping = UIDrawCall.Clipping.None;
 	public Vector4 baseClipRegion = Vector4.zero;

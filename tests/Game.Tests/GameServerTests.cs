@@ -41,7 +41,7 @@ public class GameServerTests
     }
 
     [Fact]
-    public async Task Http_PicksAnswerByFormFieldThenPathElse404()
+    public async System.Threading.Tasks.Task Http_PicksAnswerByFormFieldThenPathElse404()
     {
         GameServer server = GameServer.Start(Script, 0, 0, null);
         try
