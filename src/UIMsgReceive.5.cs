@@ -414,13 +414,6 @@ public partial class UIMsgReceive : MonoBehaviour
     {
         bool music = PlayerPrefs.GetInt("isIncidentalMusicOn") == 0;
         bool sound = PlayerPrefs.GetInt("isGameMusicOn") == 0;
-        foreach (Component c in new Component[] { _LevelUpHDTSSound, _UseItemSound })
-        {
-            if (c != null && c.GetComponent<AudioSource>() == null)
-            {
-                c.gameObject.AddComponent<AudioSource>();
-            }
-        }
         foreach (AudioSource source in GetComponentsInChildren<AudioSource>(true))
         {
             bool isMusic = source.GetComponent<DengLuSound>() != null || source.GetComponent<SceneSound>() != null;

@@ -41,36 +41,6 @@ public class GameMsgReceive : MonoBehaviour
 
     public LittleMapCamera littleMapCamera { get { return mUIMsgRec._DisplayGround.littleMapCamera; } }
 
-    private void Start()
-    {
-        // 网络事件经 BasicRecver 分发：场景里没有时在这里建一个（先不激活，换掉自动连上的替身再启用）
-        BasicRecver recver = FindObjectOfType<BasicRecver>();
-        if (recver == null)
-        {
-            GameObject go = new GameObject("BasicRecver");
-            go.SetActive(false);
-            go.transform.parent = transform;
-            recver = go.AddComponent<BasicRecver>();
-            List<GameObject> wired = new List<GameObject>();
-            foreach (Transform child in go.transform)
-            {
-                wired.Add(child.gameObject);
-            }
-            foreach (GameObject stand in wired)
-            {
-                DestroyImmediate(stand);
-            }
-            recver.gameMsgRec = this;
-            recver.uiMsgRec = Global.uiMsgReceive;
-            go.SetActive(true);
-        }
-        else
-        {
-            recver.gameMsgRec = this;
-            recver.uiMsgRec = Global.uiMsgReceive;
-        }
-    }
-
     #region 消息入口
     /// <summary>网络消息（网络线程调用）：放进队列</summary>
     public void interTogame(object obj)

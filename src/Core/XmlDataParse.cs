@@ -82,10 +82,6 @@ public class XmlDataParse : MonoBehaviour
         mFlyButton.SetActive(false);
         TaskButtonBG.spriteName = "an1";
         TeamButtonBG.spriteName = "an2";
-        if (_NpcTalkSound.GetComponent<AudioSource>() == null)
-        {
-            _NpcTalkSound.gameObject.AddComponent<AudioSource>();
-        }
         TextAsset tasks = Resources.Load("Config/Task", typeof(TextAsset)) as TextAsset;
         if (tasks != null)
         {

@@ -67,8 +67,9 @@ public static class SDKApi
         {
             case "A_Login":
             case "A_SwitchAccount":
-                // signs in with the account it is set up with and answers the game's receiver, as the SDK does
-                if (Setting("account").Length > 0)
+                // signs in with the account it is set up with (even an empty one) and answers the game's receiver, as
+                // the SDK does; with none set up, nobody signs in
+                if (Settings.ContainsKey("account"))
                 {
                     Dictionary<string, string> answer = new Dictionary<string, string>();
                     answer["uid"] = Setting("account");

@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -148,7 +149,7 @@ namespace UnityEngine
                 Debug.LogError("AddComponent: " + type + " is not a component that can be added");
                 return null;
             }
-            Component c = (Component)Activator.CreateInstance(type, true);
+            Component c = NewComponent(type);
             c.m_GameObject = go;
             go.components.Add(c);
             Scene.Wire(c, wiring);
@@ -159,6 +160,13 @@ namespace UnityEngine
                 if (go.activeInHierarchy) Wake(mb);
             }
             return c;
+        }
+
+        // As the engine makes a script: through its parameterless constructor, else without a constructor.
+        internal static Component NewComponent(Type type)
+        {
+            return (Component)(type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(type, true) : RuntimeHelpers.GetUninitializedObject(type));
         }
 
         internal static void Register(MonoBehaviour mb) { behaviours.Add(mb); }

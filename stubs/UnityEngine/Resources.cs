@@ -1,5 +1,6 @@
 // Stand-in for Unity's engine (UnityEngine.dll): Resources (TextAssets read from the game's data folder, blank
-// placeholders for missing prefabs and art), AssetBundle, PlayerPrefs (kept in a file), Application and Debug.
+// placeholders for missing prefabs and art, a prefab's view filling its placeholder), AssetBundle, PlayerPrefs (kept
+// in a file), Application and Debug.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -126,7 +127,8 @@ namespace UnityEngine
             return current;
         }
 
-        // Missing prefab: a blank GameObject named after its path, the same one each time.
+        // Missing prefab: a blank GameObject named after its path, the same one each time, holding what its view
+        // "<path>.prefab" in the data folder gives it (see Prefab).
         internal static GameObject Placeholder(string path)
         {
             string key = "prefab:" + path;
@@ -135,6 +137,8 @@ namespace UnityEngine
             GameObject go = new GameObject(Path.GetFileName(path.TrimEnd('/')), true);
             go.placeholder = true;
             cache[key] = go;
+            string view = FindFile(DataPath, path.TrimEnd('/') + ".prefab");
+            if (view != null) Prefab.Build(go, File.ReadAllText(view));
             return go;
         }
 

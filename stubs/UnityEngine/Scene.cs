@@ -25,8 +25,9 @@ namespace UnityEngine
         }
 
         // Fills each null serialized GameObject/Component field (not [HideInInspector]) with a new child object named
-        // after the field; arrays and lists of those get an empty one. Types being wired higher up stay null.
-        internal static void Wire(Component c, List<Type> wiring)
+        // after the field; arrays and lists of those get an empty one. Types being wired higher up stay null, and so do
+        // the fields a prefab's view leaves null.
+        internal static void Wire(Component c, List<Type> wiring, ICollection<FieldInfo> keepNull = null)
         {
             Type type = c.GetType();
             if (type.Assembly == Engine) return;
@@ -37,6 +38,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(Fields))
                 {
                     if (!IsSerialized(f) || f.IsDefined(typeof(HideInInspector), false) || f.GetValue(c) != null) continue;
+                    if (keepNull != null && keepNull.Contains(f)) continue;
                     Type ft = f.FieldType;
                     object value = null;
                     if (ft == typeof(GameObject))
@@ -107,7 +109,7 @@ namespace UnityEngine
             foreach (Component c in source.components)
             {
                 if (c is Transform) continue;
-                Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                Component copy = EngineLoop.NewComponent(c.GetType());
                 copy.m_GameObject = go;
                 go.components.Add(copy);
                 map[c] = copy;
