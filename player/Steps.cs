@@ -1,5 +1,5 @@
 // The user's steps, one a line ("#" starts a comment), run between frames at 30 frames a second:
-//   press <path>          clicks the GameObject at <path> (UICamera.Notify(go, "OnClick", null))
+//   press <path>          clicks the GameObject at <path> (UICamera.Notify(go, "OnClick", null)), once it is there
 //   type <path> <word>    types <word> into the UIInput at <path>
 //   wait <n>              runs n frames
 //   print <path>          prints where the GameObject at <path> is, then the text of each active UILabel under it
@@ -113,9 +113,15 @@ public class Steps
         }
     }
 
+    // The object at path, waited for up to ten seconds of frames (a panel opens when the server has answered).
     private GameObject Find(string path)
     {
         GameObject go = GameObject.Find(path);
+        for (int i = 0; go == null && i < 300; i++)
+        {
+            Frames(1);
+            go = GameObject.Find(path);
+        }
         if (go == null)
         {
             Fail("nothing at " + path);

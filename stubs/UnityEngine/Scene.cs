@@ -24,9 +24,29 @@ namespace UnityEngine
             return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t);
         }
 
+        // The scripts the scene's root objects carry (added to a root object of the scene, not by wiring or a prefab).
+        private static readonly List<Component> rootScripts = new List<Component>();
+
+        internal static void AddedToRoot(Component c) { rootScripts.Add(c); }
+
+        // The scene's one root script of a type, which a field of that type points at as the scene links it; null where
+        // the scene's roots carry none or several.
+        private static Component RootScript(Type type)
+        {
+            rootScripts.RemoveAll(r => r.destroyed);
+            Component one = null;
+            foreach (Component r in rootScripts)
+            {
+                if (r.GetType() != type) continue;
+                if (one != null) return null;
+                one = r;
+            }
+            return one;
+        }
+
         // Fills each null serialized GameObject/Component field (not [HideInInspector]) with a new child object named
-        // after the field; arrays and lists of those get an empty one. Types being wired higher up stay null, and so do
-        // the fields a prefab's view leaves null.
+        // after the field, or with the scene's one root script of its type; arrays and lists of those get an empty one.
+        // Types being wired higher up stay null, and so do the fields a prefab's view leaves null.
         internal static void Wire(Component c, List<Type> wiring, ICollection<FieldInfo> keepNull = null)
         {
             Type type = c.GetType();
@@ -45,9 +65,13 @@ namespace UnityEngine
                         value = NewChild(c, f.Name);
                     else if (typeof(Component).IsAssignableFrom(ft))
                     {
-                        if (ft.IsAbstract || chain.Contains(ft)) continue;
-                        GameObject child = NewChild(c, f.Name);
-                        value = EngineLoop.AddComponent(child, ft, chain);
+                        value = RootScript(ft);
+                        if (value == c) value = null;
+                        if (value == null)
+                        {
+                            if (ft.IsAbstract || chain.Contains(ft)) continue;
+                            value = EngineLoop.AddComponent(NewChild(c, f.Name), ft, chain);
+                        }
                     }
                     else if (ft.IsArray && ft.GetArrayRank() == 1 && IsObjectType(ft.GetElementType()))
                         value = Array.CreateInstance(ft.GetElementType(), 0);
