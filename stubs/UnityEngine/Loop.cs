@@ -152,7 +152,7 @@ namespace UnityEngine
             Component c = NewComponent(type);
             c.m_GameObject = go;
             go.components.Add(c);
-            if (wiring == null && !go.isAsset && go.transform.parent == null) Scene.AddedToRoot(c);
+            if (wiring == null && !go.isAsset && !go.placeholder && go.transform.parent == null) Scene.AddedToRoot(c);
             Scene.Wire(c, wiring);
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null && !go.isAsset)

@@ -238,6 +238,7 @@ public class EngineTests : IDisposable
 		Panel fromClone = go.GetComponent<Panel>();
 		Assert.NotNull(fromClone);
 		Assert.NotNull(fromClone.probe);
+		Assert.Same(panel, fromClone.nested);	// the scene's one root Panel, as the scene links it
 		Assert.Null(new GameObject("plain").GetComponent<Panel>());
 	}
 
