@@ -1,5 +1,5 @@
 // Stand-in for Unity's engine (UnityEngine.dll): the device (Input, Screen, SystemInfo, network reachability,
-// Android's Java bridge). A device nobody holds: no key, button or touch unless a test or the start program sets one.
+// Android's Java bridge). A device nobody holds: no key, button or touch.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
@@ -36,50 +36,19 @@ namespace UnityEngine
         public TouchPhase phase { get; set; }
     }
 
+    // Nobody holds the device: no key, button or touch is ever down and the pointer rests at the origin.
     public static class Input
     {
-        private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-        private static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
-        private static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
-        private static Touch[] touches = new Touch[0];
+        public static Vector3 mousePosition { get { return Vector3.zero; } }
 
-        public static Vector3 mousePosition { get; set; }
+        public static bool GetKey(KeyCode key) { return false; }
+        public static bool GetKeyDown(KeyCode key) { return false; }
+        public static bool GetMouseButton(int button) { return false; }
+        public static bool GetMouseButtonDown(int button) { return false; }
+        public static bool GetMouseButtonUp(int button) { return false; }
 
-        /// <summary>Presses (true) or releases (false) a key; GetKeyDown sees it during the next frame.</summary>
-        public static void SetKey(KeyCode key, bool pressed)
-        {
-            if (pressed && held.Add(key)) down.Add(key);
-            if (!pressed && held.Remove(key)) up.Add(key);
-        }
-
-        /// <summary>Presses or releases mouse button 0, 1 or 2.</summary>
-        public static void SetMouseButton(int button, bool pressed) { SetKey(KeyCode.Mouse0 + button, pressed); }
-
-        /// <summary>The touches of the coming frames (none by default).</summary>
-        public static void SetTouches(params Touch[] current) { touches = current ?? new Touch[0]; }
-
-        public static bool GetKey(KeyCode key) { return held.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonDown(int button) { return down.Contains(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return up.Contains(KeyCode.Mouse0 + button); }
-
-        public static int touchCount { get { return touches.Length; } }
-        public static Touch GetTouch(int index) { return touches[index]; }
-
-        internal static void EndFrame()
-        {
-            down.Clear();
-            up.Clear();
-        }
-
-        internal static void Clear()
-        {
-            held.Clear();
-            EndFrame();
-            touches = new Touch[0];
-            mousePosition = Vector3.zero;
-        }
+        public static int touchCount { get { return 0; } }
+        public static Touch GetTouch(int index) { throw new ArgumentOutOfRangeException("index", "no touch on this device"); }
     }
 
     public static class Screen

@@ -109,7 +109,6 @@ namespace UnityEngine
             List<KeyValuePair<Object, float>> due = destroys.FindAll(delegate (KeyValuePair<Object, float> d) { return d.Value <= Time.time; });
             destroys.RemoveAll(delegate (KeyValuePair<Object, float> d) { return d.Value <= Time.time; });
             foreach (KeyValuePair<Object, float> d in due) DestroyNow(d.Key);
-            Input.EndFrame();
         }
 
         /// <summary>Destroys every object, forgets every timer, coroutine and loaded asset, and resets the clock.</summary>
@@ -125,7 +124,6 @@ namespace UnityEngine
             timers.Clear();
             destroys.Clear();
             Resources.ClearCache();
-            Input.Clear();
             Time.time = 0f;
             Time.deltaTime = 0f;
             Time.realtimeSinceStartup = 0f;
