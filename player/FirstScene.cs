@@ -21,12 +21,6 @@ public static class FirstScene
         GameObject sdk = Inactive("AF_Recieve");
         sdk.AddComponent<Recieve>();
 
-        // the map camera (Camera.main), showing the map (DisplayMap.entermap finds DisplayGround on it)
-        GameObject mapCamera = Inactive("Main Camera");
-        mapCamera.tag = "MainCamera";
-        mapCamera.AddComponent<Camera>();
-        mapCamera.AddComponent<DisplayGround>();
-
         // "UI Root": the UI's receiver with the panels it holds (LoginController, chat, game panel, ...)
         GameObject uiRoot = Inactive("UI Root");
         UIMsgReceive ui = uiRoot.AddComponent<UIMsgReceive>();
@@ -37,6 +31,13 @@ public static class FirstScene
         login.LittleMap = Use(login.LittleMap, ui.littleMap.gameObject);
         login.LittleMap.SetActive(false);
         ui._ChatMessage.gameObject.SetActive(false);
+
+        // the map camera (Camera.main), showing the map (DisplayMap.entermap finds DisplayGround on it); made after the UI
+        // root, so that the engine links its controllers' UIMsgReceive fields to the UI root's
+        GameObject mapCamera = Inactive("Main Camera");
+        mapCamera.tag = "MainCamera";
+        mapCamera.AddComponent<Camera>();
+        mapCamera.AddComponent<DisplayGround>();
 
         // the network events' receiver, handing them on to the UI and the game
         GameObject net = Inactive("BasicRecver");
@@ -84,9 +85,10 @@ public static class FirstScene
         return linked;
     }
 
-    // The scene holds one of each of its objects' scripts and of the game's panels and controllers those hold (the UI
-    // root's first; a type one script holds twice is not one): every field of the scene that names such a type links to
-    // that one, instead of the stand-in the engine made for it.
+    // The scene holds one of each of the game's panels and controllers its objects' scripts hold (the UI root's first; a
+    // type one script holds twice is not one): every field of the scene that names such a type links to that one, instead
+    // of the stand-in the engine made for it. (A field that names a script of a root object the engine links itself, when
+    // that object is made before the field's.)
     private static void LinkOnes(GameObject[] roots, UIMsgReceive ui)
     {
         List<Component> holders = new List<Component>(ui.GetComponents<Component>());
@@ -98,13 +100,6 @@ public static class FirstScene
             }
         }
         Dictionary<Type, Component> ones = new Dictionary<Type, Component>();
-        foreach (Component c in holders)
-        {
-            if (c.GetType().Assembly == typeof(UIMsgReceive).Assembly && !ones.ContainsKey(c.GetType()))
-            {
-                ones[c.GetType()] = c;
-            }
-        }
         foreach (Component holder in holders)
         {
             Dictionary<Type, Component> held = new Dictionary<Type, Component>();

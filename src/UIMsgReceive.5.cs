@@ -42,7 +42,7 @@ public partial class UIMsgReceive : MonoBehaviour
     #endregion
 
     #region 静态数据
-    public static UIMsgReceive instance;
+    public static UIMsgReceive instance { get { return Global.uiMsgReceive; } }
     public static int VIPTIME;                  // VIP 剩余秒数
     public static int Liveaddpoint;             // 待显示的活跃度增加值
     public static List<string> mLocalEmail = new List<string>();   // 本地邮件 "状态#时间#标题#内容..."
@@ -242,20 +242,11 @@ public partial class UIMsgReceive : MonoBehaviour
     #region 初始化
     private void Awake()
     {
-        instance = this;
         Global.uiMsgReceive = this;
         JiaZai.SetActive(false);
         FCM.SetActive(false);
         RegisterDeals();
         SoundInit();
-    }
-
-    private void OnDestroy()
-    {
-        if (instance == this)
-        {
-            instance = null;
-        }
     }
 
     private void RegisterDeals()
@@ -1045,8 +1036,8 @@ public partial class UIMsgReceive : MonoBehaviour
         fullShiledMgr.UpdateUI(new FullShieldUpdateMsg("角色信息", "属性", "UpdatePlayerShow", param));
     }
 
-    // 任务变化：{"id","name","desp","state",...}
-    private void InsertTask(object param)
+    /// <summary>任务变化：{"id","name","desp","state",...} 或其列表</summary>
+    public void InsertTask(object param)
     {
         _xmlDataParse.ApplyTask(param);
         ToUI(InterSource.MsgCode.TASKDATAUPDATE, null);

@@ -209,8 +209,7 @@ public class GameMsgReceive : MonoBehaviour
                 GotoTarget(msg.param);
                 break;
             case GE_C_DISPATCH_MSGNET.X_C_LIST_TASK:
-                Global.uiMsgReceive._xmlDataParse.ApplyTask(msg.param);
-                Global.uiMsgReceive.uiToui(new InterSource.Msgparam(InterSource.MsgCode.TASKDATAUPDATE, null));
+                Global.uiMsgReceive.InsertTask(msg.param);
                 break;
             case InterRecEvent.ITEM_TALK:
                 ItemTalk(msg.param);

@@ -75,7 +75,6 @@ public static class Global
             }
             return sGameReceive;
         }
-        set { sGameReceive = value; }
     }
     #endregion
 

@@ -7,12 +7,11 @@ namespace InterSource
         Click = 1,
     }
 
-    /// <summary>窗口方向，DOWN/NEGATIVE 打开窗口，UP 返回上层</summary>
+    /// <summary>窗口方向，DOWN/NEGATIVE 打开窗口</summary>
     public enum Direction
     {
         DOWN = 0,
         NEGATIVE = DOWN,
-        UP = 1,
     }
 
     /// <summary>窗口标志位（非0时全屏窗口关闭）</summary>

@@ -106,7 +106,7 @@ public enum WindowID
 /// <summary>界面按钮定义</summary>
 public static class UIDefine
 {
-    public const int BUTTON_TYPE_ITEM = 1282;   // 快捷栏物品
+    public const int BUTTON_TYPE_ITEM = 1027;   // 快捷栏物品
     public const int BUTTON_TYPE_SKILL = 1283;  // 快捷栏技能
     public const int BUTTON_3_NUMBER = 100;     // 背包格子数
 }

@@ -4,14 +4,14 @@ using System.IO.Compression;
 
 namespace InterMsg
 {
+    // The files are big-endian; the game names that order both ways.
     public enum Endian
     {
-        LITTLE_ENDIAN,
         BIG_ENDIAN,
         Big = BIG_ENDIAN,
     }
 
-    // A byte buffer read field by field (map .vdm and .vdd files), zlib-compressed blocks included.
+    // A byte buffer read field by field (map .vdm and .vdd files, big-endian), zlib-compressed blocks included.
     public class ByteArray
     {
         byte[] mData;
@@ -32,24 +32,26 @@ namespace InterMsg
             byte[] b = new byte[n];
             Array.Copy(mData, position, b, 0, n);
             position += n;
-            if (BitConverter.IsLittleEndian == (endian == Endian.BIG_ENDIAN))
+            return b;
+        }
+
+        // the next n bytes as a number in this machine's order
+        byte[] TakeNumber(int n)
+        {
+            byte[] b = Take(n);
+            if (BitConverter.IsLittleEndian)
                 Array.Reverse(b);
             return b;
         }
 
         public int readByte() { return (sbyte)Take(1)[0]; }
-        public short readShort() { return BitConverter.ToInt16(Take(2), 0); }
-        public int readUnsignedShort() { return BitConverter.ToUInt16(Take(2), 0); }
-        public int readInt() { return BitConverter.ToInt32(Take(4), 0); }
+        public short readShort() { return BitConverter.ToInt16(TakeNumber(2), 0); }
+        public int readUnsignedShort() { return BitConverter.ToUInt16(TakeNumber(2), 0); }
+        public int readInt() { return BitConverter.ToInt32(TakeNumber(4), 0); }
 
         public void readBytes(out ByteArray bytes, int count)
         {
-            if (position + count > mData.Length)
-                throw new EndOfStreamException("ByteArray: read past the end");
-            byte[] b = new byte[count];
-            Array.Copy(mData, position, b, 0, count);
-            position += count;
-            bytes = new ByteArray(b);
+            bytes = new ByteArray(Take(count));
         }
 
         // Inflates the whole buffer (zlib) in place and rewinds.

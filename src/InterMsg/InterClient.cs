@@ -31,7 +31,7 @@ namespace InterMsg
         public Dictionary<string, List<string>> mMiniMapConn = new Dictionary<string, List<string>>();
         public Dictionary<string, object> mEnable_Window = new Dictionary<string, object>();
         public InterGhost mVcoinShopNpc = new InterGhost();
-        public uint mVcoinShopNpcID;
+        public uint mVcoinShopNpcID { get { return mVcoinShopNpc.mID; } }
         public string mBlackBoardMsg = string.Empty;
         public int mChartMyRank;
         public int mWarState;
@@ -145,8 +145,8 @@ namespace InterMsg
             return null;
         }
 
-        // Sends one request; false when the connection is not open.
-        bool Send(string req, params object[] args)
+        // Sends one request; logged and dropped when the connection is not open.
+        void Send(string req, params object[] args)
         {
             StringBuilder sb = new StringBuilder();
             sb.Append("{\"req\":").Append(InterJson.Write(req)).Append(",\"args\":[");
@@ -159,18 +159,16 @@ namespace InterMsg
                 if (mStream == null)
                 {
                     UnityEngine.Debug.LogWarning("InterClient: not connected, " + req + " dropped");
-                    return false;
+                    return;
                 }
                 try
                 {
                     mStream.Write(bytes, 0, bytes.Length);
                     mStream.Flush();
-                    return true;
                 }
                 catch (IOException e)
                 {
                     UnityEngine.Debug.LogWarning("InterClient: " + req + " not sent: " + e.Message);
-                    return false;
                 }
             }
         }

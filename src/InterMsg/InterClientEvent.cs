@@ -67,24 +67,26 @@ namespace InterMsg
             Raise("PLAYER_GOTO_END", param);
         }
 
-        // Raises the event of that name; false when there is no such event.
-        public static bool Raise(string name, object param)
+        // Raises the event of that name; nothing when there is no such event.
+        public static void Raise(string name, object param)
         {
-            System.Reflection.FieldInfo f = typeof(InterClientEvent).GetField(name,
-                System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
-            if (f == null || f.FieldType != typeof(Action<object>))
-                return false;
-            Action<object> handlers = (Action<object>)f.GetValue(null);
+            System.Reflection.FieldInfo f = Event(name);
+            Action<object> handlers = f != null ? (Action<object>)f.GetValue(null) : null;
             if (handlers != null)
                 handlers(param);
-            return true;
         }
 
         public static bool Exists(string name)
         {
+            return Event(name) != null;
+        }
+
+        // the field behind the event of that name
+        static System.Reflection.FieldInfo Event(string name)
+        {
             System.Reflection.FieldInfo f = typeof(InterClientEvent).GetField(name,
                 System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
-            return f != null && f.FieldType == typeof(Action<object>);
+            return f != null && f.FieldType == typeof(Action<object>) ? f : null;
         }
     }
 }

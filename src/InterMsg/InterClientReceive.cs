@@ -245,13 +245,7 @@ namespace InterMsg
                     shop["srcid"] = goods.GetUInt32();
                 return shop;
             };
-            h["INTER_VCOIN_SHOP_LIST"] = d =>
-            {
-                InterGhost npc = InterJson.To<InterGhost>(d) ?? new InterGhost();
-                mVcoinShopNpc = npc;
-                mVcoinShopNpcID = npc.mID;
-                return npc;
-            };
+            h["INTER_VCOIN_SHOP_LIST"] = d => mVcoinShopNpc = InterJson.To<InterGhost>(d) ?? new InterGhost();
             h["INTER_CHART_INFO"] = d =>
             {
                 JsonElement v;

@@ -10,7 +10,7 @@ namespace InterMsg
     public partial class InterClient
     {
         static readonly string[] QualityColor = { "[ffffff]", "[00b1ff]", "[f100ff]", "[fffa00]", "[ff8400]", "[ff0000]" };
-        static readonly Dictionary<int, string> JobName = new Dictionary<int, string> { { 100, "道士" }, { 101, "法师" }, { 102, "战士" } };
+        static readonly Dictionary<int, string> JobName = new Dictionary<int, string> { { 100, "战士" }, { 101, "法师" }, { 102, "道士" } };
 
         // Extra share of the strengthen bonuses given by a whole-body strengthen level: 2% a level.
         public float GetCompleteUpgradePercent(int upgradeCount)

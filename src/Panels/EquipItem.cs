@@ -68,11 +68,7 @@ public class EquipItem : MonoBehaviour
 	public void SetQuality(int quality)
 	{
 		mEffectColor = EquipUtil.GetEffectColor(quality, mItem);
-		if (ItemEffect != null && ItemEffect.atlas == null && Global.uiMsgReceive != null)
-			ItemEffect.atlas = Global.uiMsgReceive.Res_ItemEffect;
-		EquipUtil.AddItemEffect(ItemEffect, mEffectColor, mItem);
-		if (ItemEffect != null && ItemEffect.gameObject.activeSelf != (mEffectColor.Length > 0))
-			ItemEffect.gameObject.SetActive(mEffectColor.Length > 0);
+		EquipUtil.ShowItemEffect(ItemEffect, mEffectColor, mItem);
 	}
 
 	/// <summary>此格的装备可以在tips里卸下</summary>
@@ -95,28 +91,12 @@ public class EquipItem : MonoBehaviour
 			return;
 		SetQuality(itemDef.mQuality);
 		mUrl = "data/i/" + ToolsID2String.tran(itemDef.mIconID) + ".png";
-		if (mIcon == null)
-			return;
-		mIcon.mainTexture = null;
-		mIcon.gameObject.SetActive(true);
-		if (mLoading != null)
-			mLoading.SetActive(true);
-		Global.netload.LoadData(mUrl, OnIconLoaded, mUrl);
+		EquipUtil.LoadIcon(mIcon, mLoading, mUrl, IsShownIcon);
 	}
 
-	void OnIconLoaded(object retValue, object param)
+	bool IsShownIcon(string url)
 	{
-		if (this == null || (string)param != mUrl)
-			return;
-		if (mLoading != null)
-			mLoading.SetActive(false);
-		byte[] bytes = retValue as byte[];
-		Texture2D texture = bytes != null ? Global.byte2texture(bytes) : null;
-		if (texture != null)
-		{
-			mIcon.mainTexture = texture;
-			mIcon.MakePixelPerfect();
-		}
+		return this != null && url == mUrl;
 	}
 
 	void Update()

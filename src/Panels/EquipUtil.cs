@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using InterMsg;
 
-// 物品格的公共逻辑：品质特效（紫装以上流光）、耐久叉号、神器等级标记、物品说明的异步获取
+// 物品格的公共逻辑：品质特效（紫装以上流光）、耐久叉号、神器等级标记、物品说明的异步获取、图标的加载
 public static class EquipUtil
 {
 	// 流光每帧时长与帧数（同 ItemTipPanel 的 mSpeed 与 mEffectID 0..3）
@@ -37,6 +37,44 @@ public static class EquipUtil
 		string spriteName = effectColor + frame;
 		if (effect.spriteName != spriteName)
 			effect.spriteName = spriteName;
+	}
+
+	/// <summary>物品格（EquipItem、RewardItem）自己的流光：有颜色时补上图集、显示并播放，没有时收起</summary>
+	public static void ShowItemEffect(UISprite effect, string effectColor, InterItem item)
+	{
+		if (effect != null && !string.IsNullOrEmpty(effectColor))
+		{
+			if (effect.atlas == null && Global.uiMsgReceive != null)
+				effect.atlas = Global.uiMsgReceive.Res_ItemEffect;
+			if (!effect.gameObject.activeSelf)
+				effect.gameObject.SetActive(true);
+		}
+		AddItemEffect(effect, effectColor, item);
+	}
+
+	/// <summary>在 icon 上加载图标 url，loading 显示到加载完；那时 isCurrent(url) 为假（格子已换了图标或已销毁）就不显示</summary>
+	public static void LoadIcon(UITexture icon, GameObject loading, string url, System.Predicate<string> isCurrent)
+	{
+		if (icon == null)
+			return;
+		icon.mainTexture = null;
+		icon.gameObject.SetActive(true);
+		if (loading != null)
+			loading.SetActive(true);
+		Global.netload.LoadData(url, delegate (object retValue, object param)
+		{
+			if (!isCurrent(url))
+				return;
+			if (loading != null)
+				loading.SetActive(false);
+			byte[] bytes = retValue as byte[];
+			Texture2D texture = bytes != null ? Global.byte2texture(bytes) : null;
+			if (texture != null)
+			{
+				icon.mainTexture = texture;
+				icon.MakePixelPerfect();
+			}
+		});
 	}
 
 	/// <summary>耐久上限低于装备本身上限时显示叉号</summary>

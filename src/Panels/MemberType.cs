@@ -19,21 +19,6 @@ public class MemberType
 		Zuijin = zuijin;
 		RebornLevel = rebornLevel;
 	}
-
-	public static int Compare(MemberType x, MemberType y, MemberComparerUp.ComparerType type)
-	{
-		switch (type)
-		{
-			case MemberComparerUp.ComparerType.Level:
-				return x.Level.CompareTo(y.Level);
-			case MemberComparerUp.ComparerType.Gongxian:
-				return x.Gongxian.CompareTo(y.Gongxian);
-			case MemberComparerUp.ComparerType.Zhiwei:
-				return x.Zhiwei.CompareTo(y.Zhiwei);
-			default:
-				return x.Name.CompareTo(y.Name);
-		}
-	}
 }
 
 // 成员升序
@@ -52,30 +37,31 @@ public class MemberComparerUp : IComparer<MemberType>
 		this.type = type;
 	}
 
-	public int Compare(MemberType x, MemberType y)
+	public virtual int Compare(MemberType x, MemberType y)
 	{
-		return MemberType.Compare(x, y, type);
+		switch (type)
+		{
+			case ComparerType.Level:
+				return x.Level.CompareTo(y.Level);
+			case ComparerType.Gongxian:
+				return x.Gongxian.CompareTo(y.Gongxian);
+			case ComparerType.Zhiwei:
+				return x.Zhiwei.CompareTo(y.Zhiwei);
+			default:
+				return x.Name.CompareTo(y.Name);
+		}
 	}
 }
 
-// 成员降序
-public class MemberComparerDown : IComparer<MemberType>
+// 成员降序：升序的比较，两边对调（ComparerType 同 MemberComparerUp.ComparerType）
+public class MemberComparerDown : MemberComparerUp
 {
-	public enum ComparerType
+	public MemberComparerDown(ComparerType type) : base(type)
 	{
-		Name = 0,
-		Level,
-		Gongxian,
-		Zhiwei,
-	}
-	private ComparerType type;
-	public MemberComparerDown(ComparerType type)
-	{
-		this.type = type;
 	}
 
-	public int Compare(MemberType x, MemberType y)
+	public override int Compare(MemberType x, MemberType y)
 	{
-		return MemberType.Compare(y, x, (MemberComparerUp.ComparerType)type);
+		return base.Compare(y, x);
 	}
 }

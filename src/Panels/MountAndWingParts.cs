@@ -14,16 +14,9 @@ public class AttributeLabels : MonoBehaviour
 	public UILabel max_adefend;
 }
 
-// 升级后增加的属性
-public class AttributeUpLabels : MonoBehaviour
+// 升级后增加的属性（同样的一组标签）
+public class AttributeUpLabels : AttributeLabels
 {
-	public UILabel life;
-	public UILabel min_attack;
-	public UILabel max_attack;
-	public UILabel min_mdefend;
-	public UILabel max_mdefend;
-	public UILabel min_adefend;
-	public UILabel max_adefend;
 }
 
 // 提升 / 一键提升 / 升阶 按钮

@@ -15,11 +15,4 @@ public class NewToast : MonoBehaviour
 		XmlDataParse xml = Global.uiMsgReceive._xmlDataParse;
 		toastID = xml != null ? xml.mCurNpcID : 0;
 	}
-
-	// 关闭
-	public void Close_Click()
-	{
-		Global.OpenCloseSound();
-		Global.uiMsgReceive.PanelOut(true, false);
-	}
 }

@@ -52,26 +52,17 @@ public class RechargeRow : MonoBehaviour
 	public GameObject mGot;				// 已领取
 	public UIDragScrollView dragView;
 
-	private string mGetParam = string.Empty;
-
 	public void Init(string info, UIScrollView view)
 	{
 		dragView.scrollView = view;
 		string[] parts = info.Split('_');
 		mDesc.text = parts[0];
 		string state = parts.Length > 2 ? parts[parts.Length - 2] : "0";
-		mGetParam = parts.Length > 2 ? parts[parts.Length - 1] : string.Empty;
 		for (int i = 1; i < parts.Length - 2; i++)
 			RechargeReward.Add(mItemPrefab, mItemGrid, parts[i]);
 		mItemGrid.Reposition();
 		mGetButton.SetActive(state == "1");
 		mGot.SetActive(state == "2");
-	}
-
-	public void OnGetClick()
-	{
-		Global.OpenCloseSound();
-		Global.mInterClient.IconTalk("czhd", string.Empty, mGetParam);
 	}
 }
 

@@ -118,38 +118,18 @@ public class RewardItem : MonoBehaviour
 	void SetEffect(string effectColor)
 	{
 		mEffectColor = effectColor;
-		if (ItemEffect != null && ItemEffect.atlas == null && Global.uiMsgReceive != null)
-			ItemEffect.atlas = Global.uiMsgReceive.Res_ItemEffect;
-		EquipUtil.AddItemEffect(ItemEffect, mEffectColor, null);
-		if (ItemEffect != null && ItemEffect.gameObject.activeSelf != (mEffectColor.Length > 0))
-			ItemEffect.gameObject.SetActive(mEffectColor.Length > 0);
+		EquipUtil.ShowItemEffect(ItemEffect, mEffectColor, null);
 	}
 
 	void LoadIcon(string url)
 	{
 		mUrl = url;
-		if (mTexture == null)
-			return;
-		mTexture.mainTexture = null;
-		mTexture.gameObject.SetActive(true);
-		if (mLoading != null)
-			mLoading.SetActive(true);
-		Global.netload.LoadData(url, OnIconLoaded, url);
+		EquipUtil.LoadIcon(mTexture, mLoading, url, IsShownIcon);
 	}
 
-	void OnIconLoaded(object retValue, object param)
+	bool IsShownIcon(string url)
 	{
-		if (this == null || (string)param != mUrl)
-			return;
-		if (mLoading != null)
-			mLoading.SetActive(false);
-		byte[] bytes = retValue as byte[];
-		Texture2D texture = bytes != null ? Global.byte2texture(bytes) : null;
-		if (texture != null && mTexture != null)
-		{
-			mTexture.mainTexture = texture;
-			mTexture.MakePixelPerfect();
-		}
+		return this != null && url == mUrl;
 	}
 
 	void Update()

@@ -12,6 +12,8 @@ public static class DisplayEffectFactory
 		switch (hasOwner ? e.skill_type : -1)
 		{
 		case -1:	// 施法者不在视野里：只在目标（或目标格子）上放
+		case 405:	// 怒雷天噬
+		case 411:	// 镇狱狂雷
 			DisplayEffectTarget target = new DisplayEffectTarget();
 			target.Display_EffectTarget(e);
 			effect = target;
@@ -51,12 +53,6 @@ public static class DisplayEffectFactory
 			DisplayEffectOwnerPosition position = new DisplayEffectOwnerPosition();
 			position.Display_EffectOwnerPosition(e);
 			effect = position;
-			break;
-		case 405:	// 怒雷天噬
-		case 411:	// 镇狱狂雷
-			DisplayEffectTarget thunder = new DisplayEffectTarget();
-			thunder.Display_EffectTarget(e);
-			effect = thunder;
 			break;
 		case 410:	// 黑狱激光
 		case 501:	// 小圣疗术

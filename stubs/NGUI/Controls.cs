@@ -145,7 +145,6 @@ public class UIPopupList : MonoBehaviour
 	public int fontSize = 16;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
-	private readonly List<object> mData = new List<object>();
 	private UnityEngine.Object mFont;
 	private string mSelected;
 
@@ -169,13 +168,11 @@ public class UIPopupList : MonoBehaviour
 	public void AddItem(string text, object data)
 	{
 		items.Add(text);
-		mData.Add(data);
 	}
 
 	public void Clear()
 	{
 		items.Clear();
-		mData.Clear();
 	}
 }
 

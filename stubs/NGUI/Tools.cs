@@ -105,7 +105,6 @@ public class BetterList<T>
 	public T this[int i]
 	{
 		get { return mList[i]; }
-		set { mList[i] = value; }
 	}
 
 	public void Add(T item) { mList.Add(item); }

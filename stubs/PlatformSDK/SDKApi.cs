@@ -20,9 +20,6 @@ public static class SDKApi
     public static bool NotifyEnabled;
     public static readonly List<SDKNotification> Notifications = new List<SDKNotification>();
 
-    // What the game handed the SDK (toasts, the chosen server, a created role, gift codes, ...): method and arguments.
-    public static readonly List<string> Received = new List<string>();
-
     public static string getVersion()
     {
         return Setting("version");
@@ -94,7 +91,8 @@ public static class SDKApi
             case "A_OnChoosedServer":
             case "A_OnRoleCreate":
             case "A_ExchangeGiftCode":
-                Received.Add(method + " " + string.Join(" ", args));
+                // what the game hands the SDK (toasts, the chosen server, a created role, gift codes, ...) is printed
+                Debug.Log("SDK " + method + " " + string.Join(" ", args));
                 return null;
             default:
                 throw new InvalidOperationException("SDK library has no method " + method);

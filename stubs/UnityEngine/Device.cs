@@ -9,31 +9,23 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
         Tab = 9,
-        Return = 13,
-        Escape = 27,
         Space = 32,
         Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
         A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-        Mouse0 = 323, Mouse1, Mouse2
+        F9 = 290
     }
 
     public enum TouchPhase
     {
-        Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Began = 0,
+        Ended = 3
     }
 
     public struct Touch
     {
-        public Vector2 position { get; set; }
-        public TouchPhase phase { get; set; }
+        public Vector2 position { get; }
+        public TouchPhase phase { get; }
     }
 
     // Nobody holds the device: no key, button or touch is ever down and the pointer rests at the origin.
@@ -72,9 +64,8 @@ namespace UnityEngine
 
     public enum NetworkReachability
     {
-        NotReachable,
-        ReachableViaCarrierDataNetwork,
-        ReachableViaLocalAreaNetwork
+        NotReachable = 0,
+        ReachableViaLocalAreaNetwork = 2
     }
 
     // No Java VM here: as on a desktop player, every call into Android's classes fails.
@@ -83,12 +74,10 @@ namespace UnityEngine
         // The Java classes this device has: a platform library's stand-in registers its static methods here.
         public static readonly Dictionary<string, Func<string, object[], object>> Classes = new Dictionary<string, Func<string, object[], object>>();
 
-        private readonly string m_ClassName;
         private readonly Func<string, object[], object> m_Class;
 
         public AndroidJavaClass(string className)
         {
-            m_ClassName = className;
             if (!Classes.TryGetValue(className, out m_Class))
                 throw new Exception("JNI: class " + className + " not found on this device");
         }

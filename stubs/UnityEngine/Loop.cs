@@ -17,7 +17,7 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static int frameCount { get; internal set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedDeltaTime { get; } = 0.02f;
         public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = Math.Max(0f, value); } }
     }
 
@@ -32,15 +32,11 @@ namespace UnityEngine
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
     // Operations here finish at once.
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get { return true; } }
-    }
+    public class AsyncOperation : YieldInstruction { }
 
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator routine;
         internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
@@ -94,10 +90,11 @@ namespace UnityEngine
                 if (t.repeat < 0f) timers.Remove(t);
                 else t.at += Math.Max(t.repeat, 1E-05f);
                 if (t.owner.destroyed) { timers.Remove(t); continue; }
-                if (Method(t.owner.GetType(), t.name, 0) == null)
+                MethodInfo m = Method(t.owner.GetType(), t.name, 0);
+                if (m == null)
                     Debug.LogError("Trying to Invoke method: " + t.owner.GetType().Name + "." + t.name + " couldn't be called.");
                 else
-                    CallByName(t.owner, t.name, null, false);
+                    Call(t.owner, m, null);
             }
 
             foreach (Coroutine co in coroutines.ToArray())
@@ -208,7 +205,7 @@ namespace UnityEngine
                     else
                     {
                         UpdateLive(mb);
-                        StopCoroutines(mb, null, null, null);
+                        StopCoroutines(mb, null);
                     }
                 }
             }
@@ -248,7 +245,7 @@ namespace UnityEngine
                 MonoBehaviour mb = c as MonoBehaviour;
                 if (mb == null) continue;
                 if (mb.live) { mb.live = false; Lifecycle(mb, "OnDisable"); }
-                StopCoroutines(mb, null, null, null);
+                StopCoroutines(mb, null);
                 CancelInvoke(mb, null);
             }
             foreach (Component c in comps)
@@ -332,9 +329,9 @@ namespace UnityEngine
             return true;
         }
 
-        internal static object CallByName(MonoBehaviour target, string name, object value, bool allowArgument)
+        internal static object CallByName(MonoBehaviour target, string name, object value)
         {
-            if (allowArgument && value != null)
+            if (value != null)
             {
                 MethodInfo one = Method(target.GetType(), name, 1);
                 if (one != null) return Call(target, one, new object[] { value });
@@ -370,21 +367,19 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+            Coroutine co = new Coroutine { owner = owner, methodName = methodName };
             co.stack.Push(routine);
             coroutines.Add(co);
             Step(co);
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine, string methodName, Coroutine which)
+        internal static void StopCoroutines(MonoBehaviour owner, string methodName)
         {
             foreach (Coroutine co in coroutines.ToArray())
             {
                 if (!ReferenceEquals(co.owner, owner)) continue;
-                if (routine != null && co.routine != routine) continue;
                 if (methodName != null && co.methodName != methodName) continue;
-                if (which != null && co != which) continue;
                 co.done = true;
                 RemoveRef(coroutines, co);
             }

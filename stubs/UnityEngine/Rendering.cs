@@ -6,18 +6,13 @@ namespace UnityEngine
 {
     public enum TextureFormat
     {
-        Alpha8 = 1,
-        ARGB4444 = 2,
-        RGB24 = 3,
         RGBA32 = 4,
         ARGB32 = 5
     }
 
     public enum FilterMode
     {
-        Point,
-        Bilinear,
-        Trilinear
+        Bilinear = 1
     }
 
     public enum TextureWrapMode
@@ -31,8 +26,8 @@ namespace UnityEngine
         protected int m_Width;
         protected int m_Height;
 
-        public virtual int width { get { return m_Width; } set { m_Width = value; } }
-        public virtual int height { get { return m_Height; } set { m_Height = value; } }
+        public int width { get { return m_Width; } }
+        public int height { get { return m_Height; } }
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; }
     }
@@ -45,10 +40,7 @@ namespace UnityEngine
         {
             m_Width = width;
             m_Height = height;
-            this.format = format;
         }
-
-        public TextureFormat format { get; private set; }
 
         // Reads the size from a PNG or JPEG header; anything else leaves Unity's 8x8 "bad image" size and answers false.
         public bool LoadImage(byte[] data)
@@ -117,18 +109,9 @@ namespace UnityEngine
 
         public Material(Shader shader) { this.shader = shader; }
 
-        public Material(Material source)
-        {
-            shader = source.shader;
-            m_RenderQueue = source.m_RenderQueue;
-            properties = new Dictionary<string, object>(source.properties);
-            name = source.name;
-        }
-
         public Shader shader { get; set; }
         public int renderQueue { get { return m_RenderQueue < 0 ? 2000 : m_RenderQueue; } set { m_RenderQueue = value; } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public Color color { get { object c; return properties.TryGetValue("_Color", out c) ? (Color)c : Color.white; } set { properties["_Color"] = value; } }
 
         public void SetColor(string propertyName, Color color) { properties[propertyName] = color; }
         public void SetTexture(string propertyName, Texture texture) { properties[propertyName] = texture; }
@@ -137,28 +120,11 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        private Material m_SharedMaterial;
-        private bool m_Instanced;
-
-        public bool enabled { get; set; } = true;
         public string sortingLayerName { get; set; } = "Default";
 
-        public Material sharedMaterial { get { return m_SharedMaterial; } set { m_SharedMaterial = value; m_Instanced = false; } }
-
-        // As in Unity, reading .material gives this renderer its own copy of the shared one.
-        public Material material
-        {
-            get
-            {
-                if (!m_Instanced && m_SharedMaterial != null)
-                {
-                    m_SharedMaterial = new Material(m_SharedMaterial);
-                    m_Instanced = true;
-                }
-                return m_SharedMaterial;
-            }
-            set { m_SharedMaterial = value; m_Instanced = true; }
-        }
+        // Only .material is ever set here, so it is the shared one too.
+        public Material material { get; set; }
+        public Material sharedMaterial { get { return material; } }
     }
 
     public class MeshRenderer : Renderer { }

@@ -14,19 +14,16 @@ namespace UnityEngine
     {
         private readonly byte[] m_Bytes;
 
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text ?? ""); }
         internal TextAsset(string name, byte[] bytes) { this.name = name; m_Bytes = bytes; }
 
         public byte[] bytes { get { return m_Bytes; } }
+        public string text { get { return Decode(m_Bytes); } }
 
-        public string text
+        // UTF-8 text, a byte-order mark skipped (WWW.text reads its bytes the same way).
+        internal static string Decode(byte[] b)
         {
-            get
-            {
-                int skip = m_Bytes.Length >= 3 && m_Bytes[0] == 0xEF && m_Bytes[1] == 0xBB && m_Bytes[2] == 0xBF ? 3 : 0;
-                return Encoding.UTF8.GetString(m_Bytes, skip, m_Bytes.Length - skip);
-            }
+            int skip = b.Length >= 3 && b[0] == 0xEF && b[1] == 0xBB && b[2] == 0xBF ? 3 : 0;
+            return Encoding.UTF8.GetString(b, skip, b.Length - skip);
         }
 
         public override string ToString() { return text; }
@@ -162,10 +159,6 @@ namespace UnityEngine
 
         public Object mainAsset { get { return Resources.Placeholder(name); } }
 
-        public Object Load(string name) { return Resources.Placeholder(name); }
-
-        public Object Load(string name, Type type) { return Resources.Load(name, type); }
-
         public void Unload(bool unloadAllLoadedObjects) { destroyed = true; }
     }
 
@@ -247,12 +240,12 @@ namespace UnityEngine
             set { s_StreamingAssetsPath = value; }
         }
 
-        public static string productName { get; set; } = "Game";
+        public static string productName { get; } = "Game";
         public static bool isPlaying { get { return true; } }
         public static int targetFrameRate { get; set; } = -1;
 
-        /// <summary>The stand-in device is on a local network; settable to test the offline paths.</summary>
-        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+        /// <summary>The stand-in device is on a local network.</summary>
+        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
         // No browser on this device: the request is written to the console.
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }

@@ -27,7 +27,7 @@ namespace UnityEngine
         // The scripts the scene's root objects carry (added to a root object of the scene, not by wiring or a prefab).
         private static readonly List<Component> rootScripts = new List<Component>();
 
-        internal static void AddedToRoot(Component c) { rootScripts.Add(c); }
+        internal static void AddedToRoot(Component c) { if (c.GetType().Assembly != Engine) rootScripts.Add(c); }
 
         // The scene's one root script of a type, which a field of that type points at as the scene links it; null where
         // the scene's roots carry none or several.
@@ -66,7 +66,7 @@ namespace UnityEngine
                     else if (typeof(Component).IsAssignableFrom(ft))
                     {
                         value = RootScript(ft);
-                        if (value == c) value = null;
+                        if (ReferenceEquals(value, c)) value = null;
                         if (value == null)
                         {
                             if (ft.IsAbstract || chain.Contains(ft)) continue;

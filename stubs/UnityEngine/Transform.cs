@@ -138,11 +138,9 @@ namespace UnityEngine
             if (xAngle == 0f && yAngle == 0f)
             {
                 // Spinning about z alone (the 2D case) keeps readable angles.
-                m_EulerHint = new Vector3(hint.x, hint.y, Wrap(hint.z + zAngle));
+                m_EulerHint = new Vector3(hint.x, hint.y, Quaternion.Wrap(hint.z + zAngle));
                 m_HasHint = hint.x == 0f && hint.y == 0f;
             }
         }
-
-        private static float Wrap(float a) { a %= 360f; return a < 0f ? a + 360f : a; }
     }
 }

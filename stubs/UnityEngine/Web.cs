@@ -9,7 +9,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public class WWW : IDisposable
+    public class WWW
     {
         private static readonly HttpClient client = new HttpClient();
 
@@ -21,7 +21,6 @@ namespace UnityEngine
 
         public WWW(string url) : this(url, (byte[])null, null) { }
         public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
 
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
@@ -90,15 +89,7 @@ namespace UnityEngine
         public string error { get { return m_Done ? m_Error : null; } }
         public byte[] bytes { get { return m_Done && m_Bytes != null ? m_Bytes : new byte[0]; } }
 
-        public string text
-        {
-            get
-            {
-                byte[] b = bytes;
-                int skip = b.Length >= 3 && b[0] == 0xEF && b[1] == 0xBB && b[2] == 0xBF ? 3 : 0;
-                return Encoding.UTF8.GetString(b, skip, b.Length - skip);
-            }
-        }
+        public string text { get { return TextAsset.Decode(bytes); } }
 
         public Texture2D texture
         {
@@ -110,7 +101,7 @@ namespace UnityEngine
             }
         }
 
-        // The bundle's prefabs are missing art: asked for by name, they answer blank placeholders.
+        // The bundle's prefabs are missing art: its main asset is a blank placeholder.
         public AssetBundle assetBundle
         {
             get
@@ -120,8 +111,6 @@ namespace UnityEngine
                 return m_Bundle;
             }
         }
-
-        public void Dispose() { m_Bytes = null; }
     }
 
     public class WWWForm
@@ -129,7 +118,6 @@ namespace UnityEngine
         private readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 
         public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 
         public Dictionary<string, string> headers
         {

@@ -9,7 +9,7 @@ public class iTween : MonoBehaviour
 {
     public enum EaseType { linear, easeInCubic, easeOutCubic, easeInOutExpo, easeOutBack, easeInOutBack }
 
-    public enum LoopType { none, loop, pingPong }
+    public enum LoopType { none, pingPong }
 
     private string kind;
     private Dictionary<string, object> args;
@@ -126,17 +126,11 @@ public class iTween : MonoBehaviour
         }
         else
         {
+            // pingPong: back the other way
             elapsed = 0f;
-            if (loop == LoopType.pingPong)
-            {
-                Vector3 turn = from;
-                from = to;
-                to = turn;
-            }
-            else
-            {
-                Apply(from);
-            }
+            Vector3 turn = from;
+            from = to;
+            to = turn;
         }
         if (args.ContainsKey("oncomplete"))
         {
