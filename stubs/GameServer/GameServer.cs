@@ -1,6 +1,9 @@
 // Stand-in for the game's server (not rebuilt): answers the client on 127.0.0.1 from a script file.
 // TCP: one JSON object a line. Each connection gets the script's "onConnect" messages; each request
-// {"req":..,"args":..} is printed and answered with the messages listed under "on"[req].
+// {"req":..,"args":..} is printed and answered with the messages listed under the most specific key of "on" that it
+// matches: "req", or "req a b" for a request whose leading arguments are a and b (a string's value, else its JSON text).
+// A message may carry "after": seconds (sent that much later) or be {"close": seconds} (the connection is closed and
+// the server takes no connection for that long, as a server that goes away).
 // HTTP: paths of the script's "http" map (a key "path?name=value" also needs that query/form field),
 // else static files from the data folder, else 404.
 using System;
@@ -12,6 +15,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 using System.Threading;
 using System.Web;
 
@@ -24,30 +28,32 @@ public class GameServer
     TcpListener tcp;
     HttpListener http;
     readonly List<TcpClient> clients = new List<TcpClient>();
+    bool stopped;
 
     public int Port { get; private set; }
     public int HttpPort { get; private set; }
 
     public static int Main(string[] args)
     {
-        string scriptFile = null, dataDir = null;
+        List<string> scripts = new List<string>();
+        string dataDir = null;
         int port = 7100, httpPort = 7180;
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
             switch (args[i])
             {
-                case "--script": scriptFile = args[i + 1]; break;
+                case "--script": scripts.Add(File.ReadAllText(args[i + 1])); break;
                 case "--port": port = int.Parse(args[i + 1]); break;
                 case "--http": httpPort = int.Parse(args[i + 1]); break;
                 case "--data": dataDir = args[i + 1]; break;
             }
         }
-        if (scriptFile == null)
+        if (scripts.Count == 0)
         {
-            Console.Error.WriteLine("usage: GameServer --script <file> [--port 7100] [--http 7180] [--data <folder>]");
+            Console.Error.WriteLine("usage: GameServer --script <file> [--script <file> ...] [--port 7100] [--http 7180] [--data <folder>]");
             return 1;
         }
-        GameServer server = Start(File.ReadAllText(scriptFile), port, httpPort, dataDir);
+        GameServer server = Start(Merge(scripts.ToArray()), port, httpPort, dataDir);
         Console.WriteLine("game server on 127.0.0.1:" + server.Port + ", http on 127.0.0.1:" + server.HttpPort);
         Thread.Sleep(Timeout.Infinite);
         return 0;
@@ -71,8 +77,32 @@ public class GameServer
         return server;
     }
 
+    // One script of several: a later script's "onConnect" and its entries of "on" and "http" replace the earlier ones'.
+    public static string Merge(params string[] scripts)
+    {
+        JsonObject merged = new JsonObject();
+        foreach (string text in scripts)
+        {
+            JsonObject one = JsonNode.Parse(text, null, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }).AsObject();
+            foreach (KeyValuePair<string, JsonNode> part in one.ToList())
+            {
+                one.Remove(part.Key);
+                if (part.Value is JsonObject map && merged[part.Key] is JsonObject into)
+                    foreach (KeyValuePair<string, JsonNode> entry in map.ToList())
+                    {
+                        map.Remove(entry.Key);
+                        into[entry.Key] = entry.Value;
+                    }
+                else
+                    merged[part.Key] = part.Value;
+            }
+        }
+        return merged.ToJsonString();
+    }
+
     public void Stop()
     {
+        stopped = true;
         tcp.Stop();
         http.Close();
         lock (clients)
@@ -115,7 +145,7 @@ public class GameServer
             NetworkStream stream = client.GetStream();
             StreamWriter writer = new StreamWriter(stream, new UTF8Encoding(false)) { NewLine = "\n", AutoFlush = true };
             StreamReader reader = new StreamReader(stream, Encoding.UTF8);
-            Send(writer, Member(script, "onConnect"));
+            Send(client, writer, Member(script, "onConnect"));
             string line;
             while ((line = reader.ReadLine()) != null)
             {
@@ -139,8 +169,8 @@ public class GameServer
                     continue;
                 }
                 Console.WriteLine("request " + req.Value.GetString() + " " + (args.HasValue ? JsonSerializer.Serialize(args.Value, Compact) : "[]"));
-                JsonElement? on = Member(script, "on");
-                Send(writer, on.HasValue ? Member(on.Value, req.Value.GetString()) : null);
+                if (!Send(client, writer, Answer(req.Value.GetString(), args)))
+                    break;
             }
         }
         catch (Exception e) when (e is IOException || e is ObjectDisposedException || e is SocketException) { }
@@ -155,13 +185,81 @@ public class GameServer
         return obj.ValueKind == JsonValueKind.Object && obj.TryGetProperty(name, out JsonElement value) ? value : null;
     }
 
-    // Each message of the list, compact, one a line.
-    static void Send(StreamWriter writer, JsonElement? messages)
+    // The answer under the key of "on" that names the request and the most of its leading arguments.
+    JsonElement? Answer(string req, JsonElement? args)
+    {
+        JsonElement? on = Member(script, "on");
+        if (!on.HasValue)
+            return null;
+        string[] given = args?.ValueKind == JsonValueKind.Array
+            ? args.Value.EnumerateArray().Select(a => a.ValueKind == JsonValueKind.String ? a.GetString() : a.GetRawText()).ToArray()
+            : new string[0];
+        JsonElement? best = null;
+        int bestLength = 0;
+        foreach (JsonProperty entry in on.Value.EnumerateObject())
+        {
+            string[] words = entry.Name.Split(' ');
+            if (words[0] != req || words.Length <= bestLength || words.Length - 1 > given.Length)
+                continue;
+            if (Enumerable.Range(1, words.Length - 1).All(i => words[i] == given[i - 1]))
+            {
+                best = entry.Value;
+                bestLength = words.Length;
+            }
+        }
+        return best;
+    }
+
+    // Each message of the list, compact, one a line ("after" ones later); false once a "close" has closed the connection.
+    bool Send(TcpClient client, StreamWriter writer, JsonElement? messages)
     {
         if (messages?.ValueKind != JsonValueKind.Array)
-            return;
+            return true;
         foreach (JsonElement message in messages.Value.EnumerateArray())
-            writer.WriteLine(JsonSerializer.Serialize(message, Compact));
+        {
+            JsonElement? close = Member(message, "close");
+            if (close.HasValue)
+            {
+                GoAway(client, close.Value.GetDouble());
+                return false;
+            }
+            JsonElement? after = Member(message, "after");
+            if (!after.HasValue)
+            {
+                lock (writer)
+                    writer.WriteLine(JsonSerializer.Serialize(message, Compact));
+                continue;
+            }
+            string line = JsonSerializer.Serialize(new JsonObject { ["event"] = JsonNode.Parse(message.GetProperty("event").GetRawText()), ["data"] = JsonNode.Parse(Member(message, "data")?.GetRawText() ?? "null") }, Compact);
+            System.Threading.Tasks.Task.Delay(TimeSpan.FromSeconds(after.Value.GetDouble())).ContinueWith(t =>
+            {
+                try
+                {
+                    lock (writer)
+                        writer.WriteLine(line);
+                }
+                catch (Exception e) when (e is IOException || e is ObjectDisposedException) { }
+            });
+        }
+        return true;
+    }
+
+    // Closes the connection and takes no new one for the given seconds.
+    void GoAway(TcpClient client, double seconds)
+    {
+        Console.WriteLine("closing the connection; no connections for " + seconds + " s");
+        if (seconds > 0)
+            tcp.Stop();
+        client.Close();
+        if (seconds <= 0)
+            return;
+        System.Threading.Tasks.Task.Delay(TimeSpan.FromSeconds(seconds)).ContinueWith(t =>
+        {
+            if (stopped)
+                return;
+            tcp.Start();
+            System.Threading.Tasks.Task.Run(AcceptClients);
+        });
     }
 
     async System.Threading.Tasks.Task AcceptHttp()

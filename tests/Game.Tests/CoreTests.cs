@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Runtime.Loader;
 using System.Text;
 using System.Text.Json;
 using System.Threading;
@@ -132,19 +131,6 @@ public class CoreTests : IDisposable
 		finally
 		{
 			server.Stop();
-		}
-	}
-
-	// A fresh start of the program: its own copy of the game's and the stand-ins' assemblies, so their statics
-	// (config, Global, Initializer, Resources.DataPath) start anew.
-	private class FreshStart : AssemblyLoadContext
-	{
-		public FreshStart() : base(true) { }
-
-		protected override Assembly Load(AssemblyName name)
-		{
-			string path = Path.Combine(AppContext.BaseDirectory, name.Name + ".dll");
-			return File.Exists(path) ? LoadFromAssemblyPath(path) : null;
 		}
 	}
 
