@@ -74,6 +74,7 @@ namespace UnityEngine
 
         public static Object Load(string path, Type systemTypeInstance)
         {
+            if (Path.IsPathRooted(path)) return null;   // only paths inside the Resources folders load, as in Unity
             Type type = systemTypeInstance ?? typeof(Object);
             if (type.IsAssignableFrom(typeof(TextAsset)))
             {

@@ -47,6 +47,7 @@ public class PanelTests : IDisposable
         Assert.False(mgr.closeButton.activeSelf || mgr.mainList.activeSelf);
 
         mgr.Show(new FullShieldWindowMsg("锻造"));
+        Loaded(mgr);
         Assert.True(mgr.isOpen("锻造"));
         Assert.Equal("装备强化", mgr.curWindow.curSubMenu);      // first page when none is named
         Assert.Equal("装备强化", mgr.menuBar.mTitle.text);
@@ -58,7 +59,7 @@ public class PanelTests : IDisposable
 
         UICamera.Notify(mgr.subList.transform.Find("宝石镶嵌").gameObject, "OnClick", null);
         Assert.Equal("宝石镶嵌", mgr.curWindow.curSubMenu);
-        EngineLoop.RunFrame();
+        Loaded(mgr);
         Assert.True(panel == null);
         Receiver page = mgr.curWindow.panel.AddComponent<Receiver>();
         mgr.UpdateUI(new FullShieldUpdateMsg("锻造", "装备强化", "Done", 1));
@@ -67,6 +68,7 @@ public class PanelTests : IDisposable
         Assert.Equal(new object[] { 2, 3 }, page.got.ToArray());
 
         mgr.Show(new FullShieldWindowMsg("角色", "成就"));           // the page's script is put on its panel
+        Loaded(mgr);
         Assert.NotNull(mgr.curWindow.panel.GetComponent<AchieveSystem>());
         mgr.Show(new FullShieldWindowMsg("no such menu"));
         Assert.True(mgr.isOpen("角色"));
@@ -81,6 +83,12 @@ public class PanelTests : IDisposable
         UICamera.Notify(mgr.closeButton, "OnClick", null);
         Assert.False(mgr.FullshieldShowing());
         Assert.False(mgr.closeButton.activeSelf || mgr.subList.activeSelf || mgr.shield.gameObject.activeSelf);
+    }
+
+    // The window's bundle loads over frames.
+    static void Loaded(AfWindowMgr mgr)
+    {
+        for (int i = 0; i < 100 && mgr.curWindow.panel == null; i++) EngineLoop.RunFrame();
     }
 
     [Fact]
