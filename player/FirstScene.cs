@@ -31,6 +31,8 @@ public static class FirstScene
         login.LittleMap = Use(login.LittleMap, ui.littleMap.gameObject);
         login.LittleMap.SetActive(false);
         ui._ChatMessage.gameObject.SetActive(false);
+        // the UI's camera: the UICamera's object carries it (UICamera.mainCamera)
+        ui._Camera = Use(ui._Camera, ui._UICamera.gameObject.AddComponent<Camera>());
 
         // the map camera (Camera.main), showing the map (DisplayMap.entermap finds DisplayGround on it); made after the UI
         // root, so that the engine links its controllers' UIMsgReceive fields to the UI root's

@@ -1,9 +1,19 @@
 // The user's steps, one a line ("#" starts a comment), run between frames at 30 frames a second:
 //   press <path>          clicks the GameObject at <path> (UICamera.Notify(go, "OnClick", null)), once it is there
-//   type <path> <word>    types <word> into the UIInput at <path>
+//   down <path>           puts a finger down on it, where it is on the screen (OnPress(true) to it), for a frame;
+//                         drag and up do this first when the finger isn't down
+//   drag <path> <dx> <dy> moves the finger on it by dx, dy screen pixels (OnDragStart at the first move, OnDrag(delta)),
+//                         for a frame; it stays down
+//   up <path>             lifts it (OnDragEnd after a drag, OnPress(false) to it, OnClick if it didn't drag), for a frame
+//   tap <x> <y>           a finger down and up (a frame each) at screen point x, y: pixels from the bottom left of the
+//                         1280 x 720 screen, on no UI object (the map); Input's touch and mouse see it
+//   key <KeyCode>         presses a key (Tab, Space, C, Alpha1, ...) for a frame
+//   type <path> [<word>]  types <word> (none: empties it) into the UIInput at <path>
+//   submit <path>         submits the UIInput at <path> (OnSubmit)
 //   wait <n>              runs n frames
 //   print <path>          prints where the GameObject at <path> is, then the text of each active UILabel under it
-// A path is GameObject.Find's: "UI Root/Windows/loginpanel(Clone)/...".
+// A path names the objects from a root down, "/" between them: "UI Root/Windows/loginpanel(Clone)/..."; a name may
+// hold "/" itself (a friend row "0/Name").
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -45,6 +55,7 @@ public class Steps
     {
         string[] parts = step.Split(new char[] { ' ' }, 2);
         string arg = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+        string[] words = arg.Split(' ');
         switch (parts[0])
         {
             case "wait":
@@ -58,14 +69,63 @@ public class Steps
                     UICamera.Notify(go, "OnClick", null);
                     return true;
                 }
-            case "type":
+            case "down":
+            case "up":
+            case "drag":
                 {
+                    string path = parts[0] == "drag" ? string.Join(" ", words, 0, Math.Max(0, words.Length - 2)) : arg;
+                    GameObject go = Find(path);
+                    if (go == null) return false;
+                    mOut.WriteLine("> " + step);
+                    if (!Input.GetMouseButton(0))
+                    {
+                        Finger(go, true, UICamera.mainCamera.WorldToScreenPoint(go.transform.position));
+                    }
+                    if (parts[0] == "drag")
+                    {
+                        Finger(go, true, (Vector2)Input.mousePosition + new Vector2(int.Parse(words[words.Length - 2]), int.Parse(words[words.Length - 1])));
+                    }
+                    if (parts[0] == "up")
+                    {
+                        Finger(go, false, Input.mousePosition);
+                    }
+                    return true;
+                }
+            case "tap":
+                {
+                    mOut.WriteLine("> " + step);
+                    Vector2 point = new Vector2(int.Parse(words[0]), int.Parse(words[1]));
+                    Finger(null, true, point);
+                    Finger(null, false, point);
+                    return true;
+                }
+            case "key":
+                {
+                    KeyCode key;
+                    if (!Enum.TryParse(arg, out key)) return Fail("no key " + arg);
+                    mOut.WriteLine("> " + step);
+                    Input.Press(key);
+                    Frames(1);
+                    return true;
+                }
+            case "type":
+            case "submit":
+                {
+                    // "type <path> <word>": the word follows the last space, unless the whole is a path
                     int space = arg.LastIndexOf(' ');
-                    string path = space < 0 ? arg : arg.Substring(0, space);
+                    string path = parts[0] == "submit" || space < 0 || Lookup(arg) != null ? arg : arg.Substring(0, space);
                     GameObject go = Find(path);
                     UIInput input = go == null ? null : go.GetComponent<UIInput>();
                     if (input == null) return Fail("no UIInput at " + path);
-                    input.value = space < 0 ? string.Empty : arg.Substring(space + 1);
+                    if (parts[0] == "submit")
+                    {
+                        mOut.WriteLine("> " + step);
+                        UICamera.Notify(go, "OnSubmit", null);
+                    }
+                    else
+                    {
+                        input.value = path == arg ? string.Empty : arg.Substring(space + 1);
+                    }
                     return true;
                 }
             case "print":
@@ -82,6 +142,15 @@ public class Steps
             default:
                 return Fail("unknown step: " + step);
         }
+    }
+
+    // The finger goes down, moves or lifts at a screen point, on go (or on no UI object): the device has it, NGUI sends go
+    // its events, a frame runs.
+    private void Finger(GameObject go, bool down, Vector2 point)
+    {
+        Input.Finger(down, point);
+        UICamera.Touch(go, Input.GetTouch(0).phase, point);
+        Frames(1);
     }
 
     /// <summary>Texts of the active UILabels under go (not empty).</summary>
@@ -116,17 +185,43 @@ public class Steps
     // The object at path, waited for up to ten seconds of frames (a panel opens when the server has answered).
     private GameObject Find(string path)
     {
-        GameObject go = GameObject.Find(path);
+        GameObject go = Lookup(path);
         for (int i = 0; go == null && i < 300; i++)
         {
             Frames(1);
-            go = GameObject.Find(path);
+            go = Lookup(path);
         }
         if (go == null)
         {
             Fail("nothing at " + path);
         }
         return go;
+    }
+
+    // The active object at path: a root's name, then its children's names, each of which may hold "/".
+    private static GameObject Lookup(string path)
+    {
+        int slash = path.IndexOf('/');
+        GameObject root = GameObject.Find("/" + (slash < 0 ? path : path.Substring(0, slash)));
+        return root == null ? null : Below(root.transform, slash < 0 ? string.Empty : path.Substring(slash + 1));
+    }
+
+    private static GameObject Below(Transform t, string rest)
+    {
+        if (rest.Length == 0)
+        {
+            return t.gameObject.activeInHierarchy ? t.gameObject : null;
+        }
+        for (int i = 0; i < t.childCount; i++)
+        {
+            Transform child = t.GetChild(i);
+            if (rest == child.name || rest.StartsWith(child.name + "/"))
+            {
+                GameObject go = Below(child, rest.Substring(Math.Min(rest.Length, child.name.Length + 1)));
+                if (go != null) return go;
+            }
+        }
+        return null;
     }
 
     private bool Fail(string message)

@@ -1,6 +1,6 @@
-// Stand-in for NGUI's UICamera: the UI's event camera. There is no pointer; Notify sends an event to an object
-// as a click or touch on it would, and the static state it keeps (current, currentTouch, hoveredObject, ...) holds
-// what it is set to.
+// Stand-in for NGUI's UICamera: the UI's event camera. Nothing finds the object under a point (no raycast): Notify sends
+// an event to an object as a click or touch on it would, Touch the events of a finger on an object; the static state it
+// keeps (current, currentTouch, hoveredObject, ...) holds what it is set to.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -66,6 +66,35 @@ public class UICamera : MonoBehaviour
 			touches[id] = touch;
 		}
 		return touch;
+	}
+
+	private static bool mDragStarted;
+
+	// The finger (at pos on the screen) goes down on go, moves or lifts: the events NGUI sends the object it went down on,
+	// as its touch processing does: OnPress(true); OnDragStart at the first move, OnDrag with each move; OnDragEnd after a
+	// drag, OnPress(false), OnClick when it didn't drag. lastEventPosition and lastWorldPosition follow the finger.
+	public static void Touch(GameObject go, TouchPhase phase, Vector2 pos)
+	{
+		Vector2 delta = pos - lastEventPosition;
+		lastEventPosition = pos;
+		if (mainCamera != null) lastWorldPosition = mainCamera.ScreenToWorldPoint(pos);
+		if (phase == TouchPhase.Began)
+		{
+			mDragStarted = false;
+			Notify(go, "OnPress", true);
+		}
+		else if (phase == TouchPhase.Moved)
+		{
+			if (!mDragStarted) Notify(go, "OnDragStart", null);
+			mDragStarted = true;
+			Notify(go, "OnDrag", delta);
+		}
+		else
+		{
+			if (mDragStarted) Notify(go, "OnDragEnd", null);
+			Notify(go, "OnPress", false);
+			if (!mDragStarted) Notify(go, "OnClick", null);
+		}
 	}
 
 	// Sends an NGUI event ("OnClick", "OnPress" with true/false, "OnSelect", "OnDrag" with a Vector2, "OnSubmit", ...)

@@ -1,5 +1,6 @@
 // Stand-in for Unity's engine (UnityEngine.dll): the device (Input, Screen, SystemInfo, network reachability,
-// Android's Java bridge). A device nobody holds: no key, button or touch.
+// Android's Java bridge). A touch screen held with one finger, and a keyboard: the player's steps (player/Steps.cs)
+// move them between frames.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
@@ -19,28 +20,63 @@ namespace UnityEngine
     public enum TouchPhase
     {
         Began = 0,
+        Moved = 1,
+        Stationary = 2,
         Ended = 3
     }
 
     public struct Touch
     {
-        public Vector2 position { get; }
-        public TouchPhase phase { get; }
+        public Vector2 position { get; internal set; }
+        public TouchPhase phase { get; internal set; }
     }
 
-    // Nobody holds the device: no key, button or touch is ever down and the pointer rests at the origin.
+    // One finger and a keyboard. What the hand does between frames (Finger, Press) is what the next frame sees, as Unity
+    // reads the device at a frame's start: the touch's phase (Began, Moved, Ended; then Stationary, or no touch), the
+    // mouse button's down and up, a key down for that frame. The mouse follows the finger (Unity's touch-to-mouse).
     public static class Input
     {
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        private static Touch s_Touch;
+        private static bool s_Down;
+        private static int s_Frame = -1;
+        private static KeyCode s_Key;
+        private static int s_KeyFrame = -1;
 
-        public static bool GetKey(KeyCode key) { return false; }
-        public static bool GetKeyDown(KeyCode key) { return false; }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
+        /// <summary>Puts the finger down, moves it or lifts it, at a screen point (pixels from the bottom left).</summary>
+        public static void Finger(bool down, Vector2 position)
+        {
+            s_Touch.phase = down == s_Down ? TouchPhase.Moved : down ? TouchPhase.Began : TouchPhase.Ended;
+            s_Touch.position = position;
+            s_Down = down;
+            s_Frame = Time.frameCount + 1;
+        }
 
-        public static int touchCount { get { return 0; } }
-        public static Touch GetTouch(int index) { throw new ArgumentOutOfRangeException("index", "no touch on this device"); }
+        /// <summary>Presses a key for the next frame.</summary>
+        public static void Press(KeyCode key)
+        {
+            s_Key = key;
+            s_KeyFrame = Time.frameCount + 1;
+        }
+
+        private static bool Now(TouchPhase phase) { return s_Touch.phase == phase && Time.frameCount <= s_Frame; }
+
+        public static Vector3 mousePosition { get { return s_Touch.position; } }
+
+        public static bool GetKey(KeyCode key) { return GetKeyDown(key); }
+        public static bool GetKeyDown(KeyCode key) { return key == s_Key && Time.frameCount <= s_KeyFrame; }
+        public static bool GetMouseButton(int button) { return button == 0 && s_Down; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && Now(TouchPhase.Began); }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && Now(TouchPhase.Ended); }
+
+        public static int touchCount { get { return s_Down || Now(TouchPhase.Ended) ? 1 : 0; } }
+
+        public static Touch GetTouch(int index)
+        {
+            if (index >= touchCount) throw new ArgumentOutOfRangeException("index", "no such touch on the screen");
+            Touch t = s_Touch;
+            if (!Now(t.phase)) t.phase = TouchPhase.Stationary;
+            return t;
+        }
     }
 
     public static class Screen
