@@ -45,11 +45,17 @@ public static class FirstScene
         GameObject net = Inactive("BasicRecver");
         net.AddComponent<BasicRecver>();
 
+        // the left top (portrait, level, combat power, mode, VIP, ...): one object the rotary and the map both name
+        LeftTopController leftTop = Child<LeftTopController>(uiRoot, "LeftTop");
+        ui.Rotary._LeftTopController = Use(ui.Rotary._LeftTopController, leftTop);
+        mapCamera.GetComponent<DisplayGround>()._LeftTopController = Use(mapCamera.GetComponent<DisplayGround>()._LeftTopController, leftTop);
+
         GameObject[] roots = new GameObject[] { game, sdk, mapCamera, uiRoot, net };
         LinkOnes(roots, ui);
+        MainScreen(ui, game);
 
-        // what the scene's objects carry beside the scripts: the sound players' audio sources, the hook button's
-        // collider, the reward list's panel, the rotary's first button's sprite
+        // what the scene's objects carry beside the scripts: the sound players' audio sources, the
+        // reward list's panel, the rotary's first button's sprite
         foreach (GameObject root in roots)
         {
             foreach (MonoBehaviour script in root.GetComponentsInChildren<MonoBehaviour>(true))
@@ -60,7 +66,6 @@ public static class FirstScene
                 }
             }
         }
-        game.GetComponent<HookController>().mHookButtonSP.gameObject.AddComponent<BoxCollider>();
         ui._dialogController.mRewardImgListTran.gameObject.AddComponent<UIPanel>();
         ui.Rotary.ButtonRotary_1.gameObject.AddComponent<UISprite>();
         foreach (GameObject go in roots)
@@ -68,6 +73,118 @@ public static class FirstScene
             go.SetActive(true);
         }
         return roots;
+    }
+
+    // The main screen's controls: the rotary's buttons, the left top's, ... with the links to their handlers.
+    private static void MainScreen(UIMsgReceive ui, GameObject game)
+    {
+        // the rotary: three skill slots under each of its three groups, the normal attack, the quick slot
+        RotaryContrillers rotary = ui.Rotary;
+        Transform[] groups = { rotary.ButtonRotary_1, rotary.ButtonRotary_2, rotary.ButtonRotary_3 };
+        for (int i = 0; i < 9; i++)
+        {
+            rotary.ButtonTrans.Add(RotaryButton(Child(groups[i / 3], "Skill" + i), rotary));
+        }
+        rotary.ButtonTrans.Add(RotaryButton(rotary.AttackButton, rotary));
+        rotary.ButtonTrans[9].isRotateContriller = false;   // the attack button's own script takes its presses
+        AttactButton attack = rotary.AttackButton.AddComponent<AttactButton>();
+        attack.rotaryContrillers = Use(attack.rotaryContrillers, rotary);
+        attack.rotaryButton = Use(attack.rotaryButton, rotary.ButtonTrans[9]);
+        rotary.ButtonTrans.Add(RotaryButton(rotary.mQuickButton.gameObject, rotary));
+        rotary.ButtonTrans[10].isQuickButton = true;
+        rotary.tip1.AddComponent<UISprite>();
+        rotary.ButtonRotary_2.gameObject.AddComponent<UIWidget>();
+        rotary.ButtonRotary_3.gameObject.AddComponent<UIWidget>();
+
+        // the left top: a digit sprite for each digit of the combat power; its buttons
+        LeftTopController leftTop = rotary._LeftTopController;
+        for (int i = 0; i < 10; i++)
+        {
+            leftTop.powerSpriteList.Add(Child(leftTop, "Power" + i).AddComponent<UISprite>());
+        }
+        Button(leftTop.Portrait, leftTop, "OpenAttribute");
+        Button(leftTop.VipButtonBg, leftTop, "OpenVIP");
+        Button(Child(leftTop, "Recharge"), leftTop, "OpenChongzhiJiemian");
+        Button(leftTop.TsakButton, leftTop, "TeamClick");
+        Button(Child(leftTop, "SmallAssistant"), leftTop, "SmallAssistantClick");
+        Button(leftTop.PeaceMode, leftTop, "ShowModePanel");
+
+        // the hook button: its sprite starts as "start hooking" (zdzd)
+        HookController hook = game.GetComponent<HookController>();
+        hook.mHookButtonSP = Use(hook.mHookButtonSP, rotary.mHookButton.gameObject.AddComponent<UISprite>());
+        hook.mHookButtonSP.spriteName = "zdzd";
+        Button(rotary.mHookButton, hook, "Hook");
+
+        // the game panel: the joystick, the mail, JYL and trade icons
+        GamePanelController panel = ui._GamePanelController;
+        panel.Joystick.AddComponent<BoxCollider>();
+        panel.Joystick.AddComponent<UIJoystick>();
+        Button(panel.mYouJianIcon, panel, "OpenEmail");
+        Button(panel.mJYLIcon, panel, "OnJYLIconClick");
+        Button(panel.mTransactionIcon, panel, "OnTransactionClick");
+
+        // the chat: the settings button, the line a chat message is shown with
+        ChatMessage chat = ui._ChatMessage;
+        Button(Child(chat, "SettingButton"), chat, "OpenSetting");
+        chat.ChatText.AddComponent<ChatText>();
+        chat.ChatText.SetActive(false);
+
+        // the little map's button that folds the map; the task trace's labels, each starting its task
+        Button(Child(ui.littleMap, "PickUpButton"), ui.littleMap, "PickUpMapPanel");
+        TaskLabelData tasks = ui._LoginController.mTaskLabels;
+        tasks.tasklabels = new List<UILabel> { tasks.startLabel, Child<UILabel>(tasks, "taskLabel") };
+        foreach (UILabel label in tasks.tasklabels)
+        {
+            Button(label, tasks, "StartToGetTask");
+        }
+
+        // the confirm window and the help panel start hidden; their buttons
+        Button(ui.confirmWindow.mEnterTitleLabel, ui.confirmWindow, "PressOK");
+        Button(ui.confirmWindow.mCloseTitleLabel, ui.confirmWindow, "PressCancle");
+        ui.confirmWindow.gameObject.SetActive(false);
+        Button(Child(ui.HelpPanel, "CloseButton"), ui.HelpPanel, "Close");
+        ui.HelpPanel.gameObject.SetActive(false);
+    }
+
+    private static RotaryButton RotaryButton(GameObject go, RotaryContrillers rotary)
+    {
+        go.AddComponent<BoxCollider>();
+        RotaryButton button = go.AddComponent<RotaryButton>();
+        button.rotaryContrillers = Use(button.rotaryContrillers, rotary);
+        button.ActiveRingEffect = Use(button.ActiveRingEffect, null);
+        return button;
+    }
+
+    // A new child object of parent.
+    private static GameObject Child(Component parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    private static T Child<T>(Component parent, string name) where T : Component
+    {
+        return Child(parent, name).AddComponent<T>();
+    }
+
+    private static T Child<T>(GameObject parent, string name) where T : Component
+    {
+        return Child(parent.transform, name).AddComponent<T>();
+    }
+
+    // A button of the scene: a click on it sends functionName to target's object (UIButtonMessage).
+    private static void Button(Component button, Component target, string functionName)
+    {
+        Button(button.gameObject, target, functionName);
+    }
+
+    private static void Button(GameObject button, Component target, string functionName)
+    {
+        UIButtonMessage message = button.AddComponent<UIButtonMessage>();
+        message.target = target.gameObject;
+        message.functionName = functionName;
+        button.AddComponent<BoxCollider>();
     }
 
     private static GameObject Inactive(string name)

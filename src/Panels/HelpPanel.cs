@@ -19,4 +19,9 @@ public class HelpPanel : MonoBehaviour
 		mBg.height = height;
 		gameObject.SetActive(true);
 	}
+
+	public void Close()
+	{
+		gameObject.SetActive(false);
+	}
 }
