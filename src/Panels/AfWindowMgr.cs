@@ -75,7 +75,7 @@ public class AfWindowMgr : MonoBehaviour
 		MenuDef page = menu;
 		if (menu.sub.Count > 0)
 		{
-			page = menu.sub.Find(delegate (MenuDef s) { return s.name == msg.submenu; }) ?? menu.sub[0];
+			page = menu.sub.Find(delegate (MenuDef s) { return s.name == (msg.submenu ?? msg.menu); }) ?? menu.sub[0];
 		}
 		string subName = page == menu ? null : page.name;
 
@@ -347,7 +347,7 @@ public class AfWindowMgr : MonoBehaviour
 		return def != null && windowIds != null && windowIds.Contains(def.windowid);
 	}
 
-	// 先在 file 中找，找不到再找其他菜单文件（file 为空时找全部）
+	// 先在 file 中找，找不到再找其他菜单文件（file 为空时找全部）；name 为子菜单名时为它所在的菜单
 	private static MenuDef FindMenu(string file, string name)
 	{
 		if (file != null)
@@ -361,6 +361,14 @@ public class AfWindowMgr : MonoBehaviour
 		foreach (string f in MenuFiles)
 		{
 			MenuDef found = GetMenus(f).Find(delegate (MenuDef d) { return d.name == name; });
+			if (found != null)
+			{
+				return found;
+			}
+		}
+		foreach (string f in MenuFiles)
+		{
+			MenuDef found = GetMenus(f).Find(delegate (MenuDef d) { return d.sub.Exists(delegate (MenuDef s) { return s.name == name; }); });
 			if (found != null)
 			{
 				return found;
