@@ -33,6 +33,14 @@ public static class FirstScene
         ui._ChatMessage.gameObject.SetActive(false);
         // the UI's camera: the UICamera's object carries it (UICamera.mainCamera)
         ui._Camera = Use(ui._Camera, ui._UICamera.gameObject.AddComponent<Camera>());
+        // the login's tips start hidden, the refusal's text lies under its tip; each tip's button closes it (CloseTips),
+        // the full server's tip also offers another server (ShowSelectServer)
+        login.mAuthenTips.SetActive(false);
+        login.mServerFullTips.SetActive(false);
+        login.tipsText.transform.parent = login.mAuthenTips.transform;
+        Button(Child(login.mAuthenTips.transform, "CloseButton"), login, "CloseTips");
+        Button(Child(login.mServerFullTips.transform, "CloseButton"), login, "CloseTips");
+        Button(Child(login.mServerFullTips.transform, "SelectServer"), login, "ShowSelectServer");
 
         // the map camera (Camera.main), showing the map (DisplayMap.entermap finds DisplayGround on it); made after the UI
         // root, so that the engine links its controllers' UIMsgReceive fields to the UI root's

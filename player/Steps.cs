@@ -11,6 +11,7 @@
 //   type <path> [<word>]  types <word> (none: empties it) into the UIInput at <path>
 //   submit <path>         submits the UIInput at <path> (OnSubmit)
 //   wait <n>              runs n frames
+//   copy <from> <to>      types the text the UILabel at <from> shows into the UIInput at <to> (a code the user reads)
 //   print <path>          prints where the GameObject at <path> is, then the text of each active UILabel under it
 // A path names the objects from a root down, "/" between them: "UI Root/Windows/loginpanel(Clone)/..."; a name may
 // hold "/" itself (a friend row "0/Name").
@@ -128,6 +129,17 @@ public class Steps
                     }
                     return true;
                 }
+            case "copy":
+                for (int i = arg.IndexOf(' '); i > 0; i = arg.IndexOf(' ', i + 1))
+                {
+                    GameObject from = Lookup(arg.Substring(0, i)), to = Lookup(arg.Substring(i + 1));
+                    if (from != null && to != null && from.GetComponent<UILabel>() != null && to.GetComponent<UIInput>() != null)
+                    {
+                        to.GetComponent<UIInput>().value = from.GetComponent<UILabel>().text;
+                        return true;
+                    }
+                }
+                return Fail("no UILabel and UIInput at " + arg);
             case "print":
                 {
                     GameObject go = Find(arg);

@@ -279,6 +279,7 @@ public class mCharacter : MonoBehaviour {
 	
 	public void FailCreate(int error_type){
 		ShowLoading = false;
+		DisplayMap.mConnectState = 0;
 		SetCollider(true);
 		switch(error_type){
 		case 103:

@@ -21,7 +21,7 @@ public class ServerData
 }
 
 // 一条公告：时间是 "yyyy-MM-dd HH:mm:ss"（没有时为 null，Convert.ToDateTime 得到最小时间）
-public class BullentinData
+public class BullentinData : System.IComparable<BullentinData>
 {
 	public int ggID;
 	public string Type;			// "21" 文字公告，"22" 图片公告
@@ -29,6 +29,12 @@ public class BullentinData
 	public string endTime;
 	public string title;
 	public string textureUrl;	// 图片公告的图片地址
+
+	// 公告列表按编号排列（BullentinController.InitBullentin）
+	public int CompareTo(BullentinData other)
+	{
+		return ggID.CompareTo(other.ggID);
+	}
 }
 
 // 验证时上报的设备信息（LoginController.GetDeviceData 拼成 JSON）

@@ -4,8 +4,8 @@
 // matches: "req", or "req a b" for a request whose leading arguments are a and b (a string's value, else its JSON text).
 // A message may carry "after": seconds (sent that much later) or be {"close": seconds} (the connection is closed and
 // the server takes no connection for that long, as a server that goes away).
-// HTTP: paths of the script's "http" map (a key "path?name=value" also needs that query/form field),
-// else static files from the data folder, else 404.
+// HTTP: paths of the script's "http" map (a key "path?name=value" also needs that query/form field; an answer
+// {"zlib": value} is sent zlib-compressed), else static files from the data folder, else 404.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -285,8 +285,12 @@ public class GameServer
         JsonElement? answer = FindAnswer(path, fields);
         if (answer.HasValue)
         {
-            string text = answer.Value.ValueKind == JsonValueKind.String ? answer.Value.GetString() : JsonSerializer.Serialize(answer.Value, Compact);
+            JsonElement? zlib = Member(answer.Value, "zlib");
+            JsonElement value = zlib ?? answer.Value;
+            string text = value.ValueKind == JsonValueKind.String ? value.GetString() : JsonSerializer.Serialize(value, Compact);
             body = Encoding.UTF8.GetBytes(text);
+            if (zlib.HasValue)
+                body = Deflate(body);
         }
         else if (dataDir != null)
         {
@@ -308,6 +312,15 @@ public class GameServer
             response.Close();
         }
         catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException) { }
+    }
+
+    // zlib, as the game's ByteArray.ZOutput inflates it
+    static byte[] Deflate(byte[] data)
+    {
+        using MemoryStream output = new MemoryStream();
+        using (System.IO.Compression.ZLibStream z = new System.IO.Compression.ZLibStream(output, System.IO.Compression.CompressionLevel.Optimal))
+            z.Write(data, 0, data.Length);
+        return output.ToArray();
     }
 
     // A key "path?name=value&..." answers when each of its fields is in the request; a plain path otherwise.

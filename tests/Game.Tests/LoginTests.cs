@@ -1,13 +1,24 @@
-// The login job, run in-process the way player/ runs it (PlayerRun).
+// The login jobs, run in-process the way player/ runs them (PlayerRun); the login area's jobs (player/login-area.steps)
+// share one run.
 using UnityEngine;
 using Xunit;
 
-[Collection("EngineLoop")]
-public class LoginTests
+public class LoginAreaRun
 {
-    public LoginTests()
+    public readonly string Output = PlayerRun.Run(new[] { "stubs/GameServer/login-area.json" }, new[] { PlayerRun.Repo("player/login-area.steps") });
+}
+
+[Collection("EngineLoop")]
+public class LoginTests : IClassFixture<LoginAreaRun>
+{
+    private const string Char = "UI Root/Windows/characterpanel(Clone)";
+    private const string Bullentin = "UI Root/fullShiledMgr/bullentin(Clone)";
+    private readonly string area;
+
+    public LoginTests(LoginAreaRun run)
     {
         EngineLoop.Reset();
+        area = run.Output;
     }
 
     [Fact]
@@ -29,5 +40,59 @@ public class LoginTests
 
         Assert.Contains("== UI Root/Windows/loginpanel(Clone)/TipsPanel at (0.0, 0.0, 0.0)\n   账号不能为空  请重新输入!\n", output);
         Assert.DoesNotContain("request Authenticate", output);
+    }
+
+    [Fact]
+    public void LoginArea_RunsEveryJobWithoutException()
+    {
+        Assert.DoesNotContain("Exception", area);
+    }
+
+    [Fact]
+    public void FullServer_ShowsItsTipThatClosesAndOffersTheServerList()
+    {
+        Assert.Contains("request Authenticate [101,\"key-full\",1999,0]\n== UI Root/_LoginController/mServerFullTips at", area);
+        Assert.Contains("> press UI Root/_LoginController/mServerFullTips/SelectServer\n", area);
+        Assert.Contains("== UI Root/Windows/selectserverpanel(Clone)/List at (0.0, 0.0, 0.0)\n   推荐  本地服\n   推荐  新区\n   推荐  满员服\n   推荐  维护服\n   推荐  断线服\n", area);
+    }
+
+    [Fact]
+    public void ChosenServer_IsShownOnTheLoginPanelAndTheNextLoginGoesToIt()
+    {
+        Assert.Contains("   当前所在  :  新区\n> press UI Root/Windows/loginpanel(Clone)/EnterGame/StartButton", area);
+        Assert.Contains("servernum=2&", area);
+        Assert.Contains("request ListCharacter [2]", area);
+    }
+
+    [Fact]
+    public void CreateCharacter_RefusedNameShowsItsTipAndBackReturnsToLogin()
+    {
+        Assert.Contains("request CreateCharacter [\"坏名字\",101,201,2,\"\"]\n== " + Char + "/TipPanel at (0.0, 0.0, 0.0)\n   名字不能包含非法字符，请重新输入！\n", area);
+        Assert.Contains("> press " + Char + "/Back\n> press UI Root/Windows/loginpanel(Clone)/ChangeServer", area);
+    }
+
+    [Fact]
+    public void DeleteCharacter_RefusesAWrongCodeThenDeletesWithTheShownOne()
+    {
+        Assert.Contains("Alert: 验证码输入错误\n", area);
+        Assert.Contains("request DeleteCharacter [\"Bob\"]\nAlert: 角色已删除\n== " + Char + "/SelectObj at (0.0, 0.0, 0.0)\n   Alice\n   Lv.30\n   创建角色\n   创建角色\n", area);
+    }
+
+    [Fact]
+    public void BackFromTheCharacterList_ShowsTheLoginPanelAndLogsInAgain()
+    {
+        Assert.Contains("> press " + Char + "/Back\n", area);
+        Assert.Contains("== UI Root/Windows/loginpanel(Clone) at (0.0, 0.0, 0.0)\n   v  1.0.0\n   当前所在  :  本地服\n> press UI Root/Windows/loginpanel(Clone)/EnterGame/StartButton", area);
+        Assert.Contains("== " + Char + "/SelectObj at (0.0, 0.0, 0.0)\n   Alice\n   Lv.30\n   Bob\n   Lv.12\n   创建角色\n> press " + Char + "/Bullentin", area);
+    }
+
+    [Fact]
+    public void Bulletin_ListsTheNoticesAndShowsTheirTextsAndTheOtherPages()
+    {
+        Assert.Contains("== " + Bullentin + "/AllPrePanel/Common at (0.0, 88.0, 0.0)\n   欢迎\n   查看详情\n   开服活动\n   查看详情\n", area);
+        Assert.Contains("ggid=1&", area);
+        Assert.Contains("== " + Bullentin + "/DespPanel at (0.0, 0.0, 0.0)\n   欢迎\n   2000-01-01 ~ 2099-12-31\n", area);
+        Assert.Contains("== " + Bullentin + "/DespPanel at (0.0, 0.0, 0.0)\n   常见问题\n   欢迎来到本地服。\n", area);
+        Assert.Contains("== " + Bullentin + "/DespPanel at (0.0, 0.0, 0.0)\n   关于游戏\n   欢迎来到本地服。\n", area);
     }
 }
