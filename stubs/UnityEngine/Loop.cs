@@ -1,5 +1,5 @@
 // Stand-in for Unity's engine (UnityEngine.dll): the player loop. EngineLoop.RunFrame runs one frame (Start,
-// Update, Invoke timers, coroutines, LateUpdate, end of frame, destroys) and moves Time; it also calls the
+// FixedUpdate, Update, Invoke timers, coroutines, LateUpdate, end of frame, destroys) and moves Time; it also calls the
 // lifecycle and message methods by reflection, as Unity does.
 using System;
 using System.Collections;
@@ -64,6 +64,7 @@ namespace UnityEngine
         private static readonly List<Timer> timers = new List<Timer>();
         private static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
         private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        private static float fixedTime;
 
         /// <summary>Runs one frame of deltaTime seconds (scaled by Time.timeScale for the game clock).</summary>
         public static void RunFrame(float deltaTime = 1f / 30f)
@@ -82,6 +83,16 @@ namespace UnityEngine
                 IEnumerator routine = Lifecycle(mb, "Start") as IEnumerator;
                 if (routine != null) StartCoroutine(mb, routine, null);
             }
+            // FixedUpdate once for each fixed step of game time that has passed (Time.time and deltaTime are the step's)
+            float time = Time.time, delta = Time.deltaTime;
+            Time.deltaTime = Time.fixedDeltaTime;
+            while (fixedTime + Time.fixedDeltaTime <= time)
+            {
+                Time.time = fixedTime += Time.fixedDeltaTime;
+                Each("FixedUpdate");
+            }
+            Time.time = time;
+            Time.deltaTime = delta;
             Each("Update");
 
             foreach (Timer t in timers.ToArray())
@@ -122,6 +133,7 @@ namespace UnityEngine
             destroys.Clear();
             Resources.ClearCache();
             Time.time = 0f;
+            fixedTime = 0f;
             Time.deltaTime = 0f;
             Time.realtimeSinceStartup = 0f;
             Time.frameCount = 0;
@@ -310,11 +322,13 @@ namespace UnityEngine
             }
         }
 
-        // Calls a method with no parameter, or with one that takes the value; true if one was called.
+        // Calls a method with no parameter, or with one that takes the value (the script's own before a base class's of
+        // the same name); true if one was called.
         internal static bool CallMessage(Component target, string name, object value)
         {
             MethodInfo one = Method(target.GetType(), name, 1);
-            if (one != null)
+            MethodInfo none = Method(target.GetType(), name, 0);
+            if (one != null && (none == null || !none.DeclaringType.IsSubclassOf(one.DeclaringType)))
             {
                 Type p = one.GetParameters()[0].ParameterType;
                 if (value != null ? p.IsInstanceOfType(value) : (!p.IsValueType || Nullable.GetUnderlyingType(p) != null))
@@ -323,7 +337,6 @@ namespace UnityEngine
                     return true;
                 }
             }
-            MethodInfo none = Method(target.GetType(), name, 0);
             if (none == null) return false;
             Call(target, none, null);
             return true;

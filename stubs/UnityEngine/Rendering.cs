@@ -122,8 +122,11 @@ namespace UnityEngine
     {
         public string sortingLayerName { get; set; } = "Default";
 
-        // Only .material is ever set here, so it is the shared one too.
-        public Material material { get; set; }
+        private Material m_Material;
+
+        // Only .material is ever set here, so it is the shared one too; missing art's renderer has a blank one (Unity's
+        // renderer makes its own instance of its material when .material is first read).
+        public Material material { get { return m_Material ?? (m_Material = new Material((Shader)null)); } set { m_Material = value; } }
         public Material sharedMaterial { get { return material; } }
     }
 
