@@ -31,8 +31,11 @@ public static class FirstScene
         login.LittleMap = Use(login.LittleMap, ui.littleMap.gameObject);
         login.LittleMap.SetActive(false);
         ui._ChatMessage.gameObject.SetActive(false);
-        // the UI's camera: the UICamera's object carries it (UICamera.mainCamera)
+        // the UI's camera: the UICamera's object carries it (UICamera.mainCamera), a view of half-height 1 on a root that
+        // NGUI's UIRoot scales by 2 / screen height (a unit of the UI is a pixel of the screen)
         ui._Camera = Use(ui._Camera, ui._UICamera.gameObject.AddComponent<Camera>());
+        ui._Camera.orthographicSize = 1f;
+        uiRoot.transform.localScale = Vector3.one * (2f / Screen.height);
         // the login's tips start hidden, the refusal's text lies under its tip; each tip's button closes it (CloseTips),
         // the full server's tip also offers another server (ShowSelectServer)
         login.mAuthenTips.SetActive(false);

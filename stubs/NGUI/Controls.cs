@@ -4,9 +4,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// A value in 0..1; a change runs onChange.
+// A value in 0..1, shown by the foreground widget; a change runs onChange.
 public class UIProgressBar : MonoBehaviour
 {
+	public UIWidget foregroundWidget;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	private float mValue = 1f;
@@ -24,7 +25,8 @@ public class UIProgressBar : MonoBehaviour
 	}
 }
 
-// A progress bar the player drags; letting go runs onDragFinished.
+// A progress bar the player drags: a drag moves the value by its share of the foreground's width (a UI unit is a
+// screen pixel), as dragging NGUI's thumb does; letting go runs onDragFinished.
 public class UISlider : UIProgressBar
 {
 	public delegate void OnDragFinished();
@@ -35,11 +37,15 @@ public class UISlider : UIProgressBar
 	{
 		if (!pressed && onDragFinished != null) onDragFinished();
 	}
+
+	void OnDrag(Vector2 delta)
+	{
+		if (foregroundWidget != null && foregroundWidget.width > 0) value += delta.x / foregroundWidget.width;
+	}
 }
 
 public class UIScrollBar : UISlider
 {
-	public UIWidget foregroundWidget;
 	public bool Karl_IsChange;
 	public bool Velvovan_IsChange;
 

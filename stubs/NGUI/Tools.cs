@@ -4,13 +4,24 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+[Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
-	private MonoBehaviour mTarget;
-	private string mMethodName;
+	// An argument the view gives the method: an object (a GameObject stands for its component a parameter asks for).
+	[Serializable]
+	public class Parameter
+	{
+		public UnityEngine.Object obj;
+	}
+
+	[SerializeField] private MonoBehaviour mTarget;
+	[SerializeField] private string mMethodName;
+	[SerializeField] private Parameter[] mParameters;
 	private Callback mCallback;
+
+	public EventDelegate() { }
 
 	public EventDelegate(MonoBehaviour target, string methodName)
 	{
@@ -28,7 +39,7 @@ public class EventDelegate
 		get { return mCallback != null || (mTarget != null && !string.IsNullOrEmpty(mMethodName)); }
 	}
 
-	// Calls the held callback, or the target's method of that name (any visibility, no parameters).
+	// Calls the held callback, or the target's method of that name (any visibility) with the parameters.
 	public void Execute()
 	{
 		if (mCallback != null)
@@ -37,12 +48,20 @@ public class EventDelegate
 			return;
 		}
 		if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return;
+		int count = mParameters == null ? 0 : mParameters.Length;
 		for (Type t = mTarget.GetType(); t != null; t = t.BaseType)
 		{
-			MethodInfo m = t.GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-			if (m != null)
+			foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 			{
-				m.Invoke(mTarget, null);
+				ParameterInfo[] ps = m.GetParameters();
+				if (m.Name != mMethodName || ps.Length != count) continue;
+				object[] args = new object[count];
+				for (int i = 0; i < count; i++)
+				{
+					UnityEngine.Object o = mParameters[i].obj;
+					args[i] = o is GameObject && typeof(Component).IsAssignableFrom(ps[i].ParameterType) ? ((GameObject)o).GetComponent(ps[i].ParameterType) : o;
+				}
+				m.Invoke(mTarget, args);
 				return;
 			}
 		}

@@ -3,8 +3,10 @@
 //   { "components": { "<Type>": { "<field>": <value>, ... }, ... },
 //     "children": [ { "name": "...", "active": false, "components": { ... }, "children": [ ... ] }, ... ] }
 // A field of a GameObject or Component type takes the path of an object of the prefab ("" the root, "a/b" below it; a
-// component missing there is added), a list or array of them a list of paths, null none (a scene object the game sets
-// at run time), any other field its JSON value. Fields the view doesn't name are wired as for any new component.
+// component missing there is added; an Object field takes the GameObject), a list or array a list of values, null none
+// (a scene object the game sets at run time), a field of a serialized class (an EventDelegate: "mTarget", "mMethodName",
+// "mParameters" [ { "obj": <path> } ]) an object of its fields, any other field its JSON value. Fields the view doesn't
+// name are wired as for any new component.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -69,14 +71,15 @@ namespace UnityEngine
 
         private static object Value(GameObject root, Type type, JsonElement v)
         {
-            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            if (v.ValueKind == JsonValueKind.Null) return null;
+            if (typeof(Object).IsAssignableFrom(type))
             {
                 Transform t = v.GetString().Length == 0 ? root.transform : root.transform.Find(v.GetString());
                 if (t == null) throw new ArgumentException("prefab " + root.name + ": nothing at " + v.GetString());
-                return type == typeof(GameObject) ? (object)t.gameObject : t.gameObject.GetComponent(type);
+                return typeof(Component).IsAssignableFrom(type) ? t.gameObject.GetComponent(type) : (object)t.gameObject;
             }
             Type item = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
-            if (item != null && (item == typeof(GameObject) || typeof(Component).IsAssignableFrom(item)))
+            if (item != null)
             {
                 IList list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(item));
                 foreach (JsonElement i in v.EnumerateArray()) list.Add(Value(root, item, i));
@@ -84,6 +87,17 @@ namespace UnityEngine
                 Array array = Array.CreateInstance(item, list.Count);
                 list.CopyTo(array, 0);
                 return array;
+            }
+            if (v.ValueKind == JsonValueKind.Object && type.IsClass && !typeof(IEnumerable).IsAssignableFrom(type))
+            {
+                object o = Activator.CreateInstance(type, true);
+                foreach (JsonProperty p in v.EnumerateObject())
+                {
+                    FieldInfo f = Field(type, p.Name);
+                    if (f == null) throw new ArgumentException("prefab " + root.name + ": " + type.Name + " has no field " + p.Name);
+                    f.SetValue(o, Value(root, f.FieldType, p.Value));
+                }
+                return o;
             }
             return v.Deserialize(type, new JsonSerializerOptions { IncludeFields = true });
         }
