@@ -4,13 +4,18 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// A value in 0..1, shown by the foreground widget; a change runs onChange.
+// A value in 0..1, shown by the foreground widget; a change runs onChange, and so does its start.
 public class UIProgressBar : MonoBehaviour
 {
 	public UIWidget foregroundWidget;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	private float mValue = 1f;
+
+	void Start()
+	{
+		EventDelegate.Execute(onChange);
+	}
 
 	public float value
 	{

@@ -4,9 +4,9 @@
 //     "children": [ { "name": "...", "active": false, "components": { ... }, "children": [ ... ] }, ... ] }
 // A field of a GameObject or Component type takes the path of an object of the prefab ("" the root, "a/b" below it; a
 // component missing there is added; an Object field takes the GameObject), a list or array a list of values, null none
-// (a scene object the game sets at run time), a field of a serialized class (an EventDelegate: "mTarget", "mMethodName",
-// "mParameters" [ { "obj": <path> } ]) an object of its fields, any other field its JSON value. Fields the view doesn't
-// name are wired as for any new component.
+// (a scene object the game sets at run time), a field of a serialized class (an EventDelegate: "mTarget" <path: its
+// first script>, "mMethodName", "mParameters" [ { "obj": <path> } ]) an object of its fields, any other field its JSON
+// value. Fields the view doesn't name are wired as for any new component.
 using System;
 using System.Collections;
 using System.Collections.Generic;
