@@ -1032,6 +1032,10 @@ public partial class UIMsgReceive : MonoBehaviour
         if (ghost != null)
         {
             OplayerS.Update_PropertyDate(id, ghost.mName);
+            PlayerUpdateMsg shown = new PlayerUpdateMsg();
+            shown.targetName = ghost.mName;
+            shown.targetId = id;
+            fullShiledMgr.UpdateUI(new FullShieldUpdateMsg("皇城争霸", null, "UpdatePlayerShow2", shown));
         }
         fullShiledMgr.UpdateUI(new FullShieldUpdateMsg("角色信息", "属性", "UpdatePlayerShow", param));
     }
