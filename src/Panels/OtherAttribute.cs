@@ -2,10 +2,39 @@ using System.Collections.Generic;
 using UnityEngine;
 using InterMsg;
 
-// 查看其他玩家：最近查看的角色名，以及服务器发来的该玩家信息（InfoPlayer 的回应存在 mMiniGhosts）
-public static class OtherAttribute
+// 查看其他玩家（角色信息/属性，bundle otherattribute）：按名字向服务器要这个玩家（InfoPlayer），他的信息到了
+// （存在 mMiniGhosts）在 OtherPlayerProperty 上显示他的等级、装备和属性；lastCharacterName 为最近查看的角色名
+public class OtherAttribute : CustomBehavior
 {
 	public static string lastCharacterName;
+
+	public OtherPlayerProperty mProperty;
+
+	/// <summary>查看名为 param 的玩家（为空时沿用最近查看的）</summary>
+	public override void Init(object param)
+	{
+		string name = param as string ?? lastCharacterName;
+		if (string.IsNullOrEmpty(name))
+			return;
+		lastCharacterName = name;
+		mProperty.itemTipPanel = Global.uiMsgReceive.itemTipPanel;
+		mProperty.TargetName = name;
+		mProperty.Label_Name.text = name;
+		Global.uiMsgReceive.ShowLoadingTip(100);
+		Global.mInterClient.InfoPlayer(name);
+	}
+
+	/// <summary>玩家信息到了：{"player_id"}</summary>
+	public void UpdatePlayerShow(object param)
+	{
+		Dictionary<object, object> data = param as Dictionary<object, object>;
+		InterGhost ghost = data != null ? GetPlayer(System.Convert.ToUInt32(data["player_id"])) : null;
+		if (ghost == null || ghost.mName != mProperty.TargetName)
+			return;
+		mProperty.TargetID = ghost.mID;
+		mProperty.SetDate();
+		Global.uiMsgReceive.HideLoadingTip();
+	}
 
 	public static InterGhost GetPlayer(uint playerId)
 	{

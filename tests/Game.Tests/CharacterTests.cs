@@ -1,0 +1,119 @@
+// The character area's jobs (player/character.steps), one run shared by the class: the character window's pages, the
+// mount and wings, the hero's titles and another player's details.
+using UnityEngine;
+using Xunit;
+
+public class CharacterRun
+{
+    public readonly string Output = PlayerRun.Run(new[] { "stubs/GameServer/activities.json", "stubs/GameServer/character.json" },
+        new[] { PlayerRun.Repo("player/character.steps") });
+}
+
+[Collection("EngineLoop")]
+public class CharacterTests : IClassFixture<CharacterRun>
+{
+    private const string Window = "UI Root/fullShiledMgr/";
+    private readonly string output;
+
+    public CharacterTests(CharacterRun run)
+    {
+        EngineLoop.Reset();
+        output = run.Output;
+    }
+
+    [Fact]
+    public void CharacterArea_RunsEveryJobWithoutException()
+    {
+        Assert.DoesNotContain("Exception", output);
+    }
+
+    [Fact]
+    public void Portrait_OpensTheCharacterWindowWhoseTabsSwitchPages()
+    {
+        Assert.Contains("== " + Window + "menuBar at (0.0, 0.0, 0.0)\n   属性\n", output);
+        Assert.Contains("== " + Window + "menuBar at (0.0, 0.0, 0.0)\n   背包\n", output);
+    }
+
+    [Fact]
+    public void AttributePage_ShowsTheHeroAndAStatIconsText()
+    {
+        Assert.Contains("== " + Window + "attribute(Clone) at (0.0, 0.0, 0.0)\n   Alice\n   1280\n   战士\n   30\n   500/500\n   200/200\n   10-20\n", output);
+        Assert.Contains("attribute(Clone)/StatExPanel at (90.0, -200.0, -1.0)\n   [f29e0c]元神3级[-]\n", output);
+    }
+
+    [Fact]
+    public void AttributePoints_WashLockAndReplace()
+    {
+        Assert.Contains("request IconTalk [\"washpoint\",\"\",\"wash1\"]", output);
+        Assert.Contains("request IconTalk [\"washpoint\",\"\",\"lock2\"]", output);
+        Assert.Contains("xidian(Clone)/Change at (0.0, 0.0, 0.0)\n   [00FF00]5[-]\n   [FF0000]-3[-]\n", output);
+        Assert.Contains("xidian(Clone)/Now at (0.0, 0.0, 0.0)\n   105\n   20\n   12\n", output);
+    }
+
+    [Fact]
+    public void Refining_CritsAndAsksBeforeTheHighRefine()
+    {
+        Assert.Contains("fabao(Clone)/CurParam at (0.0, 0.0, 0.0)\n   50\n   2-4\n   2-4\n   5-9\n", output);
+        Assert.Contains("fabao(Clone)/Crit at (0.0, 0.0, 0.0)\n   2\n", output);
+        Assert.Contains("fabao(Clone)/Exp at (0.0, 0.0, 0.0)\n   220 / 300\n", output);
+        Assert.Contains("fabao(Clone)/TipsPanel at (0.0, 0.0, 0.0)\n   花费 10 元宝进行高级祭炼\n", output);
+        Assert.Contains("request IconTalk [\"TalismanSystem\",\"\",\"supprey\"]", output);
+    }
+
+    [Fact]
+    public void MedalPage_ShowsItsLevelAndUpgrades()
+    {
+        Assert.Contains("medal(Clone)/mLabel_Exp at (0.0, 0.0, 0.0)\n   140/500\n", output);
+        Assert.Contains("medal(Clone)/mLabel_NextMedalName at (0.0, 0.0, 0.0)\n   [fffa00]二级试炼勋章[-]\n", output);
+        Assert.Contains("request IconTalk [\"xunzhang\",\"\",\"normalExp\"]", output);
+        Assert.Contains("medal(Clone)/mLabel_Exp at (0.0, 0.0, 0.0)\n   210/500\n", output);
+    }
+
+    [Fact]
+    public void Washing_PicksTheWornSwordAndShowsTheWashedAttribute()
+    {
+        Assert.Contains("xilian(Clone)/Right at (297.0, 128.0, 0.0)\n   铁剑\n", output);
+        Assert.Contains("request EquipPrayerUpgrade [-4,0]", output);
+        Assert.Contains("xilian(Clone)/Params at (0.0, 0.0, 0.0)\n   最小物攻\n   5\n   最大物攻\n   8\n", output);
+        Assert.Contains("xilian(Clone)/Params at (0.0, 0.0, 0.0)\n   最小物攻\n   5\n   最大物攻\n   11\n", output);
+    }
+
+    [Fact]
+    public void MountPage_ShowsTheMountAndRaisesIt()
+    {
+        Assert.Contains("mountandwing(Clone)/title at (0.0, 0.0, 0.0)\n   幽灵神驹\n", output);
+        Assert.Contains("request IconTalk [\"MountSystem\",\"\",\"normalExp\"]", output);
+        Assert.Contains("mountandwing(Clone)/exp at (0.0, 0.0, 0.0)\n   60/100\n", output);
+    }
+
+    [Fact]
+    public void WingPage_ShowsTheWingAndAdvancesIt()
+    {
+        Assert.Contains("mountandwing(Clone)/title at (0.0, 0.0, 0.0)\n   一阶翅膀\n", output);
+        Assert.Contains("request IconTalk [\"chibang\",\"\",\"normalUpgrade\"]", output);
+        Assert.Contains("mountandwing(Clone)/exp at (0.0, 0.0, 0.0)\n   0/200\n", output);
+    }
+
+    [Fact]
+    public void SpiritPage_ShowsTheSpiritEquipmentWorn()
+    {
+        Assert.Contains("spirit(Clone)/ZuoJiezhi at (0.0, 0.0, 0.0)\n   +2\n", output);
+    }
+
+    [Fact]
+    public void Titles_GuildLineAboveTheNameAndTheHerosMarkAboveBoth()
+    {
+        Assert.Contains("== Game/Hero(Clone)/mTextName at (0.0, 34.0, -100.0)\n   Alice\n", output);
+        Assert.Contains("== Game/Hero(Clone)/gangsName at (0.0, 56.0, -100.0)\n   青龙会 会长\n", output);
+        Assert.Contains("== Game/Hero(Clone)/mMainPlayerTitle at (0.0, 91.0, -150.0)\n", output);
+    }
+
+    [Fact]
+    public void AnotherPlayer_FromTheRankingShowsHisLevelPowerAndEquipment()
+    {
+        Assert.Contains("request InfoPlayer [\"Bob\"]", output);
+        Assert.Contains("otherattribute(Clone)/Label_Level at (0.0, 0.0, 0.0)\n   12\n", output);
+        Assert.Contains("otherattribute(Clone)/Label_Power at (0.0, 0.0, 0.0)\n   3100\n", output);
+        Assert.Contains("otherattribute(Clone)/WeaponIcon at (0.0, 0.0, 0.0)\n   +3\n", output);
+    }
+}
