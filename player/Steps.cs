@@ -28,6 +28,7 @@ public class Steps
     private readonly TextWriter mOut;
     private readonly Stopwatch mClock = Stopwatch.StartNew();
     private double mNextFrame;
+    private double mLastFrame;
 
     public Steps(TextWriter output)
     {
@@ -179,7 +180,9 @@ public class Steps
         return texts;
     }
 
-    /// <summary>Runs n frames, one every FrameTime seconds of real time (the network and HTTP answer meanwhile).</summary>
+    /// <summary>Runs n frames, one every FrameTime seconds of real time (the network and HTTP answer meanwhile); each
+    /// frame lasts the real time since the last one, as in the player, so the game's clocks keep up with the wall clock
+    /// when frames come late.</summary>
     public void Frames(int n)
     {
         for (int i = 0; i < n; i++)
@@ -189,8 +192,10 @@ public class Steps
             {
                 System.Threading.Thread.Sleep(TimeSpan.FromSeconds(wait));
             }
-            mNextFrame = Math.Max(mNextFrame, mClock.Elapsed.TotalSeconds) + FrameTime;
-            EngineLoop.RunFrame(FrameTime);
+            double now = mClock.Elapsed.TotalSeconds;
+            mNextFrame = Math.Max(mNextFrame, now) + FrameTime;
+            EngineLoop.RunFrame((float)(now - mLastFrame));
+            mLastFrame = now;
         }
     }
 
