@@ -44,6 +44,12 @@ public static class FirstScene
         Button(Child(login.mAuthenTips.transform, "CloseButton"), login, "CloseTips");
         Button(Child(login.mServerFullTips.transform, "CloseButton"), login, "CloseTips");
         Button(Child(login.mServerFullTips.transform, "SelectServer"), login, "ShowSelectServer");
+        // the anti-addiction tip: its text, and its button that closes it (CloseChinaLimitTips)
+        ui.mChinaLimitTipsLab.transform.parent = ui.FCM.transform;
+        UIEventListener.Get(Child(ui.FCM.transform, "CloseButton")).onClick = delegate (GameObject go)
+        {
+            ui.uiToui(new InterSource.Msgparam(InterSource.MsgCode.CloseChinaLimitTips, null));
+        };
 
         // the map camera (Camera.main), showing the map (DisplayMap.entermap finds DisplayGround on it); made after the UI
         // root, so that the engine links its controllers' UIMsgReceive fields to the UI root's

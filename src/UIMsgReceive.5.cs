@@ -737,6 +737,17 @@ public partial class UIMsgReceive : MonoBehaviour
         {
             noNetworkTipsPanel = NewPanel(retVal, Windows.transform);
             SetDepth(noNetworkTipsPanel, 500);
+            // 重新连接：关掉提示，连接所选的服务器；关闭：回到登录界面
+            UIEventListener.Get(noNetworkTipsPanel.transform.Find("Relink").gameObject).onClick = delegate (GameObject go)
+            {
+                ToUI(InterSource.MsgCode.CloseNoNetworkRelink, null);
+                _LoginController.EnterGame();
+            };
+            UIEventListener.Get(noNetworkTipsPanel.transform.Find("Close").gameObject).onClick = delegate (GameObject go)
+            {
+                ToUI(InterSource.MsgCode.CloseNoNetworkRelink, null);
+                ToUI(InterSource.MsgCode.OPENLOGIN, null);
+            };
         }
     }
 
@@ -843,6 +854,7 @@ public partial class UIMsgReceive : MonoBehaviour
             _DisplayGround.isingame = false;
         }
         GamePanelController.couldShow = false;
+        DisplayMap.mIsFirstInGame = false;      // 新角色的第一次进入到此为止
         _LoginController.GameCon.SetActive(false);
         _LoginController.LittleMap.SetActive(false);
         _ChatMessage.gameObject.SetActive(false);

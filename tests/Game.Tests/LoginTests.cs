@@ -95,4 +95,29 @@ public class LoginTests : IClassFixture<LoginAreaRun>
         Assert.Contains("== " + Bullentin + "/DespPanel at (0.0, 0.0, 0.0)\n   常见问题\n   欢迎来到本地服。\n", area);
         Assert.Contains("== " + Bullentin + "/DespPanel at (0.0, 0.0, 0.0)\n   关于游戏\n   欢迎来到本地服。\n", area);
     }
+
+    [Fact]
+    public void AntiAddiction_TipClosesAndTheAnswerThatSendsThePlayerOutReturnsToLogin()
+    {
+        Assert.Contains("request EnterGame [\"Carol\"]", area);
+        Assert.Contains("== UI Root/FCM at (0.0, 0.0, 0.0)\n   您已累计在线3小时，请注意休息。\n> press UI Root/FCM/CloseButton\n", area);
+        // sent out: the login panel alone under the windows, no loading panel over it
+        Assert.Contains("== UI Root/FCM at (0.0, 0.0, 0.0)\n   您今日的游戏时间已满，请下线休息。\n== UI Root/Windows at (0.0, 0.0, 0.0)\n   v  1.0.0\n   当前所在  :  本地服\n> press", area);
+    }
+
+    [Fact]
+    public void NoNetworkAtLogin_TipRelinksOrGoesBackToTheLoginPanel()
+    {
+        Assert.Contains("request Authenticate [101,\"key-gone\",1999,0]\nclosing the connection; no connections for 3 s\n", area);
+        Assert.Contains("== UI Root/Windows/nonetworktipspanel(Clone) at (0.0, 0.0, 0.0)\n> press UI Root/Windows/nonetworktipspanel(Clone)/Relink\n== UI Root/Windows/nonetworktipspanel(Clone) at (0.0, 0.0, 0.0)\n> press UI Root/Windows/nonetworktipspanel(Clone)/Close\n", area);
+        Assert.Contains("/nonetworktipspanel(Clone)/Close\nhttp POST /server/getjson.php?func=getServerInfo", area);
+    }
+
+    [Fact]
+    public void ChangeCharacterThenAccount_FromTheSettingsWindow()
+    {
+        Assert.Contains("> press UI Root/fullShiledMgr/setting(Clone)/Buttons/ChangeRole\nrequest ListCharacter [1]\n== " + Char + "/SelectObj at (0.0, 0.0, 0.0)\n   Alice\n", area);
+        Assert.Contains("> press UI Root/fullShiledMgr/setting(Clone)/Buttons/ChangeAccount\nclient closed\n", area);
+        Assert.Contains("/Buttons/ChangeAccount\nclient closed\nhttp POST /server/getjson.php?func=getServerInfo", area);
+    }
 }
