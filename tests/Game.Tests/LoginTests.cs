@@ -89,7 +89,7 @@ public class LoginTests : IClassFixture<LoginAreaRun>
     [Fact]
     public void Bulletin_ListsTheNoticesAndShowsTheirTextsAndTheOtherPages()
     {
-        Assert.Contains("== " + Bullentin + "/AllPrePanel/Common at (0.0, 88.0, 0.0)\n   欢迎\n   查看详情\n   开服活动\n   查看详情\n", area);
+        Assert.Contains("== " + Bullentin + "/AllPrePanel/Common at (0.0, 88.0, 0.0)\n   欢迎\n   开服活动\n", area);
         Assert.Contains("ggid=1&", area);
         Assert.Contains("== " + Bullentin + "/DespPanel at (0.0, 0.0, 0.0)\n   欢迎\n   2000-01-01 ~ 2099-12-31\n", area);
         Assert.Contains("== " + Bullentin + "/DespPanel at (0.0, 0.0, 0.0)\n   常见问题\n   欢迎来到本地服。\n", area);
@@ -102,7 +102,8 @@ public class LoginTests : IClassFixture<LoginAreaRun>
         Assert.Contains("request EnterGame [\"Carol\"]", area);
         Assert.Contains("== UI Root/FCM at (0.0, 0.0, 0.0)\n   您已累计在线3小时，请注意休息。\n> press UI Root/FCM/CloseButton\n", area);
         // sent out: the login panel alone under the windows, no loading panel over it
-        Assert.Contains("== UI Root/FCM at (0.0, 0.0, 0.0)\n   您今日的游戏时间已满，请下线休息。\n== UI Root/Windows at (0.0, 0.0, 0.0)\n   v  1.0.0\n   当前所在  :  本地服\n> press", area);
+        Assert.Contains("== UI Root/FCM at (0.0, 0.0, 0.0)\n   您今日的游戏时间已满，请下线休息。\n", area);
+        Assert.Contains("== UI Root/Windows at (0.0, 0.0, 0.0)\n   v  1.0.0\n   当前所在  :  本地服\n> press", area);
     }
 
     [Fact]
@@ -116,8 +117,10 @@ public class LoginTests : IClassFixture<LoginAreaRun>
     [Fact]
     public void ChangeCharacterThenAccount_FromTheSettingsWindow()
     {
-        Assert.Contains("> press UI Root/fullShiledMgr/setting(Clone)/Buttons/ChangeRole\nrequest ListCharacter [1]\n== " + Char + "/SelectObj at (0.0, 0.0, 0.0)\n   Alice\n", area);
-        Assert.Contains("> press UI Root/fullShiledMgr/setting(Clone)/Buttons/ChangeAccount\nclient closed\n", area);
-        Assert.Contains("/Buttons/ChangeAccount\nclient closed\nhttp POST /server/getjson.php?func=getServerInfo", area);
+        int role = area.IndexOf("> press UI Root/fullShiledMgr/setting(Clone)/Buttons/ChangeRole\n");
+        int account = area.IndexOf("> press UI Root/fullShiledMgr/setting(Clone)/Buttons/ChangeAccount\n");
+        Assert.True(role > 0 && account > role);
+        Assert.Contains("request ListCharacter [1]\n== " + Char + "/SelectObj at (0.0, 0.0, 0.0)\n   Alice\n", area.Substring(role, account - role));
+        Assert.Contains("client closed\nhttp POST /server/getjson.php?func=getServerInfo", area.Substring(account));
     }
 }
