@@ -219,10 +219,12 @@ namespace UnityEngine
         public float spatialBlend { get; set; }
         public float volume { get; set; } = 1f;
 
+        // Nothing is heard: what would play is printed.
         public void Play()
         {
             m_Playing = true;
             m_StartedAt = Time.time;
+            Debug.Log("Sound: " + gameObject.name + " plays " + (clip != null ? clip.name : "nothing"));
         }
 
         public void Stop() { m_Playing = false; }

@@ -68,7 +68,7 @@ public class LoginTests : IClassFixture<LoginAreaRun>
     public void CreateCharacter_RefusedNameShowsItsTipAndBackReturnsToLogin()
     {
         Assert.Contains("request CreateCharacter [\"坏名字\",101,201,2,\"\"]\n== " + Char + "/TipPanel at (0.0, 0.0, 0.0)\n   名字不能包含非法字符，请重新输入！\n", area);
-        Assert.Contains("> press " + Char + "/Back\n> press UI Root/Windows/loginpanel(Clone)/ChangeServer", area);
+        Assert.Contains("> press " + Char + "/Back\nSound: UI Root plays openclose\n> press UI Root/Windows/loginpanel(Clone)/ChangeServer", area);
     }
 
     [Fact]
