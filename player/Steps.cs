@@ -14,7 +14,7 @@
 //   copy <from> <to>      types the text the UILabel at <from> shows into the UIInput at <to> (a code the user reads)
 //   print <path>          prints where the GameObject at <path> is, then the text of each active UILabel under it
 // A path names the objects from a root down, "/" between them: "UI Root/Windows/loginpanel(Clone)/..."; a name may
-// hold "/" itself (a friend row "0/Name").
+// hold "/" itself (a friend row "0/Name"); "name[n]" is the n-th of the children of that name (a list's rows).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -229,13 +229,19 @@ public class Steps
         {
             return t.gameObject.activeInHierarchy ? t.gameObject : null;
         }
+        Dictionary<string, int> seen = new Dictionary<string, int>();
         for (int i = 0; i < t.childCount; i++)
         {
             Transform child = t.GetChild(i);
-            if (rest == child.name || rest.StartsWith(child.name + "/"))
+            int n;
+            seen[child.name] = n = (seen.TryGetValue(child.name, out n) ? n : 0) + 1;
+            foreach (string name in new string[] { child.name, child.name + "[" + n + "]" })
             {
-                GameObject go = Below(child, rest.Substring(Math.Min(rest.Length, child.name.Length + 1)));
-                if (go != null) return go;
+                if (rest == name || rest.StartsWith(name + "/"))
+                {
+                    GameObject go = Below(child, rest.Substring(Math.Min(rest.Length, name.Length + 1)));
+                    if (go != null) return go;
+                }
             }
         }
         return null;
