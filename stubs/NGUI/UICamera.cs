@@ -77,6 +77,7 @@ public class UICamera : MonoBehaviour
 	{
 		Vector2 delta = pos - lastEventPosition;
 		lastEventPosition = pos;
+		hoveredObject = go;	// the object under the finger (none: the map), as long as it is there
 		if (mainCamera != null) lastWorldPosition = mainCamera.ScreenToWorldPoint(pos);
 		if (phase == TouchPhase.Began)
 		{
