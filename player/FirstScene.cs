@@ -51,12 +51,14 @@ public static class FirstScene
             ui.uiToui(new InterSource.Msgparam(InterSource.MsgCode.CloseChinaLimitTips, null));
         };
 
-        // the map camera (Camera.main), showing the map (DisplayMap.entermap finds DisplayGround on it); made after the UI
+        // the map camera (Camera.main), showing the map (DisplayMap.entermap finds DisplayGround on it) and handing on the
+        // taps on it (MouseEventDispatch); made after the UI
         // root, so that the engine links its controllers' UIMsgReceive fields to the UI root's
         GameObject mapCamera = Inactive("Main Camera");
         mapCamera.tag = "MainCamera";
-        mapCamera.AddComponent<Camera>();
+        mapCamera.AddComponent<Camera>().orthographicSize = 0.5f;   // the map's zoom, in the game's range (UISettingPanel: 0.2-0.7)
         mapCamera.AddComponent<DisplayGround>();
+        mapCamera.AddComponent<MouseEventDispatch>();
 
         // the network events' receiver, handing them on to the UI and the game
         GameObject net = Inactive("BasicRecver");
@@ -125,6 +127,10 @@ public static class FirstScene
         Button(leftTop.TsakButton, leftTop, "TeamClick");
         Button(Child(leftTop, "SmallAssistant"), leftTop, "SmallAssistantClick");
         Button(leftTop.PeaceMode, leftTop, "ShowModePanel");
+        CodeButton(leftTop.mEveryDayButton, ui, "OpenActive 0");
+        CodeButton(leftTop.mActivityButton, ui, "OpenActive 1");
+        CodeButton(Child(leftTop, "SmallMenu1"), ui, "SmallMenu1");
+        CodeButton(Child(leftTop, "SmallMenu2"), ui, "SmallMenu2");
 
         // the hook button: its sprite starts as "start hooking" (zdzd)
         HookController hook = game.GetComponent<HookController>();
@@ -135,7 +141,7 @@ public static class FirstScene
         // the game panel: the joystick, the mail, JYL and trade icons
         GamePanelController panel = ui._GamePanelController;
         panel.Joystick.AddComponent<BoxCollider>();
-        panel.Joystick.AddComponent<UIJoystick>();
+        panel.Joystick.AddComponent<UIJoystick>().radius = 80f;
         Button(panel.mYouJianIcon, panel, "OpenEmail");
         Button(panel.mJYLIcon, panel, "OnJYLIconClick");
         Button(panel.mTransactionIcon, panel, "OnTransactionClick");
@@ -148,6 +154,18 @@ public static class FirstScene
 
         // the little map's button that folds the map; the task trace's labels, each starting its task
         Button(Child(ui.littleMap, "PickUpButton"), ui.littleMap, "PickUpMapPanel");
+        // the windows that a uiToui code opens and no code sends the code for: a button each (on the little map, the
+        // chat, the task trace, the game panel)
+        foreach (string code in new string[] { "OpenSevenDaysGift", "OpenDailySignReward", "OpenOnlineReward 0", "OpenGrowthFund",
+            "OpenActivityReward 0", "OpenAttackList", "OpenGameShop", "OpenSpringFashion", "LotteryActivityOn", "FameHallButtonClick",
+            "MoneyShopMsg", "VIPDiscountShopMsg", "DiscountShoppingLaunch" })
+        {
+            CodeButton(Child(ui.littleMap, code.Split(' ')[0]), ui, code);
+        }
+        CodeButton(chat.ChatButton, ui, "EnterChat");
+        CodeButton(Child(chat, "EquipTipButton"), ui, "IntoEquip");
+        CodeButton(Child(ui._LoginController.mTaskLabels, "TaskButton"), ui, "TaskBtnClick");
+        CodeButton(Child(panel, "JoystickButton"), ui, "JystOpen");
         TaskLabelData tasks = ui._LoginController.mTaskLabels;
         tasks.tasklabels = new List<UILabel> { tasks.startLabel, Child<UILabel>(tasks, "taskLabel") };
         foreach (UILabel label in tasks.tasklabels)
@@ -155,12 +173,65 @@ public static class FirstScene
             Button(label, tasks, "StartToGetTask");
         }
 
+        // the item tip: a page each for the item and the two it is compared with, each with its name, power, box, lines of
+        // text and separators, four gem holes and the upgrade crowns; the buttons the windows ask it for
+        ItemTipPanel tip = ui.itemTipPanel;
+        Transform[] pages = { tip.mLabelTipDataBG_One, tip.mLabelTipDataBG_Two, tip.mLabelTipDataBG_Three };
+        List<UILabel>[] lines = { tip.mLabelTipData_One, tip.mLabelTipData_Two, tip.mLabelTipData_Three };
+        List<UISprite>[] separators = { tip.mSeparated_One, tip.mSeparated_Two, tip.mSeparated_Three };
+        List<Transform>[] stones = { tip.mStoneItemList_One, tip.mStoneItemList_Two, tip.mStoneItemList_Three };
+        List<UISprite>[] rings = { tip.mStoneItemRingList_One, tip.mStoneItemRingList_Two, tip.mStoneItemRingList_Three };
+        List<UITexture>[] stoneIcons = { tip.mStoneItemTextureList_One, tip.mStoneItemTextureList_Two, tip.mStoneItemTextureList_Three };
+        List<UISprite>[] crowns = { tip.mUpgradeCountList_One, tip.mUpgradeCountList_Two, tip.mUpgradeCountList_Three };
+        for (int i = 0; i < 3; i++)
+        {
+            tip.mLabel_Item_Name.Add(Child<UILabel>(pages[i], "Name"));
+            tip.mLabel_Item_Power.Add(Child<UILabel>(pages[i], "Power"));
+            tip.mLabel_Item_PowerTips.Add(Child(pages[i], "PowerTips"));
+            tip.mCubeBoxList.Add(Child<UISprite>(pages[i], "Box"));
+            lines[i].Add(Child<UILabel>(pages[i], "Line"));
+            separators[i].Add(Child<UISprite>(pages[i], "Separator"));
+            for (int j = 0; j < 4; j++)
+            {
+                stones[i].Add(Child(pages[i], "Stone" + j).transform);
+                rings[i].Add(Child<UISprite>(stones[i][j], "Ring"));
+                stoneIcons[i].Add(Child<UITexture>(stones[i][j], "Icon"));
+            }
+            for (int j = 0; j < 5; j++)
+            {
+                crowns[i].Add(Child<UISprite>(pages[i], "Crown" + j));
+            }
+        }
+        foreach (string name in new string[] { "UseButton", "SellButton", "DressButton", "UndressButton", "ResurrectionButton",
+            "PutToEquipButton", "BreakDownButton", "PutTransactionButton" })
+        {
+            tip.ButtonArr.Add(Child<ItemTipButtonMsg>(tip.ButtonGrid, name));
+        }
+        tip.gameObject.SetActive(false);
+
+        // the NPC dialog (hidden until an NPC talks): its scrolled content, its close button
+        DialogController dialog = ui._dialogController;
+        dialog.mContent.AddComponent<UIScrollView>();
+        dialog.mContent.AddComponent<UIPanel>();
+        Button(Child(dialog, "CloseButton"), dialog, "CloseButtonClicked");
+        dialog.gameObject.SetActive(false);
+
         // the confirm window and the help panel start hidden; their buttons
         Button(ui.confirmWindow.mEnterTitleLabel, ui.confirmWindow, "PressOK");
         Button(ui.confirmWindow.mCloseTitleLabel, ui.confirmWindow, "PressCancle");
         ui.confirmWindow.gameObject.SetActive(false);
         Button(Child(ui.HelpPanel, "CloseButton"), ui.HelpPanel, "Close");
         ui.HelpPanel.gameObject.SetActive(false);
+    }
+
+    // A button sending a uiToui code (UIMsgReceive.SendCode, through ButtonMsg).
+    private static void CodeButton(GameObject button, UIMsgReceive ui, string code)
+    {
+        ButtonMsg message = button.AddComponent<ButtonMsg>();
+        message.target = Use(message.target, ui.gameObject);
+        message.functionName = "SendCode";
+        message.Msg = code;
+        button.AddComponent<BoxCollider>();
     }
 
     private static RotaryButton RotaryButton(GameObject go, RotaryContrillers rotary)

@@ -247,6 +247,7 @@ public partial class UIMsgReceive : MonoBehaviour
         FCM.SetActive(false);
         RegisterDeals();
         SoundInit();
+        itemTipPanel.InitItemTipPanel();
     }
 
     private void RegisterDeals()
@@ -444,6 +445,16 @@ public partial class UIMsgReceive : MonoBehaviour
     public void ShowJoystic()
     {
         _GamePanelController.Joystick.SetActive(true);
+    }
+
+    /// <summary>A main-screen button's message (ButtonMsg.Msg): "&lt;InterSource.MsgCode name&gt; [&lt;number&gt;]", sent to
+    /// uiToui with the number as its direction and parameter (the windows that no code sends the code for)</summary>
+    public void SendCode(string msg)
+    {
+        string[] parts = msg.Split(' ');
+        int number = parts.Length > 1 ? int.Parse(parts[1]) : 0;
+        int code = (int)typeof(InterSource.MsgCode).GetField(parts[0]).GetValue(null);
+        uiToui(new InterSource.Msgparam(code, number, parts.Length > 1 ? (object)number : null));
     }
 
     /// <summary>左侧任务栏的显示（副本计时、答题时收起）</summary>

@@ -94,6 +94,18 @@ public class GameMsgReceive : MonoBehaviour
         }
     }
 
+    private void OnEnable()
+    {
+        MsgDispatch.AddListener("ui" + 18432, OnMouseEvent);
+        MsgDispatch.AddListener("ui" + 32899, OnGotoEnd);
+    }
+
+    private void OnDisable()
+    {
+        MsgDispatch.RemoveListener("ui" + 18432, OnMouseEvent);
+        MsgDispatch.RemoveListener("ui" + 32899, OnGotoEnd);
+    }
+
     private void Update()
     {
         int count;
@@ -110,7 +122,6 @@ public class GameMsgReceive : MonoBehaviour
             }
             Deal(msg);
         }
-        CheckTalkToNpc();
     }
 
     private void Deal(InterSource.Msgparam msg)
@@ -729,6 +740,56 @@ public class GameMsgReceive : MonoBehaviour
         xml.mCurNpcID = 0;
         xml.mDialogHtml = d != null ? (string)d["msg"] : (string)param;
         Global.uiMsgReceive.uiToui(new InterSource.Msgparam(InterSource.MsgCode.TALKOPEN, xml.mDialogHtml));
+    }
+
+    // 点在地图上（MouseEventDispatch 的 "ui18432"，抬起时，手指下没有界面）：点到 NPC 走过去与它对话，点到物品走过去拾取，
+    // 否则走到点的格子。屏幕中心是地图相机所对的像素，一个屏幕像素是 DisplayMap.mHeight * orthographicSize / 屏幕半高 个地图像素
+    // （同 DisplayGround 的 screenHalfH）
+    private void OnMouseEvent(object param)
+    {
+        DisplayGameObjectMain hero = DisplayMap.mTarget;
+        if ((int)param != MouseEventDispatch.TYPE_LEFT_UP || hero == null || UICamera.hoveredObject != null || mUIMsgRec.GameCameraEffect.showLoading)
+        {
+            return;
+        }
+        Camera map = Camera.main;
+        float scale = DisplayMap.mHeight * map.orthographicSize / (Screen.height / 2f);
+        int x = (int)((map.transform.localPosition.x + (Input.mousePosition.x - Screen.width / 2f) * scale) / DisplayGround.mCellWidth);
+        int y = (int)((-map.transform.localPosition.y - (Input.mousePosition.y - Screen.height / 2f) * scale) / DisplayGround.mCellHeight);
+        InterGhost tapped = null;
+        lock (Global.mInterClient.mMap.mGhosts)
+        {
+            foreach (InterGhost g in Global.mInterClient.mMap.mGhosts.Values)
+            {
+                if (Mathf.Abs(g.mX - x) <= 1 && Mathf.Abs(g.mY - y) <= 1 && (g.mType == IDCode.RESOURCE_NPC || g.mType == (int)GhostTypeDef.item))
+                {
+                    tapped = g;
+                }
+            }
+        }
+        TalkToNpc = tapped != null && tapped.mType == IDCode.RESOURCE_NPC;
+        if (TalkToNpc)
+        {
+            DisplayMap.mLastFindTargetName = LastFindNpcName = tapped.mName;
+            DisplayMap.mLastFindTargetID = LastFindNpcID = tapped.mID;
+            mTalkNpc = DisplayMap.mLayerMid.find_object(tapped.mID) as DisplayObjectPlayer;
+            hero.Goto(tapped.mX, tapped.mY);
+        }
+        else if (tapped != null)
+        {
+            DisplayMap.mPickUpItemID = tapped.mID;
+            hero.Goto(tapped.mX, tapped.mY, 0);
+        }
+        else
+        {
+            hero.Goto(x, y, 0);
+        }
+    }
+
+    // 寻路走到了（DisplayGameObjectMain 的 "ui32899"，传送后 CameraEffect 也发）：要对话的 NPC 在身边就与它对话
+    private void OnGotoEnd(object param)
+    {
+        CheckTalkToNpc();
     }
 
     // 走到要对话的 NPC 身边后与它对话

@@ -21,4 +21,17 @@ public class MainScreenTests
         Assert.Contains("== UI Root/fullShiledMgr/subList at (0.0, 0.0, 0.0)\n   属性\n   背包\n   技能\n", output);
         Assert.Contains("== UI Root/fullShiledMgr/attribute(Clone) at", output);
     }
+
+    [Fact]
+    public void TapOnTheMap_TalksToTheNpcTapped_AndWalksToTheItemTapped()
+    {
+        // mainscreen.json: the NPC next to the hero at (61, 60), an item of hers at (60, 62); the map shows 2/3 of a
+        // map pixel a screen pixel, centred above the hero
+        string output = PlayerRun.Run(new[] { "stubs/GameServer/mainscreen.json" },
+            new[] { PlayerRun.Repo("player/login.steps"), "tap 712 300", "wait 10", "tap 640 204", "wait 10" });
+
+        Assert.DoesNotContain("Exception", output);
+        Assert.Contains("request NpcTalk [100,\"100\"]", output);
+        Assert.Contains("request SlowWalk [4,60,61]", output);   // a step down towards the item
+    }
 }
