@@ -46,33 +46,33 @@ public class CharacterTests : IClassFixture<CharacterRun>
     {
         Assert.Contains("request IconTalk [\"washpoint\",\"\",\"wash1\"]", output);
         Assert.Contains("request IconTalk [\"washpoint\",\"\",\"lock2\"]", output);
-        Assert.Contains("xidian(Clone)/Change at (0.0, 0.0, 0.0)\n   [00FF00]5[-]\n   [FF0000]-3[-]\n", output);
-        Assert.Contains("xidian(Clone)/Now at (0.0, 0.0, 0.0)\n   105\n   20\n   12\n", output);
+        Assert.Contains("xidian(Clone)/contentPanel/Change at (0.0, 0.0, 0.0)\n   [00FF00]5[-]\n   [FF0000]-3[-]\n", output);
+        Assert.Contains("xidian(Clone)/contentPanel/Now at (0.0, 0.0, 0.0)\n   105\n   20\n   12\n", output);
     }
 
     [Fact]
     public void Refining_CritsAndAsksBeforeTheHighRefine()
     {
-        Assert.Contains("fabao(Clone)/CurParam at (0.0, 0.0, 0.0)\n   50\n   2-4\n   2-4\n   5-9\n", output);
-        Assert.Contains("fabao(Clone)/Crit at (0.0, 0.0, 0.0)\n   2\n", output);
-        Assert.Contains("fabao(Clone)/Exp at (0.0, 0.0, 0.0)\n   220 / 300\n", output);
-        Assert.Contains("fabao(Clone)/TipsPanel at (0.0, 0.0, 0.0)\n   花费 10 元宝进行高级祭炼\n", output);
+        Assert.Contains("fabao(Clone)/mFaBao/CurParam at (0.0, 0.0, 0.0)\n   50\n   2-4\n   2-4\n   5-9\n", output);
+        Assert.Contains("fabao(Clone)/Crit/CritPoint at (0.0, 0.0, 0.0)\n   2\n", output);
+        Assert.Contains("fabao(Clone)/mFaBao/Exp at (0.0, 0.0, 0.0)\n   220 / 300\n", output);
+        Assert.Contains("fabao(Clone)/TipsPanel/TipsText at (0.0, 0.0, 0.0)\n   花费 10 元宝进行高级祭炼\n", output);
         Assert.Contains("request IconTalk [\"TalismanSystem\",\"\",\"supprey\"]", output);
     }
 
     [Fact]
     public void MedalPage_ShowsItsLevelAndUpgrades()
     {
-        Assert.Contains("medal(Clone)/mLabel_Exp at (0.0, 0.0, 0.0)\n   140/500\n", output);
-        Assert.Contains("medal(Clone)/mLabel_NextMedalName at (0.0, 0.0, 0.0)\n   [fffa00]二级试炼勋章[-]\n", output);
+        Assert.Contains("medal(Clone)/mMedalPanel/Exp at (0.0, 0.0, 0.0)\n   140/500\n", output);
+        Assert.Contains("medal(Clone)/mMedalPanel/NextName at (0.0, 0.0, 0.0)\n   [fffa00]二级试炼勋章[-]\n", output);
         Assert.Contains("request IconTalk [\"xunzhang\",\"\",\"normalExp\"]", output);
-        Assert.Contains("medal(Clone)/mLabel_Exp at (0.0, 0.0, 0.0)\n   210/500\n", output);
+        Assert.Contains("medal(Clone)/mMedalPanel/Exp at (0.0, 0.0, 0.0)\n   210/500\n", output);
     }
 
     [Fact]
     public void Washing_PicksTheWornSwordAndShowsTheWashedAttribute()
     {
-        Assert.Contains("xilian(Clone)/Right at (297.0, 128.0, 0.0)\n   铁剑\n", output);
+        Assert.Contains("xilian(Clone)/Right/RightItem(Clone) at (0.0, -0.0, 0.0)\n   铁剑\n", output);
         Assert.Contains("request EquipPrayerUpgrade [-4,0]", output);
         Assert.Contains("xilian(Clone)/Params at (0.0, 0.0, 0.0)\n   最小物攻\n   5\n   最大物攻\n   8\n", output);
         Assert.Contains("xilian(Clone)/Params at (0.0, 0.0, 0.0)\n   最小物攻\n   5\n   最大物攻\n   11\n", output);
