@@ -86,6 +86,8 @@ public static class FirstScene
             }
         }
         ui._dialogController.mRewardImgListTran.gameObject.AddComponent<UIPanel>();
+        mapCamera.GetComponent<DisplayGround>().littleMapCamera.gameObject.AddComponent<Camera>();   // the little map's camera
+        uiRoot.AddComponent<AudioSource>();   // the UI's sounds (Global.OpenCloseSound, ...)
         ui.Rotary.ButtonRotary_1.gameObject.AddComponent<UISprite>();
         foreach (GameObject go in roots)
         {

@@ -229,6 +229,7 @@ public class BasicRecver: MonoBehaviour
 
         InterClientEvent.INTER_RES_SCREEN_COUNT_DOWN -= (Process_RES_SCREEN_COUNT_DOWN);
         InterClientEvent.INTER_RES_DISPOSE_FLAG -= (Process_RES_DISPOSE_FLAG);
+        InterClientEvent.INTER_DISPOSE_TOASTONE -= (Process_DISPOSE_TOASTONE);
 
         InterClientEvent.DEBUG -= (Process_Debug);
 
@@ -461,6 +462,7 @@ public class BasicRecver: MonoBehaviour
 
         InterClientEvent.INTER_RES_SCREEN_COUNT_DOWN += (Process_RES_SCREEN_COUNT_DOWN);
         InterClientEvent.INTER_RES_DISPOSE_FLAG += (Process_RES_DISPOSE_FLAG);
+        InterClientEvent.INTER_DISPOSE_TOASTONE += (Process_DISPOSE_TOASTONE);
 
         InterClientEvent.INTER_NOTIFY_WASH_RES += (Process_INTER_NOTIFY_WASH_RES);
         InterClientEvent.INTER_NOTIFY_EMAIL_CHANGE_PACK += (Process_INTER_NOTIFY_EMAIL_CHANGE_PACK);
@@ -1623,6 +1625,14 @@ public class BasicRecver: MonoBehaviour
     {
         InterSource.Msgparam info = new InterSource.Msgparam();
         info.msgType = (int)GE_C_DISPATCH_MSGNET.X_C_G_DISPOSE_FLAG;    //协议ID
+        info.param = param;
+        uiMsgRec.interToui(info);
+    }
+
+    void Process_DISPOSE_TOASTONE(object param)
+    {
+        InterSource.Msgparam info = new InterSource.Msgparam();
+        info.msgType = (int)GE_C_DISPATCH_MSGNET.X_C_DISPOSE_TOASTONE;    //协议ID
         info.param = param;
         uiMsgRec.interToui(info);
     }

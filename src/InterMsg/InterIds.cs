@@ -69,6 +69,7 @@ namespace InterMsg
         public const int X_C_ALLOW_OPEN_WINDOWS = InterRecEvent.ALLOW_OPEN_WINDOWS;
         public const int X_C_NOTIFY_GUI_SHOW_TAG = InterRecEvent.ACTIVITY;
         public const int X_C_G_DISPOSE_FLAG = InterRecEvent.ACTIVITYFLAG;
+        public const int X_C_DISPOSE_TOASTONE = InterRecEvent.DISPOSE_TOASTONE;
         public const int X_C_COUNT_DOWN = InterRecEvent.COUNTDOWN;
         public const int X_C_SHOW_GIFT_LIST = InterRecEvent.SHOWGIFTLIST;
         public const int X_C_NOTIFY_ITEM_DESP = InterRecEvent.ITEMDESP;
