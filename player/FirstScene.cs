@@ -148,14 +148,16 @@ public static class FirstScene
         Button(panel.mJYLIcon, panel, "OnJYLIconClick");
         Button(panel.mTransactionIcon, panel, "OnTransactionClick");
 
-        // the chat: the settings button, the line a chat message is shown with
+        // the chat: the settings button, the line a chat message is shown with (its text's collider takes the links' clicks)
         ChatMessage chat = ui._ChatMessage;
         Button(Child(chat, "SettingButton"), chat, "OpenSetting");
-        chat.ChatText.AddComponent<ChatText>();
-        chat.ChatText.SetActive(false);
+        chat.ChatText.AddComponent<ChatText>().label.gameObject.AddComponent<BoxCollider>();
 
-        // the little map's button that folds the map; the task trace's labels, each starting its task
-        Button(Child(ui.littleMap, "PickUpButton"), ui.littleMap, "PickUpMapPanel");
+        // the little map's button that folds the map (on its release); the task trace's labels, each starting its task
+        LittleMapSendMsg pickUp = Child<LittleMapSendMsg>(ui.littleMap, "PickUpButton");
+        pickUp.target = Use(pickUp.target, ui.littleMap.gameObject);
+        pickUp.functionName = "PickUpMapPanel";
+        pickUp.gameObject.AddComponent<BoxCollider>();
         // the windows that a uiToui code opens and no code sends the code for: a button each (on the little map, the
         // chat, the task trace, the game panel)
         foreach (string code in new string[] { "OpenSevenDaysGift", "OpenDailySignReward", "OpenOnlineReward 0", "OpenGrowthFund",

@@ -13,10 +13,13 @@ public class MainScreenTests
     [Fact]
     public void EnterGame_ThrowsNothing_AndThePortraitOpensTheCharactersAttributes()
     {
-        string output = PlayerRun.Run(PlayerRun.Repo("player/login.steps"), "press UI Root/LeftTop/Portrait",
-            "print UI Root/fullShiledMgr/menuBar", "print UI Root/fullShiledMgr/subList", "print UI Root/fullShiledMgr/attribute(Clone)");
+        // mainscreen.json: the map's people around the hero, a chat line
+        string output = PlayerRun.Run(new[] { "stubs/GameServer/mainscreen.json" }, new[] { PlayerRun.Repo("player/login.steps"),
+            "print UI Root/_ChatMessage/MessPanel", "press UI Root/LeftTop/Portrait", "print UI Root/fullShiledMgr/menuBar",
+            "print UI Root/fullShiledMgr/subList", "print UI Root/fullShiledMgr/attribute(Clone)" });
 
         Assert.DoesNotContain("Exception", output);
+        Assert.Contains("   [8144fc][url=event:local_name_村长][00FF00]村长[-][/url] 对你说: 你好\n", output);
         Assert.Contains("== UI Root/fullShiledMgr/menuBar at (0.0, 0.0, 0.0)\n   属性\n", output);
         Assert.Contains("== UI Root/fullShiledMgr/subList at (0.0, 0.0, 0.0)\n   属性\n   背包\n   技能\n", output);
         Assert.Contains("== UI Root/fullShiledMgr/attribute(Clone) at", output);
