@@ -69,6 +69,14 @@ public static class FirstScene
         ui.Rotary._LeftTopController = Use(ui.Rotary._LeftTopController, leftTop);
         mapCamera.GetComponent<DisplayGround>()._LeftTopController = Use(mapCamera.GetComponent<DisplayGround>()._LeftTopController, leftTop);
 
+        // the dungeon's task list beside the task trace (FBTaskPanel.Instance: window 111, talk 1000 on; its grid shows in
+        // its content), with the widgets it copies: a label, a progress bar, a row of items
+        FBTaskPanel fbTask = Child<FBTaskPanel>(uiRoot, "FBTaskPanel");
+        fbTask.widgetGrid.transform.parent = fbTask.content.transform;
+        fbTask.labelPrefab = Use(fbTask.labelPrefab, Child<FBTaskLabel>(fbTask, "labelPrefab"));
+        fbTask.progressBarPrefab = Use(fbTask.progressBarPrefab, Child<FBTaskProgressBar>(fbTask, "progressBarPrefab"));
+        fbTask.itemRowPrefab = Use(fbTask.itemRowPrefab, Child<FBTaskItemRow>(fbTask, "itemRowPrefab"));
+
         GameObject[] roots = new GameObject[] { game, sdk, mapCamera, uiRoot, net };
         LinkOnes(roots, ui);
         MainScreen(ui, game);

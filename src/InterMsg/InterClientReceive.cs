@@ -257,6 +257,14 @@ namespace InterMsg
                 return rows;
             };
             h["INTER_CHART_PLAYER_FACADE"] = d => InterJson.To<Dictionary<string, int>>(d);
+            // an NPC's window: {"windowid","talkid","msg"}, "srcid" the NPC's id (uint, as the shop's)
+            h["INTER_NPC_TALKWINDOW"] = d =>
+            {
+                Dictionary<object, object> w = (Dictionary<object, object>)InterJson.Untyped(d);
+                if (w.ContainsKey("srcid"))
+                    w["srcid"] = Convert.ToUInt32(w["srcid"]);
+                return w;
+            };
             h["INTER_WAR_INFO"] = d => mWarState = InterJson.To<int>(d);
             h["INTER_BLACK_BOARD_NOTIFY"] = d => mBlackBoardMsg = InterJson.To<string>(d) ?? string.Empty;
             h["INTER_ENABLE_WINDOW"] = d =>
