@@ -174,6 +174,11 @@ public static class FirstScene
         {
             CodeButton(Child(ui.littleMap, code.Split(' ')[0]), ui, code);
         }
+        // the two gift windows whose code carries another number: the online reward (2), the total recharge (1)
+        foreach (string code in new string[] { "OpenOnlineReward 2", "OpenActivityReward 1" })
+        {
+            CodeButton(Child(ui.littleMap, code), ui, code);
+        }
         CodeButton(chat.ChatButton, ui, "EnterChat");
         CodeButton(Child(chat, "EquipTipButton"), ui, "IntoEquip");
         CodeButton(Child(ui._LoginController.mTaskLabels, "TaskButton"), ui, "TaskBtnClick");
