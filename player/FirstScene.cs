@@ -20,6 +20,8 @@ public static class FirstScene
         // "AF_Recieve": the platform SDK's answers (found by name by the login and the SDK)
         GameObject sdk = Inactive("AF_Recieve");
         sdk.AddComponent<Recieve>();
+        sdk.AddComponent<AndroidNotification>();   // the game's notices, handed to the platform
+        sdk.AddComponent<Notification>();
 
         // "UI Root": the UI's receiver with the panels it holds (LoginController, chat, game panel, ...)
         GameObject uiRoot = Inactive("UI Root");
@@ -90,6 +92,13 @@ public static class FirstScene
                 if (script is GetItemSound || script is NpcTalkSound || script is LevelUpHDTSSound || script is SkillSound)
                 {
                     script.gameObject.AddComponent<AudioSource>();
+                    foreach (FieldInfo clip in script.GetType().GetFields())
+                    {
+                        if (clip.FieldType == typeof(AudioClip))
+                        {
+                            clip.SetValue(script, Resources.Load(clip.Name, typeof(AudioClip)));   // its sounds (blank)
+                        }
+                    }
                 }
             }
         }

@@ -143,7 +143,7 @@ public enum EVENTID
     INTER_CUSTOMTOUI_GETOTHERPLAYERINFO = MsgCode.PlayerInfoHeadClick,  // 选中玩家，显示其信息
     INTER_UI_CLOSECHANGING = MsgCode.CLOSELOADING,                      // 切换地图完毕
     INTER_UI_ENTERGAME = 0x1430,                                        // 进入游戏
-    INTER_UI_SHOWTELEPORTWINDOW = MsgCode.TELEPORT,                     // 打开传送窗口
+    INTER_UI_SHOWTELEPORTWINDOW = MsgCode.NEWSELFHELP,                  // 新角色第一次进入新手村：新手提示（RESTORE 时主界面回来）
 }
 
 public static class EventID

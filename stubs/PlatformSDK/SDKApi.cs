@@ -1,5 +1,5 @@
 // Stand-in for the platform SDK (SDKApi and its Android library com.brivania.library.SupportClass): sign-in, channel,
-// SDK values and local notifications, all kept on this machine. Not the SDK: no service is called, nothing leaves the machine.
+// SDK values and local notifications (printed), all kept on this machine. Not the SDK: no service is called, nothing leaves the machine.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -49,12 +49,14 @@ public static class SDKApi
     public static void addNotifyAt(int hour, int minute, string title, string message)
     {
         Notifications.Add(new SDKNotification { title = title, message = message, at = DateTime.Today.AddHours(hour).AddMinutes(minute) });
+        Debug.Log("SDK notify every day at " + hour.ToString("00") + ":" + minute.ToString("00") + " " + title + ": " + message);
     }
 
     // once, seconds from now
     public static void addNotifyAfter(string title, string message, int seconds)
     {
         Notifications.Add(new SDKNotification { title = title, message = message, at = DateTime.Now.AddSeconds(seconds), once = true });
+        Debug.Log("SDK notify in " + seconds + " s " + title + ": " + message);
     }
 
     // The library's static methods, as the game calls them through SDKApi or AndroidJavaClass.

@@ -67,9 +67,9 @@ public class SettingsTests : IClassFixture<SettingsRun>
     [Fact]
     public void SoundAndPeople_TheirTogglesTurnTheSoundOffAndHideOrShowTheOtherPlayer()
     {
-        int off = run.IndexOf("GameMusic/2_Close");
+        int off = run.IndexOf("GameMusic/2_Close"), on = run.IndexOf("GameMusic/1_Open");
         Assert.Contains("Sound: UI Root plays uiopen", run.Substring(0, off));
-        Assert.DoesNotContain("Sound: UI Root plays", run.Substring(off));
+        Assert.DoesNotContain("Sound: UI Root plays", run.Substring(off, on - off));
         Assert.Equal(new[] { "", "Dave" }, Prints("Game/Player(Clone)"));
         // kept after a restart: opening the settings plays nothing
         Assert.Contains("> press UI Root/_ChatMessage/SettingButton", restart);
@@ -106,7 +106,7 @@ public class SettingsTests : IClassFixture<SettingsRun>
     public void SmallAssistant_ShowsThePower_AndEachWayToGrowOpensItsWindow()
     {
         Assert.Equal("12345", Prints("UI Root/Windows/smallassistantpanel(Clone)").Single());
-        Assert.Equal(new[] { "勋章", "元神", "装备强化", "翅膀", "神器精炼", "BOSS" }, Prints("UI Root/fullShiledMgr/menuBar").Skip(1));
+        Assert.Equal(new[] { "勋章", "元神", "装备强化", "坐骑", "翅膀", "神器精炼", "BOSS" }, Prints("UI Root/fullShiledMgr/menuBar").Skip(1));
         Assert.Equal("", Prints("UI Root/Windows").Single());
     }
 
@@ -127,5 +127,40 @@ public class SettingsTests : IClassFixture<SettingsRun>
             Prints("UI Root/confirmWindow"));
         Assert.Contains("request PlayerTalk [0,\"event:yongzhe_again\"]", run);
         Assert.Contains("request PlayerTalk [0,\"event:yongzhe_giveup\"]", run);
+    }
+
+    [Fact]
+    public void Help_TheWindowsExplainButtonsShowTheirText()
+    {
+        List<string> help = Prints("UI Root/HelpPanel");
+        Assert.Equal(2, help.Count);
+        Assert.StartsWith("勋章升级|1、可选择通过消耗", help[0]);
+        Assert.StartsWith("炼器说明|1.可选择消耗金币进行普通祭炼", help[1]);
+    }
+
+    [Fact]
+    public void NewCharacter_GetsTheWelcome_ThenTheGuidePointsAtHerTaskAndGoesOn()
+    {
+        Assert.Contains("request CreateCharacter [\"Carol\"", run);
+        Assert.StartsWith("Carol|千年的浩劫让人类被命运奴役", Prints("UI Root/Windows/newplayertips(Clone)").Single());
+        Assert.Single(Prints("UI Root/fullShiledMgr/GuideTips(Clone)"));
+        Assert.Contains("request SlowWalk [3,61,61]", run);
+        Assert.Equal("Carol", Prints("Game/Hero(Clone)").Last());
+    }
+
+    [Fact]
+    public void Notifications_AreHandedToThePlatform_DailyAtTheStartAndTheOfflineOneAtTheEnd()
+    {
+        Assert.Contains("SDK notify every day at 11:06 Game: 混沌魔王再临人世，各路豪杰已在路上，速来除魔夺宝！\n", run);
+        Assert.Contains("SDK notify every day at 20:06 Game: 皇城争霸即将开启！皇城之巅，谁才是真正王者？\n", run);
+        Assert.Contains("SDK notify in 450 s Game: 经验大餐已经备好，是时候上线领取离线经验啦！\n", run);
+    }
+
+    [Fact]
+    public void Sounds_TheGuidesVoicePlaysWhenSoundIsOn_NotWhenOff()
+    {
+        Assert.Equal(2, run.Split("request NpcTalk [100,\"100\"]").Length - 1);
+        Assert.Equal(1, run.Split("Sound: _NpcTalkSound plays xinshouzhidaoyuan").Length - 1);
+        Assert.True(run.IndexOf("Sound: _NpcTalkSound") < run.LastIndexOf("GameMusic/2_Close"));
     }
 }
