@@ -247,6 +247,7 @@ public partial class UIMsgReceive : MonoBehaviour
         FCM.SetActive(false);
         RegisterDeals();
         SoundInit();
+        SkillParam.Init();
         itemTipPanel.InitItemTipPanel();
     }
 
