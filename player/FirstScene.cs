@@ -79,6 +79,12 @@ public static class FirstScene
         fbTask.progressBarPrefab = Use(fbTask.progressBarPrefab, Child<FBTaskProgressBar>(fbTask, "progressBarPrefab"));
         fbTask.itemRowPrefab = Use(fbTask.itemRowPrefab, Child<FBTaskItemRow>(fbTask, "itemRowPrefab"));
 
+        // the notices at the top of the screen (NewFunctionPanel on "ui32769": the server's notices and the achievements
+        // reached, copied from its notice), lined up by NewFunctionNoticeController
+        NewFunctionPanel notices = Child<NewFunctionPanel>(uiRoot, "NewFunctionPanel");
+        notices.gameObject.AddComponent<NewFunctionNoticeController>();
+        notices.prefab.AddComponent<NewFunctionNotice>();
+
         GameObject[] roots = new GameObject[] { game, sdk, mapCamera, uiRoot, net };
         LinkOnes(roots, ui);
         MainScreen(ui, game);

@@ -131,7 +131,7 @@ public enum MouseEventType
 /// <summary>MsgDispatch "ui"+id 事件</summary>
 public enum UI_EVENT
 {
-    UI_EVENT_TIPSHOW_CHANGED = 0x7006,   // 成就提示显示
+    UI_EVENT_TIPSHOW_CHANGED = 32769,    // 屏幕上方的提示（NewFunctionPanel）：达成的成就
 }
 
 /// <summary>以下为 MsgDispatch 消息号</summary>
