@@ -254,6 +254,9 @@ public static class FirstScene
         ui.confirmWindow.gameObject.SetActive(false);
         Button(Child(ui.HelpPanel, "CloseButton"), ui.HelpPanel, "Close");
         ui.HelpPanel.gameObject.SetActive(false);
+        // the NPC talk's tip panels start hidden: the first shown wakes as CommonTipPanel.instance, with the task data
+        ui.commonTipPanel.gameObject.SetActive(false);
+        ui._dialogControllerSpecial.gameObject.SetActive(false);
     }
 
     // A button sending a uiToui code (UIMsgReceive.SendCode, through ButtonMsg).

@@ -121,12 +121,15 @@ public class SettingsTests : IClassFixture<SettingsRun>
     }
 
     [Fact]
-    public void ConfirmWindow_FromTheServer_CancelAndOkSendTheirLinks()
+    public void ConfirmWindows_FromTheServer_CancelAndOkSendTheirLinks_AsDoesAnNpcsTipPanel()
     {
         Assert.Equal(new[] { "确定不参加今天的勇者挑战吗？|确认提示|确  定|再想想", "勇者挑战的奖励是金币一万，真的不去吗？|确认提示|不去了|去" },
             Prints("UI Root/confirmWindow"));
         Assert.Contains("request PlayerTalk [0,\"event:yongzhe_again\"]", run);
         Assert.Contains("request PlayerTalk [0,\"event:yongzhe_giveup\"]", run);
+        // an NPC's tip panel: its text and button, whose link goes back to him
+        Assert.Equal("勇者，村外的稻草人需要你去清理。|这就去", Prints("UI Root/commonTipPanel").Single());
+        Assert.Contains("request NpcTalk [100,\"event:accept_150\"]", run);
     }
 
     [Fact]
@@ -159,7 +162,7 @@ public class SettingsTests : IClassFixture<SettingsRun>
     [Fact]
     public void Sounds_TheGuidesVoicePlaysWhenSoundIsOn_NotWhenOff()
     {
-        Assert.Equal(2, run.Split("request NpcTalk [100,\"100\"]").Length - 1);
+        Assert.Equal(3, run.Split("request NpcTalk [100,\"100\"]").Length - 1);
         Assert.Equal(1, run.Split("Sound: _NpcTalkSound plays xinshouzhidaoyuan").Length - 1);
         Assert.True(run.IndexOf("Sound: _NpcTalkSound") < run.LastIndexOf("GameMusic/2_Close"));
     }
