@@ -171,10 +171,15 @@ public static class FirstScene
         Button(panel.mJYLIcon, panel, "OnJYLIconClick");
         Button(panel.mTransactionIcon, panel, "OnTransactionClick");
 
-        // the chat: the settings button, the line a chat message is shown with (its text's collider takes the links' clicks)
+        // the chat: the settings button, the line a chat message is shown with (a template, kept under a hidden holder so
+        // that its copies show: a line of the small chat, its label sized to be tapped)
         ChatMessage chat = ui._ChatMessage;
         Button(Child(chat, "SettingButton"), chat, "OpenSetting");
-        chat.ChatText.AddComponent<ChatText>().label.gameObject.AddComponent<BoxCollider>();
+        ChatText line = chat.ChatText.AddComponent<ChatText>();
+        line.type = ChatText.Type.LittleChat;
+        line.label.gameObject.AddComponent<BoxCollider>();
+        chat.ChatText.transform.parent = Child(chat, "prefabs").transform;
+        chat.ChatText.transform.parent.gameObject.SetActive(false);
 
         // the little map's button that folds the map (on its release); the task trace's labels, each starting its task
         LittleMapSendMsg pickUp = Child<LittleMapSendMsg>(ui.littleMap, "PickUpButton");
