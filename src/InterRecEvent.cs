@@ -220,9 +220,10 @@ public class InterRecEvent
     public const int LOAD_GUILD_STORE = NOTIFY_GUILD_SHOP;
     public const int UPDATE_GUILD_STORE = NOTIFY_GUILD_SHOP_UPDATE;
     public const int GUILD_SKILL_REFRESH = GUILD_SHOP_UPDATE;
-    public const int WORLD_MSG = WORLD_CHAT;
-    public const int PRIVATE_MSG = PRIVATE_CHAT;
-    public const int CHAT_MAIN = COMMON_CHAT;
+    // UIMsgReceive shows WORLD_MSG on the common channel (1), PRIVATE_MSG on the world channel (4), CHAT_MAIN as a private line (0)
+    public const int WORLD_MSG = COMMON_CHAT;
+    public const int PRIVATE_MSG = WORLD_CHAT;
+    public const int CHAT_MAIN = PRIVATE_CHAT;
     public const int TEAM_MSG = TEAM_CHAT;
     public const int GUILD_MSG = GUILD_CHAT;
     public const int PUB_MSG = BUGLE_CHAT;
