@@ -170,9 +170,6 @@ public static class FirstScene
         Button(panel.mYouJianIcon, panel, "OpenEmail");
         Button(panel.mJYLIcon, panel, "OnJYLIconClick");
         Button(panel.mTransactionIcon, panel, "OnTransactionClick");
-        // the mail and trade icons show when a mail or a trade invitation comes
-        panel.mYouJianIcon.SetActive(false);
-        panel.mTransactionIcon.SetActive(false);
 
         // the chat: the settings button, the line a chat message is shown with (a template, kept under a hidden holder so
         // that its copies show: a line of the small chat, its label sized to be tapped)
