@@ -19,7 +19,7 @@ public class MainScreenTests
             "print UI Root/fullShiledMgr/subList", "print UI Root/fullShiledMgr/attribute(Clone)" });
 
         Assert.DoesNotContain("Exception", output);
-        Assert.Contains("   [8144fc][url=event:local_name_村长][00FF00]村长[-][/url] 对你说: 你好\n", output);
+        Assert.Contains("   [ffffff][url=event:local_name_村长][00FF00]村长[-][/url]: 你好\n", output);
         Assert.Contains("== UI Root/fullShiledMgr/menuBar at (0.0, 0.0, 0.0)\n   属性\n", output);
         Assert.Contains("== UI Root/fullShiledMgr/subList at (0.0, 0.0, 0.0)\n   属性\n   背包\n   技能\n", output);
         Assert.Contains("== UI Root/fullShiledMgr/attribute(Clone) at", output);
