@@ -44,18 +44,20 @@ public static class PlayerRun
 
         GameServer server = GameServer.Start(GameServer.Merge(texts), port, http, null);
         FreshStart start = new FreshStart();
-        TextWriter console = Console.Out;
+        TextWriter console = Console.Out, errors = Console.Error;
         StringWriter output = new StringWriter { NewLine = "\n" };
         try
         {
             start.LoadFromAssemblyName(new AssemblyName("UnityEngine")).GetType("UnityEngine.Resources").GetProperty("DataPath").SetValue(null, data);
             Console.SetOut(output);
+            Console.SetError(output);
             int exit = (int)start.LoadFromAssemblyName(new AssemblyName("Player")).GetType("Program").GetMethod("Main").Invoke(null, new object[] { args });
             Assert.True(exit == 0, output.ToString());
         }
         finally
         {
             Console.SetOut(console);
+            Console.SetError(errors);
             server.Stop();
             start.Unload();
             Directory.Delete(temp, true);
