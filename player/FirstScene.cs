@@ -111,6 +111,10 @@ public static class FirstScene
         ui._dialogController.mRewardImgListTran.gameObject.AddComponent<UIPanel>();
         mapCamera.GetComponent<DisplayGround>().littleMapCamera.gameObject.AddComponent<Camera>();   // the little map's camera
         uiRoot.AddComponent<AudioSource>();   // the UI's sounds (Global.OpenCloseSound, ...)
+        // the chat's line for an item or money gained or spent, which ChatMessage copies: a TipsLabel, kept out of the scene
+        TipsLabel tipsLabel = ui._ChatMessage.TipsLabel.AddComponent<TipsLabel>();
+        tipsLabel.msg = Use(tipsLabel.msg, ui._ChatMessage);
+        ui._ChatMessage.TipsLabel.transform.parent = Inactive("ChatTipsLabel").transform;
         ui.Rotary.ButtonRotary_1.gameObject.AddComponent<UISprite>();
         foreach (GameObject go in roots)
         {
