@@ -51,6 +51,31 @@ public class CharacterTests : IClassFixture<CharacterRun>
     }
 
     [Fact]
+    public void EquippedItem_ItsTipTakesTheBrokenBeltOff()
+    {
+        Assert.Contains("== UI Root/itemTipPanel at (0.0, 62.0, -200.0)\n   [00b1ff]皮腰带[-]\n   战斗力 20\n", output);
+        Assert.Contains("> press UI Root/itemTipPanel/ButtonGrid/0_ResurrectionButton\n", output);
+        Assert.Contains("request UndressItem [-20]", output);
+    }
+
+    [Fact]
+    public void Bag_ListsItsItemsUsesSellsAndPutsOn()
+    {
+        Assert.Contains("== UI Root/itemTipPanel at (0.0, 62.0, -200.0)\n   [ffffff]金创药[-]\n   数量：5\n", output);
+        Assert.Contains("request BagUseItem [1,10001,1]", output);
+        Assert.Contains("EquipPanel(Clone)/Grid/1 at (200.0, -0.0, 0.0)\n   4\n", output);
+        Assert.Contains("request BatchNpcSell [0,[0,0,100001,0,", output);
+        Assert.Contains("request BagUseItem [0,20003,1]", output);
+    }
+
+    [Fact]
+    public void BetterEquipmentPrompt_PutsTheIronSwordBackOnByItself()
+    {
+        Assert.Contains("== UI Root/Windows/changitemtipspanel(Clone)/NAME at (0.0, 0.0, 0.0)\n   铁剑\n", output);
+        Assert.Contains("request BagUseItem [0,20001,1]", output);
+    }
+
+    [Fact]
     public void Refining_CritsAndAsksBeforeTheHighRefine()
     {
         Assert.Contains("fabao(Clone)/mFaBao/CurParam at (0.0, 0.0, 0.0)\n   50\n   2-4\n   2-4\n   5-9\n", output);
@@ -84,6 +109,8 @@ public class CharacterTests : IClassFixture<CharacterRun>
         Assert.Contains("mountandwing(Clone)/title at (0.0, 0.0, 0.0)\n   幽灵神驹\n", output);
         Assert.Contains("request IconTalk [\"MountSystem\",\"\",\"normalExp\"]", output);
         Assert.Contains("mountandwing(Clone)/exp at (0.0, 0.0, 0.0)\n   60/100\n", output);
+        Assert.Contains("== UI Root/itemTipPanel at (0.0, 62.0, -200.0)\n   [00b1ff]缰绳[-]\n", output);
+        Assert.Contains("request UndressItem [-122]", output);
     }
 
     [Fact]
@@ -98,6 +125,9 @@ public class CharacterTests : IClassFixture<CharacterRun>
     public void SpiritPage_ShowsTheSpiritEquipmentWorn()
     {
         Assert.Contains("spirit(Clone)/ZuoJiezhi at (0.0, 0.0, 0.0)\n   +2\n", output);
+        Assert.Contains("   [f100ff]灵戒 +2[-]\n", output);
+        Assert.Contains("request UndressItem [-40]", output);
+        Assert.Contains("== UI Root/fullShiledMgr/spirit(Clone)/ZuoJiezhi/empty at", output);
     }
 
     [Fact]
@@ -115,5 +145,35 @@ public class CharacterTests : IClassFixture<CharacterRun>
         Assert.Contains("otherattribute(Clone)/Label_Level at (0.0, 0.0, 0.0)\n   12\n", output);
         Assert.Contains("otherattribute(Clone)/Label_Power at (0.0, 0.0, 0.0)\n   3100\n", output);
         Assert.Contains("otherattribute(Clone)/WeaponIcon at (0.0, 0.0, 0.0)\n   +3\n", output);
+        Assert.Contains("   [ffffff]木剑 +3[-]\n   战斗力 50 [ff0000]↓50[-]\n", output);
+    }
+
+    [Fact]
+    public void LingHunSuoLian_IsLitInTheWornSwordsTip()
+    {
+        Assert.Contains("   [00ff00]灵魂锁链：一级试炼勋章[-] [00ff00]攻击 +5[-]\n", output);
+        Assert.Contains("== UI Root/fullShiledMgr/shenqijinglian(Clone) at", output);
+    }
+
+    [Fact]
+    public void ItemRecommendation_OffersThePotionAndUsesIt()
+    {
+        Assert.Contains("request BagUseItem [3,10020,1]", output);
+        Assert.Contains("== UI Root/Windows/itemrecommendpanel(Clone) at (0.0, 0.0, 0.0)\n   使用\n   购买并使用\n   道具推荐\n", output);
+        Assert.Contains("> press UI Root/Windows/itemrecommendpanel(Clone)/LeftAction\n", output);
+    }
+
+    [Fact]
+    public void QuickPush_ShowsTheTaskAndSendsItsEvent()
+    {
+        Assert.Contains("== UI Root/Windows/equipquickpush(Clone) at (0.0, 0.0, 0.0)\n   前往洗炼\n", output);
+        Assert.Contains("request IconTalk [\"guideevent\",\"\",\"xilian_go\"]", output);
+    }
+
+    [Fact]
+    public void NewYearFashions_ShowTheirTwoGridsFromTheLittleMap()
+    {
+        Assert.Contains("request IconTalk [\"newyeargoods\",\"\",\"100\"]", output);
+        Assert.Contains("   锦绣华服\n   锦绣神兵\n   活动获得\n", output);
     }
 }
