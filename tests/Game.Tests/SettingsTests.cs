@@ -127,6 +127,7 @@ public class SettingsTests : IClassFixture<SettingsRun>
             Prints("UI Root/confirmWindow"));
         Assert.Contains("request PlayerTalk [0,\"event:yongzhe_again\"]", run);
         Assert.Contains("request PlayerTalk [0,\"event:yongzhe_giveup\"]", run);
+        Assert.Equal("已放弃今天的勇者挑战", Prints("UI Root/_ChatMessage/TipPanel").Single());
         // an NPC's tip panel: its text and button, whose link goes back to him
         Assert.Equal("勇者，村外的稻草人需要你去清理。|这就去", Prints("UI Root/commonTipPanel").Single());
         Assert.Contains("request NpcTalk [100,\"event:accept_150\"]", run);
@@ -160,10 +161,13 @@ public class SettingsTests : IClassFixture<SettingsRun>
     }
 
     [Fact]
-    public void Sounds_TheGuidesVoicePlaysWhenSoundIsOn_NotWhenOff()
+    public void Sounds_TheGuidesVoiceAndAGainsSoundPlayWhenSoundIsOn_NotWhenOff()
     {
         Assert.Equal(3, run.Split("request NpcTalk [100,\"100\"]").Length - 1);
         Assert.Equal(1, run.Split("Sound: _NpcTalkSound plays xinshouzhidaoyuan").Length - 1);
         Assert.True(run.IndexOf("Sound: _NpcTalkSound") < run.LastIndexOf("GameMusic/2_Close"));
+        // and the tip of the potion he hands over plays the gain's sound
+        Assert.Equal(1, run.Split("Sound: mGetItemSound plays _Effect_get").Length - 1);
+        Assert.True(run.IndexOf("Sound: mGetItemSound") < run.LastIndexOf("GameMusic/2_Close"));
     }
 }
