@@ -171,6 +171,14 @@ public class CharacterTests : IClassFixture<CharacterRun>
     }
 
     [Fact]
+    public void BreakingDown_TheDepotsSwordAfterTheConfirmAndTheBreakDownWindow()
+    {
+        Assert.Contains("== UI Root/confirmWindow at (0.0, 0.0, 0.0)\n   物品将会被分解，是否继续？\n", output);
+        Assert.Contains("request IconTalk [\"equipbreakdown\",\"\",\"2000_20003\"]", output);
+        Assert.Contains("== UI Root/fullShiledMgr/menuBar at (0.0, 0.0, 0.0)\n   装备分解\n", output);
+    }
+
+    [Fact]
     public void NewYearFashions_ShowTheirTwoGridsFromTheLittleMap()
     {
         Assert.Contains("request IconTalk [\"newyeargoods\",\"\",\"100\"]", output);
