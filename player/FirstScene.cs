@@ -33,6 +33,7 @@ public static class FirstScene
         login.LittleMap = Use(login.LittleMap, ui.littleMap.gameObject);
         login.LittleMap.SetActive(false);
         ui._ChatMessage.gameObject.SetActive(false);
+        ui.mMainPanel.name = "MainPanel";   // the main screen's panel (RotaryContrillers finds it by name: a new skill flies over it)
         // the UI's camera: the UICamera's object carries it (UICamera.mainCamera), a view of half-height 1 on a root that
         // NGUI's UIRoot scales by 2 / screen height (a unit of the UI is a pixel of the screen)
         ui._Camera = Use(ui._Camera, ui._UICamera.gameObject.AddComponent<Camera>());

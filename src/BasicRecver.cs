@@ -844,6 +844,7 @@ public class BasicRecver: MonoBehaviour
     }
     void Process_LEVEL_CHANGE(object param)
     {
+        Process_PLAYER_CHANGE(param);
     }
     void Process_FORCE_MOVE(object param)
     {

@@ -249,6 +249,7 @@ public partial class UIMsgReceive : MonoBehaviour
         SoundInit();
         SkillParam.Init();
         itemTipPanel.InitItemTipPanel();
+        SkillParam.Init();
     }
 
     private void RegisterDeals()

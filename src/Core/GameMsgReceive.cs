@@ -507,6 +507,10 @@ public class GameMsgReceive : MonoBehaviour
         DressActor(obj, g);
         obj.SetHP(g.mHp, g.mMaxHp);
         DisplayMap.SetGhostName(g, obj);
+        if (IsHero(g.mID))
+        {
+            Global.uiMsgReceive.leftTopController.start();   // the left top's level, power and money
+        }
     }
 
     private void RefreshName(InterGhost g)
