@@ -166,7 +166,7 @@ public class BrivaNiaCenterControl:MonoBehaviour
 		DataBanding.AddField("phone",phone);
 		DataBanding.AddField("email",Email);
 		DataBanding.AddField("qq",qq);
-		WWW Result=new WWW("http://203.0.113.10:8088/act.php",DataBanding);
+		WWW Result=new WWW(aifengloginType.LOGIN_GETUID_URL,DataBanding);
 		yield return Result;
 		if (Result.error==null) {
 			try
@@ -202,7 +202,7 @@ public class BrivaNiaCenterControl:MonoBehaviour
 		WWWForm info=new WWWForm();
 		info.AddField("act","GET_INFO");
 		info.AddField("token",aifengloginMethod.Aifenglogin_token);
-		WWW Result=new WWW("http://203.0.113.10:8088/act.php",info);
+		WWW Result=new WWW(aifengloginType.LOGIN_GETUID_URL,info);
 		yield return Result;
 		if (Result.error==null) {
 			try
@@ -325,7 +325,7 @@ public class BrivaNiaCenterControl:MonoBehaviour
 		Edit_info.AddField("phone",phone);
 		Edit_info.AddField("email",email);
 		Edit_info.AddField("qq",qq);
-		WWW Result=new WWW("http://203.0.113.10:8088/act.php",Edit_info);
+		WWW Result=new WWW(aifengloginType.LOGIN_GETUID_URL,Edit_info);
 		yield return Result;
 		if (Result.error==null) {
 			try
@@ -374,7 +374,7 @@ public class BrivaNiaCenterControl:MonoBehaviour
 		Change_password.AddField("token",aifengloginMethod.Aifenglogin_token);
 		Change_password.AddField("old",old_);
 		Change_password.AddField("new",new_);
-		WWW Result=new WWW("http://203.0.113.10:8088/act.php",Change_password);
+		WWW Result=new WWW(aifengloginType.LOGIN_GETUID_URL,Change_password);
 		yield return Result;
 		if (Result.error==null) {
 			try

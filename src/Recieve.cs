@@ -37,14 +37,37 @@ public class Recieve : MonoBehaviour
         return SDKApi.U3D_GetFromLibrary<string>("A_GetChannel");
     }
 
+    // 爱枫渠道的账号是游戏自己的：换账号打开爱枫登录界面，账号管理打开爱枫账号中心
+    private bool IsAifeng
+    {
+        get { return getChannel().StartsWith("aifeng"); }
+    }
+
     public void SwitchAccount()
     {
-        SDKApi.U3D_SendToAndroid("A_SwitchAccount");
+        if (IsAifeng)
+            Global.uiMsgReceive.OpenLoginUI(UIMsgReceive.AIFENGLOGIN);
+        else
+            SDKApi.U3D_SendToAndroid("A_SwitchAccount");
     }
 
     public void OpenAccountsManager()
     {
-        SDKApi.U3D_SendToAndroid("A_OpenAccountsManager");
+        if (IsAifeng)
+            Global.uiMsgReceive.OpenBrivaniaCenter();
+        else
+            SDKApi.U3D_SendToAndroid("A_OpenAccountsManager");
+    }
+
+    // 爱枫账号登录成功（爱枫登录界面关闭时）：以它的账号继续登录
+    public void OnAifengLogin()
+    {
+        uid = aifengloginMethod.Now_Uid;
+        Dictionary<string, string> values = new Dictionary<string, string>();
+        values["uid"] = uid;
+        values["sessionId"] = aifengloginMethod.Aifenglogin_token;
+        values["pid"] = string.Empty;
+        Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(InterSource.MsgCode.SUCCESSLOGIN, values));
     }
 
     public void OnChoosedServer()

@@ -532,7 +532,9 @@ public partial class UIMsgReceive : MonoBehaviour {
         }
     }
     private void LoadBrivaniaCenterPanel(object retVal, System.Object param) {
-
+        GameObject panel = NewPanel(retVal, Windows.transform);
+        SetDepth(panel, 600);
+        panel.GetComponent<BrivaNiaCenterControl>().do_ShowInterface(aifengloginMethod.Aifenglogin_Status, (SettingPanelController)param);
     }
     /// <summary>
     /// 加载――特惠购窗口

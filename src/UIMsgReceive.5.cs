@@ -678,7 +678,26 @@ public partial class UIMsgReceive : MonoBehaviour
             case CONNECTAGAINTIPS:
                 loadAssetBundle("connectagaintipspanel", loadConnectAgainTips, param);
                 break;
+            case AIFENGLOGIN:
+                loadAssetBundle("aifengloginpanel", loadAifengLogin, param);
+                break;
         }
+    }
+
+    // 爱枫登录界面：盖在登录界面上，登录成功时关闭（loginOpeousberuserpanel）
+    private void loadAifengLogin(object retVal, object param)
+    {
+        if (aifengloginPanel == null && retVal != null)
+        {
+            aifengloginPanel = NewPanel(retVal, Windows.transform);
+            SetDepth(aifengloginPanel, 500);
+        }
+    }
+
+    /// <summary>爱枫账号中心（设置界面的个人中心），按账号的状态显示绑定或中心</summary>
+    public void OpenBrivaniaCenter()
+    {
+        loadAssetBundle("BrivaniaCenterPanel", LoadBrivaniaCenterPanel, FindObjectOfType<SettingPanelController>());
     }
 
     private void loadBgPanel(object retVal, object param)

@@ -616,6 +616,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			break;
 			case InterSource.MsgCode.loginOpeousberuserpanel:
 				ClosePanel(AIFENGLOGIN, true);
+				m_Recieve.OnAifengLogin();
 			break;
 			case InterSource.MsgCode.CHAR :
 				if(mCharacterPanel == null || (mCharacterPanel != null && mCharacterPanel.mType != mCharacter.CharPanelType.Select))

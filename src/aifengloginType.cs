@@ -3,10 +3,10 @@ using UnityEngine;
 
 public class aifengloginType  {
 
-    public const string QUICKLOGIN_URL = "http://203.0.113.10:8088/quick_login.php";//用于检测游客登录
-    public const string LOGIN_GETUID_URL = "http://203.0.113.10:8088/act.php";
-    public const string TRY_LOGIN_URL = "http://203.0.113.10:8088/login.php";
-    public const string TRY_REGISTER_URL = "http://203.0.113.10:8088/sign.php";
+    public static readonly string QUICKLOGIN_URL = config.aifengURL + "quick_login.php";//用于检测游客登录
+    public static readonly string LOGIN_GETUID_URL = config.aifengURL + "act.php";
+    public static readonly string TRY_LOGIN_URL = config.aifengURL + "login.php";
+    public static readonly string TRY_REGISTER_URL = config.aifengURL + "sign.php";
 
     /// <summary>
     /// 快登返回值

@@ -14,6 +14,7 @@ public static class config
     public static int serverPort;
     public static string serverRes = string.Empty;      // 资源地址
     public static string serverkey = string.Empty;      // PHP接口签名密钥
+    public static string aifengURL = string.Empty;      // 爱枫账号接口的地址（aifengloginType）
     public static string APP_Path = Application.persistentDataPath;
     public static string ASSERT_PATH = Application.streamingAssetsPath + "/android/";
     public static string AF_PATH = string.Empty;

@@ -65,8 +65,9 @@ public class LoginTests : IClassFixture<LoginAreaRun>
     }
 
     [Fact]
-    public void CreateCharacter_RefusedNameShowsItsTipAndBackReturnsToLogin()
+    public void CreateCharacter_LongNameIsCutRefusedNameShowsItsTipAndBackReturnsToLogin()
     {
+        Assert.Contains("> submit " + Char + "/CreatName\nAlert: 角色名限7字以内!\n== " + Char + "/CreatName at (0.0, 0.0, 0.0)\n   八个字的角色名\n", area);
         Assert.Contains("request CreateCharacter [\"坏名字\",101,201,2,\"\"]\n== " + Char + "/TipPanel at (0.0, 0.0, 0.0)\n   名字不能包含非法字符，请重新输入！\n", area);
         Assert.Contains("> press " + Char + "/Back\nSound: UI Root plays openclose\n> press UI Root/Windows/loginpanel(Clone)/ChangeServer", area);
     }
@@ -122,5 +123,37 @@ public class LoginTests : IClassFixture<LoginAreaRun>
         Assert.True(role > 0 && account > role);
         Assert.Contains("request ListCharacter [1]\n== " + Char + "/SelectObj at (0.0, 0.0, 0.0)\n   Alice\n", area.Substring(role, account - role));
         Assert.Contains("client closed\nhttp POST /server/getjson.php?func=getServerInfo", area.Substring(account));
+    }
+
+    [Fact]
+    public void AifengAccounts_ChecksThenRegisterRememberedLoginAndTouristEachCarryTheLoginOn()
+    {
+        const string Aifeng = "> press UI Root/Windows/aifengloginpanel(Clone)";
+        Assert.Contains("request Authenticate [101,\"key-refused\",1999,0]\n== UI Root/_LoginController/mAuthenTips at (0.0, 0.0, 0.0)\n   登录失败，请稍后再试！\n", area);
+        Assert.Contains(Aifeng + "/Login/LoginButton\nSDK A_MakeText 帐号或密码输入不能为空!\n", area);
+        Assert.Contains("SDK A_MakeText 账号包含有非法字符,账号长度应为6位-20位！\n", area);
+        Assert.Contains("SDK A_MakeText 两次密码输入不一致！\n", area);
+        Assert.Contains("SDK A_MakeText 请检查是否输入邮箱或者邮箱地址格式不正确！\n", area);
+        Assert.Contains("http POST /aifeng/sign.php?", area);
+        Assert.Contains("http POST /server/login.php?username=10001&", area);
+        // the registered account is remembered: the login page shows it, and logs in with it
+        Assert.Contains("== UI Root/Windows/aifengloginpanel(Clone)/Login at (0.0, 0.0, 0.0)\n   aifeng01\n   secret1\n" + Aifeng + "/Login/LoginButton\nhttp POST /aifeng/login.php?user=aifeng01&", area);
+        Assert.Contains("http POST /server/login.php?username=10002&", area);
+        Assert.Contains(Aifeng + "/Login/Tourist\nhttp POST /aifeng/quick_login.php?", area);
+        Assert.Contains("http POST /server/login.php?username=20001&", area);
+        Assert.DoesNotContain("203.0.113", area);
+    }
+
+    [Fact]
+    public void AifengCentre_BindsTheTouristThenShowsTheInfoChangesThePasswordAndEditsTheInfo()
+    {
+        const string Centre = "UI Root/Windows/BrivaniaCenterPanel(Clone)";
+        Assert.Contains("== " + Centre + " at (0.0, 0.0, 0.0)\n   绑定账号\n   绑定资料\n", area);
+        Assert.Contains("SDK A_MakeText 邮箱的输入不能为空!\n", area);
+        Assert.Contains("http POST /aifeng/act.php?act=ADD_INFO&user=guest001&token=token-guest&", area);
+        Assert.Contains("== " + Centre + " at (0.0, 0.0, 0.0)\n   个人中心\n   游戏账号:guest001\n   小明\n", area);
+        Assert.Contains("SDK A_MakeText 2次密码输入不一致\n", area);
+        Assert.Contains("http POST /aifeng/act.php?act=PASSWORD&token=token-guest&", area);
+        Assert.Contains("http POST /aifeng/act.php?act=EDIT_INFO&token=token-guest&name=小红&phone=13900000000&", area);
     }
 }

@@ -51,6 +51,8 @@ public static class PlayerRun
             start.LoadFromAssemblyName(new AssemblyName("UnityEngine")).GetType("UnityEngine.Resources").GetProperty("DataPath").SetValue(null, data);
             Console.SetOut(output);
             Console.SetError(output);
+            // names the game resolves at run time (BinaryFormatter's types) are the fresh start's
+            using AssemblyLoadContext.ContextualReflectionScope scope = start.EnterContextualReflection();
             int exit = (int)start.LoadFromAssemblyName(new AssemblyName("Player")).GetType("Program").GetMethod("Main").Invoke(null, new object[] { args });
             Assert.True(exit == 0, output.ToString());
         }
