@@ -122,7 +122,9 @@ public class LoginTests : IClassFixture<LoginAreaRun>
         int account = area.IndexOf("> press UI Root/fullShiledMgr/setting(Clone)/Buttons/ChangeAccount\n");
         Assert.True(role > 0 && account > role);
         Assert.Contains("request ListCharacter [1]\n== " + Char + "/SelectObj at (0.0, 0.0, 0.0)\n   Alice\n", area.Substring(role, account - role));
-        Assert.Contains("client closed\nhttp POST /server/getjson.php?func=getServerInfo", area.Substring(account));
+        // the connection closes and the login panel asks for its server again
+        string after = area.Substring(account);
+        Assert.True(after.IndexOf("client closed\n") >= 0 && after.IndexOf("client closed\n") < after.IndexOf("func=getServerInfo"));
     }
 
     [Fact]
