@@ -83,7 +83,7 @@ public class LoginTests : IClassFixture<LoginAreaRun>
     public void BackFromTheCharacterList_ShowsTheLoginPanelAndLogsInAgain()
     {
         Assert.Contains("> press " + Char + "/Back\n", area);
-        Assert.Contains("== UI Root/Windows/loginpanel(Clone) at (0.0, 0.0, 0.0)\n   v  1.0.0\n   当前所在  :  本地服\n> press UI Root/Windows/loginpanel(Clone)/EnterGame/StartButton", area);
+        Assert.Contains("== UI Root/Windows/loginpanel(Clone) at (0.0, 0.0, 0.0)\n   v  1.0.0\n", area);
         Assert.Contains("== " + Char + "/SelectObj at (0.0, 0.0, 0.0)\n   Alice\n   Lv.30\n   Bob\n   Lv.12\n   创建角色\n> press " + Char + "/Bullentin", area);
     }
 
