@@ -54,7 +54,7 @@ public static class PlayerRun
             // names the game resolves at run time (BinaryFormatter's types) are the fresh start's
             using AssemblyLoadContext.ContextualReflectionScope scope = start.EnterContextualReflection();
             int exit = (int)start.LoadFromAssemblyName(new AssemblyName("Player")).GetType("Program").GetMethod("Main").Invoke(null, new object[] { args });
-            Assert.True(exit == 0, output.ToString());
+            Assert.True(exit == 0, exit == 0 ? null : output.ToString());    // (the server may still be writing to it)
         }
         finally
         {
