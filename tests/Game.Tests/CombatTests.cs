@@ -29,7 +29,7 @@ public class CombatTests : IClassFixture<CombatRun>
     [Fact]
     public void Targets_TabAndSwipesPickMonstersAndPlayers_AndNoneLeftIsSaid()
     {
-        Assert.Contains("== Game/Monster(Clone) at (2928.0, -1952.0, -19.5)\n   50/50\n   鸡 Lv5\n", output);
+        Assert.Contains("== Game/Monster(Clone) at (2976.0, -1920.0, -19.2)\n   50/50\n   鸡 Lv5\n", output);
         Assert.Contains("== Game/Monster(Clone)[2] at (2736.0, -1984.0, -19.8)\n   80/80\n   鹿 Lv8\n", output);
         Assert.Contains("== Game/Player(Clone) at (2976.0, -2016.0, -20.2)\n   300/300\n   Bob\n", output);
         Assert.Contains("Alert: 当前没有可选怪物。\n", output);
@@ -38,8 +38,9 @@ public class CombatTests : IClassFixture<CombatRun>
     [Fact]
     public void Attack_StrikesTheTarget_WhoseHpBarDrops_ThenItDiesAndGoes()
     {
-        Assert.Contains("request UseSkill [100,61,61,101,0]", output);
-        Assert.Contains("== Game/Monster(Clone) at (2928.0, -1952.0, -19.5)\n   20/50\n   鸡 Lv5\n", output);
+        Assert.Contains("request SlowWalk [2,61,60]", output);
+        Assert.Contains("request UseSkill [100,62,60,101,0]", output);
+        Assert.Contains("== Game/Monster(Clone) at (2976.0, -1920.0, -19.2)\n   20/50\n   鸡 Lv5\n", output);
         Assert.Contains("== Game at (0.0, 0.0, 0.0)\n   Alice\n   鹿 Lv8\n   Bob\n", output);
     }
 
