@@ -249,7 +249,6 @@ public partial class UIMsgReceive : MonoBehaviour
         SoundInit();
         SkillParam.Init();
         itemTipPanel.InitItemTipPanel();
-        SkillParam.Init();
     }
 
     private void RegisterDeals()
