@@ -256,6 +256,10 @@ public static class FirstScene
         dialog.mContent.AddComponent<UIScrollView>();
         dialog.mContent.AddComponent<UIPanel>();
         Button(Child(dialog, "CloseButton"), dialog, "CloseButtonClicked");
+        // the task's part of the dialog (shown when the NPC offers or takes a task): its button (take / hand in) with its label
+        dialog.mButtonStateImg.transform.parent = dialog.mTaskPanel.transform;
+        dialog.mButtonTaskLabel.transform.parent = dialog.mButtonStateImg.transform;
+        Button(dialog.mButtonStateImg, dialog, "GetTaskButton");
         dialog.gameObject.SetActive(false);
 
         // the confirm window and the help panel start hidden; their buttons

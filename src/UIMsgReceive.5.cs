@@ -1098,6 +1098,8 @@ public partial class UIMsgReceive : MonoBehaviour
         xml.mCurNpcID = data.ContainsKey("npcid") ? Convert.ToInt32(data["npcid"]) : 0;
         xml.mTalkNPCName = data.ContainsKey("name") ? (string)data["name"] : string.Empty;
         xml.mDialogHtml = (string)data["msg"];
+        xml.mDialogButtonText = string.Empty;           // 对话里有任务（<task>）时 DialogController 再设按钮和奖励
+        xml.mRewardImgUrlList = new List<string>();
         ToUI(InterSource.MsgCode.TALKOPEN, xml.mDialogHtml);
     }
 

@@ -251,7 +251,6 @@ public class GameMsgReceive : MonoBehaviour
         {
             AddActor(g);
         }
-        CreateMapConn(Global.mInterClient.mMap.mConn);
         if (change)
         {
             Global.uiMsgReceive.uiToui(new InterSource.Msgparam(InterSource.MsgCode.MapActive, null));
@@ -786,13 +785,32 @@ public class GameMsgReceive : MonoBehaviour
         }
         else
         {
-            hero.Goto(x, y, 0);
+            // 阻挡的格子：走到它旁边最近的可走格子（DisplayMap.FindPointToGo）
+            Vector2 cell = DisplayMap.GetBlockLogic(x, y) > 0 ? DisplayMap.FindPointToGo(x, y) : new Vector2(x, y);
+            hero.Goto((int)cell.x, (int)cell.y, 0);
         }
     }
 
     // 寻路走到了（DisplayGameObjectMain 的 "ui32899"，传送后 CameraEffect 也发）：要对话的 NPC 在身边就与它对话
+    // 寻路的目标是 NPC（任务链接、活动提示：DisplayMap.mLastFindTargetName）时也与它对话
     private void OnGotoEnd(object param)
     {
+        if (!TalkToNpc && DisplayMap.mLayerMid != null)
+        {
+            lock (Global.mInterClient.mMap.mGhosts)
+            {
+                foreach (InterGhost g in Global.mInterClient.mMap.mGhosts.Values)
+                {
+                    if (g.mType == IDCode.RESOURCE_NPC && g.mName == DisplayMap.mLastFindTargetName)
+                    {
+                        TalkToNpc = true;
+                        LastFindNpcName = g.mName;
+                        LastFindNpcID = g.mID;
+                        mTalkNpc = DisplayMap.mLayerMid.find_object(g.mID) as DisplayObjectPlayer;
+                    }
+                }
+            }
+        }
         CheckTalkToNpc();
     }
 

@@ -1,6 +1,7 @@
 // Tests of the world classes (src/World): actors stepping from cell to cell on the game clock, their actions
 // queue and dead pose, effect frames and completion, and the display layer's lookups and player limit.
 using System;
+using System.Linq;
 using InterSource;
 using UnityEngine;
 using Xunit;
@@ -216,5 +217,163 @@ public class WorldTests : IDisposable
         hero.walk(ToolsDirHelper.DIR_RIGHT);     // into the block: a step on the spot
         Assert.Equal(Action.walk, hero.mState);
         Assert.Equal(7, hero.mLogicPositionX);
+    }
+}
+
+// The world's jobs (player/world.steps with stubs/GameServer/world.json), one run shared by their facts; its output
+// without the lines that come at any time (the once-a-second Ping, sounds, the loader's and the web side's).
+public class WorldRun
+{
+    public readonly string Output = string.Join("\n", PlayerRun.Run(new[] { "stubs/GameServer/world.json" },
+        new[] { PlayerRun.Repo("player/world.steps") }).Split('\n').Where(line => !line.StartsWith("request Ping ")
+        && !line.StartsWith("Sound: ") && !line.StartsWith("Loader: ") && !line.StartsWith("http ") && !line.StartsWith("404 ")
+        && !line.StartsWith("URL = ")));
+}
+
+[Collection("EngineLoop")]
+public class WorldJobTests : IClassFixture<WorldRun>
+{
+    private const string Hero = "== Game/Hero(Clone) at ";
+    private const string Dialog = "== UI Root/_dialogController at (0.0, 0.0, 0.0)\n";
+    private const string Tasks = "== UI Root/_LoginController/mTaskLabels at (0.0, 0.0, 0.0)\n";
+    private const string MainTask = "   [ffd800]主线[-] 去找[url=event:goto_0_xhc0_52_66_新手指导员][00ff00]新手指导员[-][/url]\n";
+    private const string LetterTask = "   [ffd800]支线[-] 把信交给[url=event:goto_0_bianjingxd_20_22_守卫][00ff00]边境小镇守卫[-][/url]\n";
+    private readonly string world;
+
+    public WorldJobTests(WorldRun run)
+    {
+        EngineLoop.Reset();
+        world = run.Output;
+    }
+
+    // The part of the output from the job's comment line of world.steps on ("# n.").
+    private string Job(int n)
+    {
+        int start = world.IndexOf("> press UI Root/Windows/characterpanel(Clone)/RightButton");
+        string[] marks = { "", "Joystick 60 1", "> tap 424 396", "== Game at", "> tap 784 204", "== UI Root/littleMap at",
+            "> tap 496 252", "Joystick 60 1", "mTaskLabels/startLabel", "> press UI Root/Rotary/mHookButton", "revivalpanel(Clone) at",
+            "== Main Camera/mMapItem at" };
+        for (int i = 1; i <= n; i++)
+        {
+            start = world.IndexOf(marks[i], start + 1);
+            Assert.True(start >= 0, "job " + i + " not found");
+        }
+        int end = n + 1 < marks.Length ? world.IndexOf(marks[n + 1], start + 1) : world.Length;
+        return world.Substring(start, (end < 0 ? world.Length : end) - start);
+    }
+
+    // Both texts are in the job's output, the first before the second (the server's "request" lines come on its own
+    // thread: they are only ordered against the player's lines that a wait separates).
+    private static void Before(string job, string first, string second)
+    {
+        Assert.Contains(first, job);
+        Assert.Contains(second, job.Substring(job.IndexOf(first) + first.Length));
+    }
+
+    [Fact]
+    public void World_RunsEveryJobWithoutException()
+    {
+        Assert.DoesNotContain("Exception", world);
+        Assert.DoesNotContain("\n! ", world);
+    }
+
+    [Fact]
+    public void Joystick_WalksTheHeroACellAtATime()
+    {
+        string job = Job(1);
+        Before(job, "request SlowWalk [2,61,60]", Hero + "(2928.0, -1920.0, -19.2)");
+        Before(job, Hero + "(2928.0, -1920.0, -19.2)", "request SlowWalk [2,62,60]");
+        Before(job, "request SlowWalk [2,62,60]", Hero + "(2976.0, -1920.0, -19.2)");
+    }
+
+    [Fact]
+    public void TapOnTheMap_WalksAPathToTheCell_AndBesideABlockedOne()
+    {
+        string job = Job(2);
+        Before(job, "request SlowWalk [7,61,59]\nrequest SlowWalk [7,60,58]\nrequest SlowWalk [6,59,58]\n", Hero + "(2832.0, -1856.0, -18.6)");
+        // (58, 56) is the well's: the hero stops at (57, 57), the first free cell around it
+        Before(job, "request SlowWalk [7,58,57]\nrequest SlowWalk [6,57,57]\n", Hero + "(2736.0, -1824.0, -18.2)");
+        Assert.DoesNotContain(",58,56]", job);
+    }
+
+    [Fact]
+    public void MapPeople_MeetShowTheirNamesWalkAndLeave()
+    {
+        string job = Job(3);
+        Before(job, "== Game at (0.0, 0.0, 0.0)\n   Alice\n   稻草人 Lv5\n   村长\n   新手指导员\n   金创药(小)\n   Bob\n",
+            "== Game/Player(Clone) at (2880.0, -1760.0, -17.6)\n   Bob\n");
+        Before(job, "request SlowWalk [4,57,58]", "== Game/Player(Clone) at (2928.0, -1760.0, -17.6)\n   Bob\n");
+        Before(job, "request SlowWalk [4,57,59]", "== Game at (0.0, 0.0, 0.0)\n   Alice\n   稻草人 Lv5\n   村长\n   新手指导员\n   金创药(小)\n");
+        Assert.DoesNotContain("Bob", job.Substring(job.IndexOf("request SlowWalk [4,57,59]")));
+    }
+
+    [Fact]
+    public void PickUp_TheTappedPotionLeavesTheGroundForTheBag()
+    {
+        string job = Job(4);
+        Before(job, "request SlowWalk [3,59,61]", "== Game at (0.0, 0.0, 0.0)\n   Alice\n   稻草人 Lv5\n   村长\n   新手指导员\n> press");
+        Assert.Contains("== UI Root/itemTipPanel at (0.0, 0.0, 0.0)\n   [ffffff]金创药(小)[-]\n   数量：1\n", job);
+    }
+
+    [Fact]
+    public void LittleMap_ShowsTheMapsName_TheHeroAndTheNpcs_AndFolds()
+    {
+        string job = Job(5);
+        Assert.Contains("== UI Root/littleMap at (0.0, 0.0, 0.0)\n   新手村\n== Main Camera/littleMapCamera/red at (-2880.0, 1904.0, 100.0)\n", job);
+        // the NPCs' dots at their pixels: the guide at (52, 66), the head at (56, 62)
+        Assert.Contains("realShowParent/GreenInstance at (2496.0, -2112.0, 387.0)\n", job);
+        Assert.Contains("realShowParent/GreenInstance[2] at (2688.0, -1984.0, 387.0)\n", job);
+        // folded, the hero's step left leaves his dot; unfolded, it follows him
+        Before(job, "request SlowWalk [6,58,61]", "== Main Camera/littleMapCamera/red at (-2880.0, 1904.0, 100.0)\n> press UI Root/littleMap/PickUpButton\n== Main Camera/littleMapCamera/red at (-2832.0, 1904.0, 100.0)\n");
+    }
+
+    [Fact]
+    public void NpcTalk_TheTappedNpcTalksOnArrival_AndTheDialogShowsHisWordsAndTask()
+    {
+        string job = Job(6);
+        Assert.Contains("request SlowWalk [5,57,62]\nrequest NpcTalk [100,\"100\"]\n", job);
+        Assert.Contains(Dialog + "   村长\n   村长 :\n   领取任务\n   年轻人，村外的稻草人又在作怪了。\n   1\n   金创药(小)\n", job);
+    }
+
+    [Fact]
+    public void TakeTask_RefusedFromAfar_TakenBesideTheNpc_AndHandedIn()
+    {
+        string job = Job(7);
+        Before(job, "request SlowWalk [2,62,62]", "mTaskPanel/mButtonStateImg\nAlert: 距离太远了！\n");
+        Before(job, "request NpcTalk [100,\"event:task_acpt_2\"]", Tasks + MainTask + LetterTask);
+        Before(Job(11), "request NpcTalk [201,\"event:task_done_2\"]", Tasks + MainTask + "client closed");
+    }
+
+    [Fact]
+    public void TaskTrace_WalksToTheTaskNpcAndTalks_AndThePanelListsTheTasks()
+    {
+        string job = Job(8);
+        Before(job, "request SlowWalk [5,53,66]\nrequest NpcTalk [101,\"100\"]", Dialog + "   新手指导员\n   新手指导员 :\n   欢迎来到新手村，点左边的任务就能自动前往。\n> press");
+        Assert.Contains("== UI Root/Windows/TaskPanel(Clone) at (0.0, 0.0, 0.0)\n   主线任务\n   主线任务\n   村长的信\n" + MainTask, job);
+    }
+
+    [Fact]
+    public void Hook_GoesToTheMonsterShowingItsHpAndStrikes()
+    {
+        string job = Job(9);
+        Assert.Contains("== Game/Monster(Clone) at (2736.0, -2240.0, -22.4)\n   50/50\n   稻草人 Lv5\n", job);
+        Assert.Contains("request UseSkill [100,57,70,21,0]\n", job);
+        Assert.Equal(2, job.Split("> press UI Root/Rotary/mHookButton").Length - 1);
+    }
+
+    [Fact]
+    public void Death_ShowsTheRevivalPanel_ReliveMovesTheHero()
+    {
+        Assert.StartsWith("revivalpanel(Clone) at (0.0, 0.0, 0.0)\n" + Hero + "(2592.0, -1920.0, -19.2)", Job(10));
+    }
+
+    [Fact]
+    public void ChangeMap_ThroughTheWayOut_ToTheNewMapsTaskNpc()
+    {
+        string job = Job(11);
+        Assert.StartsWith("== Main Camera/mMapItem at (0.0, 0.0, 0.0)\n   bianjingxd入口\n> press", job);
+        Assert.Contains("request SlowWalk [6,51,58]\nrequest SlowWalk [0,20,25]\n", job);
+        Before(job, "request NpcTalk [201,\"100\"]", Dialog + "   守卫\n");
+        Assert.Contains("== UI Root/littleMap at (0.0, 0.0, 0.0)\n   边境小镇\n== Game at (0.0, 0.0, 0.0)\n   Alice\n   守卫\n== Main Camera/mMapItem at (0.0, 0.0, 0.0)\n   xhc0入口\n> press", job);
     }
 }
