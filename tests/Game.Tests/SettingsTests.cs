@@ -163,7 +163,8 @@ public class SettingsTests : IClassFixture<SettingsRun>
     [Fact]
     public void Sounds_TheGuidesVoiceAndAGainsSoundPlayWhenSoundIsOn_NotWhenOff()
     {
-        Assert.Equal(3, run.Split("request NpcTalk [100,\"100\"]").Length - 1);
+        // talks to the guide: the tip's tap, the arrival of the walk the guide points at, the two taps of the sound check
+        Assert.Equal(4, run.Split("request NpcTalk [100,\"100\"]").Length - 1);
         Assert.Equal(1, run.Split("Sound: _NpcTalkSound plays xinshouzhidaoyuan").Length - 1);
         Assert.True(run.IndexOf("Sound: _NpcTalkSound") < run.LastIndexOf("GameMusic/2_Close"));
         // and the tip of the potion he hands over plays the gain's sound

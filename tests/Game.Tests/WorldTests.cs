@@ -324,7 +324,7 @@ public class WorldJobTests : IClassFixture<WorldRun>
         Assert.Contains("realShowParent/GreenInstance at (2496.0, -2112.0, 387.0)\n", job);
         Assert.Contains("realShowParent/GreenInstance[2] at (2688.0, -1984.0, 387.0)\n", job);
         // folded, the hero's step left leaves his dot; unfolded, it follows him
-        Before(job, "request SlowWalk [6,58,61]", "== Main Camera/littleMapCamera/red at (-2880.0, 1904.0, 100.0)\n> press UI Root/littleMap/PickUpButton\n== Main Camera/littleMapCamera/red at (-2832.0, 1904.0, 100.0)\n");
+        Before(job, "request SlowWalk [6,58,61]", "== Main Camera/littleMapCamera/red at (-2880.0, 1904.0, 100.0)\n> down UI Root/littleMap/PickUpButton\n> up UI Root/littleMap/PickUpButton\n== Main Camera/littleMapCamera/red at (-2832.0, 1904.0, 100.0)\n");
     }
 
     [Fact]
@@ -341,7 +341,9 @@ public class WorldJobTests : IClassFixture<WorldRun>
         string job = Job(7);
         Before(job, "request SlowWalk [2,62,62]", "mTaskPanel/mButtonStateImg\nAlert: 距离太远了！\n");
         Before(job, "request NpcTalk [100,\"event:task_acpt_2\"]", Tasks + MainTask + LetterTask);
-        Before(Job(11), "request NpcTalk [201,\"event:task_done_2\"]", Tasks + MainTask + "client closed");
+        string handedIn = Job(11).Substring(Job(11).IndexOf("request NpcTalk [201,\"event:task_done_2\"]"));
+        Assert.Contains(Tasks + MainTask, handedIn);
+        Assert.DoesNotContain(LetterTask, handedIn);
     }
 
     [Fact]
