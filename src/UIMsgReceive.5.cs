@@ -788,6 +788,7 @@ public partial class UIMsgReceive : MonoBehaviour
         {
             connectAgainTipsPanel = NewPanel(retVal, Windows.transform);
             SetDepth(connectAgainTipsPanel, 500);
+            connectAgainTipsPanel.GetComponent<LoadingPanel>().StartLoadProcess();
         }
     }
 
@@ -841,7 +842,10 @@ public partial class UIMsgReceive : MonoBehaviour
         if (Global.mInterClient != null)
         {
             Global.mInterClient.DestroyTheEnd();
-            Global.mInterClient = null;
+            if (DisplayMap.mTarget == null)
+            {
+                Global.mInterClient = null;     // 游戏中留着它（画面每帧读主角），重连时换新的
+            }
         }
         StopLoginLoading();
         if (DisplayMap.mTarget != null && connectAgainTipsPanel == null)
@@ -962,7 +966,13 @@ public partial class UIMsgReceive : MonoBehaviour
         while (true)
         {
             yield return new WaitForSeconds(5f);
-            if (Global.mInterClient == null && DisplayMap.mTarget != null && connectAgainTipsPanel == null)
+            if (DisplayMap.mTarget != null && connectAgainTipsPanel != null)
+            {
+                // 还没连上：每5秒再试一次
+                mConnectAgainTime += 5f;
+                _LoginController.EnterGame();
+            }
+            else if (Global.mInterClient == null && DisplayMap.mTarget != null)
             {
                 ShowConnectAgainTips();
             }

@@ -158,4 +158,27 @@ public class LoginTests : IClassFixture<LoginAreaRun>
         Assert.Contains("http POST /aifeng/act.php?act=PASSWORD&token=token-guest&", area);
         Assert.Contains("http POST /aifeng/act.php?act=EDIT_INFO&token=token-guest&name=小红&phone=13900000000&", area);
     }
+
+    [Fact]
+    public void OldClient_ShowsTheVersionTipAndConnectsToNoServer()
+    {
+        string output = PlayerRun.Run(new[] { "stubs/GameServer/login-version.json" }, new[] { PlayerRun.Repo("player/login-version.steps") });
+
+        Assert.Contains("== UI Root/_LoginController/mAuthenTips at (0.0, 0.0, 0.0)\n   请下载最新版本后再登录\n", output);
+        Assert.DoesNotContain("request Authenticate", output);
+        Assert.DoesNotContain("Exception", output);
+    }
+
+    [Fact]
+    public void Reconnect_KeepsTryingWhileTheServerIsAwayThenEntersAgain()
+    {
+        string output = PlayerRun.Run(new[] { "stubs/GameServer/reconnect.json" }, new[] { PlayerRun.Repo("player/reconnect.steps") });
+
+        int away = output.IndexOf("closing the connection; no connections for 8 s");
+        Assert.True(away > 0);
+        Assert.Contains("== UI Root/Windows/connectagaintipspanel(Clone) at (0.0, 0.0, 0.0)\n   连接已断开,正在重新连接 ...\n", output);
+        Assert.Contains("request EnterGame [\"Alice\"]", output.Substring(away));
+        Assert.Contains("== Game/Hero(Clone) at (2880.0, -1920.0, -19.2)\n   Alice\n", output.Substring(away));
+        Assert.DoesNotContain("Exception", output);
+    }
 }
