@@ -185,6 +185,8 @@ public static class FirstScene
         line.label.gameObject.AddComponent<BoxCollider>();
         chat.ChatText.transform.parent = Child(chat, "prefabs").transform;
         chat.ChatText.transform.parent.gameObject.SetActive(false);
+        // the chat's tip of a gain or loss (money, rune pieces): the prefab that ChatMessage.InitTips clones (src/Resources)
+        chat.TipsLabel = Use(chat.TipsLabel, (GameObject)Resources.Load("TipsLabel"));
 
         // the little map's button that folds the map (on its release); the task trace's labels, each starting its task
         LittleMapSendMsg pickUp = Child<LittleMapSendMsg>(ui.littleMap, "PickUpButton");
