@@ -1780,6 +1780,7 @@ public class BasicRecver: MonoBehaviour
     {
         InterSource.Msgparam info = new InterSource.Msgparam();
         info.msgType = (int)GE_C_DISPATCH_MSGNET.C_VCOIN_SHOP_LIST;    //协议ID
+        info.param = param;
         uiMsgRec.interToui(info);
     }
 

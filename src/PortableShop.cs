@@ -176,6 +176,7 @@ public class PortableShop : CustomBehavior
 	private void InitShopId2(InterSource.Msgparam msg)
 	{
 		InitShopID();
+		if (!mInitBuy && !mSellPanel.activeSelf) InitBuy();	//购买面板请求的商品
 
 	}
 	

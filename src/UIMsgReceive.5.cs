@@ -1306,6 +1306,10 @@ public partial class UIMsgReceive : MonoBehaviour
 
     private void OnVcoinShopList(InterSource.Msgparam msg)
     {
+        if (mBuyPlugs != null)
+        {
+            mBuyPlugs.SetData(msg.param);
+        }
         OpenNpcShop(msg.param, "商城", false);
     }
 

@@ -179,7 +179,7 @@ public enum UITYPE
 public static class MsgID
 {
     public const int MsgMainCharacterHpChange = 0x7002;
-    public const int MsgID_Recharge_UpgradeGift = 0x7003;
+    public const int MsgID_Recharge_UpgradeGift = InterRecEvent.SHOWGIFTLIST;   // 礼包的物品（INTER_NOTIFY_SHOW_GIFT_LIST）
     public const int Rune_ShopServerUpdate = 0x7004;
     public const int Rune_SellDic_Update = 16451;
     public const int Windows_Msg_Show = 16403;

@@ -245,7 +245,15 @@ namespace InterMsg
                     shop["srcid"] = goods.GetUInt32();
                 return shop;
             };
-            h["INTER_VCOIN_SHOP_LIST"] = d => mVcoinShopNpc = InterJson.To<InterGhost>(d) ?? new InterGhost();
+            // the vcoin shop (as INTER_NPC_SHOP): its npc id and goods are also kept as mVcoinShopNpc
+            h["INTER_VCOIN_SHOP_LIST"] = d =>
+            {
+                Dictionary<object, object> shop = (Dictionary<object, object>)h["INTER_NPC_SHOP"](d);
+                mVcoinShopNpc = new InterGhost();
+                if (shop.ContainsKey("srcid")) mVcoinShopNpc.mID = (uint)shop["srcid"];
+                if (shop.ContainsKey("data")) mVcoinShopNpc.mNpcGoods = (List<InterGoods>)shop["data"];
+                return shop;
+            };
             h["INTER_CHART_INFO"] = d =>
             {
                 JsonElement v;

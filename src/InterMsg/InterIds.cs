@@ -179,12 +179,12 @@ namespace InterMsg
     // windowid of the NPC talk windows the client tests for by name.
     public enum TalkWindowID
     {
-        BAIFU_SHOP = 90,
+        BAIFU_SHOP = 92,
     }
 
     public enum INTERMSG
     {
-        INTER_FUNC_PORATABLE_SHOP = InterRecEvent.NPCSHOP,
+        INTER_FUNC_PORATABLE_SHOP = InterRecEvent.UPDATEVCOINSHOP,
     }
 
     // Chat channel index of the system channel (ChatMessage's message types: 0 main .. 6 system).

@@ -148,4 +148,10 @@ public class Equip : MonoBehaviour
 		Global.mInterClient.BatchNpcSell(NpcID, typeIdByPos);
 		mSelectItem = null;
 	}
+
+	// 背包里的随身商店的按钮（买卖、修理：LoadingPanel 的提示）
+	public void OpenPortableShop()
+	{
+		Global.uiMsgReceive.uiToui(new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, new FullShieldWindowMsg("随身商店", null, null, "menu_others")));
+	}
 }
