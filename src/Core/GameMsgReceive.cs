@@ -745,7 +745,7 @@ public class GameMsgReceive : MonoBehaviour
         Global.uiMsgReceive.uiToui(new InterSource.Msgparam(InterSource.MsgCode.TALKOPEN, xml.mDialogHtml));
     }
 
-    // 点在地图上（MouseEventDispatch 的 "ui18432"，抬起时，手指下没有界面）：点到 NPC 走过去与它对话，点到物品走过去拾取，
+    // 点在地图上（MouseEventDispatch 的 "ui18432"，抬起时，手指下没有界面）：点到 NPC 走过去与它对话，点到物品走过去拾取，点到别的玩家选他为目标，
     // 否则走到点的格子。屏幕中心是地图相机所对的像素，一个屏幕像素是 DisplayMap.mHeight * orthographicSize / 屏幕半高 个地图像素
     // （同 DisplayGround 的 screenHalfH）
     private void OnMouseEvent(object param)
@@ -764,7 +764,7 @@ public class GameMsgReceive : MonoBehaviour
         {
             foreach (InterGhost g in Global.mInterClient.mMap.mGhosts.Values)
             {
-                if (Mathf.Abs(g.mX - x) <= 1 && Mathf.Abs(g.mY - y) <= 1 && (g.mType == IDCode.RESOURCE_NPC || g.mType == (int)GhostTypeDef.item))
+                if (Mathf.Abs(g.mX - x) <= 1 && Mathf.Abs(g.mY - y) <= 1 && (g.mType == IDCode.RESOURCE_NPC || g.mType == (int)GhostTypeDef.item || g.mType == (int)GhostTypeDef.player))
                 {
                     tapped = g;
                 }
@@ -777,6 +777,10 @@ public class GameMsgReceive : MonoBehaviour
             DisplayMap.mLastFindTargetID = LastFindNpcID = tapped.mID;
             mTalkNpc = DisplayMap.mLayerMid.find_object(tapped.mID) as DisplayObjectPlayer;
             hero.Goto(tapped.mX, tapped.mY);
+        }
+        else if (tapped != null && tapped.mType == (int)GhostTypeDef.player)
+        {
+            hero.AttackTarget = DisplayMap.mLayerMid.find_object(tapped.mID);    // another player: the target (OtherPlayerStatus)
         }
         else if (tapped != null)
         {
