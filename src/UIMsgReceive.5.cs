@@ -35,7 +35,7 @@ public partial class UIMsgReceive : MonoBehaviour
     public const int NEWPLAYERTIPS = (int)UICENTERSTATE.NEWPLAYERTIPS;
     public const int DIALOGPANEL = (int)UICENTERSTATE.NPCTALK;
     public const int TASKPANEL = (int)UICENTERSTATE.TASKPANEL;
-    public const int ITEMRECOMMENDPANEL = (int)UICENTERSTATE.ITEMRECOMMENDPANEL;
+    public const int ITEMRECOMMENDPANEL = Friends.DRAGTOFRIENDS;   // FRIENDRECOMMEND（加为好友）时 FriendChange 的操作，同好友界面
     public const int OTHER = 100;               // 中间有其它窗口（非 UICENTERSTATE 的面板）
     // 背景面板加载完后要做的事（mBgState）
     public const int GAME = 1;                  // 打开登录界面
