@@ -270,6 +270,19 @@ public static class FirstScene
         ui.confirmWindow.gameObject.SetActive(false);
         Button(Child(ui.HelpPanel, "CloseButton"), ui.HelpPanel, "Close");
         ui.HelpPanel.gameObject.SetActive(false);
+        // another player's portrait (shown when he is the target), hidden at start: its menu button, its menu (add him as a
+        // friend, join his team, invite him to one, trade, view, whisper) hidden, its close button
+        OtherPlayerStatus other = ui.OplayerS;
+        other.BgCollider = other.PortraitPanel.gameObject.AddComponent<BoxCollider>();
+        Button(other.OtherButtonBt, other, "OtherButton");
+        foreach (string function in new string[] { "InFriend", "InTeam", "Team", "TransactionClick", "CheckEquip", "PrivateTask" })
+        {
+            Button(Child(other.OtherButtonPanel.transform, function), other, function);
+        }
+        Button(Child(other.PortraitPanel, "CloseButton"), other, "CloseButton");
+        other.OtherButtonPanel.SetActive(false);
+        other.PortraitPanel.gameObject.SetActive(false);
+
         // the NPC talk's tip panels start hidden: the first shown wakes as CommonTipPanel.instance, with the task data
         ui.commonTipPanel.gameObject.SetActive(false);
         ui._dialogControllerSpecial.gameObject.SetActive(false);
