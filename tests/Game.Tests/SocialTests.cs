@@ -105,6 +105,17 @@ public class SocialTests : IClassFixture<SocialRun>
     }
 
     [Fact]
+    public void GuildChancel_ItsNpcInTheTerritoryOpensIt_AMarkLitIsKept()
+    {
+        Assert.Contains("request SendLuaMsg [\"enterguildmap\",100,\"\"]", output);
+        Assert.Contains("request NpcTalk [200,\"100\"]", output);
+        Assert.Contains("guildchancel(Clone) at (0.0, 0.0, 0.0)\n   120\n   80\n   30\n   25\n   25\n", output);
+        Assert.Contains("== UI Root/confirmWindow at (0.0, 0.0, 0.0)\n   本次注入随机点亮了  [00ff00]魔法印记2[-]\n", output);
+        Assert.Contains("request SendLuaMsg [\"guildskill\",103,\"\"]", output);
+        Assert.Contains("guildchancel(Clone)/AttInfoPanel at (0.0, 0.0, 0.0)\n   点亮所有印记可获得属性 圣坛等级： 2 [f5f900]魔法： [-][17b917]60-80[-]", output);
+    }
+
+    [Fact]
     public void Team_AllowedInvitationJoinsBobsTeam_RequestsPopUpOrAreRefused()
     {
         Assert.Contains("== UI Root/Windows/teaminvitepanel(Clone) at (0.0, 0.0, 0.0)\n   Bob 邀请你加入队伍\n", output);
@@ -123,10 +134,28 @@ public class SocialTests : IClassFixture<SocialRun>
     }
 
     [Fact]
-    public void Trade_TheInvitationsIconAcceptsIt_TheTradeShowsMyBag()
+    public void Trade_AcceptedFromItsIcon_MyItemAndMoneyIn_SubmittedBothSides()
     {
         Assert.Contains("request AgreeTradeInvite [\"Bob\"]", output);
         Assert.Contains("transactionpanel(Clone)/EquipItemPanel/Item0 at (-212.0, 237.0, -1.0)\n   2\n", output);
-        Assert.Contains("transactionpanel(Clone) at (0.0, 0.0, 0.0)\n   Bob(Lv12)\n", output);
+        Assert.Contains("request TradeAddItem [0,1001]", output);
+        Assert.Contains("transactionpanel(Clone)/AddPanel at (0.0, 0.0, 0.0)\n   100\n", output);
+        Assert.Contains("request TradeAddGameMoney [100]", output);
+        Assert.Contains("request TradeSubmit []", output);
+        Assert.Contains("transactionpanel(Clone) at (0.0, 0.0, 0.0)\n   已确定\n   Bob(Lv12)\n   0\n   50\n   0\n   100\n", output);
+    }
+
+    // Adding him as a friend sends the friends window's "add" (100).
+    [Fact]
+    public void OtherPlayer_TappedOnTheMap_HisMenuAddsTeamsTradesViewsWhispers()
+    {
+        Assert.Contains("== UI Root/OplayerS at (0.0, 0.0, 0.0)\n   Bob\n   12\n   100%\n", output);
+        Assert.Contains("request FriendChange [\"Bob\",100]", output);
+        Assert.Contains("request FastTeam [\"Bob\"]", output);
+        Assert.Contains("Alert: 您已有队伍", output);
+        Assert.Contains("request TradeInvite [\"Bob\"]", output);
+        Assert.Contains("> press UI Root/OplayerS/OtherButtonPanel/CheckEquip\n", output);
+        Assert.Equal(2, output.Split("== " + Window + "otherattribute(Clone) at (0.0, 0.0, 0.0)\n   Bob\n").Length - 1);
+        Assert.Equal(2, output.Split("== " + Window + "chat(Clone)/input at (0.0, 0.0, 0.0)\n   /Bob \n").Length - 1);
     }
 }
