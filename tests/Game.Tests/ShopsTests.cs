@@ -81,6 +81,15 @@ public class ShopsTests : IClassFixture<ShopsRun>
     }
 
     [Fact]
+    public void GuildShop_ShowsItsGoodsAndTheServersBackground()
+    {
+        Assert.Contains("request ReqGuildShop [0]", output);
+        Opened("公会商店");
+        Assert.Contains("shop(Clone) at (0.0, 0.0, 0.0)\n   50金币\n   强化石\n   80金币\n   金创药\n", output);
+        Assert.Contains("http GET /asset/qmsf/data/ui/guildshop_bg.png", output);
+    }
+
+    [Fact]
     public void FirstRecharge_ShowsItsTiersClaimsAndGoesToRecharge()
     {
         Assert.Contains("shouchong(Clone) at (0.0, 0.0, 0.0)\n   60元宝\n   5\n   2\n   200元宝\n   1\n   500元宝\n   1\n", output);
