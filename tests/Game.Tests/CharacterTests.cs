@@ -1,5 +1,6 @@
 // The character area's jobs (player/character.steps), one run shared by the class: the character window's pages, the
 // mount and wings, the hero's titles and another player's details.
+using InterMsg;
 using UnityEngine;
 using Xunit;
 
@@ -183,5 +184,28 @@ public class CharacterTests : IClassFixture<CharacterRun>
     {
         Assert.Contains("request IconTalk [\"newyeargoods\",\"\",\"100\"]", output);
         Assert.Contains("   锦绣华服\n   锦绣神兵\n   活动获得\n", output);
+    }
+
+    [Fact]
+    public void Bag_HasACellForEachSlotAndGrowsWithTheSlotsTheServerAdds()
+    {
+        Global.mInterClient = new InterClient();
+        Equip bag = new GameObject("EquipPanel").AddComponent<Equip>();
+        bag.mItemTipPanel = new GameObject("itemTipPanel").AddComponent<ItemTipPanel>();
+        try
+        {
+            EngineLoop.RunFrame();
+            Assert.Equal(49, bag.mGrid.transform.childCount);
+            InterItemDef.SetBagSize(56);      // INTER_SLOT_ADD
+            bag.SetBagSize(56);
+            Assert.Equal(56, bag.mGrid.transform.childCount);
+            Assert.Equal("55", bag.mGrid.transform.GetChild(55).name);
+        }
+        finally
+        {
+            InterItemDef.SetBagSize(49);
+            Global.mInterClient = null;
+            EngineLoop.Reset();
+        }
     }
 }
