@@ -11,8 +11,10 @@
 //   type <path> [<word>]  types <word> (none: empties it) into the UIInput at <path>
 //   submit <path>         submits the UIInput at <path> (OnSubmit)
 //   wait <n>              runs n frames
+//   gone <path>           runs frames until nothing is at <path> (up to ten seconds: a window the server's answer closes)
 //   copy <from> <to>      types the text the UILabel at <from> shows into the UIInput at <to> (a code the user reads)
 //   print <path>          prints where the GameObject at <path> is, then the text of each active UILabel under it
+//   read <path>           prints it as print does once one of those labels shows a text (waited for up to ten seconds)
 // A path names the objects from a root down, "/" between them: "UI Root/Windows/loginpanel(Clone)/..."; a name may
 // hold "/" itself (a friend row "0/Name"); "name[n]" is the n-th of the children of that name (a list's rows).
 using System;
@@ -63,6 +65,12 @@ public class Steps
             case "wait":
                 Frames(int.Parse(arg));
                 return true;
+            case "gone":
+                for (int i = 0; Lookup(arg) != null && i < 300; i++)
+                {
+                    Frames(1);
+                }
+                return Lookup(arg) == null || Fail("still at " + arg);
             case "press":
                 {
                     GameObject go = Find(arg);
@@ -142,14 +150,19 @@ public class Steps
                 }
                 return Fail("no UILabel and UIInput at " + arg);
             case "print":
+            case "read":
                 {
                     GameObject go = Find(arg);
-                    if (go == null) return false;
-                    mOut.WriteLine("== " + arg + " at " + go.transform.localPosition);
-                    foreach (string text in Labels(go))
+                    for (int i = 0; parts[0] == "read" && go != null && Labels(go).Count == 0 && i < 300; i++)
                     {
-                        mOut.WriteLine("   " + text);
+                        Frames(1);
                     }
+                    if (go == null) return false;
+                    if (parts[0] == "read" && Labels(go).Count == 0) return Fail("no text at " + arg);
+                    // one write: no line of the server's falls between the print's lines
+                    List<string> lines = Labels(go).ConvertAll(text => "   " + text);
+                    lines.Insert(0, "== " + arg + " at " + go.transform.localPosition);
+                    mOut.WriteLine(string.Join("\n", lines));
                     return true;
                 }
             default:

@@ -14,7 +14,7 @@ public class BuffController : MonoBehaviour
 		public int id;
 		public UISprite icon;
 		public string desp;
-		public float endTime;		// 结束的时刻（Time.time）
+		public double endTime;		// 结束的时刻（Time.time；double：float 的 Time.time + dura 会进位，剩余时间多出一秒）
 	}
 
 	private List<BuffItem> mItems = new List<BuffItem>();
@@ -83,7 +83,7 @@ public class BuffController : MonoBehaviour
 	{
 		item.icon.spriteName = spriteName;
 		item.desp = desp;
-		item.endTime = Time.time + dura;
+		item.endTime = (double)Time.time + dura;
 		if (mSelected == item)
 			ShowDesp(item);
 	}

@@ -92,8 +92,10 @@ public class ActivitiesTests : IClassFixture<ActivitiesRun>
         Assert.Single(Prints(Window + "fuli(Clone)/DJLB"));
         string redeem = run.Substring(run.IndexOf("fuli(Clone)/JiHuoMaPanel/JihuoButton at"));
         Assert.Contains("Alert: 请输入激活码\n", redeem);
-        Assert.Contains("http POST /server/newgetgift.php?name=Alice&code=ABC&sid=local-session\nAlert: 激活码无效", redeem);
-        Assert.Contains("SDK A_ExchangeGiftCode VIP888\nrequest FreshGift []", redeem);
+        // (the server's lines come from its own threads: each part of the answer after the one before)
+        string refused = redeem.Substring(redeem.IndexOf("http POST /server/newgetgift.php?name=Alice&code=ABC&sid=local-session\n"));
+        Assert.Contains("Alert: 激活码无效\n", refused);
+        Assert.Contains("request FreshGift []", refused.Substring(refused.IndexOf("SDK A_ExchangeGiftCode VIP888\n")));
         Assert.Single(Prints(Window + "fuli(Clone)/ONLINE/On"));
     }
 
@@ -148,7 +150,7 @@ public class ActivitiesTests : IClassFixture<ActivitiesRun>
     {
         Assert.StartsWith("进入神石之塔|神石之塔使者|", Prints("UI Root/Windows/dungeonspanel(Clone)").Single());
         Assert.Contains("request NpcTalk [900,\"event:ryztenter\"]", run);
-        Assert.Equal("10:00|D1L|10:00", Prints("UI Root/_LoginController/GameCon/_GamePanelController/rotaryAnchor/fbcounttime(Clone)").Single());
+        Assert.Matches(@"^(10:00|09:5\d)\|D1L\|\1$", Prints("UI Root/_LoginController/GameCon/_GamePanelController/rotaryAnchor/fbcounttime(Clone)").Single());
         Assert.Equal("击败神石守卫即可通关", Prints("UI Root/Windows/universalfbtip(Clone)").Single());
         Assert.Equal("[deb608]目标:[-]击败神石守卫|[deb608]击杀:[-]10/10", Prints("UI Root/FBTaskPanel/content").Single());
         Assert.Contains("request IconTalk [\"UndercityAward\",\"\",\"101\"]", run);

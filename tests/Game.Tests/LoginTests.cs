@@ -122,9 +122,11 @@ public class LoginTests : IClassFixture<LoginAreaRun>
         int account = area.IndexOf("> press UI Root/fullShiledMgr/setting(Clone)/Buttons/ChangeAccount\n");
         Assert.True(role > 0 && account > role);
         Assert.Contains("request ListCharacter [1]\n== " + Char + "/SelectObj at (0.0, 0.0, 0.0)\n   Alice\n", area.Substring(role, account - role));
-        // the connection closes and the login panel asks for its server again
-        string after = area.Substring(account);
-        Assert.True(after.IndexOf("client closed\n") >= 0 && after.IndexOf("client closed\n") < after.IndexOf("func=getServerInfo"));
+        // the connection closes and the login panel asks for its server again (the server's lines in either order), before
+        // the next step
+        string after = area.Substring(account, area.IndexOf("> press UI Root/Windows/loginpanel(Clone)/ChangeServer\n", account) - account);
+        Assert.Contains("client closed\n", after);
+        Assert.Contains("http POST /server/getjson.php?func=getServerInfo", after);
     }
 
     [Fact]

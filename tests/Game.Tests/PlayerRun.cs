@@ -46,15 +46,18 @@ public static class PlayerRun
         FreshStart start = new FreshStart();
         TextWriter console = Console.Out, errors = Console.Error;
         StringWriter output = new StringWriter { NewLine = "\n" };
+        // the player's, the engine's (stderr) and the server's threads write through one lock, and the output is read under it
+        TextWriter writer = TextWriter.Synchronized(output);
+        string Text() { lock (writer) return output.ToString(); }
         try
         {
             start.LoadFromAssemblyName(new AssemblyName("UnityEngine")).GetType("UnityEngine.Resources").GetProperty("DataPath").SetValue(null, data);
-            Console.SetOut(output);
-            Console.SetError(output);
+            Console.SetOut(writer);
+            Console.SetError(writer);
             // names the game resolves at run time (BinaryFormatter's types) are the fresh start's
             using AssemblyLoadContext.ContextualReflectionScope scope = start.EnterContextualReflection();
             int exit = (int)start.LoadFromAssemblyName(new AssemblyName("Player")).GetType("Program").GetMethod("Main").Invoke(null, new object[] { args });
-            Assert.True(exit == 0, exit == 0 ? null : output.ToString());    // (the server may still be writing to it)
+            Assert.True(exit == 0, exit == 0 ? null : Text());
         }
         finally
         {
@@ -64,7 +67,7 @@ public static class PlayerRun
             start.Unload();
             Directory.Delete(temp, true);
         }
-        return output.ToString();
+        return Text();
     }
 
     public static string Repo(string path)
