@@ -98,7 +98,7 @@ public class SocialTests : IClassFixture<SocialRun>
     [Fact]
     public void GuildPrayerAndBoss_ShowTheTreeAndTheBosses()
     {
-        Assert.Contains("guildpray(Clone)/Pary0Time at (0.0, 0.0, 0.0)\n   [fcf476]23:59:59[-]\n", output);
+        Assert.Matches(@"guildpray\(Clone\)/Pary0Time at \(0\.0, 0\.0, 0\.0\)\n   \[fcf476\]23:59:5\d\[-\]\n", output);   // (a second's count-down)
         Assert.Contains("request SendLuaMsg [\"guildtree\",101,\"\"]", output);
         Assert.Contains("guildboss(Clone) at (0.0, 0.0, 0.0)\n   魔龙教主\n   50\n   赤月恶魔\n   60\n   魔龙教主\n   每天20:00\n   推荐等级50\n", output);
         Assert.Contains("request SendLuaMsg [\"guildboss\",101,\"\"]", output);
