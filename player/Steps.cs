@@ -66,11 +66,7 @@ public class Steps
                 Frames(int.Parse(arg));
                 return true;
             case "gone":
-                for (int i = 0; Lookup(arg) != null && i < 300; i++)
-                {
-                    Frames(1);
-                }
-                return Lookup(arg) == null || Fail("still at " + arg);
+                return Until(() => Lookup(arg) == null) || Fail("still at " + arg);
             case "press":
                 {
                     GameObject go = Find(arg);
@@ -153,12 +149,8 @@ public class Steps
             case "read":
                 {
                     GameObject go = Find(arg);
-                    for (int i = 0; parts[0] == "read" && go != null && Labels(go).Count == 0 && i < 300; i++)
-                    {
-                        Frames(1);
-                    }
                     if (go == null) return false;
-                    if (parts[0] == "read" && Labels(go).Count == 0) return Fail("no text at " + arg);
+                    if (parts[0] == "read" && !Until(() => Labels(go).Count > 0)) return Fail("no text at " + arg);
                     // one write: no line of the server's falls between the print's lines
                     List<string> lines = Labels(go).ConvertAll(text => "   " + text);
                     lines.Insert(0, "== " + arg + " at " + go.transform.localPosition);
@@ -215,17 +207,22 @@ public class Steps
     // The object at path, waited for up to ten seconds of frames (a panel opens when the server has answered).
     private GameObject Find(string path)
     {
-        GameObject go = Lookup(path);
-        for (int i = 0; go == null && i < 300; i++)
-        {
-            Frames(1);
-            go = Lookup(path);
-        }
-        if (go == null)
+        GameObject go = null;
+        if (!Until(() => (go = Lookup(path)) != null))
         {
             Fail("nothing at " + path);
         }
         return go;
+    }
+
+    // Runs frames until done holds, up to ten seconds of them (what the server's answer brings); whether it holds.
+    private bool Until(Func<bool> done)
+    {
+        for (int i = 0; !done() && i < 300; i++)
+        {
+            Frames(1);
+        }
+        return done();
     }
 
     // The active object at path: a root's name, then its children's names, each of which may hold "/".
