@@ -1,5 +1,7 @@
 // The user's steps, one a line ("#" starts a comment), run between frames at 30 frames a second:
-//   press <path>          clicks the GameObject at <path> (UICamera.Notify(go, "OnClick", null)), once it is there
+//   press <path>          clicks the GameObject at <path> (UICamera.Notify(go, "OnClick", null)), once it is there;
+//                         press, down, drag and up print that an object whose collider or UIButton is off is disabled,
+//                         and reach nothing
 //   down <path>           puts a finger down on it, where it is on the screen (OnPress(true) to it), for a frame;
 //                         drag and up do this first when the finger isn't down
 //   drag <path> <dx> <dy> moves the finger on it by dx, dy screen pixels (OnDragStart at the first move, OnDrag(delta)),
@@ -71,8 +73,8 @@ public class Steps
                 {
                     GameObject go = Find(arg);
                     if (go == null) return false;
-                    mOut.WriteLine("> press " + arg);
-                    UICamera.Notify(go, "OnClick", null);
+                    mOut.WriteLine("> press " + arg + (Disabled(go) ? " (disabled: nothing happens)" : string.Empty));
+                    if (!Disabled(go)) UICamera.Notify(go, "OnClick", null);
                     return true;
                 }
             case "down":
@@ -82,7 +84,8 @@ public class Steps
                     string path = parts[0] == "drag" ? string.Join(" ", words, 0, Math.Max(0, words.Length - 2)) : arg;
                     GameObject go = Find(path);
                     if (go == null) return false;
-                    mOut.WriteLine("> " + step);
+                    mOut.WriteLine("> " + step + (Disabled(go) ? " (disabled: nothing happens)" : string.Empty));
+                    if (Disabled(go)) return true;
                     if (!Input.GetMouseButton(0))
                     {
                         Finger(go, true, UICamera.mainCamera.WorldToScreenPoint(go.transform.position));
@@ -169,6 +172,14 @@ public class Steps
         Input.Finger(down, point);
         UICamera.Touch(go, Input.GetTouch(0).phase, point);
         Frames(1);
+    }
+
+    // A user's finger doesn't reach an object whose collider or UIButton is off.
+    private static bool Disabled(GameObject go)
+    {
+        Collider collider = go.GetComponent<Collider>();
+        UIButton button = go.GetComponent<UIButton>();
+        return (collider != null && !collider.enabled) || (button != null && !button.enabled);
     }
 
     /// <summary>Texts of the active UILabels under go (not empty).</summary>

@@ -175,8 +175,9 @@ public class PortableShop : CustomBehavior
 
 	private void InitShopId2(InterSource.Msgparam msg)
 	{
+		bool buying = !mInitBuy && mBuyPanelButton.spriteName == "shangan_hong";	//购买页签等着它请求的商品
 		InitShopID();
-		if (!mInitBuy && !mSellPanel.activeSelf) InitBuy();	//购买面板请求的商品
+		if (buying) InitBuy();
 
 	}
 	

@@ -887,6 +887,7 @@ public partial class UIMsgReceive : MonoBehaviour
         if (_DisplayGround != null)
         {
             _DisplayGround.isingame = false;
+            _DisplayGround.CancelInvoke("CloseLoading");    // the left map's load end (its check sends the client back to login)
         }
         GamePanelController.couldShow = false;
         DisplayMap.mIsFirstInGame = false;      // 新角色的第一次进入到此为止
@@ -936,6 +937,7 @@ public partial class UIMsgReceive : MonoBehaviour
         DisplayMap.mIsConnectAgain = false;
         _LoginController.InGame();
         leftTopController.start();
+        leftTopController.HpMpUpdate();
         Rotary.Init();
         if (_DisplayGround != null && !_DisplayGround.isingame)
         {

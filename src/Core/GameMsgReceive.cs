@@ -10,7 +10,7 @@ using InterMsg;
 /// UI 发来的消息（uiTogame）立即处理；由消息驱动地图（DisplayMap）上的主角和其它对象：进出地图、相遇离开、走跑转向、
 /// 攻击受伤死亡复活、状态（Buff）、特效
 ///
-/// 未定格式的消息（protocol.md 中 "any JSON"）这里读的字段：
+/// 没有固定类型的消息（README 的 "Game-server stand-in" 一节：data 为任意 JSON）这里读的字段：
 ///   INTER_USE_SKILL / INTER_USESKILL_EX {"id":施法者,"skill":技能,"x","y","target":目标}
 ///   INTER_INJURY {"id":受伤者,"hp":剩余血量,"maxhp"}      INTER_RSE_SKILL {"skill":主角放出的技能}
 ///   INTER_PLAY_EFFECT {"res":特效号,"x","y","id":挂在谁身上（可无）}
@@ -509,6 +509,7 @@ public class GameMsgReceive : MonoBehaviour
         if (IsHero(g.mID))
         {
             Global.uiMsgReceive.leftTopController.start();   // the left top's level, power and money
+            Global.uiMsgReceive.leftTopController.HpMpUpdate();
         }
     }
 
@@ -784,6 +785,7 @@ public class GameMsgReceive : MonoBehaviour
         }
         else if (tapped != null)
         {
+            DisplayMap.mLastFindTargetName = string.Empty;     // only a walk to an NPC talks on arrival
             DisplayMap.mPickUpItemID = tapped.mID;
             hero.Goto(tapped.mX, tapped.mY, 0);
         }
@@ -791,6 +793,7 @@ public class GameMsgReceive : MonoBehaviour
         {
             // 阻挡的格子：走到它旁边最近的可走格子（DisplayMap.FindPointToGo）
             Vector2 cell = DisplayMap.GetBlockLogic(x, y) > 0 ? DisplayMap.FindPointToGo(x, y) : new Vector2(x, y);
+            DisplayMap.mLastFindTargetName = string.Empty;
             hero.Goto((int)cell.x, (int)cell.y, 0);
         }
     }

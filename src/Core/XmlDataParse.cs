@@ -228,6 +228,10 @@ public class XmlDataParse : MonoBehaviour
         }
         mTaskHtml = mCurTaskHtml = task.mDesp;
         mTaskName = task.mName;
+        if (Global.uiMsgReceive.GuidePanel != null)
+        {
+            Global.uiMsgReceive.GuidePanel.CloseGuide();   // its step (点击任务自动前往) is done
+        }
         string link = LastLink(task.mDesp);
         if (link != null)
         {

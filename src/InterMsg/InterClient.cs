@@ -14,7 +14,7 @@ namespace InterMsg
     //   server -> client  {"event":"<InterClientEvent name>","data":<JSON>}
     // Each server message is decoded into what that event's handlers read, applied to the state kept
     // here (hero, map, descriptions, guilds, ...) and raised as its InterClientEvent on the reading
-    // thread (see /work/notes/protocol.md for the table).
+    // thread (the README's "Game-server stand-in" section).
     public partial class InterClient
     {
         #region state the game reads

@@ -3,7 +3,7 @@ using UnityEngine;
 
 // 一键加好友面板（窗口号 63，资源包 onekeyaddfriendspanel）：好友界面的“一键添加”向服务器要推荐的玩家
 // （IconTalk friendrecomm 100），服务器打开本面板并给出他们的名字（msg，名字间以 ';' 分开，'?' 后不读，同其他窗口）；
-// “添加”请服务器把他们都加为好友（IconTalk friendrecomm 101，好友列表随 FriendFresh 的回复刷新），然后关掉面板
+// “添加”把他们一个个加为好友（FRIENDRECOMMEND，同拾取推荐界面：FriendChange(名字, ITEMRECOMMENDPANEL)），然后关掉面板
 public class OneKeyAddFriends : MonoBehaviour
 {
 	public UILabel mNames;		// 推荐的玩家，一行一个
@@ -17,7 +17,10 @@ public class OneKeyAddFriends : MonoBehaviour
 	public void Add_Click()
 	{
 		Global.OpenCloseSound();
-		Global.mInterClient.IconTalk("friendrecomm", string.Empty, "101");
+		foreach (string name in mNames.text.Split(new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries))
+		{
+			Global.uiMsgReceive.uiToui(new InterSource.Msgparam(InterSource.MsgCode.FRIENDRECOMMEND, name));
+		}
 		Close_Click();
 	}
 

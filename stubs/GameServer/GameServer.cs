@@ -323,22 +323,28 @@ public class GameServer
         return output.ToArray();
     }
 
-    // A key "path?name=value&..." answers when each of its fields is in the request; a plain path otherwise.
+    // A key "path?name=value&..." answers when each of its fields is in the request (the one naming the most of them); a
+    // plain path otherwise.
     JsonElement? FindAnswer(string path, Dictionary<string, string> fields)
     {
         JsonElement? map = Member(script, "http");
         if (!map.HasValue)
             return null;
+        JsonElement? best = null;
+        int bestCount = 0;
         foreach (JsonProperty entry in map.Value.EnumerateObject())
         {
             int q = entry.Name.IndexOf('?');
             if (q < 0 || entry.Name.Substring(0, q) != path)
                 continue;
             var wanted = HttpUtility.ParseQueryString(entry.Name.Substring(q + 1));
-            if (wanted.AllKeys.All(k => fields.TryGetValue(k, out string v) && v == wanted[k]))
-                return entry.Value;
+            if (wanted.Count > bestCount && wanted.AllKeys.All(k => fields.TryGetValue(k, out string v) && v == wanted[k]))
+            {
+                best = entry.Value;
+                bestCount = wanted.Count;
+            }
         }
-        return Member(map.Value, path);
+        return best ?? Member(map.Value, path);
     }
 
     // The query string's fields and, for a POST, the form's (urlencoded, as WWWForm sends it).

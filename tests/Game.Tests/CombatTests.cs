@@ -78,6 +78,7 @@ public class CombatTests : IClassFixture<CombatRun>
     [Fact]
     public void HpMpAndExp_ShowOnTheirBars()
     {
+        Assert.Contains("== UI Root/LeftTop at (0.0, 0.0, 0.0)\n   [0转] Lv.45\n   100%\n   100%\n", output);     // at entry
         Assert.Contains("== UI Root/LeftTop at (0.0, 0.0, 0.0)\n   [0转] Lv.46\n   80%\n   90%\n", output);
         Assert.Contains("experiencePanel at (0.0, 0.0, 0.0)\n   40%\n", output);
     }

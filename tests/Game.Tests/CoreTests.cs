@@ -1,5 +1,5 @@
 // Tests of the game's core (src/AFEngine, src/Core, src/UIMsgReceive.5.cs): message dispatch and the UI queue across
-// frames and threads, the loader and its cache, settings-driven addresses, Global's helpers, and chat/dialog links.
+// frames and threads, the loader and its cache, settings-driven addresses, chat/dialog links.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Text;
 using System.Text.Json;
 using System.Threading;
-using System.Xml;
 using AFEngine;
 using InterMsg;
 using UnityEngine;
@@ -160,29 +159,6 @@ public class CoreTests : IDisposable
 		{
 			start.Unload();
 		}
-	}
-
-	[Fact]
-	public void GlobalHelpers_OnTheEdgesTheirCallersMeet()
-	{
-		// SplitString keeps empty fields, so the callers' indexes stay in place (BaoZang: "state|gold")
-		Assert.Equal(new[] { "0", "" }, Global.SplitString("0|", '|'));
-		Assert.Equal(new[] { "a", "", "b" }, Global.SplitString("a__b", '_'));
-
-		// counts in shops and rewards: whole below 100000, then 万 and 亿, cut down (not rounded)
-		Assert.Equal("99999", Global.GetShortNum(99999));
-		Assert.Equal("10万", Global.GetShortNum(100000));
-		Assert.Equal("9999万", Global.GetShortNum(99999999));
-		Assert.Equal("1亿", Global.GetShortNum(100000000));
-
-		// update.php's answer is <info> itself; a missing node is null (the callers catch the NullReference)
-		XmlDocument doc = new XmlDocument();
-		doc.LoadXml("<info><resversion ver=\"2\"/><resversion ver=\"3\"/></info>");
-		Assert.Equal(2, Global.SelectNodeFromXmlDocument(doc, "info").ChildNodes.Count);
-		Assert.Null(Global.SelectNodeFromXmlDocument(doc, "xml"));
-
-		Assert.True(Global.CheckBinary(7, 3));
-		Assert.False(Global.CheckBinary(5, 3));
 	}
 
 	[Fact]

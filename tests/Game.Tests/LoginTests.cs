@@ -113,6 +113,7 @@ public class LoginTests : IClassFixture<LoginAreaRun>
         Assert.Contains("request Authenticate [101,\"key-gone\",1999,0]\nclosing the connection; no connections for 3 s\n", area);
         Assert.Contains("== UI Root/Windows/nonetworktipspanel(Clone) at (0.0, 0.0, 0.0)\n> press UI Root/Windows/nonetworktipspanel(Clone)/Relink\n== UI Root/Windows/nonetworktipspanel(Clone) at (0.0, 0.0, 0.0)\n> press UI Root/Windows/nonetworktipspanel(Clone)/Close\n", area);
         Assert.Contains("/nonetworktipspanel(Clone)/Close\nhttp POST /server/getjson.php?func=getServerInfo", area);
+        Assert.Contains("== UI Root/Windows at (0.0, 0.0, 0.0)\n   v  1.0.0\n   当前所在  :  断线服\n", area);   // the server still chosen
     }
 
     [Fact]
@@ -127,6 +128,8 @@ public class LoginTests : IClassFixture<LoginAreaRun>
         string after = area.Substring(account, area.IndexOf("> press UI Root/Windows/loginpanel(Clone)/ChangeServer\n", account) - account);
         Assert.Contains("client closed\n", after);
         Assert.Contains("http POST /server/getjson.php?func=getServerInfo", after);
+        // the server list opened right after stays open past the left map's load end (its check went back to login)
+        Assert.Contains("> press UI Root/fullShiledMgr/selectserverpanel(Clone)/List/维护服\n", area.Substring(account));
     }
 
     [Fact]

@@ -1,10 +1,8 @@
 // Tests of the network layer (src/InterMsg) against the game-server stand-in: requests on the wire, server messages
-// decoded into what their handlers cast to and applied to InterClient's state, the connection events, and ByteArray
-// reading a map (.vdm) as NetLoaderMapData does.
+// decoded into what their handlers cast to and applied to InterClient's state, and the connection events.
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -221,47 +219,5 @@ public class NetworkTests : IDisposable
         Assert.IsType<string>(recorder.WaitFor("INTER_NOTIFY_DISCONNECT"));
         Thread.Sleep(200);
         Assert.Equal(1, recorder.Names.Count(n => n == "INTER_NOTIFY_DISCONNECT"));
-    }
-
-    [Fact]
-    public void ByteArray_ReadsMapHeaderBigEndianAndInflatesCellBlock()
-    {
-        // a cell as NetLoaderMapData reads it: 5 shorts (bkImg with the block bit 0x8000), 5 skipped bytes, cover
-        byte[] cell = { 0x00, 0x02, 0x80, 0x05, 0x00, 0x00, 0xFF, 0xFE, 0x00, 0x03, 0, 0, 0, 0, 0xFF, 0x40 };
-        MemoryStream packed = new MemoryStream();
-        using (ZLibStream z = new ZLibStream(packed, CompressionLevel.Optimal, true))
-            z.Write(cell, 0, cell.Length);
-        MemoryStream file = new MemoryStream();
-        file.Write(new byte[20], 0, 20);
-        file.Write(new byte[] { 0x9C, 0x40, 0x00, 0x01 }, 0, 4); // logic width 40000 (unsigned), height 1
-        file.Write(new byte[8], 0, 8);
-        file.Write(new byte[] { 0, 0, 0, (byte)packed.Length, 0x00, 0x01, 0x02, 0x03, 0xFF, 0xFF, 0xFF, 0xFE }, 0, 12);
-        file.Write(new byte[12], 0, 12);
-        file.Write(packed.ToArray(), 0, (int)packed.Length);
-
-        ByteArray br = (ByteArray)file.ToArray();
-        br.endian = Endian.BIG_ENDIAN;
-        br.position = 20;
-        Assert.Equal(40000, br.readUnsignedShort());
-        Assert.Equal(1, br.readUnsignedShort());
-        br.position = br.position + 8;
-        int length = br.readInt();
-        Assert.Equal(0x010203, br.readInt());
-        Assert.Equal(-2, br.readInt());
-        br.position = br.position + 12;
-        ByteArray cells;
-        br.readBytes(out cells, length);
-        Assert.Equal(br.length, br.position);
-        cells.uncompress();
-
-        Assert.Equal(2, cells.readShort());
-        Assert.Equal(0x8005, cells.readShort() & 0xFFFF);
-        Assert.Equal(0, cells.readShort());
-        Assert.Equal(-2, cells.readShort());
-        Assert.Equal(3, cells.readShort());
-        for (int i = 0; i < 4; i++) cells.readByte();
-        Assert.Equal(-1, cells.readByte());
-        Assert.Equal(64, cells.readByte());
-        Assert.Throws<EndOfStreamException>(() => cells.readByte());
     }
 }

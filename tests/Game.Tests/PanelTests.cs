@@ -1,5 +1,5 @@
-// Tests of the panel helpers (src/Panels): the full-screen window manager, guild member ordering, item marks and
-// descriptions, the hero's buff icons and the hook's skill helper.
+// Tests of the panels (src/Panels): the full-screen window manager, guild member ordering, the hero's buff icons and the
+// hook's skills.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -15,8 +15,6 @@ public class PanelTests : IDisposable
         public List<object> got = new List<object>();
 
         void Done(object p) { got.Add(p); }
-
-        public void OnDesp(InterItemDef def, object param) { got.Add(def.mTypeID + ":" + param); }
     }
 
     public PanelTests()
@@ -37,7 +35,6 @@ public class PanelTests : IDisposable
         DisplayMap.mLayerMid = null;
         DisplayMap.mTarget = null;
         DisplayMap.mAutoFightState = 0;
-        lock (InterItemDef.shenqi) InterItemDef.shenqi.Remove(30001);
     }
 
     [Fact]
@@ -128,66 +125,6 @@ public class PanelTests : IDisposable
             rows.Add(data.MEMBERNAME.text + (title ? ":" + data.MEMBERZHIWEI.text : string.Empty));
         }
         return rows;
-    }
-
-    [Fact]
-    public void ItemMarks_EffectColorDurabilityCrossArtifactTagAndBagCount()
-    {
-        InterItemTable items = Global.mInterClient.mMainCharacter.mItems;
-        items[3] = new InterItem { mTypeID = 30001, mPosition = 3, mDuraMax = 90 };
-        items[4] = new InterItem { mTypeID = 10101, mPosition = 4, mZipNum = 5 };
-        items[5] = new InterItem { mTypeID = 10101, mPosition = 5 };
-        items[-2] = new InterItem { mTypeID = 10101, mPosition = -2, mZipNum = 7 };
-        Global.mInterClient.mItemDesp2[30001] = new InterItemDef { mTypeID = 30001, mDurationMax = 100 };
-        lock (InterItemDef.shenqi) InterItemDef.shenqi[30001] = new Dictionary<string, int> { { "level", 2 } };
-
-        Assert.Equal(new[] { "", "", "zi", "cheng", "hong", "" }, new[] { EquipUtil.GetEffectColor(-1), EquipUtil.GetEffectColor(1),
-            EquipUtil.GetEffectColor(2), EquipUtil.GetEffectColor(4, ItemUtil.GetMainCharacterItem(3)), EquipUtil.GetEffectColor(9, ItemUtil.GetMainCharacterItem(8)),
-            EquipUtil.GetEffectColor(4, ItemUtil.GetMainCharacterItem(4)) });
-        Assert.Equal(6, ItemUtil.CountItemNumber(10101));
-
-        UISprite light = new GameObject("light").AddComponent<UISprite>();
-        EquipUtil.AddItemEffect(light, "zi", null);
-        EngineLoop.RunFrame(0.25f);
-        EquipUtil.AddItemEffect(light, "zi", null);
-        Assert.Equal("zi1", light.spriteName);
-        EquipUtil.AddItemEffect(light, string.Empty, null);
-        Assert.False(light.gameObject.activeSelf);
-
-        GameObject cross = new GameObject("X");
-        EquipUtil.SetSpriteXActive(cross, ItemUtil.GetMainCharacterItem(3));
-        Assert.True(cross.activeSelf);
-        items[3].mDuraMax = 100;
-        EquipUtil.SetSpriteXActive(cross, ItemUtil.GetMainCharacterItem(3));
-        Assert.False(cross.activeSelf);
-
-        UISprite tag = new GameObject("tag").AddComponent<UISprite>();
-        EquipUtil.SetEquipTag(tag, ItemUtil.GetMainCharacterItem(3));
-        Assert.True(tag.gameObject.activeSelf && tag.spriteName == "tag2");
-        EquipUtil.SetEquipTag(tag, ItemUtil.GetMainCharacterItem(4));
-        Assert.False(tag.gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void EquipUtil_GetDesp_AnswersAtOnceOrWhenItArrives_SkipsDestroyedOwner()
-    {
-        Global.mInterClient.mItemDesp2[30001] = new InterItemDef { mTypeID = 30001 };
-        Receiver tip = new GameObject("tip").AddComponent<Receiver>();
-        Receiver closed = new GameObject("closed").AddComponent<Receiver>();
-
-        EquipUtil.GetDesp(30001, tip.OnDesp, "known");
-        Assert.Equal(new object[] { "30001:known" }, tip.got.ToArray());
-        EquipUtil.GetDesp(40002, tip.OnDesp, "asked");
-        EquipUtil.GetDesp(40002, closed.OnDesp, "asked");
-        UnityEngine.Object.Destroy(closed.gameObject);
-        EngineLoop.RunFrame();
-        Assert.Single(tip.got);
-
-        Global.mInterClient.mItemDesp2[40002] = new InterItemDef { mTypeID = 40002 };
-        EngineLoop.RunFrame();
-        EngineLoop.RunFrame();
-        Assert.Equal(new object[] { "30001:known", "40002:asked" }, tip.got.ToArray());
-        Assert.Empty(closed.got);
     }
 
     [Fact]

@@ -150,6 +150,9 @@ public class SettingsTests : IClassFixture<SettingsRun>
         Assert.Single(Prints("UI Root/fullShiledMgr/GuideTips(Clone)"));
         Assert.Contains("request SlowWalk [3,61,61]", run);
         Assert.Equal("Carol", Prints("Game/Hero(Clone)").Last());
+        // the guide gone with its step: the guide's answer (his tip panel, the second one shown) and the task panel open
+        Assert.Equal("勇者，村外的稻草人需要你去清理。|这就去", Prints("UI Root/commonTipPanel")[1]);
+        Assert.StartsWith("主线任务|主线任务|[ffd800]主线[-] 去找", Prints("UI Root/Windows/TaskPanel(Clone)").Single());
     }
 
     [Fact]

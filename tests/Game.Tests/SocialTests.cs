@@ -73,7 +73,7 @@ public class SocialTests : IClassFixture<SocialRun>
     {
         Assert.Contains("request IconTalk [\"friendrecomm\",\"\",\"100\"]", output);
         Assert.Contains("== UI Root/Windows/onekeyaddfriendspanel(Clone) at (0.0, 0.0, 0.0)\n   Erin Frank\n", output);
-        Assert.Contains("request IconTalk [\"friendrecomm\",\"\",\"101\"]", output);
+        Assert.Contains("request FriendChange [\"Erin\",100]\nrequest FriendChange [\"Frank\",100]\n", output);   // as a recommended player's add
         Assert.Contains("== " + Friends + "/friendsItem/groupPref(Clone)/grid/0/Frank", output);
     }
 

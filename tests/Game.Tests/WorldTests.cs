@@ -333,6 +333,9 @@ public class WorldJobTests : IClassFixture<WorldRun>
         string job = Job(6);
         Assert.Contains("request SlowWalk [5,57,62]\nrequest NpcTalk [100,\"100\"]\n", job);
         Assert.Contains(Dialog + "   村长\n   村长 :\n   领取任务\n   年轻人，村外的稻草人又在作怪了。\n   1\n   金创药(小)\n", job);
+        // the plain ground beside him tapped after: a walk there that talks to no one
+        Assert.Contains("request SlowWalk [2,58,62]\n", job);
+        Assert.Equal(1, job.Split("request NpcTalk [100,\"100\"]").Length - 1);
     }
 
     [Fact]
