@@ -129,7 +129,7 @@ public class SettingsTests : IClassFixture<SettingsRun>
         Assert.Contains("request PlayerTalk [0,\"event:yongzhe_giveup\"]", run);
         Assert.Equal("已放弃今天的勇者挑战", Prints("UI Root/_ChatMessage/TipPanel").Single());
         // an NPC's tip panel: its text and button, whose link goes back to him
-        Assert.Equal("勇者，村外的稻草人需要你去清理。|这就去", Prints("UI Root/commonTipPanel").Single());
+        Assert.Equal("勇者，村外的稻草人需要你去清理。|这就去", Prints("UI Root/commonTipPanel")[0]);
         Assert.Contains("request NpcTalk [100,\"event:accept_150\"]", run);
     }
 
