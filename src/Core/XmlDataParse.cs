@@ -408,9 +408,14 @@ public class XmlDataParse : MonoBehaviour
         Global.uiMsgReceive.itemTipPanel.Init(null, typeId);
     }
 
+    /// <summary>购买 VIP 的提示框（BuyVIPPanel，type 1：非 VIP 点了 VIP 表情）；其立即购买再打开 VIP 面板或充值</summary>
     public void ShowBuyVIPPanel(int type)
     {
-        Global.uiMsgReceive.uiToui(new InterSource.Msgparam((int)InterSource.MsgType.mtSmallVipPanel, type, null));
+        GameObject go = (GameObject)Instantiate(Resources.Load("GameController/Prefab/BuyVIPPanel/BuyVIPPanel", typeof(GameObject)));
+        go.transform.parent = Global.uiMsgReceive.Windows.transform;
+        go.transform.localScale = Vector3.one;
+        go.transform.localPosition = Vector3.zero;
+        go.GetComponent<BuyVIPPanel>().Init(type);
     }
     #endregion
 
