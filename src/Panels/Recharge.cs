@@ -52,17 +52,27 @@ public class RechargeRow : MonoBehaviour
 	public GameObject mGot;				// 已领取
 	public UIDragScrollView dragView;
 
+	private string mParam = string.Empty;
+
 	public void Init(string info, UIScrollView view)
 	{
 		dragView.scrollView = view;
 		string[] parts = info.Split('_');
 		mDesc.text = parts[0];
 		string state = parts.Length > 2 ? parts[parts.Length - 2] : "0";
+		mParam = parts.Length > 2 ? parts[parts.Length - 1] : string.Empty;
 		for (int i = 1; i < parts.Length - 2; i++)
 			RechargeReward.Add(mItemPrefab, mItemGrid, parts[i]);
 		mItemGrid.Reposition();
 		mGetButton.SetActive(state == "1");
 		mGot.SetActive(state == "2");
+	}
+
+	// 领取：以活动按钮的 czhd 请求形式发出本档的领取参数
+	public void OnGetClick()
+	{
+		Global.OpenCloseSound();
+		Global.mInterClient.IconTalk("czhd", string.Empty, mParam);
 	}
 }
 

@@ -1,6 +1,6 @@
 // The shops area's jobs (player/shops.steps), one run shared by the class: the exchange shop, the rune shop and the rune
 // system, recharge and its activity, the first recharge, the gift pack, the missing item's panel, VIP, discount shopping,
-// the portable shop, the super-value gift and the mall.
+// the portable shop, the super-value gift and the mall, the VIP face's offer and the recharge activity's claim.
 using UnityEngine;
 using Xunit;
 
@@ -146,5 +146,20 @@ public class ShopsTests : IClassFixture<ShopsRun>
         Opened("商城");
         Assert.Contains("shop(Clone) at (0.0, 0.0, 0.0)\n   88元宝\n   荣誉勋章\n   30元宝\n   祝福油\n", output);
         Assert.Contains("http GET /asset/qmsf/data/ui/shop_bg.png", output);
+    }
+
+    [Fact]
+    public void VipFace_OffersVipWhoseBuyOpensTheVipWindow()
+    {
+        Assert.Contains("== UI Root/Windows/BuyVIPPanel(Clone) at (0.0, 0.0, 0.0)\n   您暂不能使用此表情，成为      即可享受专属表情！\n   立即购买\n", output);
+        int buy = output.IndexOf("> press UI Root/Windows/BuyVIPPanel(Clone)/Button\n");
+        Assert.True(buy > 0 && output.IndexOf(Window + "menuBar at (0.0, 0.0, 0.0)\n   至尊会员\n", buy) > buy);
+    }
+
+    [Fact]
+    public void RechargeActivityRow_ClaimsWithItsLastField()
+    {
+        Assert.Contains("request IconTalk [\"czhd\",\"\",\"1001\"]", output);
+        Assert.Contains("rechargeRowTran/rowResource(Clone)/mGot at (0.0, 0.0, 0.0)\n", output);
     }
 }
