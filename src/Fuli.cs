@@ -68,6 +68,7 @@ public class Fuli : MonoBehaviour {
 		bool CanSetHight = false;
 		
 		objpanel.alpha = 0;
+		foreach(Transform old in objitem) Destroy(old.gameObject);	// 两个页签共用一个列表：新的换掉旧的
 		for(int i=0;i<objstr.Length;i++)
 		{
 			if(string.IsNullOrEmpty(objstr[i]))
@@ -190,6 +191,7 @@ public class Fuli : MonoBehaviour {
 		bool CanSetHight = false;
 		
 		objpanel.alpha = 0;
+		foreach(Transform old in objitem) Destroy(old.gameObject);	// 两个页签共用一个列表：新的换掉旧的
 		for(int i=0;i<objstr.Length;i++)
 		{
 			if(string.IsNullOrEmpty(objstr[i]))

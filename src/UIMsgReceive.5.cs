@@ -1336,9 +1336,16 @@ public partial class UIMsgReceive : MonoBehaviour
         Global.Alert("你的召唤兽死亡了");
     }
 
+    // 礼包列表 {"type", "itemname"}：type 为福利的页签号时（Fuli.DENGJILIBAO 等级礼包、Fuli.ONLINE 在线奖励），
+    // itemname 交给打开着的福利窗口的 LevelData / OnLineData；其他 type 是礼包窗口的（LiBaoController 等自己收）
     private void OnShowGiftList(InterSource.Msgparam msg)
     {
-        fullShiledMgr.UpdateUI(new FullShieldUpdateMsg("福利", string.Empty, "SetGiftList", msg.param));
+        Dictionary<object, object> data = (Dictionary<object, object>)msg.param;
+        int type = (int)data["type"];
+        if (type == Fuli.DENGJILIBAO || type == Fuli.ONLINE)
+        {
+            fullShiledMgr.UpdateUI(new FullShieldUpdateMsg("福利", string.Empty, type == Fuli.ONLINE ? "OnLineData" : "LevelData", data["itemname"]));
+        }
     }
 
     // 需要玩家注意的消息：{"msg"} 或文字

@@ -3,7 +3,7 @@ using UnityEngine;
 
 // 连续关卡（闯关，地图 checkpointfb）的结算界面（SuccessiveLevelsManager.ShowResult）：通关或失败、奖励、
 // 离开关卡的倒计时；通关且能挑战下一关时可以接着挑战。通关时播放光效（Anim1 转动时带出 Anim2 的
-// 字，Anim2 播到第 3 帧带出 Anim3 的粒子，AnimCount 是 Anim2 还要播的次数）。倒计时结束时界面关闭
+// 字，Anim2 播到第 3 帧带出 Anim3 的粒子，AnimCount 是 Anim2 还要播的次数）。倒计时结束时离开关卡
 public class SuccessiveResult : MonoBehaviour
 {
 	public SuccessiveAnimTexture Anim1;
@@ -76,6 +76,7 @@ public class SuccessiveResult : MonoBehaviour
 		mCount--;
 		if (mCount <= 0)
 		{
+			SuccessiveLevelsManager.Instance().ReqSuccessiveLevelsBack();	// 如 FBStatistics 倒计时结束时的 Free_Click
 			Close();
 			return;
 		}

@@ -87,9 +87,12 @@ public class ActivitiesTests : IClassFixture<ActivitiesRun>
     }
 
     [Fact]
-    public void Welfare_RefusesAnEmptyCode_AndRedeemsOnTheWebSide()
+    public void Welfare_ShowsTheLevelGifts_RedeemsACode_AndTheRefreshedGiftsFillTheOnlineTab()
     {
         Assert.Single(Prints(Window + "fuli(Clone)/DJLB"));
+        // the level gifts (the first claimed), then the online rewards that the refresh after the code brings
+        Assert.Equal(new[] { "10|2|30|1|1|40|1", "10|1|30|1|1" }, Prints(Window + "fuli(Clone)/LevelGiftPanel/objitem"));
+        Assert.Single(Prints(Window + "fuli(Clone)/LevelGiftPanel/objitem/Obj0/YLQ"));
         string redeem = run.Substring(run.IndexOf("fuli(Clone)/JiHuoMaPanel/JihuoButton at"));
         Assert.Contains("Alert: 请输入激活码\n", redeem);
         // (the server's lines come from its own threads: each part of the answer after the one before)
@@ -127,13 +130,21 @@ public class ActivitiesTests : IClassFixture<ActivitiesRun>
     }
 
     [Fact]
-    public void SuccessiveLevels_ShowTheLevels_ALevelsBoss_AndChallengeIt()
+    public void SuccessiveLevels_ShowTheLevels_ALevelsBoss_ChallengeIt_TheResultGoesOn_AndItsCountDownLeaves()
     {
         Assert.Equal("1|2|[ffb900]推荐战斗力 5000[-]|3|[ff0000]挑战条件  等级达到40级[-]", Prints(Window + "successivelevels(Clone)/Grid").Single());
         Assert.Equal("强化石|元宝礼包|赤炎魔", Prints(Window + "successivelevels(Clone)/BossInfo").Single());
         Assert.Contains("request SendLuaMsg [\"checkpoint\",102,\"2\"]", run);
         Assert.Equal("勇闯天关|每关击败首领即可通关，通关后解锁下一关。", Prints("UI Root/HelpPanel")[2]);
         Assert.Contains("Alert: 通关普通难度的所有关卡才能挑战困难难度的关卡", run);
+        // won: its rewards and count-down, the next level; lost: the count-down's end leaves the level
+        List<string> results = Prints("UI Root/Windows/SuccessiveLevelResult(Clone)");
+        Assert.Matches(@"^1\|强化石\|2\|元宝礼包\|\([78]s\)$", results[0]);
+        Assert.Single(Prints("UI Root/Windows/SuccessiveLevelResult(Clone)/WinObj"));
+        Assert.Contains("request SendLuaMsg [\"checkpoint\",102,\"3\"]", run);
+        Assert.Single(Prints("UI Root/Windows/SuccessiveLevelResult(Clone)/LoseObj"));
+        Assert.Contains("request SendLuaMsg [\"checkpoint\",103,\"\"]", run);
+        Assert.Equal("新手村", Prints("UI Root/littleMap")[1]);
     }
 
     [Fact]
@@ -173,5 +184,12 @@ public class ActivitiesTests : IClassFixture<ActivitiesRun>
         Assert.Equal("力量冲撞", Prints("UI Root/Windows/activatetipspanel(Clone)").Single());
         Assert.Single(Prints("UI Root/Windows/NewFunctionTipsSpecial(Clone)"));
         Assert.Equal("恭喜你，新坐骑解锁！|幽灵神驹：坐骑的第一阶|快去搜集材料，升级坐骑吧！", Prints("UI Root/Windows/newunlockpanel(Clone)").Single());
+    }
+
+    [Fact]
+    public void OfflineExp_ShowsTheExperienceTheServerSends_AndClearsIt()
+    {
+        Assert.Equal("12000", Prints(Window + "offlineexp(Clone)/mExp").Single());
+        Assert.Equal(string.Empty, Prints(Window + "offlineexp(Clone)").Single());
     }
 }
