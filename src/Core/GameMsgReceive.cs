@@ -529,6 +529,7 @@ public class GameMsgReceive : MonoBehaviour
         if (IsHero(id))
         {
             DisplayMap.mTarget.SetMainPlayerTitle();
+            DisplayMap.mTarget.ShowTitle();
         }
         else if (Find(id) != null)
         {

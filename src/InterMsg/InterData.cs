@@ -56,6 +56,7 @@ namespace InterMsg
         public string mTeamName = string.Empty;
         public string mGuildName = string.Empty;
         public int mGuildTitle;
+        public List<int> mTitles = new List<int>();     // the titles worn (ids of title.json), INTER_PLAYER_TITLE
         public uint mMapItemOwner;
         public int mMapItemType;
         public int yuanshenlevel;

@@ -489,10 +489,35 @@ public class DisplayObjectPlayer : DisplayPixesObject
 		return max;
 	}
 
+	// 称号栏：角色戴着的称号（InterGhost.mTitles）一个一行，按称号表的顺序从下往上
 	public void ShowTitle()
 	{
 		if (mTitleGrid != null)
+		{
+			for (int i = mTitleGrid.childCount - 1; i >= 0; i--)
+			{
+				mTitleGrid.GetChild(i).gameObject.SetActive(false);
+				Destroy(mTitleGrid.GetChild(i).gameObject);
+			}
+			InterGhost g = Global.mInterClient.mMainCharacter.mID == mParam ? Global.mInterClient.mMainCharacter : null;
+			if (g == null)
+			{
+				lock (Global.mInterClient.mMap.mGhosts)
+					Global.mInterClient.mMap.mGhosts.TryGetValue(mParam.ToString(), out g);
+			}
+			List<string> names = g != null && g.mTitles.Count > 0 && mTextName != null ? Global.uiMsgReceive._DisplayGround.titleDefLoader.Names(g.mTitles) : new List<string>();
+			for (int i = 0; i < names.Count; i++)
+			{
+				GameObject go = (GameObject)Instantiate(mTextName.gameObject);
+				go.name = names[i];
+				go.transform.parent = mTitleGrid;
+				go.transform.localScale = mTextName.transform.localScale;
+				go.transform.localPosition = new Vector3(0f, 22f * i, 0f);
+				go.GetComponent<UILabel>().text = names[i];
+				go.SetActive(true);
+			}
 			mTitleGrid.gameObject.SetActive(!HideObj);
+		}
 		AdjustTitle();
 	}
 

@@ -3,7 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-// 称号表：进游戏时从服务器的 json 目录下载 title.json（同 LingHunSuoLianDefLoader、NewUnlockDefLoader）
+// 称号表：进游戏时从服务器的 json 目录下载 title.json（同 LingHunSuoLianDefLoader、NewUnlockDefLoader），
+// 一个称号一项 {"id", "name"}；角色头上的称号按表里的顺序排（DisplayObjectPlayer.ShowTitle）
 public class TitleDefLoader
 {
 	public delegate void LoadJsonDone();
@@ -17,6 +18,18 @@ public class TitleDefLoader
 		loadJsonDone = loadDone;
 		defList.Clear();
 		mono.StartCoroutine(DownLoadJson());
+	}
+
+	/// <summary>id 在 ids 里的称号的名字，按称号表的顺序</summary>
+	public List<string> Names(ICollection<int> ids)
+	{
+		List<string> names = new List<string>();
+		foreach (LitJson.JsonData def in defList)
+		{
+			if (ids.Contains((int)def["id"]))
+				names.Add((string)def["name"]);
+		}
+		return names;
 	}
 
 	private IEnumerator DownLoadJson()

@@ -132,11 +132,13 @@ public class CharacterTests : IClassFixture<CharacterRun>
     }
 
     [Fact]
-    public void Titles_GuildLineAboveTheNameAndTheHerosMarkAboveBoth()
+    public void Titles_GuildLineAboveTheNameTheTitlesInTheTablesOrderAndTheHerosMarkAboveAll()
     {
+        Assert.DoesNotMatch(@"URL = \S*/title/title\.json", output);
         Assert.Contains("== Game/Hero(Clone)/mTextName at (0.0, 34.0, -100.0)\n   Alice\n", output);
         Assert.Contains("== Game/Hero(Clone)/gangsName at (0.0, 56.0, -100.0)\n   青龙会 会长\n", output);
-        Assert.Contains("== Game/Hero(Clone)/mMainPlayerTitle at (0.0, 91.0, -150.0)\n", output);
+        Assert.Contains("== Game/Hero(Clone)/mTitleGrid at (0.0, 104.0, 0.0)\n   初出茅庐\n   青龙会元老\n", output);
+        Assert.Contains("== Game/Hero(Clone)/mMainPlayerTitle at (0.0, 161.0, -150.0)\n", output);
     }
 
     [Fact]
@@ -184,6 +186,26 @@ public class CharacterTests : IClassFixture<CharacterRun>
     {
         Assert.Contains("request IconTalk [\"newyeargoods\",\"\",\"100\"]", output);
         Assert.Contains("   锦绣华服\n   锦绣神兵\n   活动获得\n", output);
+    }
+
+    [Fact]
+    public void Gems_TheEquipmentsCellsThePickedOneAndTheInlayAndDigOutResults()
+    {
+        Assert.Contains("xiangqian(Clone)/Grid at (0.0, 0.0, 0.0)\n   铁剑\n   一级试炼勋章\n", output);
+        Assert.Contains("xiangqian(Clone)/Name at (0.0, 0.0, 0.0)\n   一级试炼勋章\n", output);
+        Assert.Contains("request BagUseItem [7,130001,1]", output);
+        Assert.Contains("xiangqian(Clone)/Stones at (0.0, 0.0, 0.0)\n   红宝石\n== UI Root/fullShiledMgr/xiangqian(Clone)/Name at (0.0, 0.0, 0.0)\n   铁剑\n", output);
+        Assert.Contains("request BagUseItem [8,10040,1]", output);
+        Assert.Contains("xiangqian(Clone)/Name at (0.0, 0.0, 0.0)\n   铁剑\n== UI Root/fullShiledMgr/xiangqian(Clone)/Stones at (0.0, 0.0, 0.0)\n>", output);
+    }
+
+    [Fact]
+    public void ShenQiJingLian_ShowsThePreviewRowsAndTurnsToTheResult()
+    {
+        Assert.Contains("request BagUseItem [9,10070,1]", output);
+        Assert.Contains("shenqijinglian(Clone)/Result at (0.0, 0.0, 0.0)\n   轩辕剑·二阶\n", output);
+        Assert.Contains("shenqijinglian(Clone)/Rows at (0.0, 0.0, 0.0)\n   轩辕剑·一阶\n   轩辕剑·二阶\n   轩辕剑·三阶\n", output);
+        Assert.Contains("shenqijinglian(Clone)/Rows/Row(Clone)[2] at (0.0, 0.0, 0.0)\n   轩辕剑·二阶\n", output);
     }
 
     [Fact]
