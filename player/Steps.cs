@@ -73,8 +73,9 @@ public class Steps
                 {
                     GameObject go = Find(arg);
                     if (go == null) return false;
-                    mOut.WriteLine("> press " + arg + (Disabled(go) ? " (disabled: nothing happens)" : string.Empty));
-                    if (!Disabled(go)) UICamera.Notify(go, "OnClick", null);
+                    bool disabled = Disabled(go);
+                    mOut.WriteLine("> press " + arg + (disabled ? " (disabled: nothing happens)" : string.Empty));
+                    if (!disabled) UICamera.Notify(go, "OnClick", null);
                     return true;
                 }
             case "down":
@@ -84,8 +85,9 @@ public class Steps
                     string path = parts[0] == "drag" ? string.Join(" ", words, 0, Math.Max(0, words.Length - 2)) : arg;
                     GameObject go = Find(path);
                     if (go == null) return false;
-                    mOut.WriteLine("> " + step + (Disabled(go) ? " (disabled: nothing happens)" : string.Empty));
-                    if (Disabled(go)) return true;
+                    bool disabled = Disabled(go);
+                    mOut.WriteLine("> " + step + (disabled ? " (disabled: nothing happens)" : string.Empty));
+                    if (disabled) return true;
                     if (!Input.GetMouseButton(0))
                     {
                         Finger(go, true, UICamera.mainCamera.WorldToScreenPoint(go.transform.position));

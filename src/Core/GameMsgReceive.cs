@@ -322,7 +322,7 @@ public class GameMsgReceive : MonoBehaviour
     }
 
     // 对象的数据：主角为 mMainCharacter，其它为地图上的 ghost
-    private static InterGhost GhostOf(uint id)
+    public static InterGhost GhostOf(uint id)
     {
         if (Global.mInterClient.mMainCharacter.mID == id)
         {

@@ -499,12 +499,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
 				mTitleGrid.GetChild(i).gameObject.SetActive(false);
 				Destroy(mTitleGrid.GetChild(i).gameObject);
 			}
-			InterGhost g = Global.mInterClient.mMainCharacter.mID == mParam ? Global.mInterClient.mMainCharacter : null;
-			if (g == null)
-			{
-				lock (Global.mInterClient.mMap.mGhosts)
-					Global.mInterClient.mMap.mGhosts.TryGetValue(mParam.ToString(), out g);
-			}
+			InterGhost g = GameMsgReceive.GhostOf(mParam);
 			List<string> names = g != null && g.mTitles.Count > 0 && mTextName != null ? Global.uiMsgReceive._DisplayGround.titleDefLoader.Names(g.mTitles) : new List<string>();
 			for (int i = 0; i < names.Count; i++)
 			{
