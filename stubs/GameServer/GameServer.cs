@@ -210,11 +210,14 @@ public class GameServer
         return best;
     }
 
-    // Each message of the list, compact, one a line ("after" ones later); false once a "close" has closed the connection.
+    // Each message of the list, compact, one a line, in the list's order, each no sooner than its "after" (seconds from
+    // now); false once a "close" has closed the connection.
     bool Send(TcpClient client, StreamWriter writer, JsonElement? messages)
     {
         if (messages?.ValueKind != JsonValueKind.Array)
             return true;
+        DateTime start = DateTime.UtcNow;
+        System.Threading.Tasks.Task later = null; // the messages waiting so far; the next one goes after them
         foreach (JsonElement message in messages.Value.EnumerateArray())
         {
             JsonElement? close = Member(message, "close");
@@ -224,15 +227,21 @@ public class GameServer
                 return false;
             }
             JsonElement? after = Member(message, "after");
-            if (!after.HasValue)
+            if (!after.HasValue && later == null)
             {
                 lock (writer)
                     writer.WriteLine(JsonSerializer.Serialize(message, Compact));
                 continue;
             }
             string line = JsonSerializer.Serialize(new JsonObject { ["event"] = JsonNode.Parse(message.GetProperty("event").GetRawText()), ["data"] = JsonNode.Parse(Member(message, "data")?.GetRawText() ?? "null") }, Compact);
-            System.Threading.Tasks.Task.Delay(TimeSpan.FromSeconds(after.Value.GetDouble())).ContinueWith(t =>
+            DateTime due = start.AddSeconds(after?.GetDouble() ?? 0);
+            System.Threading.Tasks.Task before = later ?? System.Threading.Tasks.Task.CompletedTask;
+            later = System.Threading.Tasks.Task.Run(async () =>
             {
+                await before;
+                TimeSpan wait = due - DateTime.UtcNow;
+                if (wait > TimeSpan.Zero)
+                    await System.Threading.Tasks.Task.Delay(wait);
                 try
                 {
                     lock (writer)
