@@ -168,13 +168,16 @@ public static class FirstScene
         hook.mHookButtonSP.spriteName = "zdzd";
         Button(rotary.mHookButton, hook, "Hook");
 
-        // the game panel: the joystick, the mail, JYL and trade icons
+        // the game panel: the joystick, the mail, JYL and trade icons (these two hidden until ShowJYLIcon or
+        // ShowTransactionIcon shows them)
         GamePanelController panel = ui._GamePanelController;
         panel.Joystick.AddComponent<BoxCollider>();
         panel.Joystick.AddComponent<UIJoystick>().radius = 80f;
         Button(panel.mYouJianIcon, panel, "OpenEmail");
         Button(panel.mJYLIcon, panel, "OnJYLIconClick");
         Button(panel.mTransactionIcon, panel, "OnTransactionClick");
+        panel.mJYLIcon.SetActive(false);
+        panel.mTransactionIcon.SetActive(false);
 
         // the chat: the settings button, the line a chat message is shown with (a template, kept under a hidden holder so
         // that its copies show: a line of the small chat, its label sized to be tapped)

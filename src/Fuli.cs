@@ -39,6 +39,7 @@ public class Fuli : MonoBehaviour {
 	private int mRebornLevel;
 	private float BarSize; 
 	private UIPanel objpanel;
+	private Dictionary<int, string> mLists = new Dictionary<int, string>();	// 每个页签收到的最后一个列表，按下页签时显示
 	
 	void Start()
 	{
@@ -51,6 +52,8 @@ public class Fuli : MonoBehaviour {
 	
 	public void LevelData(string msg)
 	{
+		mLists[DENGJILIBAO] = msg;
+		if(State != DENGJILIBAO) return;
 		string Str = msg.Split(new char[]{'?'})[0];
 		string[] objstr = Str.Split(new char[]{'#'});
 		string mylevelgiftStr = msg.Split(new char[]{'?'})[1].Split(new char[]{'_'})[0];
@@ -182,6 +185,8 @@ public class Fuli : MonoBehaviour {
 	
 	public void OnLineData(string msg)
 	{
+		mLists[ONLINE] = msg;
+		if(State != ONLINE) return;
 		string Str = msg.Split(new char[]{'?'})[0];
 		string[] objstr = Str.Split(new char[]{'#'});
 		
@@ -302,6 +307,7 @@ public class Fuli : MonoBehaviour {
 		
 		State = DENGJILIBAO;
 		ChangeTopBg();
+		ShowList();
 	}
 	
 	private void JHMDH()
@@ -324,6 +330,15 @@ public class Fuli : MonoBehaviour {
 		
 		State = ONLINE;
 		ChangeTopBg();
+		ShowList();
+	}
+	
+	// 按下的页签显示它自己最后收到的列表，没有就空着
+	private void ShowList()
+	{
+		foreach(Transform old in objitem) Destroy(old.gameObject);
+		if(mLists.ContainsKey(State) && State == ONLINE) OnLineData(mLists[State]);
+		else if(mLists.ContainsKey(State)) LevelData(mLists[State]);
 	}
 	
 	private void CD_KEY_Click()

@@ -177,7 +177,7 @@ public class PortableShop : CustomBehavior
 	{
 		bool buying = !mInitBuy && mBuyPanelButton.spriteName == "shangan_hong";	//购买页签等着它请求的商品
 		InitShopID();
-		if (buying) InitBuy();
+		if (buying) { mSellPanel.SetActive(false); InitBuy(); }	//如 Tab_BuyPanel，卖出面板不显示
 
 	}
 	

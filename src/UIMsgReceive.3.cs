@@ -150,6 +150,9 @@ public partial class UIMsgReceive:MonoBehaviour
                         case 0:
                             fullShiledMgr.UpdateUI( new FullShieldUpdateMsg( "首充礼包", string.Empty, "Init", msgDicParam["msg"] ) );
                             break;
+                        case 1:
+                            fullShiledMgr.UpdateUI( new FullShieldUpdateMsg( "首充礼包", string.Empty, "SetState", msgDicParam["msg"] ) );
+                            break;
                         default: break;
                     }
                 }

@@ -650,8 +650,12 @@ public class GameMsgReceive : MonoBehaviour
         obj.SetHP(Int(d, "hp", obj.mCurHp), Int(d, "maxhp", obj.mMaxHp));
         if (IsHero(id))
         {
+            // the hero's own data and the left top, as HpChange has them
+            Global.mInterClient.mMainCharacter.mHp = Int(d, "hp", Global.mInterClient.mMainCharacter.mHp);
+            Global.mInterClient.mMainCharacter.mMaxHp = Int(d, "maxhp", Global.mInterClient.mMainCharacter.mMaxHp);
             Global.uiMsgReceive._GamePanelController.TellGetHurt();
             MsgDispatch.SendMsg(MsgID.MsgMainCharacterHpChange, false);
+            Global.uiMsgReceive.leftTopController.HpMpUpdate();
         }
     }
 

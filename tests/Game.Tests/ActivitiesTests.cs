@@ -90,8 +90,9 @@ public class ActivitiesTests : IClassFixture<ActivitiesRun>
     public void Welfare_ShowsTheLevelGifts_RedeemsACode_AndTheRefreshedGiftsFillTheOnlineTab()
     {
         Assert.Single(Prints(Window + "fuli(Clone)/DJLB"));
-        // the level gifts (the first claimed), then the online rewards that the refresh after the code brings
-        Assert.Equal(new[] { "10|2|30|1|1|40|1", "10|1|30|1|1" }, Prints(Window + "fuli(Clone)/LevelGiftPanel/objitem"));
+        // each tab its own list: the level gifts (the first claimed), no online rewards before the code, the online rewards
+        // that the refresh after the code brings, the level gifts again
+        Assert.Equal(new[] { "10|2|30|1|1|40|1", "", "10|1|30|1|1", "10|2|30|1|1|40|1" }, Prints(Window + "fuli(Clone)/LevelGiftPanel/objitem"));
         Assert.Single(Prints(Window + "fuli(Clone)/LevelGiftPanel/objitem/Obj0/YLQ"));
         string redeem = run.Substring(run.IndexOf("fuli(Clone)/JiHuoMaPanel/JihuoButton at"));
         Assert.Contains("Alert: 请输入激活码\n", redeem);

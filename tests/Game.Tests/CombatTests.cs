@@ -41,6 +41,8 @@ public class CombatTests : IClassFixture<CombatRun>
         Assert.Contains("request SlowWalk [2,61,60]", output);
         Assert.Contains("request UseSkill [100,62,60,101,0]", output);
         Assert.Contains("== Game/Monster(Clone) at (2976.0, -1920.0, -19.2)\n   20/50\n   鸡 Lv5\n", output);
+        // its peck hurts her: the left top's HP (after MP) drops to 400/500
+        Assert.Contains("== UI Root/LeftTop at (0.0, 0.0, 0.0)\n   [0转] Lv.45\n   100%\n   80%\n", output);
         Assert.Contains("== Game at (0.0, 0.0, 0.0)\n   Alice\n   鹿 Lv8\n   Bob\n", output);
     }
 

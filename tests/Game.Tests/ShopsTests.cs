@@ -94,6 +94,9 @@ public class ShopsTests : IClassFixture<ShopsRun>
     {
         Assert.Contains("shouchong(Clone) at (0.0, 0.0, 0.0)\n   60元宝\n   5\n   2\n   200元宝\n   1\n   500元宝\n   1\n", output);
         Assert.Contains("request IconTalk [\"sclb\",\"\",\"101\"]", output);
+        // claimed: its mark shows, its items once
+        Assert.Contains("shouchong(Clone)/0/YiLingQu at (0.0, 0.0, 0.0)\n", output);
+        Assert.Contains("shouchong(Clone)/0 at (0.0, 0.0, 0.0)\n   60元宝\n   5\n   2\n>", output);
         Assert.Contains("> press UI Root/fullShiledMgr/shouchong(Clone)/CZ\n", output);
     }
 
@@ -133,7 +136,8 @@ public class ShopsTests : IClassFixture<ShopsRun>
     {
         Opened("随身商店");
         Assert.Contains("request VcoinShopList [1,1]", output);
-        Assert.Contains("portableshop(Clone)/mBuyPanel at (0.0, 0.0, 0.0)\n   金创药(小)\n   10\n   魔法药(小)\n   12\n", output);
+        // the buy list, and no sell panel beside it (its bag item's count would come first)
+        Assert.Contains("portableshop(Clone) at (0.0, 0.0, 0.0)\n   金创药(小)\n   10\n   魔法药(小)\n   12\n", output);
         Assert.Contains("portableshop(Clone)/mBuyNumPanel at (0.0, 0.0, 0.0)\n   金创药(小)\n   10\n   2\n   20\n", output);
         Assert.Contains("request NpcBuy [900,0,0,1,10001,2]", output);
     }
