@@ -76,6 +76,7 @@ public class Steps
                     bool disabled = Disabled(go);
                     mOut.WriteLine("> press " + arg + (disabled ? " (disabled: nothing happens)" : string.Empty));
                     if (!disabled) UICamera.Notify(go, "OnClick", null);
+                    EngineLoop.DestroyDue();    // the click's frame ends (what it destroys is gone) before the next click
                     return true;
                 }
             case "down":

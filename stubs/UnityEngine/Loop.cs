@@ -113,7 +113,13 @@ namespace UnityEngine
             Each("LateUpdate");
             foreach (Coroutine co in coroutines.ToArray())
                 if (!co.done && co.wait is WaitForEndOfFrame) Step(co);
+            DestroyDue();
+        }
 
+        /// <summary>Destroys what Destroy asked for that is due, as the end of a frame does (the player's after a click, whose
+        /// frame ends before the user's next one).</summary>
+        public static void DestroyDue()
+        {
             List<KeyValuePair<Object, float>> due = destroys.FindAll(delegate (KeyValuePair<Object, float> d) { return d.Value <= Time.time; });
             destroys.RemoveAll(delegate (KeyValuePair<Object, float> d) { return d.Value <= Time.time; });
             foreach (KeyValuePair<Object, float> d in due) DestroyNow(d.Key);

@@ -87,6 +87,20 @@ public class ActivitiesTests : IClassFixture<ActivitiesRun>
     }
 
     [Fact]
+    public void DailyActivities_PressedRightAfterEnteringTheGame_FillTheList()
+    {
+        // the enter press destroys the character panel, whose end closes the full-screen window: done at the end of the
+        // press's frame, before the user's next click opens the daily activities
+        string output = PlayerRun.Run(new[] { "stubs/GameServer/activities.json" }, new[] { "wait 30",
+            "press UI Root/Windows/loginpanel(Clone)/EnterGame/StartButton", "press UI Root/Windows/characterpanel(Clone)/SelectObj/Char0",
+            "press UI Root/Windows/characterpanel(Clone)/RightButton", "press UI Root/LeftTop/mEveryDayButton",
+            "read UI Root/fullShiledMgr/liveness(Clone)/mHdListTran" });
+
+        Assert.DoesNotContain("\n! ", output);
+        Assert.Contains("== UI Root/fullShiledMgr/liveness(Clone)/mHdListTran at (0.0, 0.0, 0.0)\n   0/1\n   每日福利\n", output);
+    }
+
+    [Fact]
     public void Welfare_ShowsTheLevelGifts_RedeemsACode_AndTheRefreshedGiftsFillTheOnlineTab()
     {
         Assert.Single(Prints(Window + "fuli(Clone)/DJLB"));
