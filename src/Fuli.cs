@@ -336,9 +336,10 @@ public class Fuli : MonoBehaviour {
 	// 按下的页签显示它自己最后收到的列表，没有就空着
 	private void ShowList()
 	{
-		foreach(Transform old in objitem) Destroy(old.gameObject);
-		if(mLists.ContainsKey(State) && State == ONLINE) OnLineData(mLists[State]);
-		else if(mLists.ContainsKey(State)) LevelData(mLists[State]);
+		string list;
+		if(!mLists.TryGetValue(State, out list)) foreach(Transform old in objitem) Destroy(old.gameObject);
+		else if(State == ONLINE) OnLineData(list);
+		else LevelData(list);
 	}
 	
 	private void CD_KEY_Click()
