@@ -570,6 +570,8 @@ public class GameMsgReceive : MonoBehaviour
         {
             DisplayMap.mTarget.StopMove();
             DisplayMap.mTarget.AttackTarget = null;
+            g.mHp = 0;
+            Global.uiMsgReceive.leftTopController.HpMpUpdate();
             Global.uiMsgReceive.uiToui(new InterSource.Msgparam(InterSource.MsgCode.PlayerDie, null));
         }
         else if (DisplayMap.mTarget != null && DisplayMap.mTarget.AttackTarget == obj)
@@ -592,6 +594,7 @@ public class GameMsgReceive : MonoBehaviour
         obj.SetHP(g.mHp, g.mMaxHp);
         if (IsHero(g.mID))
         {
+            Global.uiMsgReceive.leftTopController.HpMpUpdate();
             Global.uiMsgReceive.uiToui(new InterSource.Msgparam(InterSource.MsgCode.PlayerLive, null));
         }
     }
@@ -777,6 +780,10 @@ public class GameMsgReceive : MonoBehaviour
             }
         }
         TalkToNpc = tapped != null && tapped.mType == IDCode.RESOURCE_NPC;
+        if (tapped == null || tapped.mType != (int)GhostTypeDef.player)
+        {
+            DisplayMap.mIsCrossAuto = false;    // a walk of the user's own, as the joystick's
+        }
         if (TalkToNpc)
         {
             DisplayMap.mLastFindTargetName = LastFindNpcName = tapped.mName;

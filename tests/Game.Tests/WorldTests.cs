@@ -252,7 +252,7 @@ public class WorldJobTests : IClassFixture<WorldRun>
         int start = world.IndexOf("> press UI Root/Windows/characterpanel(Clone)/RightButton");
         string[] marks = { "", "Joystick 60 1", "> tap 424 396", "== Game at", "> tap 784 204", "== UI Root/littleMap at",
             "> tap 496 252", "Joystick 60 1", "mTaskLabels/startLabel", "> press UI Root/Rotary/mHookButton", "revivalpanel(Clone) at",
-            "== Main Camera/mMapItem at" };
+            "== Main Camera/mMapItem at", "> tap 650 8" };
         for (int i = 1; i <= n; i++)
         {
             start = world.IndexOf(marks[i], start + 1);
@@ -367,9 +367,11 @@ public class WorldJobTests : IClassFixture<WorldRun>
     }
 
     [Fact]
-    public void Death_ShowsTheRevivalPanel_ReliveMovesTheHero()
+    public void Death_ShowsTheRevivalPanelAndEmptiesTheLeftTop_ReliveMovesTheHeroAndFillsIt()
     {
-        Assert.StartsWith("revivalpanel(Clone) at (0.0, 0.0, 0.0)\n" + Hero + "(2592.0, -1920.0, -19.2)", Job(10));
+        string job = Job(10);
+        Assert.StartsWith("revivalpanel(Clone) at (0.0, 0.0, 0.0)\n== UI Root/LeftTop at (0.0, 0.0, 0.0)\n   [0转] Lv.30\n   100%\n   0%\n", job);
+        Assert.Contains(Hero + "(2592.0, -1920.0, -19.2)\n   Alice\n== UI Root/LeftTop at (0.0, 0.0, 0.0)\n   [0转] Lv.30\n   100%\n   100%\n", job);
     }
 
     [Fact]
@@ -380,5 +382,14 @@ public class WorldJobTests : IClassFixture<WorldRun>
         Assert.Contains("request SlowWalk [6,51,58]\nrequest SlowWalk [0,20,25]\n", job);
         Before(job, "request NpcTalk [201,\"100\"]", Dialog + "   守卫\n");
         Assert.Contains("== UI Root/littleMap at (0.0, 0.0, 0.0)\n   边境小镇\n== Game at (0.0, 0.0, 0.0)\n   Alice\n   守卫\n== Main Camera/mMapItem at (0.0, 0.0, 0.0)\n   xhc0入口\n> press", job);
+    }
+
+    [Fact]
+    public void ChangeMap_ByATapAfterATaskWalk_StaysWhereItCameIn()
+    {
+        string job = Job(12);
+        Assert.Contains("request SlowWalk [4,20,29]\n", job);
+        Assert.DoesNotContain("request SlowWalk [6,51,58]", job);
+        Assert.Contains("== UI Root/littleMap at (0.0, 0.0, 0.0)\n   新手村\n" + Hero + "(2496.0, -1856.0, -18.6)", job);
     }
 }
