@@ -222,7 +222,7 @@ namespace InterMsg
         {
             int t = (int)type;
             if (t >= (int)ExtraType.Extra_DC && t <= (int)ExtraType.Extra_MACMax)
-                return (ExtraType)(t % 2 == 1 ? t + 1 : t - 1);
+                return t % 2 == 1 ? (ExtraType)(t + 1) : ExtraType.Extra_None;    // a range shows once, from its min: min-max
             if (t >= (int)ExtraType.Extra_HP && t <= (int)ExtraType.Extra_LianJi)
                 return type;
             return ExtraType.Extra_None;

@@ -119,6 +119,11 @@ public class AfWindowMgr : MonoBehaviour
 	{
 		if (curWindow == null)
 		{
+			// 没有窗口开着：交易结束时（Transaction.OpenTransactionPanel）关的是中间的交易界面
+			if (Global.uiMsgReceive != null && Global.uiMsgReceive.UIPanelState == (int)UICENTERSTATE.TRANSACTION)
+			{
+				Global.uiMsgReceive.PanelOut();
+			}
 			return;
 		}
 		InterSource.Msgparam rollBack = curWindow.msg != null ? curWindow.msg.messageRollBack : null;

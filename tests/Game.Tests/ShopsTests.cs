@@ -48,9 +48,9 @@ public class ShopsTests : IClassFixture<ShopsRun>
     }
 
     [Fact]
-    public void RuneShop_ListsBuysTwoAndBatchSellsTheOneLeftSelected()
+    public void RuneShop_ListsARangeOnce_BuysTwoAndBatchSellsTheOneLeftSelected()
     {
-        Assert.Contains("runeshop(Clone) at (0.0, 0.0, 0.0)\n   500\n   青龙符文·攻\n", output);
+        Assert.Contains("runeshop(Clone) at (0.0, 0.0, 0.0)\n   500\n   青龙符文·攻\n   [00ff00]青龙符文·攻[-]\n   攻[00ff00]50-80[-]\n   青龙符文·血\n", output);
         Assert.Contains("request SendLuaMsg [\"runeSystem\",106,\"150101\"]", output);
         Assert.Contains("request SendLuaMsg [\"runeSystem\",106,\"150102\"]", output);
         Assert.Contains("runeshop(Clone)/Sell at (0.0, 0.0, 0.0)\n   青龙符文·攻\n", output);

@@ -134,7 +134,7 @@ public class SocialTests : IClassFixture<SocialRun>
     }
 
     [Fact]
-    public void Trade_AcceptedFromItsIcon_MyItemAndMoneyIn_SubmittedBothSides()
+    public void Trade_AcceptedFromItsIcon_MyItemAndMoneyIn_SubmittedBothSides_ClosedThePanelGoes()
     {
         Assert.Contains("request AgreeTradeInvite [\"Bob\"]", output);
         Assert.Contains("transactionpanel(Clone)/EquipItemPanel/Item0 at (-212.0, 237.0, -1.0)\n   2\n", output);
@@ -143,6 +143,8 @@ public class SocialTests : IClassFixture<SocialRun>
         Assert.Contains("request TradeAddGameMoney [100]", output);
         Assert.Contains("request TradeSubmit []", output);
         Assert.Contains("transactionpanel(Clone) at (0.0, 0.0, 0.0)\n   已确定\n   Bob(Lv12)\n   0\n   50\n   0\n   100\n", output);
+        Assert.Contains("request CloseTrade []", output);
+        Assert.DoesNotContain("! still at UI Root/_BGController/transactionpanel(Clone)", output);
     }
 
     // Adding him as a friend sends the friends window's "add" (100).
