@@ -56,12 +56,12 @@ public class DisplayObjectPlayer : DisplayPixesObject
 			if (sound != null && sound.GetComponent<AudioSource>() == null)
 				sound.gameObject.AddComponent<AudioSource>();
 		}
+		if (mTextName != null)
+			mPlayerTitlePos = mTextName.transform.localPosition;
 	}
 
 	protected virtual void Start()
 	{
-		if (mTextName != null)
-			mPlayerTitlePos = mTextName.transform.localPosition;
 		RefreshParts();
 		SetHP(mCurHp, mMaxHp);
 	}
@@ -136,6 +136,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
 			go.SetActive(show);
 		if (mTitleGrid != null)
 			mTitleGrid.gameObject.SetActive(show);
+		AdjustTitle();
 	}
 
 	private static void SetActive(Component c, bool active)

@@ -135,10 +135,10 @@ public class CharacterTests : IClassFixture<CharacterRun>
     public void Titles_GuildLineAboveTheNameTheTitlesInTheTablesOrderAndTheHerosMarkAboveAll()
     {
         Assert.DoesNotMatch(@"URL = \S*/title/title\.json", output);
-        Assert.Contains("== Game/Hero(Clone)/mTextName at (0.0, 34.0, -100.0)\n   Alice\n", output);
-        Assert.Contains("== Game/Hero(Clone)/gangsName at (0.0, 56.0, -100.0)\n   青龙会 会长\n", output);
-        Assert.Contains("== Game/Hero(Clone)/mTitleGrid at (0.0, 104.0, 0.0)\n   初出茅庐\n   青龙会元老\n", output);
-        Assert.Contains("== Game/Hero(Clone)/mMainPlayerTitle at (0.0, 161.0, -150.0)\n", output);
+        Assert.Contains("== Game/Hero(Clone)/mTextName at (0.0, -12.0, -100.0)\n   Alice\n", output);
+        Assert.Contains("== Game/Hero(Clone)/gangsName at (0.0, 10.0, -100.0)\n   青龙会 会长\n", output);
+        Assert.Contains("== Game/Hero(Clone)/mTitleGrid at (0.0, 58.0, 0.0)\n   初出茅庐\n   青龙会元老\n", output);
+        Assert.Contains("== Game/Hero(Clone)/mMainPlayerTitle at (0.0, 115.0, -150.0)\n", output);
     }
 
     [Fact]
