@@ -168,8 +168,9 @@ public static class FirstScene
         hook.mHookButtonSP.spriteName = "zdzd";
         Button(rotary.mHookButton, hook, "Hook");
 
-        // the game panel: the joystick, the mail, JYL and trade icons (these two hidden until ShowJYLIcon or
-        // ShowTransactionIcon shows them)
+        // the game panel: the joystick, the mail, JYL and trade icons (hidden until mail, UpdateEmailTips, or an invitation,
+        // ShowJYLIcon or ShowTransactionIcon, shows them); the little map's red dot and other-activities button likewise
+        // (SetActivityParam, OtherActivity)
         GamePanelController panel = ui._GamePanelController;
         panel.Joystick.AddComponent<BoxCollider>();
         panel.Joystick.AddComponent<UIJoystick>().radius = 80f;
@@ -178,6 +179,9 @@ public static class FirstScene
         Button(panel.mTransactionIcon, panel, "OnTransactionClick");
         panel.mJYLIcon.SetActive(false);
         panel.mTransactionIcon.SetActive(false);
+        panel.mYouJianIcon.SetActive(false);
+        ui.littleMap.mActivityTip.SetActive(false);
+        ui.littleMap.mOtherActivity.SetActive(false);
 
         // the chat: the settings button, the line a chat message is shown with (a template, kept under a hidden holder so
         // that its copies show: a line of the small chat, its label sized to be tapped)
@@ -224,6 +228,7 @@ public static class FirstScene
         // text and separators, four gem holes and the upgrade crowns; the buttons the windows ask it for
         ItemTipPanel tip = ui.itemTipPanel;
         Transform[] pages = { tip.mLabelTipDataBG_One, tip.mLabelTipDataBG_Two, tip.mLabelTipDataBG_Three };
+        GameObject[] tips = { tip.mTip_Obj_One, tip.mTip_Obj_Two, tip.mTip_Obj_Three };
         List<UILabel>[] lines = { tip.mLabelTipData_One, tip.mLabelTipData_Two, tip.mLabelTipData_Three };
         List<UISprite>[] separators = { tip.mSeparated_One, tip.mSeparated_Two, tip.mSeparated_Three };
         List<Transform>[] stones = { tip.mStoneItemList_One, tip.mStoneItemList_Two, tip.mStoneItemList_Three };
@@ -232,6 +237,7 @@ public static class FirstScene
         List<UISprite>[] crowns = { tip.mUpgradeCountList_One, tip.mUpgradeCountList_Two, tip.mUpgradeCountList_Three };
         for (int i = 0; i < 3; i++)
         {
+            pages[i].SetParent(tips[i].transform, false);     // a page's texts show and hide with it
             tip.mLabel_Item_Name.Add(Child<UILabel>(pages[i], "Name"));
             tip.mLabel_Item_Power.Add(Child<UILabel>(pages[i], "Power"));
             tip.mLabel_Item_PowerTips.Add(Child(pages[i], "PowerTips"));

@@ -47,13 +47,15 @@ public class CombatTests : IClassFixture<CombatRun>
     }
 
     [Fact]
-    public void SkillsWindow_ListsTheSkillsWithTheirLevels_AndASkillsNextLevel()
+    public void SkillsWindow_ListsTheSkillsWithTheirLevels_AndASkillsNextLevelWhereItHasOne()
     {
         Assert.Contains(Skills + "mItemList at (0.0, 0.0, 0.0)\n   普通攻击\n   [ddc69c]Lv.[-][ff9d08]1[-]\n   斩月刺杀\n   [ff0000]4级可学习[-]\n", output);
         Assert.Contains("   穿刺地钉\n   [ddc69c]Lv.[-][ff9d08]1[-]\n   [ff0000]烈火斩[-]\n   [ff0000]特惠-终极技能 购买获得[-]\n", output);
         Assert.Contains("request GetSkillDesp [107,0]", output);
-        Assert.Contains(Skills + "mNextSkillNeedLevel at (0.0, 0.0, 0.0)\n   50\n", output);
-        Assert.Contains(Skills + "mNextSkillTips at (0.0, 0.0, 0.0)\n   地钉刺穿目标及其身后的敌人\n", output);
+        // 普通攻击, shown first, has no exp and no next level: neither shows
+        Assert.Contains("   对目标造成物理伤害\n   1\n   当前效果\n> press", output);
+        Assert.Contains(Skills + "mNextSkillParamPanel at (0.0, 0.0, 0.0)\n   50\n", output);
+        Assert.Contains("   地钉刺穿目标及其身后的敌人\n> press", output);
     }
 
     [Fact]
