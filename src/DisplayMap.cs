@@ -285,6 +285,12 @@ public partial class DisplayMap
 			mShowPlayerNum = PlayerPrefs.GetInt("show_player_num");
 		}
 		
+		//界面与游戏镜头大小：存档在设置的范围内取存档，否则取恢复默认的值
+		float size = PlayerPrefs.GetFloat("UICameraSize");
+		UICameraSize = size > UIMsgReceive.mUICameraMaxSize || size < UIMsgReceive.mUICameraMinSize ? (Global.IsIpadScreen() ? 1.3f : 1.1f) : size;
+		size = PlayerPrefs.GetFloat("GameCameraSize");
+		GameCameraSize = size > 0.7f || size < 0.2f ? Mathf.Clamp(0.6f / (Screen.height / 7f /80f), 0.3f, 0.7f) : size;
+		
 		isStart = true;
 		Hero = (GameObject)Resources.Load("GameController/Player/Hero");
 		Game = GameObject.Find("Game");

@@ -96,6 +96,17 @@ public class SettingsTests : IClassFixture<SettingsRun>
     }
 
     [Fact]
+    public void CameraSizes_NoneSaved_StartAsTheDefaults_WhichTheSettingsPageSaves()
+    {
+        PlayerRun.Run(new[] { "stubs/GameServer/settings.json" }, new[] { "wait 30", "press UI Root/Windows/loginpanel(Clone)/EnterGame/StartButton",
+            "press UI Root/Windows/characterpanel(Clone)/SelectObj/Char0", "press UI Root/Windows/characterpanel(Clone)/RightButton",
+            "press UI Root/_ChatMessage/SettingButton", "wait 3" });
+        string saved = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "persistent", "PlayerPrefs.json"));
+        Assert.Contains("\"UICameraSize\":[\"f\",\"1.1\"]", saved);
+        Assert.Contains("\"GameCameraSize\":[\"f\",\"0.4666667\"]", saved);
+    }
+
+    [Fact]
     public void FullScreenWindows_OpenFromThePortrait_MoveByMenuAndTabs()
     {
         Assert.Contains("装备强化|装备洗炼|宝石镶嵌|宝石合成|装备进阶", Prints("UI Root/fullShiledMgr/subList"));
