@@ -73,18 +73,21 @@ public static class FirstScene
         mapCamera.GetComponent<DisplayGround>()._LeftTopController = Use(mapCamera.GetComponent<DisplayGround>()._LeftTopController, leftTop);
 
         // the dungeon's task list beside the task trace (FBTaskPanel.Instance: window 111, talk 1000 on; its grid shows in
-        // its content), with the widgets it copies: a label, a progress bar, a row of items
+        // its content), with the widgets it copies: a label, a progress bar, a row of items (and the row's item)
         FBTaskPanel fbTask = Child<FBTaskPanel>(uiRoot, "FBTaskPanel");
         fbTask.widgetGrid.transform.parent = fbTask.content.transform;
         fbTask.labelPrefab = Use(fbTask.labelPrefab, Child<FBTaskLabel>(fbTask, "labelPrefab"));
         fbTask.progressBarPrefab = Use(fbTask.progressBarPrefab, Child<FBTaskProgressBar>(fbTask, "progressBarPrefab"));
         fbTask.itemRowPrefab = Use(fbTask.itemRowPrefab, Child<FBTaskItemRow>(fbTask, "itemRowPrefab"));
+        Templates(fbTask.itemRowPrefab, ((FBTaskItemRow)fbTask.itemRowPrefab).itemPrefab);
+        Templates(fbTask, fbTask.labelPrefab, fbTask.progressBarPrefab, fbTask.itemRowPrefab);
 
         // the notices at the top of the screen (NewFunctionPanel on "ui32769": the server's notices and the achievements
         // reached, copied from its notice), lined up by NewFunctionNoticeController
         NewFunctionPanel notices = Child<NewFunctionPanel>(uiRoot, "NewFunctionPanel");
         notices.gameObject.AddComponent<NewFunctionNoticeController>();
         notices.prefab.AddComponent<NewFunctionNotice>();
+        Templates(notices, notices.prefab);
 
         GameObject[] roots = new GameObject[] { game, sdk, mapCamera, uiRoot, net };
         LinkOnes(roots, ui);
@@ -142,6 +145,7 @@ public static class FirstScene
         rotary.ButtonTrans.Add(RotaryButton(rotary.mQuickButton.gameObject, rotary));
         rotary.ButtonTrans[10].isQuickButton = true;
         rotary.tip1.AddComponent<UISprite>();
+        Templates(rotary, rotary.ringEffect);   // the ring a skill button copies while its skill is on (each button's, at Start)
         rotary.ButtonRotary_2.gameObject.AddComponent<UIWidget>();
         rotary.ButtonRotary_3.gameObject.AddComponent<UIWidget>();
 
@@ -169,8 +173,9 @@ public static class FirstScene
         Button(rotary.mHookButton, hook, "Hook");
 
         // the game panel: the joystick, the mail, JYL and trade icons (these two hidden until ShowJYLIcon or
-        // ShowTransactionIcon shows them)
+        // ShowTransactionIcon shows them); the experience bar's separator, which it copies
         GamePanelController panel = ui._GamePanelController;
+        Templates(panel.experiencePanel, panel.experiencePanel.jiange);
         panel.Joystick.AddComponent<BoxCollider>();
         panel.Joystick.AddComponent<UIJoystick>().radius = 80f;
         Button(panel.mYouJianIcon, panel, "OpenEmail");
@@ -184,6 +189,8 @@ public static class FirstScene
         ChatMessage chat = ui._ChatMessage;
         Button(Child(chat, "SettingButton"), chat, "OpenSetting");
         ChatText line = chat.ChatText.AddComponent<ChatText>();
+        Templates(line, line.emoOrigin);   // the face a line copies for each face in its text (so does the trumpet's line)
+        Templates(chat.trumpet.chatText, chat.trumpet.chatText.emoOrigin);
         line.type = ChatText.Type.LittleChat;
         line.label.gameObject.AddComponent<BoxCollider>();
         chat.ChatText.transform.parent = Child(chat, "prefabs").transform;
@@ -260,6 +267,7 @@ public static class FirstScene
         DialogController dialog = ui._dialogController;
         dialog.mContent.AddComponent<UIScrollView>();
         dialog.mContent.AddComponent<UIPanel>();
+        Templates(dialog, dialog.mRewardImgPref);   // a task's reward, which it copies
         Button(Child(dialog, "CloseButton"), dialog, "CloseButtonClicked");
         // the task's part of the dialog (shown when the NPC offers or takes a task): its button (take / hand in) with its label
         dialog.mButtonStateImg.transform.parent = dialog.mTaskPanel.transform;
@@ -286,7 +294,12 @@ public static class FirstScene
         other.OtherButtonPanel.SetActive(false);
         other.PortraitPanel.gameObject.SetActive(false);
 
-        // the NPC talk's tip panels start hidden: the first shown wakes as CommonTipPanel.instance, with the task data
+        // the NPC talk's tip panels start hidden: the first shown wakes as CommonTipPanel.instance, with the task data; the
+        // buttons, items and icons each copies
+        foreach (CommonTipPanel tips in new CommonTipPanel[] { ui.commonTipPanel, ui._dialogControllerSpecial })
+        {
+            Templates(tips, tips.buttonPrefab, tips.itemPrefab, tips.iconSpritePre);
+        }
         ui.commonTipPanel.gameObject.SetActive(false);
         ui._dialogControllerSpecial.gameObject.SetActive(false);
     }
@@ -307,6 +320,7 @@ public static class FirstScene
         RotaryButton button = go.AddComponent<RotaryButton>();
         button.rotaryContrillers = Use(button.rotaryContrillers, rotary);
         button.ActiveRingEffect = Use(button.ActiveRingEffect, null);
+        button.ringEffect = Use(button.ringEffect, rotary.ringEffect);
         return button;
     }
 
@@ -326,6 +340,17 @@ public static class FirstScene
     private static T Child<T>(GameObject parent, string name) where T : Component
     {
         return Child(parent.transform, name).AddComponent<T>();
+    }
+
+    // The templates a script copies (Instantiate), under a hidden holder of its object, so that only their copies show.
+    private static void Templates(Component owner, params UnityEngine.Object[] templates)
+    {
+        Transform holder = Child(owner, "prefabs").transform;
+        holder.gameObject.SetActive(false);
+        foreach (UnityEngine.Object template in templates)
+        {
+            (template is GameObject ? ((GameObject)template).transform : ((Component)template).transform).parent = holder;
+        }
     }
 
     // A button of the scene: a click on it sends functionName to target's object (UIButtonMessage).
