@@ -235,7 +235,7 @@ public static class FirstScene
         // text and separators, four gem holes and the upgrade crowns; the buttons the windows ask it for
         ItemTipPanel tip = ui.itemTipPanel;
         Transform[] pages = { tip.mLabelTipDataBG_One, tip.mLabelTipDataBG_Two, tip.mLabelTipDataBG_Three };
-        GameObject[] tips = { tip.mTip_Obj_One, tip.mTip_Obj_Two, tip.mTip_Obj_Three };
+        GameObject[] tipObjects = { tip.mTip_Obj_One, tip.mTip_Obj_Two, tip.mTip_Obj_Three };
         List<UILabel>[] lines = { tip.mLabelTipData_One, tip.mLabelTipData_Two, tip.mLabelTipData_Three };
         List<UISprite>[] separators = { tip.mSeparated_One, tip.mSeparated_Two, tip.mSeparated_Three };
         List<Transform>[] stones = { tip.mStoneItemList_One, tip.mStoneItemList_Two, tip.mStoneItemList_Three };
@@ -244,7 +244,7 @@ public static class FirstScene
         List<UISprite>[] crowns = { tip.mUpgradeCountList_One, tip.mUpgradeCountList_Two, tip.mUpgradeCountList_Three };
         for (int i = 0; i < 3; i++)
         {
-            pages[i].SetParent(tips[i].transform, false);     // a page's texts show and hide with it
+            pages[i].SetParent(tipObjects[i].transform, false);     // a page's texts show and hide with it
             tip.mLabel_Item_Name.Add(Child<UILabel>(pages[i], "Name"));
             tip.mLabel_Item_Power.Add(Child<UILabel>(pages[i], "Power"));
             tip.mLabel_Item_PowerTips.Add(Child(pages[i], "PowerTips"));
