@@ -197,8 +197,7 @@ public static class FirstScene
         Templates(chat.trumpet.chatText, chat.trumpet.chatText.emoOrigin);
         line.type = ChatText.Type.LittleChat;
         line.label.gameObject.AddComponent<BoxCollider>();
-        chat.ChatText.transform.parent = Child(chat, "prefabs").transform;
-        chat.ChatText.transform.parent.gameObject.SetActive(false);
+        Templates(chat, chat.ChatText);
         // the chat's tip of a gain or loss (money, rune pieces): the prefab that ChatMessage.InitTips clones (src/Resources)
         chat.TipsLabel = Use(chat.TipsLabel, (GameObject)Resources.Load("TipsLabel"));
 
