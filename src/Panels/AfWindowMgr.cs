@@ -117,13 +117,14 @@ public class AfWindowMgr : MonoBehaviour
 	/// <summary>关闭打开着的窗口；窗口带有返回消息（messageRollBack）时发出它，回到之前的窗口</summary>
 	public void Close()
 	{
+		// 交易结束时（Transaction.OpenTransactionPanel：交易对象已空）关的是中间的交易界面，开着的窗口留着
+		if (Global.uiMsgReceive != null && Global.uiMsgReceive.UIPanelState == (int)UICENTERSTATE.TRANSACTION && Global.mInterClient.mMainCharacter.mTradeTarget == "")
+		{
+			Global.uiMsgReceive.PanelOut();
+			return;
+		}
 		if (curWindow == null)
 		{
-			// 没有窗口开着：交易结束时（Transaction.OpenTransactionPanel）关的是中间的交易界面
-			if (Global.uiMsgReceive != null && Global.uiMsgReceive.UIPanelState == (int)UICENTERSTATE.TRANSACTION)
-			{
-				Global.uiMsgReceive.PanelOut();
-			}
 			return;
 		}
 		InterSource.Msgparam rollBack = curWindow.msg != null ? curWindow.msg.messageRollBack : null;

@@ -134,7 +134,7 @@ public class SocialTests : IClassFixture<SocialRun>
     }
 
     [Fact]
-    public void Trade_AcceptedFromItsIcon_MyItemAndMoneyIn_SubmittedBothSides_ClosedThePanelGoes()
+    public void Trade_AcceptedFromItsIcon_MyItemAndMoneyIn_SubmittedBothSides_ClosedThePanelGoes_TheNextOpensCleanOverAWindowThatStays()
     {
         Assert.Contains("request AgreeTradeInvite [\"Bob\"]", output);
         Assert.Contains("transactionpanel(Clone)/EquipItemPanel/Item0 at (-212.0, 237.0, -1.0)\n   2\n", output);
@@ -145,6 +145,9 @@ public class SocialTests : IClassFixture<SocialRun>
         Assert.Contains("transactionpanel(Clone) at (0.0, 0.0, 0.0)\n   已确定\n   Bob(Lv12)\n   0\n   50\n   0\n   100\n", output);
         Assert.Contains("request CloseTrade []", output);
         Assert.DoesNotContain("! still at UI Root/_BGController/transactionpanel(Clone)", output);
+        // the next trade (invited from his menu, accepted while the chat is open): nothing of the last; its end leaves the chat
+        Assert.Contains("transactionpanel(Clone) at (0.0, 0.0, 0.0)\n   Bob(Lv12)\n   0\n   0\n   0\n   0\n", output);
+        Assert.Contains("== " + Window + "menuBar at (0.0, 0.0, 0.0)\n   聊天\n", output.Substring(output.LastIndexOf("transactionpanel(Clone)/CloseButton")));
     }
 
     // Adding him as a friend sends the friends window's "add" (100).
