@@ -773,9 +773,10 @@ public class GameMsgReceive : MonoBehaviour
         {
             foreach (InterGhost g in Global.mInterClient.mMap.mGhosts.Values)
             {
-                if (Mathf.Abs(g.mX - x) <= 1 && Mathf.Abs(g.mY - y) <= 1 && (g.mType == IDCode.RESOURCE_NPC || g.mType == (int)GhostTypeDef.item || g.mType == (int)GhostTypeDef.player))
+                if (Mathf.Abs(g.mX - x) <= 1 && Mathf.Abs(g.mY - y) <= 1 && (g.mType == IDCode.RESOURCE_NPC || g.mType == (int)GhostTypeDef.item || g.mType == (int)GhostTypeDef.player)
+                    && (tapped == null || Mathf.Abs(g.mX - x) + Mathf.Abs(g.mY - y) <= Mathf.Abs(tapped.mX - x) + Mathf.Abs(tapped.mY - y)))
                 {
-                    tapped = g;
+                    tapped = g;     // the nearest to the tapped cell (of two as near, the later)
                 }
             }
         }

@@ -328,7 +328,7 @@ public class WorldJobTests : IClassFixture<WorldRun>
     }
 
     [Fact]
-    public void NpcTalk_TheTappedNpcTalksOnArrival_AndTheDialogShowsHisWordsAndTask()
+    public void NpcTalk_TheTappedNpcTalksOnArrival_NotThePlayerBesideHim_AndTheDialogShowsHisWordsAndTask()
     {
         string job = Job(6);
         Assert.Contains("request SlowWalk [5,57,62]\nrequest NpcTalk [100,\"100\"]\n", job);
