@@ -290,6 +290,7 @@ public partial class DisplayMap
 		UICameraSize = size > UIMsgReceive.mUICameraMaxSize || size < UIMsgReceive.mUICameraMinSize ? (Global.IsIpadScreen() ? 1.3f : 1.1f) : size;
 		size = PlayerPrefs.GetFloat("GameCameraSize");
 		GameCameraSize = size > 0.7f || size < 0.2f ? Mathf.Clamp(0.6f / (Screen.height / 7f /80f), 0.3f, 0.7f) : size;
+		Camera.main.orthographicSize = GameCameraSize;
 		
 		isStart = true;
 		Hero = (GameObject)Resources.Load("GameController/Player/Hero");

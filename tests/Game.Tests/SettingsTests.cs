@@ -96,7 +96,7 @@ public class SettingsTests : IClassFixture<SettingsRun>
     }
 
     [Fact]
-    public void CameraSizes_NoneSaved_StartAsTheDefaults_WhichTheSettingsPageSaves()
+    public void CameraSizes_NoneSaved_StartAsTheDefaults_WhichTheSettingsPageSaves_TheSlidersZoomIsTheMapsAfterARestart()
     {
         PlayerRun.Run(new[] { "stubs/GameServer/settings.json" }, new[] { "wait 30", "press UI Root/Windows/loginpanel(Clone)/EnterGame/StartButton",
             "press UI Root/Windows/characterpanel(Clone)/SelectObj/Char0", "press UI Root/Windows/characterpanel(Clone)/RightButton",
@@ -104,6 +104,9 @@ public class SettingsTests : IClassFixture<SettingsRun>
         string saved = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "persistent", "PlayerPrefs.json"));
         Assert.Contains("\"UICameraSize\":[\"f\",\"1.1\"]", saved);
         Assert.Contains("\"GameCameraSize\":[\"f\",\"0.4666667\"]", saved);
+        // the slider's zoom of settings.steps (0.5666667) after the restart: a tap by the screen's left edge walks 8 cells, to 52
+        Assert.Contains("> tap 136 300\n", restart);
+        Assert.Contains("== Game/Hero(Clone) at (2496.0, -1920.0, -19.2)\n", restart);
     }
 
     [Fact]
