@@ -231,7 +231,7 @@ public static class FirstScene
         }
 
         // the item tip: a page each for the item and the two it is compared with, each with its name, power, box, lines of
-        // text and separators, four gem holes and the upgrade crowns; the buttons the windows ask it for
+        // text and separators, four gem holes, the upgrade crowns and count; the buttons the windows ask it for
         ItemTipPanel tip = ui.itemTipPanel;
         Transform[] pages = { tip.mLabelTipDataBG_One, tip.mLabelTipDataBG_Two, tip.mLabelTipDataBG_Three };
         GameObject[] tipObjects = { tip.mTip_Obj_One, tip.mTip_Obj_Two, tip.mTip_Obj_Three };
@@ -241,9 +241,11 @@ public static class FirstScene
         List<UISprite>[] rings = { tip.mStoneItemRingList_One, tip.mStoneItemRingList_Two, tip.mStoneItemRingList_Three };
         List<UITexture>[] stoneIcons = { tip.mStoneItemTextureList_One, tip.mStoneItemTextureList_Two, tip.mStoneItemTextureList_Three };
         List<UISprite>[] crowns = { tip.mUpgradeCountList_One, tip.mUpgradeCountList_Two, tip.mUpgradeCountList_Three };
+        UILabel[] upgrades = { tip.mLabelUpgradeCount_One, tip.mLabelUpgradeCount_Two, tip.mLabelUpgradeCount_Three };
         for (int i = 0; i < 3; i++)
         {
             pages[i].SetParent(tipObjects[i].transform, false);     // a page's texts show and hide with it
+            upgrades[i].transform.SetParent(pages[i], false);
             tip.mLabel_Item_Name.Add(Child<UILabel>(pages[i], "Name"));
             tip.mLabel_Item_Power.Add(Child<UILabel>(pages[i], "Power"));
             tip.mLabel_Item_PowerTips.Add(Child(pages[i], "PowerTips"));
@@ -286,9 +288,13 @@ public static class FirstScene
         ui.confirmWindow.gameObject.SetActive(false);
         Button(Child(ui.HelpPanel, "CloseButton"), ui.HelpPanel, "Close");
         ui.HelpPanel.gameObject.SetActive(false);
-        // another player's portrait (shown when he is the target), hidden at start: its menu button, its menu (add him as a
-        // friend, join his team, invite him to one, trade, view, whisper) hidden, its close button
+        // another player's portrait (shown when he is the target), hidden at start: his name, level, HP and MP in it, its menu
+        // button, its menu (add him as a friend, join his team, invite him to one, trade, view, whisper) hidden, its close button
         OtherPlayerStatus other = ui.OplayerS;
+        foreach (UILabel label in new UILabel[] { other.Label_name, other.Label_level, other.lblHp, other.lblMp })
+        {
+            label.transform.SetParent(other.PortraitPanel.transform, false);
+        }
         other.BgCollider = other.PortraitPanel.gameObject.AddComponent<BoxCollider>();
         Button(other.OtherButtonBt, other, "OtherButton");
         foreach (string function in new string[] { "InFriend", "InTeam", "Team", "TransactionClick", "CheckEquip", "PrivateTask" })
