@@ -174,7 +174,8 @@ public static class FirstScene
 
         // the game panel: the joystick, the mail, JYL and trade icons (hidden until mail, UpdateEmailTips, or an invitation,
         // ShowJYLIcon or ShowTransactionIcon, shows them); the little map's red dot and other-activities button likewise
-        // (SetActivityParam, OtherActivity); the experience bar's separator, which it copies
+        // (SetActivityParam, OtherActivity; the button opens 每日活动 as the left top's does); the experience bar's
+        // separator, which it copies
         GamePanelController panel = ui._GamePanelController;
         Templates(panel.experiencePanel, panel.experiencePanel.jiange);
         panel.Joystick.AddComponent<BoxCollider>();
@@ -187,6 +188,7 @@ public static class FirstScene
         panel.mYouJianIcon.SetActive(false);
         ui.littleMap.mActivityTip.SetActive(false);
         ui.littleMap.mOtherActivity.SetActive(false);
+        CodeButton(ui.littleMap.mOtherActivity, ui, "OpenActive 0");
 
         // the chat: the settings button, the line a chat message is shown with (a template, kept under a hidden holder so
         // that its copies show: a line of the small chat, its label sized to be tapped)

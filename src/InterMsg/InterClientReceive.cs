@@ -232,7 +232,7 @@ namespace InterMsg
                 lock (applyGuildNameList) { applyGuildNameList.Clear(); applyGuildNameList.AddRange(names); }
                 return applyGuildNameList;
             };
-            h["INTER_NOTIFY_GUILD_SHOP"] = d => InterJson.To<Dictionary<object, InterGoods>>(d);
+            h["INTER_NOTIFY_GUILD_SHOP"] = h["INTER_NOTIFY_GUILD_SHOP_UPDATE"] = d => InterJson.To<Dictionary<object, InterGoods>>(d);
 
             // shops, ranks, windows, mail
             h["INTER_NPC_SHOP"] = d =>

@@ -176,7 +176,8 @@ public class ActivitiesTests : IClassFixture<ActivitiesRun>
     {
         Assert.StartsWith("进入神石之塔|神石之塔使者|", Prints("UI Root/Windows/dungeonspanel(Clone)").Single());
         Assert.Contains("request NpcTalk [900,\"event:ryztenter\"]", run);
-        Assert.Matches(@"^(10:00|09:5\d)\|D1L\|\1$", Prints("UI Root/_LoginController/GameCon/_GamePanelController/rotaryAnchor/fbcounttime(Clone)").Single());
+        Assert.Matches(@"^(10:00|09:5\d)\|\1$", Prints("UI Root/_LoginController/GameCon/_GamePanelController/rotaryAnchor/fbcounttime(Clone)").Single());
+        Assert.Equal("D1L", Prints("UI Root/Windows/New Game Object/Res_Time(Clone)").Single());
         Assert.Equal("击败神石守卫即可通关", Prints("UI Root/Windows/universalfbtip(Clone)").Single());
         Assert.Equal("[deb608]目标:[-]击败神石守卫|[deb608]击杀:[-]10/10", Prints("UI Root/FBTaskPanel/content").Single());
         Assert.Contains("request IconTalk [\"UndercityAward\",\"\",\"101\"]", run);

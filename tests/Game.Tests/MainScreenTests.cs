@@ -11,18 +11,20 @@ public class MainScreenTests
     }
 
     [Fact]
-    public void EnterGame_ThrowsNothing_AndThePortraitOpensTheCharactersAttributes()
+    public void EnterGame_ThrowsNothing_ThePortraitOpensTheCharactersAttributes_TheOtherActivitiesButtonTheDailyOnes()
     {
-        // mainscreen.json: the map's people around the hero, a chat line
+        // mainscreen.json: the map's people around the hero, a chat line, the other-activities icon shown
         string output = PlayerRun.Run(new[] { "stubs/GameServer/mainscreen.json" }, new[] { PlayerRun.Repo("player/login.steps"),
             "print UI Root/_ChatMessage/MessPanel", "press UI Root/LeftTop/Portrait", "print UI Root/fullShiledMgr/menuBar",
-            "print UI Root/fullShiledMgr/subList", "print UI Root/fullShiledMgr/attribute(Clone)" });
+            "print UI Root/fullShiledMgr/subList", "print UI Root/fullShiledMgr/attribute(Clone)",
+            "press UI Root/fullShiledMgr/closeButton", "press UI Root/littleMap/mOtherActivity", "print UI Root/fullShiledMgr/menuBar" });
 
         Assert.DoesNotContain("Exception", output);
         Assert.Contains("   [ffffff][url=event:local_name_村长][00FF00]村长[-][/url]: 你好\n", output);
         Assert.Contains("== UI Root/fullShiledMgr/menuBar at (0.0, 0.0, 0.0)\n   属性\n", output);
         Assert.Contains("== UI Root/fullShiledMgr/subList at (0.0, 0.0, 0.0)\n   属性\n   背包\n   技能\n", output);
         Assert.Contains("== UI Root/fullShiledMgr/attribute(Clone) at", output);
+        Assert.Contains("> press UI Root/littleMap/mOtherActivity\n== UI Root/fullShiledMgr/menuBar at (0.0, 0.0, 0.0)\n   每日活动\n", output);
     }
 
     [Fact]

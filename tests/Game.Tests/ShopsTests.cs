@@ -81,11 +81,12 @@ public class ShopsTests : IClassFixture<ShopsRun>
     }
 
     [Fact]
-    public void GuildShop_ShowsItsGoodsAndTheServersBackground()
+    public void GuildShop_ShowsItsGoodsAndTheServersBackground_ThenItsUpdateWhileOpen()
     {
         Assert.Contains("request ReqGuildShop [0]", output);
         Opened("公会商店");
-        Assert.Contains("shop(Clone) at (0.0, 0.0, 0.0)\n   50金币\n   强化石\n   80金币\n   金创药\n", output);
+        int list = output.IndexOf("shop(Clone) at (0.0, 0.0, 0.0)\n   50金币\n   强化石\n   80金币\n   金创药\n");
+        Assert.True(list > 0 && output.IndexOf("shop(Clone) at (0.0, 0.0, 0.0)\n   40金币\n   强化石\n   80金币\n   金创药\n", list) > list);
         Assert.Contains("http GET /asset/qmsf/data/ui/guildshop_bg.png", output);
     }
 
