@@ -49,7 +49,9 @@ public static class FirstScene
         Button(Child(login.mServerFullTips.transform, "SelectServer"), login, "ShowSelectServer");
         // the anti-addiction tip: its text, and its button that closes it (CloseChinaLimitTips)
         ui.mChinaLimitTipsLab.transform.parent = ui.FCM.transform;
-        UIEventListener.Get(Child(ui.FCM.transform, "CloseButton")).onClick = delegate (GameObject go)
+        GameObject fcmClose = Child(ui.FCM.transform, "CloseButton");
+        fcmClose.AddComponent<BoxCollider>();
+        UIEventListener.Get(fcmClose).onClick = delegate (GameObject go)
         {
             ui.uiToui(new InterSource.Msgparam(InterSource.MsgCode.CloseChinaLimitTips, null));
         };
