@@ -77,6 +77,7 @@ namespace AFEngine
             }
             if (info.ManageTag != null && mLoading.Exists(l => l.ManageTag == info.ManageTag))
             {
+                mLoading.Add(info);     // 等待同一标记的加载完成后回调
                 return null;
             }
             FramePump pump = FramePump.Get();
@@ -145,7 +146,10 @@ namespace AFEngine
             {
                 Debug.Log("Loader: " + www.url + " " + www.error);
             }
-            if (!mLoading.Remove(info))
+            bool active = mLoading.Remove(info);
+            List<LoadInfo> waiting = info.ManageTag == null ? new List<LoadInfo>() : mLoading.FindAll(l => l.ManageTag == info.ManageTag);
+            mLoading.RemoveAll(l => waiting.Contains(l));
+            if (!active && waiting.Count == 0)
             {
                 yield break;    // 已被 ClearQueue 取消
             }
@@ -154,9 +158,16 @@ namespace AFEngine
                 mManaged[info.ManageTag] = result;
                 mManagedInfo[info.ManageTag] = info;
             }
-            if (info.Callback != null)
+            if (active && info.Callback != null)
             {
                 info.Callback(result, info.Param);
+            }
+            foreach (LoadInfo w in waiting)
+            {
+                if (w.Callback != null)
+                {
+                    w.Callback(result, w.Param);
+                }
             }
         }
 
