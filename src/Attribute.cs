@@ -214,6 +214,8 @@ public class Attribute : CustomBehavior
         isHasWeapon = false;
         isHasClothing = false; 
         isHasHuangChengZhiRen = false;
+        hasHCHYWeapon = false;
+        hasHCHYCloth = false;
 
         string strFile = string.Empty;
         bool isFindItem = false;
@@ -489,7 +491,10 @@ public class Attribute : CustomBehavior
                             thisRpg.gameObject.SetActive(true);
                         }
 
-                        strFile = "data/in/" + Global.mInterClient.mItemDesp2[itemObj.mTypeID].mInnerID + ".png";
+                        if (Global.mInterClient.mItemDesp2.ContainsKey(itemObj.mTypeID))
+                        {
+                            strFile = "data/in/" + Global.mInterClient.mItemDesp2[itemObj.mTypeID].mInnerID + ".png";
+                        }
                     }
 
                     LoadParam5 param5 = new LoadParam5();
