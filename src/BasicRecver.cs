@@ -43,6 +43,8 @@ public class BasicRecver: MonoBehaviour
 	void OnDisable ()
 	{
         InterClientEvent.INTER_APPLY_GUILD_CHANGE -= (Process_INTER_APPLY_GUILD_CHANGE);
+        InterClientEvent.INTER_NOTIFY_DISCONNECT -= (Process_DISCONNECT);
+        InterClientEvent.INTER_NOTIFY_CONNECT -= (Process_CONNECT);
         InterClientEvent.INTER_AUTHENTICATED -= (Process__AUTHENTICATED);
         InterClientEvent.INTER_NOTIFY_ACHIEVE_CHANGE -= (Process_NOTIFY_ACHIEVE_CHANGE);
         InterClientEvent.INTER_NOTIFY_TITLE_CHANGE -= (Process_NOTIFY_TITLE_CHANGE);
@@ -270,7 +272,7 @@ public class BasicRecver: MonoBehaviour
         }
     }
 	// Use this for initialization
-	void Awake () 
+	void OnEnable () 
     {	
 		InterClientEvent.DEBUG += (Process_Debug);
         InterClientEvent.INTER_APPLY_GUILD_CHANGE += (Process_INTER_APPLY_GUILD_CHANGE);
