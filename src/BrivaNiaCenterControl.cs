@@ -165,6 +165,7 @@ public class BrivaNiaCenterControl:MonoBehaviour
 		DataBanding.AddField("password",password);
 		DataBanding.AddField("phone",phone);
 		DataBanding.AddField("email",Email);
+		DataBanding.AddField("name",name);
 		DataBanding.AddField("qq",qq);
 		WWW Result=new WWW(aifengloginType.LOGIN_GETUID_URL,DataBanding);
 		yield return Result;
