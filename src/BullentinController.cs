@@ -305,6 +305,8 @@ public class BullentinController : CustomBehavior
             if (getData.error != null)
             {
                 Debug.Log("getData.error = " + getData.error);
+                mUIMsgReceive.SetDepth(mUIMsgReceive.JiaZai, 5, 0);
+                mUIMsgReceive.JiaZai.SetActive(false);
             }
             else
             {
@@ -400,6 +402,8 @@ public class BullentinController : CustomBehavior
                 if (getData.error != null)
                 {
                     Debug.Log("getData.error = " + getData.error);
+                    mUIMsgReceive.SetDepth(mUIMsgReceive.JiaZai, 5, 0);
+                    mUIMsgReceive.JiaZai.SetActive(false);
                 }
                 else
                 {
