@@ -805,7 +805,7 @@ public class ChatMessage : MonoBehaviour,ChatEventHandler
 		}
 		else
 		{
-			AddChatMessage (FinalMessage);
+			AddChatMessage (RecieveMessage[0]);
 		}
 		
 	}
