@@ -67,8 +67,11 @@ public class DisplayEffectMoFaDun : DisplayEffectMC
         {
             target.remove_effect(this);
         }
-        Effect.SetActive(false);
-        GameMsgReceive.DestroyAttackEffect(Effect);
+        if (Effect != null)
+        {
+            Effect.SetActive(false);
+            GameMsgReceive.DestroyAttackEffect(Effect);
+        }
         base.DestroyTheEnd();
     }
 }
