@@ -47,6 +47,7 @@ public class DrawFaBao : MonoBehaviour
                 _reLoadFaBao = false;
                 _FaBaoAnim = _mLoader.LoadAnim(tFaBaoPath, false, false);
                 _targetFaBao.transform.localScale = _scale;
+                ScaleForFaBao();
             }
 
             if (_FaBaoAnim != null)
