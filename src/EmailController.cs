@@ -228,10 +228,10 @@ public class EmailController : MonoBehaviour
 
         for (int i = 0; i < mEmailDataList.Count; i++)
         {
-            for (int j = i + 1; j < mEmailDataList.Count; j++)
+            for (int j = mEmailDataList.Count - 1; j > i; j--)
             {
                 EmailData temp = mEmailDataList[j];
-                if (mEmailDataList[j].State == 0 && mEmailDataList[i].State != 0)
+                if (mEmailDataList[j].State == 0 && mEmailDataList[j - 1].State != 0)
                 {
                     mEmailDataList[j] = mEmailDataList[j - 1];
                     mEmailDataList[j - 1] = temp;
@@ -255,7 +255,7 @@ public class EmailController : MonoBehaviour
             Global.mInterClient.GetMailTitle(mail.Index);
         }
 
-        if (mEmailDataList.Count > 1)
+        if (mEmailDataList.Count > 0)
         {
             lastindex = mEmailDataList[mEmailDataList.Count - 1].Index;
         }
@@ -518,7 +518,7 @@ public class EmailController : MonoBehaviour
                             Vector3 pos = child.localPosition;
                             if (pos.y < yValue)
                             {
-                                child.localPosition += new Vector3(0, 65, 0);
+                                child.localPosition += new Vector3(0, 120, 0);
                             }
                         }
                     }
@@ -557,7 +557,7 @@ public class EmailController : MonoBehaviour
         mEmailDataList.Insert(0, data);
         foreach (Transform child in mEmailListTran)
         {
-            child.transform.localPosition -= new Vector3(0, 65, 0);
+            child.transform.localPosition -= new Vector3(0, 120, 0);
         }
 
         EmailItem mEmailItem = Instantiate(mItem) as EmailItem;
@@ -657,7 +657,7 @@ public class EmailController : MonoBehaviour
                             Vector3 pos = child.transform.localPosition;
                             if (pos.y < yValue)
                             {
-                                child.transform.localPosition += new Vector3(0, 65, 0);
+                                child.transform.localPosition += new Vector3(0, 120, 0);
                             }
                         }
                     }
@@ -874,6 +874,7 @@ public class EmailController : MonoBehaviour
                     System.Collections.Generic.Dictionary<string, object> param2;
                     param2 = new System.Collections.Generic.Dictionary<string, object>();
                     param2.Add("index", data.Index);
+                    data.State = item.mState;
                     param2.Add("istate", data.State);
                     param2.Add("strContent", data.Content);
                     param2.Add("recivetime", data.Time);
