@@ -537,7 +537,7 @@ public class EquipQuickPush : MonoBehaviour
                         {
                             Open(new EquipQuickPush.InitParam(){ panelName = "8元神兵" });
                         }
-                        break;
+                        return;
                 }
                 break;
             case "8元神兵":
