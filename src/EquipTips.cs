@@ -18,7 +18,12 @@ public class EquipTips : MonoBehaviour
     {
         string mString = (string)msg;
         EquipTipLabel.text = mString;
-        Invoke("CloseShowEquipTips", 30);
+        Invoke("CloseShowEquipTipsTimed", 30);
+    }
+
+    private void CloseShowEquipTipsTimed()
+    {
+        CloseShowEquipTips(true);
     }
 
 	public void  CloseShowEquipTips(bool gc_clean=true)
