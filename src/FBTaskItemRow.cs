@@ -18,6 +18,14 @@ public class FBTaskItemRow : FBTaskWidget {
         string[] title_content = Global.SplitString(content, ':');
         labelTitle.text = "[deb608]" + title_content[0] + ":[-]";
         string[] item_str = Global.SplitString(title_content[1], ',');
+        Transform gridTrans = itemGrid.transform;
+        for (int c = gridTrans.childCount - 1; c >= 0; c--)
+        {
+            Transform child = gridTrans.GetChild(c);
+            if (child == itemPrefab.transform) continue;
+            child.parent = null;
+            Destroy(child.gameObject);
+        }
         for (int i = 0; i < item_str.Length; i++)
         {
             int item_id = int.Parse(item_str[i]);
