@@ -110,6 +110,7 @@ public class FaBao : MonoBehaviour
         else if (msg == "0")
         {
             Global.Alert("您的炼器已满级");
+            return;
         }
         #endregion
 
