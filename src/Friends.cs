@@ -158,6 +158,7 @@ public class Friends : CustomBehavior
                     Dictionary<object, object> item = listEnemy[i];
                     newData(item);
                 }
+                Enemy_Click();
                 break;
             case BLACKLIST:
                 for (int i = 0; i < listBlack.Count; i++)
@@ -165,6 +166,7 @@ public class Friends : CustomBehavior
                     Dictionary<object, object> item = listBlack[i];
                     newData(item);
                 }
+                BlackList_Click();
                 break;
         }
         page.ChangePageIcon();

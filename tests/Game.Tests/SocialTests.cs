@@ -53,7 +53,7 @@ public class SocialTests : IClassFixture<SocialRun>
         int empty = output.IndexOf("== " + Friends + " at (0.0, 0.0, 0.0)\n   [00ff00]0[-]/0\n");
         Assert.InRange(empty, 0, output.IndexOf("== " + Friends + "/friendsItem/groupPref(Clone)/grid/0/Bob"));
         Assert.Contains("== " + Friends + " at (0.0, 0.0, 0.0)\n   [00ff00]1[-]/2\n   Bob\n   法师\n   12\n   800\n   在线\n   Carol\n   /\n   /\n   1500\n   离线\n", output);
-        Assert.Contains("== " + Friends + " at (0.0, 0.0, 0.0)\n   [00ff00]0[-]/1\n   Dave\n   战士\n   35 [f1cc00][1转][-]\n", output);
+        Assert.Contains("== " + Friends + " at (0.0, 0.0, 0.0)\n   [00ff00]1[-]/1\n   Dave\n   战士\n   35 [f1cc00][1转][-]\n", output);
         // opened again, the list the last answer left shows at once: printed after the answer and after the second opening
         Assert.Equal(2, output.Split("== " + Friends + " at (0.0, 0.0, 0.0)\n   [00ff00]1[-]/2\n").Length - 1);
     }
