@@ -85,7 +85,7 @@ public class GamePanelController : MonoBehaviour
     {
         if (!couldShow) return;
 
-        if (shine)
+        if (shine && Global.mInterClient != null)
         {
             shineTime += Time.deltaTime;
             if ((float)Global.mInterClient.mMainCharacter.mHp / (float)Global.mInterClient.mMainCharacter.mMaxHp <= 0.1f)
@@ -130,7 +130,7 @@ public class GamePanelController : MonoBehaviour
 
     private void JudgeIfCouldShine()
     {
-        int incHp = lastHp - Global.mInterClient.mMainCharacter.mHp;
+        int incHp = Global.mInterClient != null ? lastHp - Global.mInterClient.mMainCharacter.mHp : 0;
 
 		if (Global.mInterClient != null && Global.mInterClient.mMainCharacter.mHp > 0 && ((float)Global.mInterClient.mMainCharacter.mHp / (float)Global.mInterClient.mMainCharacter.mMaxHp <= 0.3f))
         {
@@ -147,7 +147,8 @@ public class GamePanelController : MonoBehaviour
         }
         else shine = false;
 
-        lastHp = Global.mInterClient.mMainCharacter.mHp;
+        if (Global.mInterClient != null)
+            lastHp = Global.mInterClient.mMainCharacter.mHp;
         if (shine)
             mLessLifeWarnUIPanel.gameObject.SetActive(true);
         else
