@@ -28,6 +28,7 @@ public class GuildActivity : MonoBehaviour {
     {
         var paraDic = (Dictionary<object, object>)param;
         string[] strArray = ((string)paraDic["msg"]).Split(new char[1] { '?' }, System.StringSplitOptions.RemoveEmptyEntries);
+        if (strArray.Length == 0) return;
         paraDic["msg"] = strArray[0];
         string a_strWindowMsg;
         int windowid = (int)paraDic["windowid"];

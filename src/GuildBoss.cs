@@ -86,12 +86,14 @@ public class GuildBoss : MonoBehaviour
         Dictionary<object, object> Msg = param as Dictionary<object, object>;
 
         string ret = string.Empty;
-        string[] Tail = (Msg["msg"] as string).Split(new char[] { '?' }, System.StringSplitOptions.RemoveEmptyEntries);
-        Msg["msg"] = Tail[0];
-
         int lpID = (int)Msg["windowid"];
         if (lpID != 84)
             return;
+
+        string[] Tail = (Msg["msg"] as string).Split(new char[] { '?' }, System.StringSplitOptions.RemoveEmptyEntries);
+        if (Tail.Length == 0)
+            return;
+        Msg["msg"] = Tail[0];
 
         int lpTalkID = (int)Msg["talkid"];
         switch (lpTalkID)

@@ -30,6 +30,8 @@ public class GuildBossWar : MonoBehaviour
 
         string ret = string.Empty;
         string[] Tail = (Msg["msg"] as string).Split(new char[] { '?' }, System.StringSplitOptions.RemoveEmptyEntries);
+        if (Tail.Length == 0)
+            return;
         Msg["msg"] = Tail[0];
 
         int lpID = (int)Msg["windowid"];

@@ -185,7 +185,9 @@ public class GuildChancel : MonoBehaviour
 	{
          Dictionary<object, object> dic = (Dictionary<object, object>)param;
 	    string result = string.Empty;
-	    string msgStr = ((string)dic["msg"]).Split(new[] {'?'},System.StringSplitOptions.RemoveEmptyEntries)[0];
+	    string[] msgStrs = ((string)dic["msg"]).Split(new[] {'?'},System.StringSplitOptions.RemoveEmptyEntries);
+	    if (msgStrs.Length == 0) return;
+	    string msgStr = msgStrs[0];
 	    dic["msg"] = msgStr;
         
         int windowid = (int)dic["windowid"];

@@ -65,6 +65,7 @@ public class GuildPary : MonoBehaviour {
 		string content = string.Empty;
 		
 		string[] msg_talkids = ((string)msg["msg"]).Split(new char[]{'?'},System.StringSplitOptions.RemoveEmptyEntries);
+		if(msg_talkids.Length == 0) return;
 		msg["msg"] = msg_talkids[0];
 		
 		int id = (int)msg["windowid"];

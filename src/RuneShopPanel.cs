@@ -134,6 +134,7 @@ public class RuneShopPanel : MonoBehaviour
         Dictionary<System.Object, System.Object> objDic = param as Dictionary<System.Object, System.Object>;
         string showMsg = (string)objDic["msg"];
         string[] array = showMsg.Split(new char[] { '?' }, System.StringSplitOptions.RemoveEmptyEntries);
+        if (array.Length == 0) return;
         objDic["msg"] = array[0];
         int wid = (int)objDic["windowid"];
         switch (wid)

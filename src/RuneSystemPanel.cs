@@ -52,6 +52,7 @@ public class RuneSystemPanel : MonoBehaviour
         string tempMsg = string.Empty;
 
         string[] tempMsgs = ((string)dicVal["msg"]).Split(new char[] { '?' }, StringSplitOptions.RemoveEmptyEntries);
+        if (tempMsgs.Length == 0) return;
         dicVal["msg"] = tempMsgs[0];
 
         int winid = (int)dicVal["windowid"];

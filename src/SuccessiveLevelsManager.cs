@@ -36,6 +36,7 @@ public class SuccessiveLevelsManager
         Dictionary<object, object> revc = (Dictionary<object, object>)param;
 
         string[] args = ((string)revc["msg"]).Split(new char[] { '?' }, System.StringSplitOptions.RemoveEmptyEntries);
+        if (args.Length == 0) return;
 
         revc["msg"] = args[0];
 
