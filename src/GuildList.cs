@@ -95,6 +95,8 @@ public class GuildList : MonoBehaviour
     public void ReGrid()
     {
         index = arr.Count / pagenum;
+        PullCount = 0;
+        isLastPage = true;
         if (index == 0)
         {
             DUQUZHONG.SetActive(true);
