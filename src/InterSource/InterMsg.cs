@@ -221,8 +221,9 @@ namespace InterSource
                 bufferOut = null;
                 br = null;
             }
-            catch
+            catch (System.Exception e)
             {
+                Debug.LogException(e);
             }
         }
 
