@@ -1221,6 +1221,7 @@ public class ItemTipPanel : MonoBehaviour
 				}
 			}
 		}
+		item = null;
 		return null;
 	}
 
