@@ -506,6 +506,11 @@ public class KaiFuHuoDong : MonoBehaviour
             hczb_equpItem2.gameObject.SetActive(false);
             num3 = -1;
         }
+        else
+        {
+            num3 = Convert.ToInt32(array3[1].Split('x')[0]);
+            num4 = Convert.ToInt32(array3[1].Split('x')[1]);
+        }
         string[] array4 = array2[1].Split('@');
         string text = array4[0];
         array4 = array4[1].Split(separator);
