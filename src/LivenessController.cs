@@ -32,7 +32,7 @@ public class LivenessController : MonoBehaviour {
 
     void OnDisable()
     {
-		MsgDispatch.AddListener (ACTIVITY_LIVENESS_CHANGED, RefreshLiveness);
+		MsgDispatch.RemoveListener (ACTIVITY_LIVENESS_CHANGED, RefreshLiveness);
     }
 
     void Awake()
