@@ -501,6 +501,12 @@ public class LoginController : MonoBehaviour
         if (getData.error != null)
         {
             Debug.Log("error = " + getData.error);
+            tipsText.text = "网络异常！";
+            mAuthenTips.SetActive(true);
+
+            InterSource.Msgparam msg = new InterSource.Msgparam();
+            msg.msgType = (int)UI_MSG.UM_RELEASE_TIPS;
+            Global.mUIReceive.SendMessage("uiToui", msg);
         }
         else if (getData.text.Length < 4 || Global.mInterClient == null)
         {
