@@ -214,7 +214,7 @@ public class Medal : MonoBehaviour
 			this.ClearNextMedal();
 			return;
 		}
-		int num = interItemPlusDef.mComatEffectiveness + interItemPlusDef2.mComatEffectiveness;
+		int num = interItemPlusDef2.mComatEffectiveness - interItemPlusDef.mComatEffectiveness;
 		this.mLabel_PowerUp.text = "+" + num;
 		this.mLabel_NextMedalName.text = string.Empty;
 		this.mTexture_NextMedalIcon.ClearIcon();
