@@ -328,7 +328,7 @@ public class MountAndWing : CustomBehavior
 
         this.SetPhase(phase);
 
-        yuanbaotishen(maxStage, typeId);
+        yuanbaotishen(needYuanBao, typeId);
 
         int mainPlayerMountID = this.GetMainPlayerMountID();
         if (this._selectMountID != 0 && this._selectMountID != mainPlayerMountID)
@@ -1058,7 +1058,7 @@ public class MountAndWing : CustomBehavior
         mountData.mMountPhase = InterMountDef.GetPhase(interMount.mTypeId);
         mountData.mMountExp = interMount.mUExp;
         mountData.mMountExpMax = interMountDef.mNextExp;
-        if (mTypeid != 0)
+        if (mTypeid != 0 && Global.mInterClient.mMountDesp.ContainsKey(mTypeid))
         {
             InterMountDef _nextMountData =
             Global.mInterClient.mMountDesp[mTypeid];
