@@ -363,6 +363,7 @@ public class OtherPlayerProperty : MonoBehaviour
 			interGhost.mGhostGender = Global.mInterClient.mMap.mMiniGhosts[TargetID].mGhostGender;
 			interGhost.mGemStone = Global.mInterClient.mMap.mMiniGhosts[TargetID].mGemStone;
 			interGhost.mUpgradeCount = Global.mInterClient.mMap.mMiniGhosts[TargetID].mUpgradeCount;
+			interGhost.mInfoItems.Clear();
 			foreach (object obj in Global.mInterClient.mMap.mMiniGhosts[TargetID].mInfoItems.Values)
 			{
 				InterItem it = (InterItem)obj;
@@ -405,6 +406,10 @@ public class OtherPlayerProperty : MonoBehaviour
 		if (interGhost.mRebornLevel > 0)
 		{
 			Label_Rebornlevel.text = "[" + interGhost.mRebornLevel + "转]";
+		}
+		else
+		{
+			Label_Rebornlevel.text = string.Empty;
 		}
 		Label_Name.text = interGhost.mName;
 		Label_Power.text = interGhost.mAllce.ToString();
@@ -1045,6 +1050,7 @@ public class OtherPlayerProperty : MonoBehaviour
 		{
 			if(!Global.mInterClient.mTargetEquipWindow.ContainsKey((int)TargetID))
 				return;
+			interEquipWindow = null;
 			if(interEquipWindow==null)
 			{
 				interEquipWindow = new Dictionary<int, InterEquipWindow>();
