@@ -127,7 +127,8 @@ public static class Global
         {
             return;
         }
-        AudioSource source = ui.GetComponent<AudioSource>() ?? ui.AddComponent<AudioSource>();
+        AudioSource source = ui.GetComponent<AudioSource>();
+        if (source == null) source = ui.AddComponent<AudioSource>();
         if (source.enabled)
         {
             source.spatialBlend = 0f;

@@ -444,7 +444,8 @@ public class AfWindowMgr : MonoBehaviour
 			Debug.LogWarning("AfWindowMgr: no script " + script);
 			return null;
 		}
-		return panel.GetComponent(type) ?? panel.AddComponent(type);
+		Component found = panel.GetComponent(type);
+		return found != null ? found : panel.AddComponent(type);
 	}
 	#endregion
 }
