@@ -324,6 +324,7 @@ public class AfWindowMgr : MonoBehaviour
 		button.AddComponent<BoxCollider>();
 		UILabel label = button.AddComponent<UILabel>();
 		label.text = name;
+		label.ResizeCollider();
 		GameObject count = new GameObject("count");
 		count.transform.parent = button.transform;
 		count.AddComponent<UILabel>();

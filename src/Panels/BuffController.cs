@@ -34,7 +34,8 @@ public class BuffController : MonoBehaviour
 		UISprite icon = go.AddComponent<UISprite>();
 		icon.atlas = mAtlas;
 		icon.SetDimensions(mIconSize, mIconSize);
-		go.AddComponent<BoxCollider>();
+		BoxCollider col = go.AddComponent<BoxCollider>();
+		col.size = new Vector3(mIconSize, mIconSize, 0f);
 		UIEventListener.Get(go).onClick = OnIconClick;
 
 		BuffItem item = new BuffItem();
