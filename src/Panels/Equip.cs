@@ -106,12 +106,12 @@ public class Equip : MonoBehaviour
 			return;
 		EquipUtil.GetDesp(item.mTypeID, delegate (InterItemDef def, object p)
 		{
-			if (cell == null || cell.it != item)
+			if (cell == null || cell.it == null || cell.it.mTypeID != item.mTypeID)
 				return;
-			cell.EffectColor = EquipUtil.GetEffectColor(def.mQuality, item);
+			cell.EffectColor = EquipUtil.GetEffectColor(def.mQuality, cell.it);
 			cell.OpenEffect = cell.EffectColor.Length > 0;
 			string url = "data/i/" + ToolsID2String.tran(def.mIconID) + ".png";
-			EquipUtil.LoadIcon(cell.TheTexture, null, url, delegate (string u) { return cell != null && cell.it == item; });
+			EquipUtil.LoadIcon(cell.TheTexture, null, url, delegate (string u) { return cell != null && cell.it != null && cell.it.mTypeID == item.mTypeID; });
 		});
 	}
 
