@@ -27,7 +27,11 @@ public class ShopWindow : CustomBehavior
 		if (guildGoods != null)
 			goods.AddRange(guildGoods.Values);
 		for (int i = mGrid.transform.childCount - 1; i >= 0; i--)
-			Destroy(mGrid.transform.GetChild(i).gameObject);
+		{
+			Transform old = mGrid.transform.GetChild(i);
+			old.parent = null;
+			Destroy(old.gameObject);
+		}
 		foreach (InterGoods good in goods)
 		{
 			RewardItem item = Instantiate(mItemPrefab) as RewardItem;
