@@ -240,7 +240,7 @@ public class PrivateShop : CustomBehavior
                     break;
                 //威望商店
                 case "OpenWeiWangShop":
-                    OnClick_RongYuBtn();
+                    OnClick_WeiWangBtn();
                     break;
                 //荣誉商店
                 case "OpenRongYuShop":
