@@ -120,9 +120,14 @@ public class RMBRankingPanel : MonoBehaviour
         {
             ShowSingleServer(readyInfo[0]);
         }
+        else
+        {
+            PrepareItems(0);
+        }
         int refreshSecond = int.Parse(readyInfo[1]);
         nowPage = "single";
-        StartCoroutine(delayToRefreshServer(refreshSecond));
+        StopCoroutine("delayToRefreshServer");
+        StartCoroutine("delayToRefreshServer", refreshSecond);
         if(isAllServerOpen)
         {
             SetButtonSprite("shangan_hei3", "shangan_hong3");
@@ -172,6 +177,12 @@ public class RMBRankingPanel : MonoBehaviour
 
     void PHPRankingDone(object retVal, object param)
     {
+        if (string.IsNullOrEmpty(retVal as string))
+        {
+            nowPage = string.Empty;
+            PrepareItems(0);
+            return;
+        }
         nowPage = "all";
         JsonData jObject = JsonMapper.ToObject((string)retVal);
         if (jObject["status"].ToString() != "1")
@@ -180,7 +191,8 @@ public class RMBRankingPanel : MonoBehaviour
             return;
         }
         int refreshSecond = int.Parse(jObject["next_refresh"].ToString());
-        StartCoroutine(delayToRefreshPHP(refreshSecond));
+        StopCoroutine("delayToRefreshPHP");
+        StartCoroutine("delayToRefreshPHP", refreshSecond);
         string rank = jObject["my_rank"].ToString();
         myRankLabel.text = rank;
         ShowAllServer(jObject["data"]);
