@@ -64,6 +64,7 @@ public class RotaryButton : MonoBehaviour
             _time += Time.deltaTime / Time.timeScale;
             if (_time >= 0.2f)
             {
+                _time = 0;
                 ClickHander();
             }
         }
