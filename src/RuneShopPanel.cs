@@ -151,6 +151,10 @@ public class RuneShopPanel : MonoBehaviour
                         {
                             RuneSystemManager.RuneInfoDic.Add(shopInfo.RuneLv, shopInfo);
                         }
+                        else
+                        {
+                            RuneSystemManager.RuneInfoDic[shopInfo.RuneLv] = shopInfo;
+                        }
                         UpdateServerInfo(shopInfo);
                         MsgDispatch.SendMsg((int)MsgID.Rune_ShopServerUpdate, null);
                         break;
