@@ -24,14 +24,17 @@ public class SelectServer : MonoBehaviour
         {
             foreach (ServerData server in area.servers)
             {
-                GameObject button = new GameObject(server.name);
-                button.transform.parent = mList.transform;
+                GameObject button = NGUITools.AddChild(mList);
+                button.name = server.name;
                 button.AddComponent<BoxCollider>();
-                button.AddComponent<UILabel>().text = area.navName + "  " + server.name;
+                UILabel label = button.AddComponent<UILabel>();
+                label.text = area.navName + "  " + server.name;
+                label.ResizeCollider();
                 ServerData picked = server;
                 UIEventListener.Get(button).onClick = delegate (GameObject go) { Pick(picked); };
             }
         }
+        mList.GetComponent<UIGrid>().Reposition();
         return true;
     }
 

@@ -149,6 +149,19 @@ public static class NGUITools
 		return go;
 	}
 
+	// Makes an empty child under the parent, at its origin, on its layer.
+	public static GameObject AddChild(GameObject parent)
+	{
+		GameObject go = new GameObject();
+		Transform t = go.transform;
+		t.parent = parent.transform;
+		t.localPosition = Vector3.zero;
+		t.localRotation = Quaternion.identity;
+		t.localScale = Vector3.one;
+		go.layer = parent.layer;
+		return go;
+	}
+
 	// Destroys the object; a GameObject leaves its parent at once, so grids and child counts see it gone.
 	public static void Destroy(UnityEngine.Object obj)
 	{
