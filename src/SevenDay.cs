@@ -405,8 +405,10 @@ public class SevenDay : CustomBehavior
     void ClearDate()
     {
         mObjList.Clear();
-        foreach (Transform item in ListItem.transform)
+        for (int i = ListItem.transform.childCount - 1; i >= 0; i--)
         {
+            Transform item = ListItem.transform.GetChild(i);
+            item.parent = null;
             Destroy(item.gameObject);
         }
         mScrollBar.value = 0;
