@@ -65,7 +65,7 @@ public class ShouChong : MonoBehaviour {
         for (int i = 0; i < abc.Length; i++)
         {
             if (abc[i] == string.Empty)
-                return;
+                break;
             Regex r = new Regex(@"#(.*?)#");//匹配#
             MatchCollection mc = r.Matches(abc[i]);
             List<string> hh = new List<string>();
