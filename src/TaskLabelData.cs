@@ -134,9 +134,9 @@ public class TaskLabelData : MonoBehaviour
     /// <param name="mTaskMap"></param>
     public void Init(GameObject leftTaskGo, string taskDesc, int id, Dictionary<int, TaskData> mTaskMap, bool autoDoTask = true, int state = 0)
     {
-        ResetDescMap();
         if (taskDesc.Equals(string.Empty))
         {
+            ResetDescMap();
             ResetEffectPos();
             return;
         }
@@ -155,6 +155,7 @@ public class TaskLabelData : MonoBehaviour
         #endregion
 
         #region 是否进行左边任务标签赋任务值
+        ResetDescMap();
         UILabel label = leftTaskGo.GetComponent<UILabel>();
 
         if (label != null)
