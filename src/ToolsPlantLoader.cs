@@ -103,7 +103,7 @@ public class ToolsPlantLoader : MonoBehaviour
 		
 		if (mShowLoading && DisplayMap.mTarget.AttackTarget == null && mPlantTime > 0)
 		{
-			mPlantLoading.SetActive(false);
+			StopLoading();
 		}
 	}
 	
