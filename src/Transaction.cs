@@ -207,7 +207,7 @@ public class Transaction : MonoBehaviour
 			foreach (object obj in Global.mInterClient.mMainCharacter.mItems.Values)
 			{
 				InterItem eIf = (InterItem)obj;
-				if (eIf.mPosition >= 0 && eIf.mPosition < 100 && eIf != null)
+				if (eIf != null && eIf.mPosition >= 0 && eIf.mPosition < 100)
 				{
 					GameObject go = GameObject.Instantiate(Res_Item) as GameObject;
 					go.transform.parent = EquipItemPanel;
@@ -326,17 +326,17 @@ public class Transaction : MonoBehaviour
         x += EquipItemPanel.localPosition.x;
         y += EquipItemPanel.localPosition.y;
 
-        const float start_X = -157;
+        const float start_X = -212;
         const float start_Y = 237;
-        const float space = 105;
+        const float space = 106;
 
         #region 计算物品位置
 
         Item.transform.parent = EquipItemPanel;
-        float Pos_X = ((float)pos - (int)pos / 4 * 4) * space + start_X;
+        float Pos_X = ((float)pos - (int)pos / 5 * 5) * space + start_X;
         Item.transform.parent = EquipItemPanel;
 
-        float Pos_Y = start_Y - (int)pos / 4 * space;
+        float Pos_Y = start_Y - (int)pos / 5 * space;
 
         Item.transform.localPosition = new Vector3(Pos_X, Pos_Y, -1);
 
@@ -426,6 +426,9 @@ public class Transaction : MonoBehaviour
             Item_Scpt.it.rankAttrFlag = Item_if.rankAttrFlag;
             Item_Scpt.it.rankValue = Item_if.rankValue;
             Item_Scpt.it.show_flags = Item_if.show_flags;
+            Item_Scpt.it.mZipNum = Item_if.mZipNum;
+            Item_Scpt.it.mItemFlags = Item_if.mItemFlags;
+            Item_Scpt.it.mUpgradeCount = Item_if.mUpgradeCount;
             Item_Scpt.it.mComat_effectiveness = Item_if.mComat_effectiveness;
             Item_Scpt.mTradeItem = true;
 
