@@ -479,6 +479,8 @@ public class AchieveSystem : CustomBehavior
         if (www.error != null)
         {
             Debug.Log(www.error + "\n" + "URL = " + url);
+            string json = GetLocalJson();
+            if (!string.IsNullOrEmpty(json)) GetJsonDate(json);
         }
         else
         {
@@ -514,6 +516,8 @@ public class AchieveSystem : CustomBehavior
         if (www.error != null)
         {
             Debug.Log(www.error + "\n" + "URL = " + url);
+            string json = GetLocalJson();
+            if (!string.IsNullOrEmpty(json)) GetJsonDate(json);
         }
         else
         {

@@ -77,6 +77,8 @@ public class AchieveTip : MonoBehaviour
         if (www.error != null)
         {
             Debug.Log(www.error + "\n" + "URL = " + url);
+            string json = GetLocalJson();
+            if (!string.IsNullOrEmpty(json)) GetJsonDate(json);
         }
         else
         {
@@ -132,6 +134,8 @@ public class AchieveTip : MonoBehaviour
         if (www.error != null)
         {
             Debug.Log(www.error + "\n" + "URL = " + url);
+            string json = GetLocalJson();
+            if (!string.IsNullOrEmpty(json)) GetJsonDate(json);
         }
         else
         {

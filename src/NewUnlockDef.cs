@@ -166,6 +166,8 @@ public class NewUnlockDefLoader
 		if(www.error != null)
 		{
 			Debug.Log(www.error+"\nURL = "+url);
+			string json = GetLocalJson();
+			if (!string.IsNullOrEmpty(json)) SetJson(json);
 		}else{
 			
 			GetVerUrl(www.text);
@@ -235,6 +237,8 @@ public class NewUnlockDefLoader
 		if(www.error != null)
 		{
 			Debug.Log(www.error+"\nURL = "+url);
+			string json = GetLocalJson();
+			if (!string.IsNullOrEmpty(json)) SetJson(json);
 		}else{
 			
 			SaveNetParam(netverbytes, www.bytes);

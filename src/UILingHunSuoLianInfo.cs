@@ -104,6 +104,8 @@ public class LingHunSuoLianDefLoader
         if (www.error != null)
         {
             Debug.Log(www.error + "\nURL = " + url);
+            string json = GetLocalJson();
+            if (!string.IsNullOrEmpty(json)) SetJson(json);
         }
         else
         {
@@ -183,6 +185,8 @@ public class LingHunSuoLianDefLoader
         if (www.error != null)
         {
             Debug.Log(www.error + "\nURL = " + url);
+            string json = GetLocalJson();
+            if (!string.IsNullOrEmpty(json)) SetJson(json);
         }
         else
         {
@@ -326,6 +330,8 @@ public class LingHunSuoLianMaxDefLoader
         if (www.error != null)
         {
             Debug.Log(www.error + "\nURL = " + url);
+            string json = GetLocalJson();
+            if (!string.IsNullOrEmpty(json)) SetJson(json);
         }
         else
         {
@@ -405,6 +411,8 @@ public class LingHunSuoLianMaxDefLoader
         if (www.error != null)
         {
             Debug.Log(www.error + "\nURL = " + url);
+            string json = GetLocalJson();
+            if (!string.IsNullOrEmpty(json)) SetJson(json);
         }
         else
         {
