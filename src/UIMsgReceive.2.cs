@@ -62,7 +62,8 @@ public partial class UIMsgReceive : MonoBehaviour
 			{
 				if(queue.Count == 0)
 					break;
-				msg = (InterSource.Msgparam)queue.Peek();
+				msg = (InterSource.Msgparam)queue.Dequeue();
+				count = queue.Count;
 			}
 			
 			mark = RegisterDeal(msg);
@@ -72,7 +73,6 @@ public partial class UIMsgReceive : MonoBehaviour
 				{
 					if(queue.Count>0)
 					{
-						queue.Dequeue();
 						count = queue.Count;
 					}
 				}
@@ -849,7 +849,6 @@ public partial class UIMsgReceive : MonoBehaviour
 				{
 					if(queue.Count>0)
 					{
-						queue.Dequeue();
 						count = queue.Count;
 					}
 				}
