@@ -117,6 +117,8 @@ public class DisplayObjectPlayer : DisplayPixesObject
 	{
 		HideObj = hide && !mIsMain;
 		RefreshParts();
+		SetHP(mCurHp, mMaxHp);
+		CheckMedalLevel(mID);
 		if (MoFaDunEffect != null)
 			MoFaDunEffect.SetActive(!HideObj);
 	}
