@@ -230,7 +230,7 @@ public class ZYZ : MonoBehaviour
 	private void SetDragScroll(bool drag)
 	{
 		mCampScroll.value = oCampScroll.value = 0;
-		mCampTran.localPosition = mCampTran.localPosition = new Vector3(0, -26, 0);
+		mCampTran.localPosition = oCampTran.localPosition = new Vector3(0, -26, 0);
 		if (drag)
 		{
 			mCampPanel.clipping = UIDrawCall.Clipping.SoftClip;
