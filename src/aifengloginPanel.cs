@@ -531,8 +531,8 @@ public class aifengloginPanel : MonoBehaviour
         string password2 = RegisterRepatPassWordInput.value;
 
         if (password1 != password2
-            && !string.IsNullOrEmpty(password1)
-            && !string.IsNullOrEmpty(password2))
+            || string.IsNullOrEmpty(password1)
+            || string.IsNullOrEmpty(password2))
         {
             aifengloginMethod.Alert("两次密码输入不一致！");
             return false;
