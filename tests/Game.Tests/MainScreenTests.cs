@@ -13,14 +13,18 @@ public class MainScreenTests
     [Fact]
     public void EnterGame_ThrowsNothing_ThePortraitOpensTheCharactersAttributes_TheOtherActivitiesButtonTheDailyOnes()
     {
-        // mainscreen.json: the map's people around the hero, a chat line, the other-activities icon shown
+        // mainscreen.json: the map's people around the hero, a trumpet line and a chat line while the map loads (shown
+        // once it has loaded), the other-activities icon shown
         string output = PlayerRun.Run(new[] { "stubs/GameServer/mainscreen.json" }, new[] { PlayerRun.Repo("player/login.steps"),
-            "print UI Root/_ChatMessage/MessPanel", "press UI Root/LeftTop/Portrait", "print UI Root/fullShiledMgr/menuBar",
+            "wait 30", "print UI Root/_ChatMessage/MessPanel", "press UI Root/LeftTop/Portrait", "print UI Root/fullShiledMgr/menuBar",
             "print UI Root/fullShiledMgr/subList", "print UI Root/fullShiledMgr/attribute(Clone)",
             "press UI Root/fullShiledMgr/closeButton", "press UI Root/littleMap/mOtherActivity", "print UI Root/fullShiledMgr/menuBar" });
 
         Assert.DoesNotContain("Exception", output);
         Assert.Contains("   [ffffff][url=event:local_name_村长][00FF00]村长[-][/url]: 你好\n", output);
+        // the chat line came while the trumpet's waited for the map: each shows once, in the order they came
+        Assert.Contains("== UI Root/_ChatMessage/MessPanel at (0.0, 0.0, 0.0)\n   [aa5606][url=event:local_name_Dave][00FF00]Dave[-][/url]: 收购金创药\n"
+            + "   [ffffff][url=event:local_name_村长][00FF00]村长[-][/url]: 你好\n> ", output);
         Assert.Contains("== UI Root/fullShiledMgr/menuBar at (0.0, 0.0, 0.0)\n   属性\n", output);
         Assert.Contains("== UI Root/fullShiledMgr/subList at (0.0, 0.0, 0.0)\n   属性\n   背包\n   技能\n", output);
         Assert.Contains("== UI Root/fullShiledMgr/attribute(Clone) at", output);
