@@ -110,8 +110,12 @@ public class CharacterTests : IClassFixture<CharacterRun>
         Assert.Contains("mountandwing(Clone)/title at (0.0, 0.0, 0.0)\n   幽灵神驹\n", output);
         Assert.Contains("request IconTalk [\"MountSystem\",\"\",\"normalExp\"]", output);
         Assert.Contains("mountandwing(Clone)/exp at (0.0, 0.0, 0.0)\n   60/100\n", output);
+        Assert.Contains("mountandwing(Clone)/ybts at (0.0, 0.0, 0.0)\n   20  [ebdcb8]提升[-]\n", output);     // the raise's yuanbao, not the top phase
         Assert.Contains("== UI Root/itemTipPanel at (0.0, 62.0, -200.0)\n   [00b1ff]缰绳[-]\n   战斗力 20\n   生命：30\n> press", output);    // no compared item's page
         Assert.Contains("request UndressItem [-122]", output);
+        // the one-key raise to the top tier, whose next tier the server doesn't describe: the page shows the new tier's exp
+        Assert.Contains("request IconTalk [\"MountSystem\",\"\",\"normalfullExp\"]", output);
+        Assert.Contains("mountandwing(Clone)/exp at (0.0, 0.0, 0.0)\n   10/200\n", output);
     }
 
     [Fact]
