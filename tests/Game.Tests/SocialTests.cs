@@ -126,11 +126,15 @@ public class SocialTests : IClassFixture<SocialRun>
     }
 
     [Fact]
-    public void Mail_ReadsAMailTakesItsAttachment_ADeletedMailLeavesTheList()
+    public void Mail_ReadsAMailTakesItsAttachment_ADeletedMailLeavesTheList_ALocalMailReadTwiceCountsOnce()
     {
         Assert.Contains("email(Clone)/mEmailContentPanel at (0.0, 0.0, 0.0)\n   [ebdcb8]主题：[-][fe9c08]新手礼包[-]\n   [ebdcb8]时间：[-][fe9c08]2023 / 11 / 14[-]\n   送你一份礼物 请收下\n   金创药\n   2\n", output);
         Assert.Contains("request GetMailItem [1]", output);
         Assert.Contains("email(Clone)/mEmailListTran at (0.0, 0.0, 0.0)\n   新手礼包\n   2023/11/14\n   公会通知\n   2023/11/3\n>", output);
+        // opened again: the system mail kept by the client (unread) and the server's three; read twice, one fewer unread
+        Assert.Contains("email(Clone)/IndexCount at (0.0, 0.0, 0.0)\n   [00ff00]3[-] / 4\n", output);
+        Assert.Contains("email(Clone)/mEmailContentPanel at (0.0, 0.0, 0.0)\n   [ebdcb8]主题：[-][fe9c08]系统通知[-]\n", output);
+        Assert.Contains("email(Clone)/IndexCount at (0.0, 0.0, 0.0)\n   [00ff00]2[-] / 4\n", output);
     }
 
     [Fact]
