@@ -54,6 +54,7 @@ public class LoginTests : IClassFixture<LoginAreaRun>
         Assert.Contains("request Authenticate [101,\"key-full\",1999,0]\n== UI Root/_LoginController/mServerFullTips at", area);
         Assert.Contains("> press UI Root/_LoginController/mServerFullTips/SelectServer\n", area);
         Assert.Contains("== UI Root/Windows/selectserverpanel(Clone)/List at (0.0, 0.0, 0.0)\n   推荐  本地服\n   推荐  新区\n   推荐  满员服\n   推荐  维护服\n   推荐  断线服\n", area);
+        Assert.Contains("== UI Root/Windows/selectserverpanel(Clone)/List/断线服 at (0.0, -800.0, 0.0)\n", area);    // one under another
     }
 
     [Fact]
