@@ -134,6 +134,7 @@ public class RuneShopPanel : MonoBehaviour
         Dictionary<System.Object, System.Object> objDic = param as Dictionary<System.Object, System.Object>;
         string showMsg = (string)objDic["msg"];
         string[] array = showMsg.Split(new char[] { '?' }, System.StringSplitOptions.RemoveEmptyEntries);
+        if (array.Length == 0) return;
         objDic["msg"] = array[0];
         int wid = (int)objDic["windowid"];
         switch (wid)
@@ -149,6 +150,10 @@ public class RuneShopPanel : MonoBehaviour
                         if (!RuneSystemManager.RuneInfoDic.ContainsKey(shopInfo.RuneLv))
                         {
                             RuneSystemManager.RuneInfoDic.Add(shopInfo.RuneLv, shopInfo);
+                        }
+                        else
+                        {
+                            RuneSystemManager.RuneInfoDic[shopInfo.RuneLv] = shopInfo;
                         }
                         UpdateServerInfo(shopInfo);
                         MsgDispatch.SendMsg((int)MsgID.Rune_ShopServerUpdate, null);

@@ -324,6 +324,7 @@ public class AfWindowMgr : MonoBehaviour
 		button.AddComponent<BoxCollider>();
 		UILabel label = button.AddComponent<UILabel>();
 		label.text = name;
+		label.ResizeCollider();
 		GameObject count = new GameObject("count");
 		count.transform.parent = button.transform;
 		count.AddComponent<UILabel>();
@@ -444,7 +445,8 @@ public class AfWindowMgr : MonoBehaviour
 			Debug.LogWarning("AfWindowMgr: no script " + script);
 			return null;
 		}
-		return panel.GetComponent(type) ?? panel.AddComponent(type);
+		Component found = panel.GetComponent(type);
+		return found != null ? found : panel.AddComponent(type);
 	}
 	#endregion
 }
