@@ -1,4 +1,4 @@
-// Tests of the game's core (src/AFEngine, src/Core, src/UIMsgReceive.5.cs): message dispatch and the UI queue across
+// Tests of the game's core (src/AFEngine, src/Core, src/UIMsgReceive.Handlers.cs): message dispatch and the UI queue across
 // frames and threads, the loader and its cache, settings-driven addresses, chat/dialog links.
 using System;
 using System.Collections.Generic;

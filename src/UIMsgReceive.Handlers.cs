@@ -7,7 +7,7 @@ using AFEngine;
 using InterMsg;
 
 /// <summary>
-/// 接收UI消息管理器（第五部分）：界面对象与状态、消息处理的注册（uiMsgFunMap / inter2UIMap）、
+/// 接收UI消息管理器：界面对象与状态、消息处理的注册（uiMsgFunMap / inter2UIMap）、
 /// 登录界面的打开与关闭、进入和退出游戏、以及 interToui 消息中各处理函数
 /// </summary>
 public partial class UIMsgReceive : MonoBehaviour
