@@ -47,7 +47,7 @@ public class ActivateTips : MonoBehaviour
                 if ((SkillParam.data[i, 0] == mInterSkill.mTypeID) && (SkillParam.data[i, 1] == 0))
                 {
                     InterSource.Msgparam mMsgparam = new InterSource.Msgparam();
-                    mMsgparam.msgType = 3331;
+                    mMsgparam.msgType = InterSource.MsgCode.HPSKILLSHOW;
                     System.Collections.Generic.Dictionary<string, object> mdicLocal = new System.Collections.Generic.Dictionary<string, object>();
                     mdicLocal["SkillID"] = mSkilltype;//技能类型1101
                     mdicLocal["Pos"] = SkillTex.transform.position;
@@ -92,7 +92,7 @@ public class ActivateTips : MonoBehaviour
     {
         iTween.Stop(this.gameObject);
         InterSource.Msgparam mMsgparam = new InterSource.Msgparam();
-        mMsgparam.msgType = 4865;
+        mMsgparam.msgType = InterSource.MsgCode.CloseActivate;
         mMsgparam.param = gc_clean;
         Global.mUIReceive.SendMessage("uiToui",mMsgparam);
     }

@@ -60,7 +60,7 @@ public class ActivityTips : MonoBehaviour
     {
         Msgparam mMsgparam = new Msgparam();
         mMsgparam.param = gc_clean;
-        mMsgparam.msgType = 4867;
+        mMsgparam.msgType = InterSource.MsgCode.CloseActivity;
         Global.mUIReceive.SendMessage("uiToui",mMsgparam);
         mMsgparam=null;
     }

@@ -184,7 +184,7 @@ public class AttactButton : MonoBehaviour
 		//界面tab按钮点击
 		Global.PlayTabSound();
 		InterSource.Msgparam msg = new InterSource.Msgparam();														
-		msg.msgType = 16384;
+		msg.msgType = InterSource.MsgCode.RUNTOSELECTONE;
 		msg.param = type;
 		rotaryContrillers.mUIMsgReceive.uiToui(msg);
 	}

@@ -70,7 +70,7 @@ public class BuyVIPPanel : MonoBehaviour
 		Global.OpenCloseSound();
 		//发送信息打开充值面板
 		InterSource.Msgparam yuanbao_param = new InterSource.Msgparam();
-		yuanbao_param.msgType = 5890;
+		yuanbao_param.msgType = InterSource.MsgCode.MoneyShopMsg;
 		Global.mUIReceive.SendMessage("uiToui", yuanbao_param);
 			
 		Object.Destroy(this.gameObject);

@@ -324,7 +324,7 @@ public class ChangItemTips : MonoBehaviour
     public void CloseChange(bool gc_clean = false)
     {
         Msgparam msg = new Msgparam();
-        msg.msgType = 4869;
+        msg.msgType = InterSource.MsgCode.CloseChangItem;
         msg.param = gc_clean;
         Global.mUIReceive.SendMessage("uiToui", msg);
         if (_UIMsgReceive._ChatMessage.ItemList.ContainsKey(position))

@@ -77,7 +77,7 @@ public class DiscountShopping : MonoBehaviour
     private void ClosePanel()
     {
         InterSource.Msgparam msgbak = new InterSource.Msgparam();
-        msgbak.msgType = 17665;
+        msgbak.msgType = InterSource.MsgCode.CloseDiscountShoppingPanel;
         _uiMsgRec.uiToui(msgbak);
     }
 

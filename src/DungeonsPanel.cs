@@ -348,7 +348,7 @@ public class DungeonsPanel : MonoBehaviour {
     {
         Global.OpenCloseSound();
         InterSource.Msgparam closeMsg = new InterSource.Msgparam();
-        closeMsg.msgType = 17921;
+        closeMsg.msgType = InterSource.MsgCode.CloseDungeonsPanel;
         _uiMsgRec.uiToui(closeMsg);
     }
 

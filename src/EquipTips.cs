@@ -29,7 +29,7 @@ public class EquipTips : MonoBehaviour
 	public void  CloseShowEquipTips(bool gc_clean=true)
 	{
 		InterSource.Msgparam param = new InterSource.Msgparam();
-		param.msgType = 4871; 
+		param.msgType = InterSource.MsgCode.CloseEquip; 
 		param.param=gc_clean;
 		Global.mUIReceive.SendMessage("uiToui", param);
 		

@@ -178,14 +178,14 @@ public class GuideTip : MonoBehaviour
         {
             Msgparam Msg = new Msgparam();
             Msg.param = Global.uiMsgReceive.DelayNewFunctionParam;
-            Msg.msgType = 17152;
+            Msg.msgType = InterSource.MsgCode.NewFunctionUnlock;
             Global.uiMsgReceive.uiToui(Msg);
         }
         if (Global.uiMsgReceive.DelayNewUnlockParam != null)
         {
             Msgparam Msg = new Msgparam();
             Msg.param = Global.uiMsgReceive.DelayNewUnlockParam;
-            Msg.msgType = 21255;
+            Msg.msgType = InterSource.MsgCode.NewUnlockPanelOpen;
             Global.uiMsgReceive.uiToui(Msg);
         }
     }

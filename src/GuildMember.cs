@@ -326,7 +326,7 @@ public class GuildMember : MonoBehaviour
 		PlaySound();
 		OtherClick();
 		InterSource.Msgparam msg = new InterSource.Msgparam();
-		msg.msgType = 514;
+		msg.msgType = InterSource.MsgCode.FRIENDRECOMMEND;
 		msg.param = MemberName;
 		Global.mUIReceive.SendMessage("uiToui",msg);
 	}

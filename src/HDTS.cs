@@ -570,7 +570,7 @@ public class HDTS : MonoBehaviour
 	void Close_This()
 	{
         InterSource.Msgparam mMsgParam = new InterSource.Msgparam();
-        mMsgParam.msgType = 4884;
+        mMsgParam.msgType = InterSource.MsgCode.CloseHdTsMsg;
         Global.mUIReceive.SendMessage("uiToui", mMsgParam);
 	}
 

@@ -72,7 +72,7 @@ public class NewFunctionTipsSpecial : MonoBehaviour {
 		if(_uiMsgReceive._dialogController.gameObject.activeSelf || _uiMsgReceive._dialogControllerSpecial.gameObject.activeSelf)
 		{
 			Msgparam param = new Msgparam();
-			param.msgType = 6405;
+			param.msgType = InterSource.MsgCode.TALOSCLOSE;
 			_uiMsgReceive.uiToui(param);
 		}
 		

@@ -62,7 +62,7 @@ public class NewPlayerTips : MonoBehaviour
                     mIsQuit = false;
 
                     InterSource.Msgparam param = new InterSource.Msgparam();
-                    param.msgType = 12545;
+                    param.msgType = InterSource.MsgCode.RESTORE;
                     Global.mUIReceive.SendMessage("uiToui", param);
                 }
             }

@@ -16,7 +16,7 @@ public class NewUnlockPanel : MonoBehaviour
     public static void Open(NewUnlockDef def)
     {
         Msgparam param = new Msgparam();
-        param.msgType = 21255;
+        param.msgType = InterSource.MsgCode.NewUnlockPanelOpen;
         param.param = def;
         Global.uiMsgReceive.uiToui(param);
     }
@@ -24,7 +24,7 @@ public class NewUnlockPanel : MonoBehaviour
     public static void Close()
     {
         Msgparam param = new Msgparam();
-        param.msgType = 21256;
+        param.msgType = InterSource.MsgCode.NewUnlockPanelClose;
         Global.uiMsgReceive.uiToui(param);
     }
 	

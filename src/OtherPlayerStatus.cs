@@ -589,7 +589,7 @@ public class OtherPlayerStatus : MonoBehaviour
 		ClickPortrait = true;
 		DisplayObjectPlayer obj = (DisplayObjectPlayer)DisplayMap.mLayerMid.find_object(saveId);
 		InterSource.Msgparam msg = new InterSource.Msgparam();
-		msg.msgType = 514;
+		msg.msgType = InterSource.MsgCode.FRIENDRECOMMEND;
 		msg.param = obj.mName;
 		uiMsgRec.uiToui(msg);
 	}

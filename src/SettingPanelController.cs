@@ -129,7 +129,7 @@ public class SettingPanelController : MonoBehaviour
 	public void ChangeRoleButton_Click()
 	{
 		Msgparam p = new Msgparam ();
-		p.msgType = 5633;
+		p.msgType = InterSource.MsgCode.CHANGECHARACTER;
 		Global.uiMsgReceive.uiToui (p);
 		
 		DisplayMap.mIsAutoLogin = false;
@@ -139,7 +139,7 @@ public class SettingPanelController : MonoBehaviour
 	{
 		// 切换账号,退出登录
 		Msgparam p = new Msgparam ();
-		p.msgType = 5632;
+		p.msgType = InterSource.MsgCode.CHANGELOGIN;
 		Global.uiMsgReceive.uiToui (p);
 		
 		DisplayMap.mIsAutoLogin = false;

@@ -211,7 +211,7 @@ public class SevenDayCz : MonoBehaviour
     private void ChongzhiNow()
     {
         InterSource.Msgparam MM = new InterSource.Msgparam();
-        MM.msgType = 5890;
+        MM.msgType = InterSource.MsgCode.MoneyShopMsg;
         Global.mUIReceive.SendMessage("uiToui", MM);
     }
 }

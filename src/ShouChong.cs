@@ -268,7 +268,7 @@ public class ShouChong : MonoBehaviour {
     {
         PlaySound();
         InterSource.Msgparam msg = new InterSource.Msgparam();
-        msg.msgType = 5890;
+        msg.msgType = InterSource.MsgCode.MoneyShopMsg;
         Global.mUIReceive.SendMessage("uiToui", msg);
     }
     void LQ1()

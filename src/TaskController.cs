@@ -109,7 +109,7 @@ public class TaskController : MonoBehaviour
 	public void CloseTask()
 	{
 		InterSource.Msgparam mp = new InterSource.Msgparam();
-		mp.msgType = 6401;
+		mp.msgType = InterSource.MsgCode.CloseTaskPanel;
 		Global.mUIReceive.SendMessage("uiToui", mp);
 	}
 	
@@ -290,7 +290,7 @@ public class TaskController : MonoBehaviour
 		else
 		{
 			InterSource.Msgparam mp = new InterSource.Msgparam();
-			mp.msgType = 6401;
+			mp.msgType = InterSource.MsgCode.CloseTaskPanel;
 			Global.mUIReceive.SendMessage("uiToui", mp);
 		}
 		
@@ -459,7 +459,7 @@ public class TaskController : MonoBehaviour
 		      _xmlDataParse.mTaskMap[150].mState % 10 == 1))	//徒弟
 		{
 			InterSource.Msgparam mp = new InterSource.Msgparam();
-			mp.msgType = 6401;
+			mp.msgType = InterSource.MsgCode.CloseTaskPanel;
 			Global.mUIReceive.SendMessage("uiToui", mp);
 		}
 		

@@ -56,7 +56,7 @@ public class TaskTips : MonoBehaviour
 	private void  CloseTaskTipStart(bool gc_clean=true)
 	{
 		InterSource.Msgparam param = new InterSource.Msgparam();
-		param.msgType = 4873; 
+		param.msgType = InterSource.MsgCode.CloseTs; 
 		param.param=gc_clean;
 		Global.mUIReceive.SendMessage("uiToui", param);
 		

@@ -557,7 +557,7 @@ public partial class UIMsgReceive : MonoBehaviour
 				_xmlDataParse.UpdateTaskData();
 				if(taskPanel != null){
 					InterSource.Msgparam msgTask = new InterSource.Msgparam();
-					msgTask.msgType = 6403;
+					msgTask.msgType = InterSource.MsgCode.TASKPADATAUPDATE;
 					uiToui(msgTask);
 				}
 			break;

@@ -29,14 +29,14 @@ public class UtimateSkillTipPanel : MonoBehaviour
         param.callBack=callBack;
         param.callBackParam=callBackParam;
         Msgparam temp = new Msgparam();
-        temp.msgType = 21253;
+        temp.msgType = InterSource.MsgCode.NewUtimateSkillTipOpen;
         temp.param = param;
         Global.uiMsgReceive.uiToui(temp);
     }
     public static void Close()
     {
         Msgparam temp = new Msgparam();
-        temp.msgType = 21254;
+        temp.msgType = InterSource.MsgCode.NewUtimateSkillTipClose;
         Global.uiMsgReceive.uiToui(temp);
     }
 

@@ -149,7 +149,7 @@ public class VMHotkey : MonoBehaviour
              if(Input.GetKeyDown(KeyCode.Tab))
              {
                  InterSource.Msgparam _msg = new InterSource.Msgparam();
-                 _msg.msgType = 16384;
+                 _msg.msgType = InterSource.MsgCode.RUNTOSELECTONE;
                  _msg.param = 502;
                  _UIMsgReceive.uiToui(_msg);
              }

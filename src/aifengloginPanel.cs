@@ -498,7 +498,7 @@ public class aifengloginPanel : MonoBehaviour
         LoginData.Clear();
         Msgparam msg = new Msgparam();
 
-        msg.msgType = 5145;
+        msg.msgType = InterSource.MsgCode.loginOpeousberuserpanel;
         Global.mUIReceive.SendMessage("uiToui", msg);
 
     }

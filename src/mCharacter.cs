@@ -160,11 +160,11 @@ public class mCharacter : MonoBehaviour {
 				InitType(CharPanelType.Select);
 				return;
 			}else{
-				param.msgType = 5120;
+				param.msgType = InterSource.MsgCode.OPENLOGIN;
 			}
 			break;
 		case CharPanelType.Select:
-			param.msgType = 5120;
+			param.msgType = InterSource.MsgCode.OPENLOGIN;
 			break;
 		}
 		_uiMsgRec.uiToui(param);
@@ -183,7 +183,7 @@ public class mCharacter : MonoBehaviour {
 			DisplayMap.mConnectState = 5;
 
 			InterSource.Msgparam param=new InterSource.Msgparam();
-			param.msgType = 5123;
+			param.msgType = InterSource.MsgCode.CLOSECHAR;
 			_uiMsgRec.uiToui(param);
 
 			_uiMsgRec._LoginController.SetCharacterName(mCharacterName);
@@ -270,7 +270,7 @@ public class mCharacter : MonoBehaviour {
 		DisplayMap.mConnectState = 5;
 
 		InterSource.Msgparam param=new InterSource.Msgparam();
-		param.msgType = 5125;
+		param.msgType = InterSource.MsgCode.CLOSECREATECHAR;
 		_uiMsgRec.uiToui(param);
 		_uiMsgRec._LoginController.StartGame();
 
