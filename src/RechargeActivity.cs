@@ -122,7 +122,7 @@ public class RechargeActivity : CustomBehavior
     public void OnRechargeClick()
     {
         Global.OpenCloseSound();
-        InterSource.Msgparam MparamOne = new InterSource.Msgparam(5890, null);
+        InterSource.Msgparam MparamOne = new InterSource.Msgparam(InterSource.MsgCode.MoneyShopMsg, null);
         uiMsgReceive.SendMessage("uiToui", MparamOne);
     }
 
