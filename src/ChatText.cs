@@ -378,7 +378,7 @@ public class ChatText : MonoBehaviour
 		else if(type == Type.LittleChat)
 		{
 			FullShieldWindowMsg Msg=new FullShieldWindowMsg("聊天",null,null);
-			InterSource.Msgparam param = new InterSource.Msgparam(1,0,Msg);
+			InterSource.Msgparam param = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg,0,Msg);
 			Global.mUIReceive.SendMessage("uiToui",param);
 		}
 	}

@@ -230,7 +230,7 @@ public class GuideTip : MonoBehaviour
     private void LeftTop_Click()
     {
         FullShieldWindowMsg msgparam = new FullShieldWindowMsg("角色", "属性", null);
-        Msgparam Msg = new Msgparam(1, 0, msgparam);
+        Msgparam Msg = new Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, msgparam);
         Global.uiMsgReceive.uiToui(Msg);
 
         switch (mType)
@@ -280,7 +280,7 @@ public class GuideTip : MonoBehaviour
     private void OpenJinJie()
     {
         FullShieldWindowMsg msgparam = new FullShieldWindowMsg("锻造", "装备进阶", true);
-        Msgparam Msg = new Msgparam(1, 0, msgparam);
+        Msgparam Msg = new Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, msgparam);
         Global.uiMsgReceive.uiToui(Msg);
     }
 
@@ -292,21 +292,21 @@ public class GuideTip : MonoBehaviour
     private static void OpenWindow(string menu, string submenu, object param)
     {
         FullShieldWindowMsg mum = new FullShieldWindowMsg(menu, submenu, param);
-        Msgparam Msg = new Msgparam(1, 0, mum);
+        Msgparam Msg = new Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, mum);
         Global.uiMsgReceive.uiToui(Msg);
     }
 
     private void OpenSkill()
     {
         FullShieldWindowMsg msgparam = new FullShieldWindowMsg("角色", "技能", true);
-        Msgparam Msg = new Msgparam(1, 0, msgparam);
+        Msgparam Msg = new Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, msgparam);
         Global.uiMsgReceive.uiToui(Msg);
     }
 
     private void OpenYS()
     {
         FullShieldWindowMsg msgparam = new FullShieldWindowMsg("角色", "元神", true);
-        Msgparam Msg = new Msgparam(1, 0, msgparam);
+        Msgparam Msg = new Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, msgparam);
         Global.uiMsgReceive.uiToui(Msg);
     }
     
@@ -332,7 +332,7 @@ public class GuideTip : MonoBehaviour
         p["mode"] = "一键分解";
         p["guideId"] = UseItemID.ToString();
         FullShieldWindowMsg msgparam = new FullShieldWindowMsg("角色", "背包", p);
-        Msgparam Msg = new Msgparam(1, 0, msgparam);
+        Msgparam Msg = new Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, msgparam);
         Global.uiMsgReceive.uiToui(Msg);
     }
 
@@ -343,7 +343,7 @@ public class GuideTip : MonoBehaviour
         p["mode"] = "背包";
         p["guideId"] = UseItemID.ToString();
         FullShieldWindowMsg msgparam = new FullShieldWindowMsg("角色", "背包", p);
-        Msgparam Msg = new Msgparam(1, 0, msgparam);
+        Msgparam Msg = new Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, msgparam);
         Global.uiMsgReceive.uiToui(Msg);
     }
 

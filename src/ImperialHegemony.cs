@@ -765,9 +765,9 @@ public class ImperialHegemony : CustomBehavior
             FullShieldWindowMsg msg = new FullShieldWindowMsg("皇城奖励", null, lastState.ghjlEvent);
 
             FullShieldWindowMsg msgRollBack = new FullShieldWindowMsg("皇城争霸", null, null, "menu_others");
-            Msgparam paramRollBack = new Msgparam(1, 0, msgRollBack);
+            Msgparam paramRollBack = new Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, msgRollBack);
             msg.messageRollBack = paramRollBack;
-            Msgparam param2 = new Msgparam(1, 0, msg);
+            Msgparam param2 = new Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, msg);
             Global.mUIReceive.SendMessage("uiToui", param2);
         }
     }

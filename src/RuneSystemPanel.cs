@@ -178,7 +178,7 @@ public class RuneSystemPanel : MonoBehaviour
     public void OpenRuneShop()
     {
         FullShieldWindowMsg shieldWindow = new FullShieldWindowMsg("符文商店", null, null);
-        InterSource.Msgparam msg = new Msgparam(1, 0, shieldWindow);
+        InterSource.Msgparam msg = new Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, shieldWindow);
         UIMsgReceive.instance.uiToui(msg);
     }
     #endregion 

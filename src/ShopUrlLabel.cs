@@ -61,12 +61,12 @@ public class ShopUrlLabel : MonoBehaviour {
         {
             case "怪物攻城":
                 fswindowMsg = new FullShieldWindowMsg("定时活动", null, null, "menu_others");
-                MparamChat = new InterSource.Msgparam(1, 0, fswindowMsg);
+                MparamChat = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, fswindowMsg);
                 Global.mUIReceive.SendMessage("uiToui", MparamChat);
                 break;
             case "皇城战":
                 fswindowMsg = new FullShieldWindowMsg("皇城争霸", null, null, "menu_others");
-                MparamChat = new InterSource.Msgparam(1, 0, fswindowMsg);
+                MparamChat = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, fswindowMsg);
                 Global.mUIReceive.SendMessage("uiToui", MparamChat);
                 break;
 			case "公会捐献":
@@ -89,7 +89,7 @@ public class ShopUrlLabel : MonoBehaviour {
         FullShieldWindowMsg fswindowMsg;
         InterSource.Msgparam MparamChat;
         fswindowMsg = new FullShieldWindowMsg(windowname, null, null);
-        MparamChat = new InterSource.Msgparam(1, 0, fswindowMsg);
+        MparamChat = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, fswindowMsg);
         Global.mUIReceive.SendMessage("uiToui", MparamChat);
     }
     #endregion

@@ -171,7 +171,7 @@ public class VMHotkey : MonoBehaviour
                  else
                  {
                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("角色", "属性", null);
-                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 0, _menu);
+                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, _menu);
                      _UIMsgReceive.uiToui(_msg);
                  } 
              }
@@ -189,7 +189,7 @@ public class VMHotkey : MonoBehaviour
                  else
                  {
                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("角色", "背包", null);
-                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 0, _menu);
+                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, _menu);
                      _UIMsgReceive.uiToui(_msg);
                  } 
              }
@@ -206,7 +206,7 @@ public class VMHotkey : MonoBehaviour
                  else
                  {
                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("组队", null, null);
-                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 0, _menu);
+                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, _menu);
                      _UIMsgReceive.uiToui(_msg);
                  }                 
              }
@@ -223,7 +223,7 @@ public class VMHotkey : MonoBehaviour
                  else
                  {
                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("聊天", null, null);
-                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 0, _menu);
+                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, _menu);
                      _UIMsgReceive.uiToui(_msg);
                  }    
              }
@@ -240,7 +240,7 @@ public class VMHotkey : MonoBehaviour
                  else
                  {
                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("设置", null, null);
-                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 0, _menu);
+                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, _menu);
                      _UIMsgReceive.uiToui(_msg);
                  }   
              }
@@ -290,7 +290,7 @@ public class VMHotkey : MonoBehaviour
                                  else
                                  {
                                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("好友", null, null);
-                                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 0, _menu);
+                                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, _menu);
                                      _UIMsgReceive.uiToui(_msg);
                                  }
                              }
@@ -319,7 +319,7 @@ public class VMHotkey : MonoBehaviour
                                  else
                                  {
                                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("角色", "技能", null);
-                                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 0, _menu);
+                                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, _menu);
                                      _UIMsgReceive.uiToui(_msg);
                                  }
                              }
@@ -348,7 +348,7 @@ public class VMHotkey : MonoBehaviour
                                  else
                                  {
                                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("角色", "炼器", null);
-                                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 0, _menu);
+                                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, _menu);
                                      _UIMsgReceive.uiToui(_msg);
                                  }
                              }
@@ -377,7 +377,7 @@ public class VMHotkey : MonoBehaviour
                                  else
                                  {
                                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("锻造", "装备进阶", null);
-                                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 0, _menu);
+                                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, _menu);
                                      _UIMsgReceive.uiToui(_msg);
                                  }
                              }
@@ -406,7 +406,7 @@ public class VMHotkey : MonoBehaviour
                                  else
                                  {
                                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("角色", "元神", null);
-                                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 0, _menu);
+                                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, _menu);
                                      _UIMsgReceive.uiToui(_msg);
                                  }
                              }
@@ -434,7 +434,7 @@ public class VMHotkey : MonoBehaviour
                                  else
                                  {
                                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("排行", null, null);
-                                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 0, _menu);
+                                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, _menu);
                                      _UIMsgReceive.uiToui(_msg);
                                  }
                              }
@@ -462,7 +462,7 @@ public class VMHotkey : MonoBehaviour
                                  else
                                  {
                                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("公会", null, null);
-                                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 0, _menu);
+                                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, _menu);
                                      _UIMsgReceive.uiToui(_msg);
                                  }
                              }
@@ -491,7 +491,7 @@ public class VMHotkey : MonoBehaviour
                                  else
                                  {
                                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("角色", "勋章", null);
-                                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 0, _menu);
+                                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, _menu);
                                      _UIMsgReceive.uiToui(_msg);
                                  }
                              }
@@ -519,7 +519,7 @@ public class VMHotkey : MonoBehaviour
                                  else
                                  {
                                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("坐骑", null, null);
-                                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 0, _menu);
+                                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, _menu);
                                      _UIMsgReceive.uiToui(_msg);
                                  }
                              }
@@ -547,7 +547,7 @@ public class VMHotkey : MonoBehaviour
                                  else
                                  {
                                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("翅膀", null, null);
-                                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 0, _menu);
+                                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, _menu);
                                      _UIMsgReceive.uiToui(_msg);
                                  }
                              }
