@@ -760,7 +760,7 @@ public class BaoZang : MonoBehaviour {
 		InterSource.Msgparam msg = new InterSource.Msgparam();
 		msg.param = itemShowWndPanelMsg;
 		msg.msgDirection = 0;
-		msg.msgType = 1;
+		msg.msgType = (int)InterSource.MsgType.FullShieldFormMsg;
 		Global.mUIReceive.SendMessage("uiToui", msg);
 	}
 	

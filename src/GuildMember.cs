@@ -314,7 +314,7 @@ public class GuildMember : MonoBehaviour
 		PlaySound();
 		OtherClick();
 		InterSource.Msgparam msg = new InterSource.Msgparam();
-		msg.msgType = 1;
+		msg.msgType = (int)InterSource.MsgType.FullShieldFormMsg;
 		msg.msgDirection = 0;
 		msg.param = new FullShieldWindowMsg("角色信息", "属性", MemberName);
 		Global.uiMsgReceive.uiToui(msg);

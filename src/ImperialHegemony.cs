@@ -97,7 +97,7 @@ public class IHCharacter : MonoBehaviour
         if (targetName != null)
         {
             Msgparam param = new Msgparam();
-            param.msgType = 1;
+            param.msgType = (int)InterSource.MsgType.FullShieldFormMsg;
             param.msgDirection = 0;
             param.param = new FullShieldWindowMsg("角色信息", "属性", targetName);
             Global.mUIReceive.SendMessage("uiToui", param);
@@ -110,7 +110,7 @@ public class IHCharacter : MonoBehaviour
             if (lordName == Global.mInterClient.mMainCharacter.mName)
             {
                 Msgparam param = new Msgparam();
-                param.msgType = 1;
+                param.msgType = (int)InterSource.MsgType.FullShieldFormMsg;
                 param.msgDirection = 0;
                 param.param = new FullShieldWindowMsg("公会", null, "FromIH");
                 Global.mUIReceive.SendMessage("uiToui", param);

@@ -576,7 +576,7 @@ public class OtherPlayerStatus : MonoBehaviour
 	{
 		ClickPortrait = true;
 		InterSource.Msgparam msg = new InterSource.Msgparam();
-		msg.msgType = 1;
+		msg.msgType = (int)InterSource.MsgType.FullShieldFormMsg;
 		msg.msgDirection = 0;
 		msg.param = new FullShieldWindowMsg("角色信息","属性",Label_name.text);
 		uiMsgRec.uiToui(msg);
@@ -647,7 +647,7 @@ public class OtherPlayerStatus : MonoBehaviour
 		{
 			
 			InterSource.Msgparam msg = new InterSource.Msgparam();  
-			msg.msgType = 1;
+			msg.msgType = (int)InterSource.MsgType.FullShieldFormMsg;
 			Dictionary<string,string> dic = new Dictionary<string, string>();
 			dic["way"] = "私聊";
 			dic["name"] =  Label_name.text;

@@ -73,7 +73,7 @@ public class OtherCharacterOption : MonoBehaviour
 		dic["way"] = "私聊";
 		dic["name"] = name;
 		InterSource.Msgparam msg = new InterSource.Msgparam();
-		msg.msgType = 1;
+		msg.msgType = (int)InterSource.MsgType.FullShieldFormMsg;
 		msg.msgDirection = 0;
 		msg.param = new FullShieldWindowMsg("聊天", null, dic);
 		Global.mUIReceive.SendMessage("uiToui", msg);
