@@ -154,7 +154,7 @@ public class GuideTip : MonoBehaviour
         {
             if (cur.curMainMenu != "商城")
             {
-                Msgparam Msg = new Msgparam(1, 1, null);
+                Msgparam Msg = new Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 1, null);
                 Global.uiMsgReceive.uiToui(Msg);
             }
         }

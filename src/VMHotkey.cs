@@ -165,7 +165,7 @@ public class VMHotkey : MonoBehaviour
                  && _UIMsgReceive.fullShiledMgr.curWindow.curSubMenu == "属性")
                  {
                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("close", null, null);                     
-                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 1, _menu);
+                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 1, _menu);
                      _UIMsgReceive.uiToui(_msg);
                  }
                  else
@@ -183,7 +183,7 @@ public class VMHotkey : MonoBehaviour
                     && _UIMsgReceive.fullShiledMgr.curWindow.curSubMenu == "背包")
                  {
                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("close", null, null);
-                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 1, _menu);
+                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 1, _menu);
                      _UIMsgReceive.uiToui(_msg);
                  }
                  else
@@ -200,7 +200,7 @@ public class VMHotkey : MonoBehaviour
                      && _UIMsgReceive.fullShiledMgr.curWindow.curMainMenu == "组队")
                  {
                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("close", null, null);
-                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 1, _menu);
+                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 1, _menu);
                      _UIMsgReceive.uiToui(_msg);
                  }
                  else
@@ -217,7 +217,7 @@ public class VMHotkey : MonoBehaviour
                      && _UIMsgReceive.fullShiledMgr.curWindow.curMainMenu == "聊天")
                  {
                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("close", null, null);
-                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 1, _menu);
+                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 1, _menu);
                      _UIMsgReceive.uiToui(_msg);
                  }
                  else
@@ -234,7 +234,7 @@ public class VMHotkey : MonoBehaviour
                      && _UIMsgReceive.fullShiledMgr.curWindow.curMainMenu == "设置")
                  {
                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("close", null, null);
-                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 1, _menu);
+                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 1, _menu);
                      _UIMsgReceive.uiToui(_msg);
                  }
                  else
@@ -251,7 +251,7 @@ public class VMHotkey : MonoBehaviour
                      && _UIMsgReceive.fullShiledMgr.curWindow.curMainMenu == "商城")
                  {
                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("close", null, null);
-                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 1, _menu);
+                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 1, _menu);
                      _UIMsgReceive.uiToui(_msg);
                  }
                  else
@@ -284,7 +284,7 @@ public class VMHotkey : MonoBehaviour
                                      && _UIMsgReceive.fullShiledMgr.curWindow.curMainMenu == "好友")
                                  {
                                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("close", null, null);
-                                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 1, _menu);
+                                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 1, _menu);
                                      _UIMsgReceive.uiToui(_msg);
                                  }
                                  else
@@ -313,7 +313,7 @@ public class VMHotkey : MonoBehaviour
                                      && _UIMsgReceive.fullShiledMgr.curWindow.curSubMenu == "技能")
                                  {
                                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("close", null, null);
-                                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 1, _menu);
+                                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 1, _menu);
                                      _UIMsgReceive.uiToui(_msg);
                                  }
                                  else
@@ -342,7 +342,7 @@ public class VMHotkey : MonoBehaviour
                                      && _UIMsgReceive.fullShiledMgr.curWindow.curSubMenu == "炼器")
                                  {
                                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("close", null, null);
-                                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 1, _menu);
+                                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 1, _menu);
                                      _UIMsgReceive.uiToui(_msg);
                                  }
                                  else
@@ -371,7 +371,7 @@ public class VMHotkey : MonoBehaviour
                                      && _UIMsgReceive.fullShiledMgr.curWindow.curSubMenu == "装备进阶")
                                  {
                                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("close", null, null);
-                                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 1, _menu);
+                                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 1, _menu);
                                      _UIMsgReceive.uiToui(_msg);
                                  }
                                  else
@@ -400,7 +400,7 @@ public class VMHotkey : MonoBehaviour
                                      && _UIMsgReceive.fullShiledMgr.curWindow.curSubMenu == "元神")
                                  {
                                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("close", null, null);
-                                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 1, _menu);
+                                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 1, _menu);
                                      _UIMsgReceive.uiToui(_msg);
                                  }
                                  else
@@ -428,7 +428,7 @@ public class VMHotkey : MonoBehaviour
                                      && _UIMsgReceive.fullShiledMgr.curWindow.curMainMenu == "排行")
                                  {
                                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("close", null, null);
-                                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 1, _menu);
+                                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 1, _menu);
                                      _UIMsgReceive.uiToui(_msg);
                                  }
                                  else
@@ -456,7 +456,7 @@ public class VMHotkey : MonoBehaviour
                                                      && _UIMsgReceive.fullShiledMgr.curWindow.curMainMenu == "公会")
                                  {
                                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("close", null, null);
-                                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 1, _menu);
+                                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 1, _menu);
                                      _UIMsgReceive.uiToui(_msg);
                                  }
                                  else
@@ -485,7 +485,7 @@ public class VMHotkey : MonoBehaviour
                                      && _UIMsgReceive.fullShiledMgr.curWindow.curSubMenu == "勋章")
                                  {
                                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("close", null, null);
-                                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 1, _menu);
+                                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 1, _menu);
                                      _UIMsgReceive.uiToui(_msg);
                                  }
                                  else
@@ -513,7 +513,7 @@ public class VMHotkey : MonoBehaviour
                                      && _UIMsgReceive.fullShiledMgr.curWindow.curMainMenu == "坐骑")
                                  {
                                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("close", null, null);
-                                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 1, _menu);
+                                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 1, _menu);
                                      _UIMsgReceive.uiToui(_msg);
                                  }
                                  else
@@ -541,7 +541,7 @@ public class VMHotkey : MonoBehaviour
                                      && _UIMsgReceive.fullShiledMgr.curWindow.curMainMenu == "翅膀")
                                  {
                                      FullShieldWindowMsg _menu = new FullShieldWindowMsg("close", null, null);
-                                     InterSource.Msgparam _msg = new InterSource.Msgparam(1, 1, _menu);
+                                     InterSource.Msgparam _msg = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 1, _menu);
                                      _UIMsgReceive.uiToui(_msg);
                                  }
                                  else
