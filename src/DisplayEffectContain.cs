@@ -66,7 +66,7 @@ public class DisplayEffectOwnerTarget : DisplayEffect
 		}
 		else
         {
-      		mTarget.Draw(null, mParam.paramX * 48, -mParam.paramY * 32);
+      		mTarget.Draw(null, mParam.paramX * BackGround.MAP_GRID_WIDTH, -mParam.paramY * BackGround.MAP_GRID_HEIGHT);
         }
 		
 		mOwner.TheUpdate();
@@ -163,7 +163,7 @@ public class DisplayEffectTarget : DisplayEffect
 		}
 		else
 		{
-      		mTarget.Draw(null, mParam.paramX * 48, -mParam.paramY * 32);
+      		mTarget.Draw(null, mParam.paramX * BackGround.MAP_GRID_WIDTH, -mParam.paramY * BackGround.MAP_GRID_HEIGHT);
 		}
 		
 		mTarget.TheUpdate();

@@ -27,11 +27,11 @@ public class DisplayEffectMCFlyPosition : DisplayEffectMC
         DisplayObjectPlayer owner = DisplayMap.mLayerMid.find_object(mParam.ownerID) as DisplayObjectPlayer;
         if (owner != null)
         {
-            mSourceX = owner.mLogicPositionX * 48;
-            mSourceY = owner.mLogicPositionY * 32 - 30;
+            mSourceX = owner.mLogicPositionX * BackGround.MAP_GRID_WIDTH;
+            mSourceY = owner.mLogicPositionY * BackGround.MAP_GRID_HEIGHT - 30;
         }
-        mDestX = mParam.paramX * 48;
-        mDestY = mParam.paramY * 32;
+        mDestX = mParam.paramX * BackGround.MAP_GRID_WIDTH;
+        mDestY = mParam.paramY * BackGround.MAP_GRID_HEIGHT;
 
         base.TheInit();
     }

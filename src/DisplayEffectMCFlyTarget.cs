@@ -16,8 +16,8 @@ public class DisplayEffectMCFlyTarget : DisplayEffectMCFlyPosition
         DisplayObjectPlayer target = DisplayMap.mLayerMid.find_object(mParam.paramID) as DisplayObjectPlayer;
         if (target != null)
         {
-            mDestX = target.MoveX() * 48;
-            mDestY = target.MoveY() * 32;
+            mDestX = target.MoveX() * BackGround.MAP_GRID_WIDTH;
+            mDestY = target.MoveY() * BackGround.MAP_GRID_HEIGHT;
 
         }
         DisplayObjectPlayer owner = DisplayMap.mLayerMid.find_object(mParam.ownerID) as DisplayObjectPlayer;

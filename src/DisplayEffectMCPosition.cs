@@ -20,7 +20,7 @@ public class DisplayEffectMCPosition : DisplayEffectMC
     public override void TheInit()
     {
         base.TheInit();
-        mCan = new Vector2(mParam.paramX * 48 + 24, mParam.paramY * 32 + 32);
+        mCan = new Vector2(mParam.paramX * BackGround.MAP_GRID_WIDTH + 24, mParam.paramY * BackGround.MAP_GRID_HEIGHT + 32);
         if (isAddEffect)
         {
             mObj.set_owner(DisplayMap.mLayerMid);

@@ -72,8 +72,8 @@ public class DisplayObjectConn : DisplayPixesObject
                         mMapConn.SetSprite(atlasData, IntToStringArray[mCurID]);
                         mMapConn.transform.localScale = new Vector3(100, 100, 1);
 
-                        pt.x = mMapconnX * 48;
-                        pt.y = mMapconnY * 32;
+                        pt.x = mMapconnX * BackGround.MAP_GRID_WIDTH;
+                        pt.y = mMapconnY * BackGround.MAP_GRID_HEIGHT;
                         mMyTransform.localPosition = new Vector3(pt.x + 23f, -pt.y + 140f, -0.5f);
                         mMyTransform.localScale = Vector3.one;
                     }                         

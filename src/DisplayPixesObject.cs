@@ -234,8 +234,8 @@ public class DisplayPixesObject : MonoBehaviour
     {
         mLogicPositionX = x;
         mLogicPositionY = y;
-        mPixelPositionX = mLogicPositionX * 48;
-        mPixelPositionY = mLogicPositionY * 32;
+        mPixelPositionX = mLogicPositionX * BackGround.MAP_GRID_WIDTH;
+        mPixelPositionY = mLogicPositionY * BackGround.MAP_GRID_HEIGHT;
         int depth;
         if (!mIsMain)
         {
