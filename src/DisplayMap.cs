@@ -765,12 +765,12 @@ public partial class DisplayMap
 			return;
 		
 		
-		if(g.mType == 502 || g.mType == 507)
+		if(g.mType == IDCode.RESOURCE_MONSTER || g.mType == (int)OBJECT_TYPE.OBJECT_TYPE_COLLECT)
 		{
 			if((g.mTeXiao & 1) == 1)
 			{color=0xff0000;}else
 			{color=0xff9922;}			
-			if(g.mType == 502)
+			if(g.mType == IDCode.RESOURCE_MONSTER)
 			{
 				string namecorrect = name;
 				if(!string.IsNullOrEmpty(namecorrect))
@@ -788,23 +788,23 @@ public partial class DisplayMap
 				}
 				obj.SetName(namecorrect + " Lv" + g.mLevel,color,false);				
 			}
-		}else if(g.mType == 501 || g.mType == 999)
+		}else if(g.mType == (int)GhostTypeDef.player || g.mType == 999)
 		{
 			bool mShowVIP = true;
-			if(g.mType == 501)
+			if(g.mType == (int)GhostTypeDef.player)
 			{
 				switch(Global.mInterClient.mMainCharacter.mAttackMode)
 				{
-				case 102:
+				case Championship.GROUP:
 					if(Global.mInterClient.mMainCharacter.mGroupID > 0 && g.mGroupID == Global.mInterClient.mMainCharacter.mGroupID)
 					{
 						color = 0x00ff00;
 						mShowVIP = false;
 					}
 					break;
-				case 103:
-					if(g.mGuildName.Length > 0 && g.mGuildTitle > 101 
-						&& Global.mInterClient.mMainCharacter.mGuildTitle > 101
+				case Championship.GUILD:
+					if(g.mGuildName.Length > 0 && g.mGuildTitle > GuildMessage.NIGHTONGLE_LEADER 
+						&& Global.mInterClient.mMainCharacter.mGuildTitle > GuildMessage.NIGHTONGLE_LEADER
 						&& Global.mInterClient.mMainCharacter.mGuildName.Length >0)
 					{
 						if(Global.mInterClient.mMainCharacter.mGuildName == g.mGuildName)
@@ -817,7 +817,7 @@ public partial class DisplayMap
 						}
 					}
 					break;
-				case 105:
+				case Championship.ASSISTANTTEAM:
 					if(Global.mInterClient.mMainCharacter.mTeamID > 0 && g.mTeamID == Global.mInterClient.mMainCharacter.mTeamID && g.mTeamName.Length > 0)
 					{
 						color = 0x0000ff;
@@ -827,8 +827,8 @@ public partial class DisplayMap
 					}
 					break;
 				default:
-					if(g.mGuildName.Length > 0 && g.mGuildTitle > 101
-						&& Global.mInterClient.mMainCharacter.mGuildTitle > 101
+					if(g.mGuildName.Length > 0 && g.mGuildTitle > GuildMessage.NIGHTONGLE_LEADER
+						&& Global.mInterClient.mMainCharacter.mGuildTitle > GuildMessage.NIGHTONGLE_LEADER
 						&& Global.mInterClient.mMainCharacter.mGuildName.Length >0
 						&& Global.mInterClient.mMainCharacter.mGuildName == g.mGuildName)
 					{
@@ -864,13 +864,13 @@ public partial class DisplayMap
 					if(g.mPKState > 0)
 					{
 						color = 0x888888;
-					}else if(g.mPKValue >= 100)
+					}else if(g.mPKValue >= PlayerMessage.PLAYER_PKTYPE_WHITE)
 					{
 						color = 0xffff00;
 					}
 				}
 			}
-			if(Global.mInterClient.mMainCharacter.mAttackMode == 105)
+			if(Global.mInterClient.mMainCharacter.mAttackMode == Championship.ASSISTANTTEAM)
 			{
 				if(Global.mInterClient.mMainCharacter.mID == g.mID)
 				{
@@ -926,7 +926,7 @@ public partial class DisplayMap
 		else if(g.mType == 504)
 		{
 			color = 0xe4ff ;//物品的名字处理
-		}else if(g.mType == 505)
+		}else if(g.mType == IDCode.RESOURCE_NPC)
 		{
 			color = 0Xffff;
 			if(g.mNamePre.Length > 0)
@@ -977,7 +977,7 @@ public partial class DisplayMap
 		{
 			foreach(InterMsg.InterGhost g in Global.mInterClient.mMap.mGhosts.Values)
 			{
-				if(g.mType == 501 || g.mType == 999)
+				if(g.mType == (int)GhostTypeDef.player || g.mType == 999)
 				{
 					DisplayPixesObject dpo = mLayerMid.find_object(g.mID);
 					if(dpo != null)
