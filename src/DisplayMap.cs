@@ -790,7 +790,7 @@ public partial class DisplayMap
 			}
 		}else if(g.mType == (int)GhostTypeDef.player || g.mType == 999)
 		{
-			bool mShowVIP = true;
+			bool usePkColour = true;
 			if(g.mType == (int)GhostTypeDef.player)
 			{
 				switch(Global.mInterClient.mMainCharacter.mAttackMode)
@@ -799,7 +799,7 @@ public partial class DisplayMap
 					if(Global.mInterClient.mMainCharacter.mGroupID > 0 && g.mGroupID == Global.mInterClient.mMainCharacter.mGroupID)
 					{
 						color = 0x00ff00;
-						mShowVIP = false;
+						usePkColour = false;
 					}
 					break;
 				case Championship.GUILD:
@@ -810,7 +810,7 @@ public partial class DisplayMap
 						if(Global.mInterClient.mMainCharacter.mGuildName == g.mGuildName)
 						{
 							color = 0x0000ff;
-							mShowVIP = false;
+							usePkColour = false;
 						}else
 						{
 							color = 0xff99ff;
@@ -838,22 +838,22 @@ public partial class DisplayMap
 				}	
 			}
 			
-			bool mShowMale = false;
+			bool showVip = false;
 			if(Global.mInterClient.mMainCharacter.mID==g.mID)//自己
 			{
 				if(UIMsgReceive.VIPTIME > 0)
-					mShowMale = true;
+					showVip = true;
 				
 			}
 			else//别人
 			{	
 				
 				if(g.mVip > 0)//是否显示VIP
-					mShowMale = true;
+					showVip = true;
 				else
-					mShowMale = false;
+					showVip = false;
 			}
-			if(g.mTeamID == 0 && mShowVIP)
+			if(g.mTeamID == 0 && usePkColour)
 			{
 				if(g.mPKValue >= 200)
 				{
@@ -891,7 +891,7 @@ public partial class DisplayMap
 					color = 0x339900;
 				}
 			}
-			obj.SetName(name,color,mShowMale);
+			obj.SetName(name,color,showVip);
 			obj.CheckMedalLevel(g.mID);
 			if(g.mGuildName != string.Empty){
 				if(g.mGuildTitle==102 || g.mGuildTitle==200 || g.mGuildTitle==1000){
