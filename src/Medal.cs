@@ -165,13 +165,13 @@ public class Medal : MonoBehaviour
 				int job = global::Global.mInterClient.mMainCharacter.mJob;
 				switch (job)
 				{
-				case 100:
+				case IDCode.ACCOUNT_JOB_SOLDIER:
 					this.mLabel_CurMedalDCMCSCUp.text = "(+" + (interItemPlusDef4.mDCMax - interItemPlusDef.mDCMax) + ")";
 					break;
-				case 101:
+				case IDCode.ACCOUNT_JOB_MAGE:
 					this.mLabel_CurMedalDCMCSCUp.text = "(+" + (interItemPlusDef4.mMCMax - interItemPlusDef.mMCMax) + ")";
 					break;
-				case 102:
+				case IDCode.ACCOUNT_JOB_MONK:
 					this.mLabel_CurMedalDCMCSCUp.text = "(+" + (interItemPlusDef4.mSCMax - interItemPlusDef.mSCMax) + ")";
 					break;
 				}
@@ -226,13 +226,13 @@ public class Medal : MonoBehaviour
 		int job = global::Global.mInterClient.mMainCharacter.mJob;
 		switch (job)
 		{
-		case 100:
+		case IDCode.ACCOUNT_JOB_SOLDIER:
 			this.mLabel_CurMedalDCMCSCUp.text = "(+" + (interItemPlusDef2.mDCMax - interItemPlusDef.mDCMax) + ")";
 			break;
-		case 101:
+		case IDCode.ACCOUNT_JOB_MAGE:
 			this.mLabel_CurMedalDCMCSCUp.text = "(+" + (interItemPlusDef2.mMCMax - interItemPlusDef.mMCMax) + ")";
 			break;
-		case 102:
+		case IDCode.ACCOUNT_JOB_MONK:
 			this.mLabel_CurMedalDCMCSCUp.text = "(+" + (interItemPlusDef2.mSCMax - interItemPlusDef.mSCMax) + ")";
 			break;
 		}

@@ -8,13 +8,13 @@ namespace MedalUtil
 		{
 			switch (global::Global.mInterClient.mMainCharacter.mJob)
 			{
-			case 100:
+			case IDCode.ACCOUNT_JOB_SOLDIER:
 				nextTitle.text = (curTitle.text = "物攻");
 				break;
-			case 101:
+			case IDCode.ACCOUNT_JOB_MAGE:
 				nextTitle.text = (curTitle.text = "魔攻");
 				break;
-			case 102:
+			case IDCode.ACCOUNT_JOB_MONK:
 				nextTitle.text = (curTitle.text = "道攻");
 				break;
 			}
@@ -25,13 +25,13 @@ namespace MedalUtil
 			int job = global::Global.mInterClient.mMainCharacter.mJob;
 			switch (job)
 			{
-			case 100:
+			case IDCode.ACCOUNT_JOB_SOLDIER:
 				DCMCSC.text = item.mDC + itemPlus.mDC + " - " + (item.mDCMax + itemPlus.mDCMax);
 				break;
-			case 101:
+			case IDCode.ACCOUNT_JOB_MAGE:
 				DCMCSC.text = item.mMC + itemPlus.mMC + " - " + (item.mMCMax + itemPlus.mMCMax);
 				break;
-			case 102:
+			case IDCode.ACCOUNT_JOB_MONK:
 				DCMCSC.text = item.mSC + itemPlus.mSC + " - " + (item.mSCMax + itemPlus.mSCMax);
 				break;
 			}
@@ -42,13 +42,13 @@ namespace MedalUtil
 			int job = global::Global.mInterClient.mMainCharacter.mJob;
 			switch (job)
 			{
-			case 100:
+			case IDCode.ACCOUNT_JOB_SOLDIER:
 				upLabel.text = "(+" + (next.mDCMax + nextPlus.mDCMax - (cur.mDCMax + curPlus.mDCMax)) + ")";
 				break;
-			case 101:
+			case IDCode.ACCOUNT_JOB_MAGE:
 				upLabel.text = "(+" + (next.mMCMax + nextPlus.mMCMax - (cur.mMCMax + curPlus.mMCMax)) + ")";
 				break;
-			case 102:
+			case IDCode.ACCOUNT_JOB_MONK:
 				upLabel.text = "(+" + (next.mSCMax + nextPlus.mSCMax - (cur.mSCMax + curPlus.mSCMax)) + ")";
 				break;
 			}
