@@ -219,10 +219,9 @@ public class Medal : MonoBehaviour
 		this.mLabel_NextMedalName.text = string.Empty;
 		this.mTexture_NextMedalIcon.ClearIcon();
 		this.mTexture_NextMedalIcon.mLoading.SetActive(false);
-		UILabel uilabel = this.mLabel_NextMedalHPUp;
-		string text = "(+" + (interItemPlusDef2.MaxHP - interItemPlusDef.MaxHP) + ")";
-		this.mLabel_CurMedalHPUp.text = text;
-		uilabel.text = text;
+		string upText = "(+" + (interItemPlusDef2.MaxHP - interItemPlusDef.MaxHP) + ")";
+		this.mLabel_CurMedalHPUp.text = upText;
+		this.mLabel_NextMedalHPUp.text = upText;
 		int job = global::Global.mInterClient.mMainCharacter.mJob;
 		switch (job)
 		{
@@ -237,17 +236,13 @@ public class Medal : MonoBehaviour
 			break;
 		}
 		this.mLabel_NextMedalDCMCSCUp.text = this.mLabel_CurMedalDCMCSCUp.text;
-		UILabel uilabel2 = this.mLabel_NextMedalACUp;
-		text = "(+" + (interItemPlusDef2.mACMax - interItemPlusDef.mACMax) + ")";
-		this.mLabel_CurMedalACUp.text = text;
-		uilabel2.text = text;
-		UILabel uilabel3 = this.mLabel_NextMedalMACUp;
-		text = "(+" + (interItemPlusDef2.mMACMax - interItemPlusDef.mMACMax) + ")";
-		this.mLabel_CurMedalMACUp.text = text;
-		uilabel3.text = text;
-		UILabel uilabel4 = this.mLabel_NextMedalHP;
-		job = interItemDef.mMaxHp + interItemPlusDef2.MaxHP;
-		uilabel4.text = job.ToString();
+		upText = "(+" + (interItemPlusDef2.mACMax - interItemPlusDef.mACMax) + ")";
+		this.mLabel_CurMedalACUp.text = upText;
+		this.mLabel_NextMedalACUp.text = upText;
+		upText = "(+" + (interItemPlusDef2.mMACMax - interItemPlusDef.mMACMax) + ")";
+		this.mLabel_CurMedalMACUp.text = upText;
+		this.mLabel_NextMedalMACUp.text = upText;
+		this.mLabel_NextMedalHP.text = (interItemDef.mMaxHp + interItemPlusDef2.MaxHP).ToString();
 		this.helper.SetMedalDCMCSC(this.mLabel_NextMedalDCMCSC, interItemDef, interItemPlusDef2);
 		this.mLabel_NextMedalAC.text = interItemDef.mAC + interItemPlusDef2.mAC + " - " + (interItemDef.mACMax + interItemPlusDef2.mACMax);
 		this.mLabel_NextMedalMAC.text = interItemDef.mMAC + interItemPlusDef2.mMAC + " - " + (interItemDef.mMACMax + interItemPlusDef2.mMACMax);
