@@ -113,14 +113,14 @@ public class DisplayGameObjectMain : DisplayObjectPlayer
 		_xmlDataParse = GameObject.Find ("Game").GetComponent<XmlDataParse> ();
 		mGameMsg = GameObject.Find ("Game").GetComponent<GameMsgReceive> ();
 		SetMainPlayerTitle ();
-		switch ((int)Global.mInterClient.mMainCharacter.mJob) {
-		case (int)IDCode.ACCOUNT_JOB_SOLDIER:
+		switch (Global.mInterClient.mMainCharacter.mJob) {
+		case IDCode.ACCOUNT_JOB_SOLDIER:
 			mPlayerDirSprite.SetSprite ("PlayerDir_Soldier");
 			break;
-		case (int)IDCode.ACCOUNT_JOB_MAGE:
+		case IDCode.ACCOUNT_JOB_MAGE:
 			mPlayerDirSprite.SetSprite ("PlayerDir_Master");
 			break;
-		case (int)IDCode.ACCOUNT_JOB_MONK:
+		case IDCode.ACCOUNT_JOB_MONK:
 			mPlayerDirSprite.SetSprite ("PlayerDir_Priest");
 			break;
 		}
@@ -228,7 +228,7 @@ public class DisplayGameObjectMain : DisplayObjectPlayer
 			fileNames = new int[] { 8, 9 };
 			for (int i = 0; i < fileNames.Length; i++) {
 				if (weaponId > 0) {
-					if (Global.mInterClient.mMainCharacter.mGender == (int)IDCode.ACCOUNT_GENDER_FEMALE) {
+					if (Global.mInterClient.mMainCharacter.mGender == IDCode.ACCOUNT_GENDER_FEMALE) {
 						loadStr = string.Concat ("h/1/", fileNames [i]);
 					} else {
 						loadStr = string.Concat ("h/1001/", fileNames [i]);
@@ -248,7 +248,7 @@ public class DisplayGameObjectMain : DisplayObjectPlayer
 					mPlayer.mDressCache [3] [fileNames [i]] = mPlayer.mLoader.LoadAnim (loadStr);
 				}
 			}
-			if ((int)Global.mInterClient.mMainCharacter.mJob == (int)IDCode.ACCOUNT_JOB_SOLDIER) {
+			if (Global.mInterClient.mMainCharacter.mJob == IDCode.ACCOUNT_JOB_SOLDIER) {
 				fileNames = new int[] { 4 };
 			} else {
 				fileNames = new int[] { 5 };
@@ -256,7 +256,7 @@ public class DisplayGameObjectMain : DisplayObjectPlayer
 			for (int i = 0; i < fileNames.Length; i++) {
 				if (weaponId > 0) {
 					loadStr = string.Concat ("h/", weaponId, "/", fileNames [i]);
-					if (weaponId == (int)IDCode.RESOURCE_WEAPON_GUAI_WAIS || weaponId == (int)IDCode.RESOURCE_WEAPON_F_GUAI_WAIS) {
+					if (weaponId == IDCode.RESOURCE_WEAPON_GUAI_WAIS || weaponId == IDCode.RESOURCE_WEAPON_F_GUAI_WAIS) {
 						mPlayer.mDressCache [0] [fileNames [i]] = mPlayer.mLoader.LoadAnim (loadStr, true);
 					} else {
 						mPlayer.mDressCache [0] [fileNames [i]] = mPlayer.mLoader.LoadAnim (loadStr, false);
@@ -264,7 +264,7 @@ public class DisplayGameObjectMain : DisplayObjectPlayer
 				}
 			}
 		} else {
-			if ((int)Global.mInterClient.mMainCharacter.mJob == (int)IDCode.ACCOUNT_JOB_SOLDIER) {
+			if (Global.mInterClient.mMainCharacter.mJob == IDCode.ACCOUNT_JOB_SOLDIER) {
 				fileNames = new int[] { 2, 0, 4 };
 			} else {
 				fileNames = new int[] { 2, 0, 5 };
@@ -272,7 +272,7 @@ public class DisplayGameObjectMain : DisplayObjectPlayer
 			for (int i = 0; i < fileNames.Length; i++) {
 				if (weaponId > 0) {
 					loadStr = string.Concat ("h/", weaponId, "/", fileNames [i]);
-					if (weaponId == (int)IDCode.RESOURCE_WEAPON_GUAI_WAIS || weaponId == (int)IDCode.RESOURCE_WEAPON_F_GUAI_WAIS) {
+					if (weaponId == IDCode.RESOURCE_WEAPON_GUAI_WAIS || weaponId == IDCode.RESOURCE_WEAPON_F_GUAI_WAIS) {
 						mPlayer.mDressCache [0] [fileNames [i]] = mPlayer.mLoader.LoadAnim (loadStr, true);
 					} else {
 						mPlayer.mDressCache [0] [fileNames [i]] = mPlayer.mLoader.LoadAnim (loadStr, false);
@@ -281,7 +281,7 @@ public class DisplayGameObjectMain : DisplayObjectPlayer
 			}
 		}
 		fileNames = null;
-		if ((int)Global.mInterClient.mMainCharacter.mJob == (int)IDCode.ACCOUNT_JOB_SOLDIER) {
+		if (Global.mInterClient.mMainCharacter.mJob == IDCode.ACCOUNT_JOB_SOLDIER) {
 			fileNames = new int[] { 4, 2, 0 };
 		} else {
 			fileNames = new int[] { 5, 2, 0 };

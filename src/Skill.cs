@@ -307,8 +307,8 @@ public class Skill : CustomBehavior
                     skillDetail.mCurExp = -1;
                     skillDetail.mSkillType = skillType;
                     skillDetail.mIsActive = true;
-                    skillDetail.mCurCD = (int)0;
-                    skillDetail.mCurMagic = (int)0;
+                    skillDetail.mCurCD = 0;
+                    skillDetail.mCurMagic = 0;
                     
                     ItemHander(skillDetail);
                 }
