@@ -1192,14 +1192,14 @@ public class RotaryContrillers : MonoBehaviour
         {
 
             InterSource.Msgparam _Msg = new InterSource.Msgparam();
-            _Msg.msgType = 7;
+            _Msg.msgType = (int)InterSource.MsgType.UIFullShieldUpdateMsg;
             _Msg.param = new FullShieldUpdateMsg("角色", "背包", "enterEquipSelect", null);
             Global.mUIReceive.SendMessage("uiToui", _Msg);
         }
         else
         {
             InterSource.Msgparam _Msg = new InterSource.Msgparam();
-            _Msg.msgType = 7;
+            _Msg.msgType = (int)InterSource.MsgType.UIFullShieldUpdateMsg;
             _Msg.param = new FullShieldUpdateMsg("角色", "技能", "enterSkillSelect", null);
             Global.mUIReceive.SendMessage("uiToui", _Msg);
         }

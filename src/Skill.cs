@@ -148,7 +148,7 @@ public class Skill : CustomBehavior
     void ZhuangbeiGuideClose_Click()
     {
         guide = false;
-        Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 1, null));
+        Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 1, null));
         Global.uiMsgReceive.GuidePanel.CloseGuide(true);
     }
 
@@ -850,7 +850,7 @@ public class Skill : CustomBehavior
             FullShieldWindowMsg shieldMsg = new FullShieldWindowMsg("终极技能", null, null, "menu_others");
 
 
-            InterSource.Msgparam param1 = new InterSource.Msgparam(1, 0, shieldMsg);
+            InterSource.Msgparam param1 = new InterSource.Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, shieldMsg);
             _UIMsgReceive.uiToui(param1);
         }
         else
