@@ -860,23 +860,23 @@ public class RotaryContrillers : MonoBehaviour
                     quickSet = true;
                 }
 
-                int num = 0;
-                int flag = 10000;
+                int sameIdCount = 0;
+                int lowestFlag = 10000;
                 for (int j = 0; j < ButtonTrans.Count; j++)
                 {
                     if (ButtonTrans[j].ButtonID == _id)
                     {
-                        if (ButtonTrans[j].ButtonFlag < flag)
+                        if (ButtonTrans[j].ButtonFlag < lowestFlag)
                         {
-                            flag = ButtonTrans[j].ButtonFlag;
+                            lowestFlag = ButtonTrans[j].ButtonFlag;
                         }
-                        num++;
+                        sameIdCount++;
                     }
                 }
 
-                if (num > 2)
+                if (sameIdCount > 2)
                 {
-                    helper_removeButton(_id, i, flag);
+                    helper_removeButton(_id, i, lowestFlag);
                 }
 
                 break;
@@ -1255,22 +1255,22 @@ public class RotaryContrillers : MonoBehaviour
             }
             else
             {
-                int num = 0;
-                int flag = 10000;
+                int sameIdCount = 0;
+                int lowestFlag = 10000;
                 for (int i = 0; i < ButtonTrans.Count; i++)
                 {
                     if (ButtonTrans[i].ButtonID == ReadyTargetID)
                     {
-                        if (ButtonTrans[i].ButtonFlag < flag)
+                        if (ButtonTrans[i].ButtonFlag < lowestFlag)
                         {
-                            flag = ButtonTrans[i].ButtonFlag;
+                            lowestFlag = ButtonTrans[i].ButtonFlag;
                         }
-                        num++;
+                        sameIdCount++;
                     }
                 }
-                if (num > 1)
+                if (sameIdCount > 1)
                 {
-                    helper_removeButton(ReadyTargetID, -1, flag);
+                    helper_removeButton(ReadyTargetID, -1, lowestFlag);
                 }
 
                 ReadySkillSelectButton.SetButton(ReadyTargetID, 1283, -1, ReadyTargetID, -1);
