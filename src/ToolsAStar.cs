@@ -292,14 +292,14 @@ public class ToolsAStar {
 		while(openList.Count>0)
 		{
 			Check min = openList[0];
-			int num1 = 0;
+			int minIndex = 0;
 			for(int i=0;i<openList.Count;i++)
 			{
 				//先找到F最小的值
 				if(openList[i].F<min.F)
 				{
 					min = openList[i];
-					num1 = i;
+					minIndex = i;
 				}
 				if(openList[i].x == endPos.x && openList[i].y == endPos.y)
 				{
@@ -316,9 +316,9 @@ public class ToolsAStar {
 				//防止死循环，防止攻击对象被地图搞丢
 				table[(int)startPos.y,(int)startPos.x] = startTem;
 				table[(int)endPos.y,(int)endPos.x] = endTem;
-				return buildRec(num1);
+				return buildRec(minIndex);
 			}
-			openList.RemoveAt(num1);
+			openList.RemoveAt(minIndex);
 			
 			for(int i=0;i<dir.GetLength(0);i++)
 			{
