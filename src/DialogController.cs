@@ -140,8 +140,7 @@ public class DialogController : MonoBehaviour
 			for (int i = childNodes.Count - 1; i >= 0; i--)
 			{
 				XmlNode xmlNode = childNodes[i];
-				string name;
-				switch (name = xmlNode.Name)
+				switch (xmlNode.Name)
 				{
 				case "content":
 				{

@@ -54,8 +54,7 @@ public class DialogSpite : MonoBehaviour
 	{
 		if (!string.IsNullOrEmpty(this.alname) && !string.IsNullOrEmpty(this.spname))
 		{
-			string name;
-			switch (name = this.alname)
+			switch (this.alname)
 			{
 			case "GameUI":
 				this.Spite.atlas = this.GameUI;

@@ -70,8 +70,7 @@ public class NewDialogButton : MonoBehaviour
 
 	private void SetSpritAtlas(UISprite sprite, string atlasName)
 	{
-		string name;
-		switch (name = atlasName)
+		switch (atlasName)
 		{
 		case "GameUI":
 			sprite.atlas = this.GameUI;

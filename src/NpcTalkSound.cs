@@ -41,8 +41,7 @@ public class NpcTalkSound : MonoBehaviour
 		{
 			this.mAudio.Stop();
 		}
-		string text = state;
-		switch (text)
+		switch (state)
 		{
 		case "biqichengzhu":
 			this.mAudio.spatialBlend = 0f;

@@ -17,8 +17,7 @@ public class SceneSound : MonoBehaviour
 	public void PlaySound(string state)
 	{
 		this.mAudioSource.loop = false;
-		string text = state;
-		switch (text)
+		switch (state)
 		{
 		case "feixie":
 			this.mAudioSource.clip = this.feixie;

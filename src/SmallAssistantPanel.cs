@@ -114,8 +114,7 @@ public class SmallAssistantPanel : MonoBehaviour
 	public void OnButtonClick(string senderName)
 	{
 		Global.OpenCloseSound();
-		string text = senderName;
-		switch (text)
+		switch (senderName)
 		{
 		case "zhuangbei":
 			this.OpenWindow("BOSS", null, 0);
