@@ -353,11 +353,11 @@ public class PrivateShop : CustomBehavior
     /// <summary>
     /// 设置商店按钮背景图和文字
     /// </summary>
-    private void SetBtnSprite(int Obj)
+    private void SetBtnSprite(int selectedIndex)
     {
         for (int i = 0; i < ShopBtnSprList.Count; i++)
         {
-            if (Obj == i)
+            if (selectedIndex == i)
             {
                 ShopBtnSprList[i].spriteName = "zuoan_hong";
                 ShopBtnLableList[i].gradientTop = new Color32(255, 255, 123, 255);
@@ -531,8 +531,7 @@ public class PrivateShop : CustomBehavior
             return;
         }
         shopType = ShopType.WWShop;
-        int obj2 = (int)shopType;
-        SetBtnSprite(obj2);
+        SetBtnSprite((int)shopType);
 
         SetCostTypeSpriteAndNewFuction();
     }
@@ -551,8 +550,7 @@ public class PrivateShop : CustomBehavior
             return;
         }
         shopType = ShopType.GHShop;
-        int obj2 = (int)shopType;
-        SetBtnSprite(obj2);
+        SetBtnSprite((int)shopType);
 
         SetCostTypeSpriteAndNewFuction();
     }
@@ -570,8 +568,7 @@ public class PrivateShop : CustomBehavior
             return;
         }
         shopType = ShopType.RYShop;
-        int obj2 = (int)shopType;
-        SetBtnSprite(obj2);
+        SetBtnSprite((int)shopType);
 
         SetCostTypeSpriteAndNewFuction();
     }
@@ -589,8 +586,7 @@ public class PrivateShop : CustomBehavior
             return;
         }
         shopType = ShopType.JFShop;
-        int obj2 = (int)shopType;
-        SetBtnSprite(obj2);
+        SetBtnSprite((int)shopType);
 
         SetCostTypeSpriteAndNewFuction();
     }
