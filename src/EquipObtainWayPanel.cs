@@ -164,23 +164,22 @@ public class EquipObtainWayPanel : CustomBehavior
 
 	private void HandleItem(string content)
 	{
-		List<EquipObtainWayItem> list = new List<EquipObtainWayItem>();
-		string[] array = content.Split(new char[]
+		List<EquipObtainWayItem> items = new List<EquipObtainWayItem>();
+		string[] itemContents = content.Split(new char[]
 		{
 			'#'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		string[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		for (int i = 0; i < itemContents.Length; i++)
 		{
-			string text = array2[i];
+			string itemContent = itemContents[i];
 			EquipObtainWayItem equipObtainWayItem = UnityEngine.Object.Instantiate<EquipObtainWayItem>(this.itemResource);
 			equipObtainWayItem.transform.parent = this.itemPanel;
 			equipObtainWayItem.transform.localScale = Vector3.one;
-			equipObtainWayItem.Init(text);
+			equipObtainWayItem.Init(itemContent);
 			equipObtainWayItem.SetDragView(this.itemPanel.GetComponent<UIScrollView>());
-			list.Add(equipObtainWayItem);
+			items.Add(equipObtainWayItem);
 		}
-		this.AdjustItemsPosition(list);
+		this.AdjustItemsPosition(items);
 	}
 
 	private void AdjustItemsPosition(List<EquipObtainWayItem> itemList)
