@@ -17,13 +17,13 @@ public class EquipObtainWayItem : RewardItem
 		{
 			'_'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		string name = array[0];
-		string text = array[1];
+		string itemName = array[0];
+		string typeIdStr = array[1];
 		string upColorStr = array[3];
 		string downColorStr = array[4];
 		string lvStr = array[2];
-		this.ShowUpAndDownLabel(name, lvStr, upColorStr, downColorStr);
-		this.HandleTypeId(text);
+		this.ShowUpAndDownLabel(itemName, lvStr, upColorStr, downColorStr);
+		this.HandleTypeId(typeIdStr);
 	}
 
 	public void HideArrow()
@@ -53,19 +53,19 @@ public class EquipObtainWayItem : RewardItem
 		{
 			'B'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		string text = array[1];
+		string blue = array[1];
 		array = array[0].Split(new char[]
 		{
 			'G'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		string text2 = array[1];
-		string text3 = array[0].Substring(1);
-		return new Color(float.Parse(text3) / 255f, float.Parse(text2) / 255f, float.Parse(text) / 255f);
+		string green = array[1];
+		string red = array[0].Substring(1);
+		return new Color(float.Parse(red) / 255f, float.Parse(green) / 255f, float.Parse(blue) / 255f);
 	}
 
 	private void HandleTypeId(string typeIdStr)
 	{
-		int stateID = int.Parse(typeIdStr);
-		base.AutoSetData(stateID, "0", null);
+		int typeId = int.Parse(typeIdStr);
+		base.AutoSetData(typeId, "0", null);
 	}
 }

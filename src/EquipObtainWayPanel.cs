@@ -115,25 +115,25 @@ public class EquipObtainWayPanel : CustomBehavior
 	private void OnNpcTalkWindow(object param)
 	{
 		Dictionary<object, object> dictionary = (Dictionary<object, object>)param;
-		int num = (int)dictionary["windowid"];
-		int num2 = (int)dictionary["talkid"];
-		if (num != 68)
+		int windowId = (int)dictionary["windowid"];
+		int talkId = (int)dictionary["talkid"];
+		if (windowId != 68)
 		{
 			return;
 		}
-		string text = (string)dictionary["msg"];
-		string[] array = text.Split(new char[]
+		string body = (string)dictionary["msg"];
+		string[] array = body.Split(new char[]
 		{
 			'?'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		text = array[0];
-		switch (num2)
+		body = array[0];
+		switch (talkId)
 		{
 		case 0:
-			this.HandleTalkId0(text);
+			this.HandleTalkId0(body);
 			break;
 		case 1:
-			this.HandleTalkId1(text);
+			this.HandleTalkId1(body);
 			break;
 		}
 	}

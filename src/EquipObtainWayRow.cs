@@ -21,16 +21,16 @@ public class EquipObtainWayRow : MonoBehaviour
 	{
 		this.uiMsgReceive = UIMsgReceive.instance;
 		this.xmlDataParse = XmlDataParse.mInstance;
-		int num = content.IndexOf("<");
-		string text = content.Substring(num);
-		this.eventText = text.Substring(1, text.Length - 2);
+		int linkStart = content.IndexOf("<");
+		string linkPart = content.Substring(linkStart);
+		this.eventText = linkPart.Substring(1, linkPart.Length - 2);
 		string[] array = content.Split(new char[]
 		{
 			'_'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		string str = array[0];
-		string str2 = array[1];
-		this.ShowLabel(str, str2);
+		string leftStr = array[0];
+		string midStr = array[1];
+		this.ShowLabel(leftStr, midStr);
 	}
 
 	public void SetDragView(UIScrollView view)
