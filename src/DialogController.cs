@@ -220,7 +220,7 @@ public class DialogController : MonoBehaviour
 	public void CloseDialog()
 	{
 		InterSource.Msgparam msgparam = new InterSource.Msgparam();
-		msgparam.msgType = 6405;
+		msgparam.msgType = InterSource.MsgCode.TALOSCLOSE;
 		Global.mUIReceive.SendMessage("uiToui", msgparam);
 	}
 

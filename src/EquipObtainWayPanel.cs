@@ -93,7 +93,7 @@ public class EquipObtainWayPanel : CustomBehavior
 		{
 			return;
 		}
-		Msgparam msgparam = new Msgparam(20480, 0, null);
+		Msgparam msgparam = new Msgparam(InterSource.MsgCode.SmallAssistantShow, 0, null);
 		Global.uiMsgReceive.uiToui(msgparam);
 	}
 

@@ -107,7 +107,7 @@ public class SmallAssistantPanel : MonoBehaviour
 	{
 		Global.OpenCloseSound();
 		Msgparam msgparam = new Msgparam();
-		msgparam.msgType = 20481;
+		msgparam.msgType = InterSource.MsgCode.SmallAssistantHide;
 		Global.uiMsgReceive.uiToui(msgparam);
 	}
 
