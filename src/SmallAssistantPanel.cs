@@ -175,7 +175,7 @@ public class SmallAssistantPanel : MonoBehaviour
 	private void OpenWindow(string name, string subname, object param = null)
 	{
 		FullShieldWindowMsg value = new FullShieldWindowMsg(name, subname, param);
-		Msgparam msgparam = new Msgparam(1, 0, value);
+		Msgparam msgparam = new Msgparam((int)InterSource.MsgType.FullShieldFormMsg, 0, value);
 		this._UIMsgReceive.uiToui(msgparam);
 	}
 }
