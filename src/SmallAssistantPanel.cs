@@ -61,16 +61,16 @@ public class SmallAssistantPanel : MonoBehaviour
 
 	private void ShowLevel()
 	{
-		int num = Global.uiMsgReceive.FunctionLevel["勋章"];
-		int num2 = Global.uiMsgReceive.FunctionLevel["元神"];
-		int num3 = Global.uiMsgReceive.FunctionLevel["锻造"];
-		int num4 = Global.uiMsgReceive.FunctionLevel["坐骑"];
-		int num5 = Global.uiMsgReceive.FunctionLevel["翅膀"];
-		this.HandleLabel(num, 1);
-		this.HandleLabel(num2, 2);
-		this.HandleLabel(num3, 3);
-		this.HandleLabel(num4, 4);
-		this.HandleLabel(num5, 5);
+		int medalLevel = Global.uiMsgReceive.FunctionLevel["勋章"];
+		int yuanShenLevel = Global.uiMsgReceive.FunctionLevel["元神"];
+		int forgeLevel = Global.uiMsgReceive.FunctionLevel["锻造"];
+		int mountLevel = Global.uiMsgReceive.FunctionLevel["坐骑"];
+		int wingLevel = Global.uiMsgReceive.FunctionLevel["翅膀"];
+		this.HandleLabel(medalLevel, 1);
+		this.HandleLabel(yuanShenLevel, 2);
+		this.HandleLabel(forgeLevel, 3);
+		this.HandleLabel(mountLevel, 4);
+		this.HandleLabel(wingLevel, 5);
 	}
 
 	private void HandleLabel(int targetLv, int labelIndex)
@@ -88,18 +88,18 @@ public class SmallAssistantPanel : MonoBehaviour
 
 	private void ShowPower()
 	{
-		string text = Global.mInterClient.mMainCharacter.mAllce.ToString();
-		this.powerLabel.text = text;
-		int num = -5;
-		if (text.Length > 5)
+		string powerText = Global.mInterClient.mMainCharacter.mAllce.ToString();
+		this.powerLabel.text = powerText;
+		int offsetX = -5;
+		if (powerText.Length > 5)
 		{
-			num -= (int)(((float)text.Length - 5f) * 7.5f);
+			offsetX -= (int)(((float)powerText.Length - 5f) * 7.5f);
 		}
 		Vector3 localPosition = this.powerPre.transform.localPosition;
-		localPosition.x = (float)num;
+		localPosition.x = (float)offsetX;
 		this.powerPre.transform.localPosition = localPosition;
 		localPosition = this.powerLabel.transform.localPosition;
-		localPosition.x = (float)num;
+		localPosition.x = (float)offsetX;
 		this.powerLabel.transform.localPosition = localPosition;
 	}
 
@@ -163,12 +163,12 @@ public class SmallAssistantPanel : MonoBehaviour
 		}
 		InterGhost mMainCharacter = Global.mInterClient.mMainCharacter;
 		int mLevel = mMainCharacter.mLevel;
-		int num = Global.uiMsgReceive.FunctionLevel[typeName];
-		if (mLevel >= num)
+		int openLevel = Global.uiMsgReceive.FunctionLevel[typeName];
+		if (mLevel >= openLevel)
 		{
 			return true;
 		}
-		Global.Alert(typeName + "功能" + num + "级开启，赶快去升级吧!");
+		Global.Alert(typeName + "功能" + openLevel + "级开启，赶快去升级吧!");
 		return false;
 	}
 
