@@ -403,19 +403,19 @@ public class ItemTipPanel : MonoBehaviour
 				Debug.Log("所需参数不足");
 				return;
 			}
-			bool flag = false;
+			bool knownByName = false;
 			lock (Global.mInterClient.mItemDesp2)
 			{
 				foreach (InterMsg.InterItemDef interItemDef in Global.mInterClient.mItemDesp2.Values)
 				{
 					if (interItemDef.mName == ItemName)
 					{
-						flag = true;
+						knownByName = true;
 						TypeID = interItemDef.mTypeID;
 						break;
 					}
 				}
-				if (!flag)
+				if (!knownByName)
 				{
 					Global.mInterClient.GetItemDesp(0, ItemName);
 					Dictionary<string, object> value = new Dictionary<string, object>
@@ -440,8 +440,8 @@ public class ItemTipPanel : MonoBehaviour
 			}
 		}
 		InterMsg.InterItemDef interItemDef2;
-		string text;
-		string text2;
+		string iconName;
+		string iconUrl;
 		lock (Global.mInterClient.mItemDesp2)
 		{
 			if (!Global.mInterClient.mItemDesp2.ContainsKey(TypeID))
@@ -468,20 +468,20 @@ public class ItemTipPanel : MonoBehaviour
 			}
 			interItemDef2 = Global.mInterClient.mItemDesp2[TypeID];
 			this.itemDef1 = interItemDef2;
-			text = ToolsID2String.tran(Global.mInterClient.mItemDesp2[TypeID].mIconID);
-			text2 = "data/i/" + text + this.ImageFormat;
+			iconName = ToolsID2String.tran(Global.mInterClient.mItemDesp2[TypeID].mIconID);
+			iconUrl = "data/i/" + iconName + this.ImageFormat;
 			this.mTip_BG_One.mTypeID = TypeID;
 			this.SetItemColor(TypeID, 0);
 			if (EquipUtil.IsHeroEquip(interItemDef2.mTypeID))
 			{
 				if (interItem != null)
 				{
-					List<int> list = new List<int>();
-					list.Add(interItem.mStone1);
-					list.Add(interItem.mStone2);
-					list.Add(interItem.mStone3);
-					list.Add(interItem.mStone4);
-					this.SetStoneTexture(list, "One", interItemDef2);
+					List<int> stones = new List<int>();
+					stones.Add(interItem.mStone1);
+					stones.Add(interItem.mStone2);
+					stones.Add(interItem.mStone3);
+					stones.Add(interItem.mStone4);
+					this.SetStoneTexture(stones, "One", interItemDef2);
 				}
 				else
 				{
@@ -499,45 +499,45 @@ public class ItemTipPanel : MonoBehaviour
 			itemDef = this.GetItemDef(TypeID, 0, out this.interItem_two);
 			itemDef2 = this.GetItemDef(TypeID, 1, out this.interItem_three);
 		}
-		bool flag2 = false;
+		bool compare = false;
 		if (itemDef != null && itemDef2 == null)
 		{
-			flag2 = true;
+			compare = true;
 		}
-		this.mMainTips = Global.mInterClient.ItemTip(interItem, interItemDef2, this.interItem_two, itemDef, flag2, false, strong, targetId);
+		this.mMainTips = Global.mInterClient.ItemTip(interItem, interItemDef2, this.interItem_two, itemDef, compare, false, strong, targetId);
 		this.SetUpgradeCount(interItem, "One");
-		this.UpdataIconQueue.Add("mTip_BG_One", text2);
-		this.UpdateIcon(text2);
+		this.UpdataIconQueue.Add("mTip_BG_One", iconUrl);
+		this.UpdateIcon(iconUrl);
 		if (itemDef != null)
 		{
 			this.itemDef2 = itemDef;
 			this.mOneTips = Global.mInterClient.ItemTip(this.interItem_two, itemDef, interItem, interItemDef2, true, false, strong, -1);
 			this.mTip_Obj_Two.SetActive(true);
 			this.SetUpgradeCount(this.interItem_two, "Two");
-			int num = this.helper.CheckRoleId(TypeID, 0);
-			if (num != 0)
+			int wornTypeId = this.helper.CheckRoleId(TypeID, 0);
+			if (wornTypeId != 0)
 			{
 				lock (Global.mInterClient.mItemDesp2)
 				{
-					text = ToolsID2String.tran(Global.mInterClient.mItemDesp2[num].mIconID);
-					text2 = "data/i/" + text + this.ImageFormat;
-					this.SetItemColor(num, 1);
+					iconName = ToolsID2String.tran(Global.mInterClient.mItemDesp2[wornTypeId].mIconID);
+					iconUrl = "data/i/" + iconName + this.ImageFormat;
+					this.SetItemColor(wornTypeId, 1);
 				}
-				this.UpdataIconQueue.Add("mTip_BG_Two", text2);
-				this.UpdateIcon(text2);
-				this.mTip_BG_Two.IconUrl = text2;
-				this.mTip_BG_Two.mTypeID = num;
+				this.UpdataIconQueue.Add("mTip_BG_Two", iconUrl);
+				this.UpdateIcon(iconUrl);
+				this.mTip_BG_Two.IconUrl = iconUrl;
+				this.mTip_BG_Two.mTypeID = wornTypeId;
 			}
 			if (EquipUtil.IsHeroEquip(itemDef.mTypeID))
 			{
 				if (this.interItem_two != null)
 				{
-					List<int> list2 = new List<int>();
-					list2.Add(this.interItem_two.mStone1);
-					list2.Add(this.interItem_two.mStone2);
-					list2.Add(this.interItem_two.mStone3);
-					list2.Add(this.interItem_two.mStone4);
-					this.SetStoneTexture(list2, "Two", itemDef);
+					List<int> stones = new List<int>();
+					stones.Add(this.interItem_two.mStone1);
+					stones.Add(this.interItem_two.mStone2);
+					stones.Add(this.interItem_two.mStone3);
+					stones.Add(this.interItem_two.mStone4);
+					this.SetStoneTexture(stones, "Two", itemDef);
 				}
 				else
 				{
@@ -550,30 +550,30 @@ public class ItemTipPanel : MonoBehaviour
 				this.mTwoTips = Global.mInterClient.ItemTip(this.interItem_three, itemDef2, interItem, interItemDef2, true, false, strong, -1);
 				this.mTip_Obj_Three.SetActive(true);
 				this.SetUpgradeCount(this.interItem_three, "Three");
-				num = this.helper.CheckRoleId(TypeID, 1);
-				if (num != 0)
+				wornTypeId = this.helper.CheckRoleId(TypeID, 1);
+				if (wornTypeId != 0)
 				{
 					lock (Global.mInterClient.mItemDesp2)
 					{
-						text = ToolsID2String.tran(Global.mInterClient.mItemDesp2[num].mIconID);
-						text2 = "data/i/" + text + this.ImageFormat;
-						this.SetItemColor(num, 2);
+						iconName = ToolsID2String.tran(Global.mInterClient.mItemDesp2[wornTypeId].mIconID);
+						iconUrl = "data/i/" + iconName + this.ImageFormat;
+						this.SetItemColor(wornTypeId, 2);
 					}
-					this.UpdataIconQueue.Add("mTip_BG_Three", text2);
-					this.UpdateIcon(text2);
-					this.mTip_BG_Three.IconUrl = text2;
-					this.mTip_BG_Three.mTypeID = num;
+					this.UpdataIconQueue.Add("mTip_BG_Three", iconUrl);
+					this.UpdateIcon(iconUrl);
+					this.mTip_BG_Three.IconUrl = iconUrl;
+					this.mTip_BG_Three.mTypeID = wornTypeId;
 				}
 				if (EquipUtil.IsHeroEquip(itemDef2.mTypeID))
 				{
 					if (this.interItem_three != null)
 					{
-						List<int> list3 = new List<int>();
-						list3.Add(this.interItem_three.mStone1);
-						list3.Add(this.interItem_three.mStone2);
-						list3.Add(this.interItem_three.mStone3);
-						list3.Add(this.interItem_three.mStone4);
-						this.SetStoneTexture(list3, "Three", itemDef2);
+						List<int> stones = new List<int>();
+						stones.Add(this.interItem_three.mStone1);
+						stones.Add(this.interItem_three.mStone2);
+						stones.Add(this.interItem_three.mStone3);
+						stones.Add(this.interItem_three.mStone4);
+						this.SetStoneTexture(stones, "Three", itemDef2);
 					}
 					else
 					{
@@ -596,30 +596,30 @@ public class ItemTipPanel : MonoBehaviour
 				dictionary["Name"] = "[00ff00]" + PromptString.cItemTipEquiped + "[-]" + dictionary["Name"];
 				this.mTip_Obj_Two.SetActive(true);
 				this.SetUpgradeCount(this.interItem_three, "Two");
-				int num2 = this.helper.CheckRoleId(TypeID, 1);
-				if (num2 != 0)
+				int wornTypeId = this.helper.CheckRoleId(TypeID, 1);
+				if (wornTypeId != 0)
 				{
 					lock (Global.mInterClient.mItemDesp2)
 					{
-						text = ToolsID2String.tran(Global.mInterClient.mItemDesp2[num2].mIconID);
-						text2 = "data/i/" + text + this.ImageFormat;
-						this.SetItemColor(num2, 1);
+						iconName = ToolsID2String.tran(Global.mInterClient.mItemDesp2[wornTypeId].mIconID);
+						iconUrl = "data/i/" + iconName + this.ImageFormat;
+						this.SetItemColor(wornTypeId, 1);
 					}
-					this.UpdataIconQueue.Add("mTip_BG_Two", text2);
-					this.UpdateIcon(text2);
-					this.mTip_BG_Two.IconUrl = text2;
-					this.mTip_BG_Two.mTypeID = num2;
+					this.UpdataIconQueue.Add("mTip_BG_Two", iconUrl);
+					this.UpdateIcon(iconUrl);
+					this.mTip_BG_Two.IconUrl = iconUrl;
+					this.mTip_BG_Two.mTypeID = wornTypeId;
 				}
 				if (EquipUtil.IsHeroEquip(itemDef2.mTypeID))
 				{
 					if (this.interItem_three != null)
 					{
-						List<int> list4 = new List<int>();
-						list4.Add(this.interItem_three.mStone1);
-						list4.Add(this.interItem_three.mStone2);
-						list4.Add(this.interItem_three.mStone3);
-						list4.Add(this.interItem_three.mStone4);
-						this.SetStoneTexture(list4, "Two", itemDef2);
+						List<int> stones = new List<int>();
+						stones.Add(this.interItem_three.mStone1);
+						stones.Add(this.interItem_three.mStone2);
+						stones.Add(this.interItem_three.mStone3);
+						stones.Add(this.interItem_three.mStone4);
+						this.SetStoneTexture(stones, "Two", itemDef2);
 					}
 					else
 					{
