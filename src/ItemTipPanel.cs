@@ -242,9 +242,9 @@ public class ItemTipPanel : MonoBehaviour
 	{
 		if ((float)Screen.width / (float)Screen.height < 1.77777779f)
 		{
-			float num = (float)Screen.height / 720f * 1280f;
-			float num2 = (float)Screen.width / num;
-			base.transform.localScale *= num2;
+			float fitWidth = (float)Screen.height / 720f * 1280f;
+			float scale = (float)Screen.width / fitWidth;
+			base.transform.localScale *= scale;
 		}
 	}
 
@@ -261,14 +261,14 @@ public class ItemTipPanel : MonoBehaviour
 	private void UpdateIcon(string url)
 	{
 		Dictionary<string, string> dictionary = this.UpdataIconQueue;
-		string text = string.Empty;
-		foreach (string text2 in dictionary.Keys)
+		string queuedUrl = string.Empty;
+		foreach (string slot in dictionary.Keys)
 		{
-			text = this.UpdataIconQueue[text2];
-			if (!(text != url))
+			queuedUrl = this.UpdataIconQueue[slot];
+			if (!(queuedUrl != url))
 			{
 				UITexture uITexture;
-				switch (text2)
+				switch (slot)
 				{
 				case "mTip_BG_One":
 					uITexture = this.mTip_BG_One.ItemIcon;
@@ -284,11 +284,11 @@ public class ItemTipPanel : MonoBehaviour
 				case "mTip_One_Stone_2":
 				case "mTip_One_Stone_3":
 				{
-					int num = -1;
-					int.TryParse(text2.Substring(text2.Length - 1), out num);
-					if (num >= 0)
+					int stoneIndex = -1;
+					int.TryParse(slot.Substring(slot.Length - 1), out stoneIndex);
+					if (stoneIndex >= 0)
 					{
-						uITexture = this.mStoneItemTextureList_One[num];
+						uITexture = this.mStoneItemTextureList_One[stoneIndex];
 					}
 					else
 					{
@@ -301,11 +301,11 @@ public class ItemTipPanel : MonoBehaviour
 				case "mTip_Two_Stone_2":
 				case "mTip_Two_Stone_3":
 				{
-					int num = -1;
-					int.TryParse(text2.Substring(text2.Length - 1), out num);
-					if (num >= 0)
+					int stoneIndex = -1;
+					int.TryParse(slot.Substring(slot.Length - 1), out stoneIndex);
+					if (stoneIndex >= 0)
 					{
-						uITexture = this.mStoneItemTextureList_Two[num];
+						uITexture = this.mStoneItemTextureList_Two[stoneIndex];
 					}
 					else
 					{
@@ -318,11 +318,11 @@ public class ItemTipPanel : MonoBehaviour
 				case "mTip_Three_Stone_2":
 				case "mTip_Three_Stone_3":
 				{
-					int num = -1;
-					int.TryParse(text2.Substring(text2.Length - 1), out num);
-					if (num >= 0)
+					int stoneIndex = -1;
+					int.TryParse(slot.Substring(slot.Length - 1), out stoneIndex);
+					if (stoneIndex >= 0)
 					{
-						uITexture = this.mStoneItemTextureList_Three[num];
+						uITexture = this.mStoneItemTextureList_Three[stoneIndex];
 					}
 					else
 					{
@@ -336,7 +336,7 @@ public class ItemTipPanel : MonoBehaviour
 				}
 				if (uITexture != null)
 				{
-					Global.netload.LoadData(text, new LoadCallback(this.LoadDone), uITexture, false);
+					Global.netload.LoadData(queuedUrl, new LoadCallback(this.LoadDone), uITexture, false);
 				}
 			}
 		}
@@ -368,16 +368,16 @@ public class ItemTipPanel : MonoBehaviour
 		{
 			itemTipButtonMsg.gameObject.SetActive(false);
 		}
-		int num = 0;
+		int shownIndex = 0;
 		foreach (string key in buttonParam.Keys)
 		{
 			if (this.mButtonList.ContainsKey(key))
 			{
 				this.ButtonGrid.transform.localPosition += new Vector3(0f, 20f, 0f);
 				this.mButtonList[key].gameObject.SetActive(true);
-				this.mButtonList[key].name = num + "_" + key;
+				this.mButtonList[key].name = shownIndex + "_" + key;
 				this.mButtonList[key].SetCallBack(buttonParam[key]);
-				num++;
+				shownIndex++;
 			}
 		}
 		this.ButtonGrid.gameObject.SetActive(true);
@@ -711,46 +711,46 @@ public class ItemTipPanel : MonoBehaviour
 
 	private void SetStoneTexture(List<int> stoneID, string tag, InterItemDef interItemDef)
 	{
-		List<Transform> list;
-		List<UITexture> list2;
-		List<UISprite> list3;
+		List<Transform> stoneSlots;
+		List<UITexture> stoneTextures;
+		List<UISprite> stoneRings;
 		switch (tag)
 		{
 		case "One":
-			list = this.mStoneItemList_One;
-			list2 = this.mStoneItemTextureList_One;
-			list3 = this.mStoneItemRingList_One;
+			stoneSlots = this.mStoneItemList_One;
+			stoneTextures = this.mStoneItemTextureList_One;
+			stoneRings = this.mStoneItemRingList_One;
 			break;
 		case "Two":
-			list = this.mStoneItemList_Two;
-			list2 = this.mStoneItemTextureList_Two;
-			list3 = this.mStoneItemRingList_Two;
+			stoneSlots = this.mStoneItemList_Two;
+			stoneTextures = this.mStoneItemTextureList_Two;
+			stoneRings = this.mStoneItemRingList_Two;
 			break;
 		case "Three":
-			list = this.mStoneItemList_Three;
-			list2 = this.mStoneItemTextureList_Three;
-			list3 = this.mStoneItemRingList_Three;
+			stoneSlots = this.mStoneItemList_Three;
+			stoneTextures = this.mStoneItemTextureList_Three;
+			stoneRings = this.mStoneItemRingList_Three;
 			break;
 		default:
 			return;
 		}
-		int num2 = -1;
+		int holeType = -1;
 		if (stoneID != null)
 		{
 			for (int i = 0; i < stoneID.Count; i++)
 			{
-				list2[i].mainTexture = null;
-				list[i].gameObject.SetActive(true);
+				stoneTextures[i].mainTexture = null;
+				stoneSlots[i].gameObject.SetActive(true);
 				if (stoneID[i] == 0)
 				{
-					num2 = (interItemDef.mHoldType >> i * 8 & 255) - 1;
-					if (num2 < 0)
+					holeType = (interItemDef.mHoldType >> i * 8 & 255) - 1;
+					if (holeType < 0)
 					{
-						list[i].gameObject.SetActive(false);
+						stoneSlots[i].gameObject.SetActive(false);
 					}
 					else
 					{
-						list3[i].color = Color.clear;
+						stoneRings[i].color = Color.clear;
 					}
 				}
 				else
@@ -758,38 +758,38 @@ public class ItemTipPanel : MonoBehaviour
 					switch ((stoneID[i] - 130000) / 100)
 					{
 					case 0:
-						list3[i].color = this.mPurpleColor;
+						stoneRings[i].color = this.mPurpleColor;
 						break;
 					case 1:
-						list3[i].color = this.mOrangeColor;
+						stoneRings[i].color = this.mOrangeColor;
 						break;
 					case 2:
-						list3[i].color = Color.green;
+						stoneRings[i].color = Color.green;
 						break;
 					case 3:
-						list3[i].color = Color.red;
+						stoneRings[i].color = Color.red;
 						break;
 					case 4:
-						list3[i].color = this.mBlueColor;
+						stoneRings[i].color = this.mBlueColor;
 						break;
 					case 5:
-						list3[i].color = this.mYellowColor;
+						stoneRings[i].color = this.mYellowColor;
 						break;
 					default:
-						list3[i].color = Color.clear;
+						stoneRings[i].color = Color.clear;
 						break;
 					}
 					if (Global.mInterClient.mItemDesp2.ContainsKey(stoneID[i]))
 					{
 						InterMsg.InterItemDef interItemDef2 = Global.mInterClient.mItemDesp2[stoneID[i]];
 						string url = "data/i/" + ToolsID2String.tran(Global.mInterClient.mItemDesp2[interItemDef2.mTypeID].mIconID) + this.ImageFormat;
-						Global.netload.LoadData(url, new LoadCallback(this.LoadDone1), list2[i], false);
-						string text = interItemDef2.mTypeID.ToString();
-						int num3 = 0;
-						int.TryParse(text.Substring(text.Length - 2), out num3);
-						num3 = ((num3 <= 10) ? num3 : 10);
-						list2[i].width = 30 + num3 * 3;
-						list2[i].height = 30 + num3 * 3;
+						Global.netload.LoadData(url, new LoadCallback(this.LoadDone1), stoneTextures[i], false);
+						string typeIdText = interItemDef2.mTypeID.ToString();
+						int stoneLevel = 0;
+						int.TryParse(typeIdText.Substring(typeIdText.Length - 2), out stoneLevel);
+						stoneLevel = ((stoneLevel <= 10) ? stoneLevel : 10);
+						stoneTextures[i].width = 30 + stoneLevel * 3;
+						stoneTextures[i].height = 30 + stoneLevel * 3;
 					}
 				}
 			}
@@ -798,17 +798,17 @@ public class ItemTipPanel : MonoBehaviour
 		{
 			for (int j = 0; j < 4; j++)
 			{
-				list2[j].mainTexture = null;
-				num2 = (interItemDef.mHoldType >> j * 8 & 255) - 1;
-				if (num2 < 0)
+				stoneTextures[j].mainTexture = null;
+				holeType = (interItemDef.mHoldType >> j * 8 & 255) - 1;
+				if (holeType < 0)
 				{
-					list[j].gameObject.SetActive(false);
+					stoneSlots[j].gameObject.SetActive(false);
 				}
 				else
 				{
-					list[j].gameObject.SetActive(true);
+					stoneSlots[j].gameObject.SetActive(true);
 				}
-				list3[j].color = Color.clear;
+				stoneRings[j].color = Color.clear;
 			}
 		}
 	}
@@ -826,46 +826,46 @@ public class ItemTipPanel : MonoBehaviour
 
 	private void SetUpgradeCount(InterMsg.InterItem interItem, string tag)
 	{
-		List<UISprite> list = null;
+		List<UISprite> crowns = null;
 		UILabel uILabel = null;
 		switch (tag)
 		{
 		case "One":
-			list = this.mUpgradeCountList_One;
+			crowns = this.mUpgradeCountList_One;
 			uILabel = this.mLabelUpgradeCount_One;
 			break;
 		case "Two":
-			list = this.mUpgradeCountList_Two;
+			crowns = this.mUpgradeCountList_Two;
 			uILabel = this.mLabelUpgradeCount_Two;
 			break;
 		case "Three":
-			list = this.mUpgradeCountList_Three;
+			crowns = this.mUpgradeCountList_Three;
 			uILabel = this.mLabelUpgradeCount_Three;
 			break;
 		}
-		for (int i = 0; i < list.Count; i++)
+		for (int i = 0; i < crowns.Count; i++)
 		{
-			list[i].gameObject.SetActive(false);
+			crowns[i].gameObject.SetActive(false);
 		}
 		uILabel.text = string.Empty;
 		if (interItem == null || interItem.mUpgradeCount == 0)
 		{
 			return;
 		}
-		int num = interItem.mUpgradeCount;
-		uILabel.text = "+" + num;
-		for (int j = 0; j < list.Count; j++)
+		int crownsLeft = interItem.mUpgradeCount;
+		uILabel.text = "+" + crownsLeft;
+		for (int j = 0; j < crowns.Count; j++)
 		{
-			if (num != 0)
+			if (crownsLeft != 0)
 			{
-				list[j].spriteName = "huangguan_a";
-				num--;
+				crowns[j].spriteName = "huangguan_a";
+				crownsLeft--;
 			}
 			else
 			{
-				list[j].spriteName = "huangguan_b";
+				crowns[j].spriteName = "huangguan_b";
 			}
-			list[j].gameObject.SetActive(true);
+			crowns[j].gameObject.SetActive(true);
 		}
 	}
 
@@ -888,10 +888,10 @@ public class ItemTipPanel : MonoBehaviour
 
 	private void SetDesp(Dictionary<string, string> param, List<UILabel> labelList, List<UISprite> separated, List<Transform> stoneItemList, List<UISprite> upgradeCountList, UISprite box, InterMsg.InterItem interItem, UILabel labelName, UILabel labelPower, GameObject powerTips)
 	{
-		int num = 0;
+		int labelIndex = 0;
 		int num2 = 0;
-		List<TipsItem> list = new List<TipsItem>();
-		string[] array = new string[]
+		List<TipsItem> tips = new List<TipsItem>();
+		string[] sectionKeys = new string[]
 		{
 			"Need",
 			"UpgradeCount",
@@ -919,101 +919,101 @@ public class ItemTipPanel : MonoBehaviour
 			labelPower.text = string.Empty;
 			powerTips.SetActive(false);
 		}
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < sectionKeys.Length; i++)
 		{
-			if (param.ContainsKey(array[i]) && param[array[i]] != string.Empty)
+			if (param.ContainsKey(sectionKeys[i]) && param[sectionKeys[i]] != string.Empty)
 			{
 				TipsItem tipsItem = new TipsItem();
-				if (array[i] == "Need")
+				if (sectionKeys[i] == "Need")
 				{
-					tipsItem = this.helper.TipStringNeedHander(tipsItem, param[array[i]], labelList);
+					tipsItem = this.helper.TipStringNeedHander(tipsItem, param[sectionKeys[i]], labelList);
 					tipsItem.mTipsType = TipsItem.TipsType.Need;
-					list.Add(tipsItem);
+					tips.Add(tipsItem);
 					if (param.Count > 0)
 					{
-						if (separated.Count > num)
+						if (separated.Count > labelIndex)
 						{
 							tipsItem = new TipsItem();
 							tipsItem.mTipsType = TipsItem.TipsType.Separated;
-							tipsItem.mSeparatedSprite = separated[num];
-							list.Add(tipsItem);
+							tipsItem.mSeparatedSprite = separated[labelIndex];
+							tips.Add(tipsItem);
 						}
 						else
 						{
 							tipsItem = new TipsItem();
-							UISprite component = UnityEngine.Object.Instantiate<GameObject>(separated[0].gameObject).GetComponent<UISprite>();
-							component.gameObject.transform.parent = separated[0].gameObject.transform.parent;
-							component.gameObject.transform.localScale = new Vector3(3f, 2f, 1f);
+							UISprite separator = UnityEngine.Object.Instantiate<GameObject>(separated[0].gameObject).GetComponent<UISprite>();
+							separator.gameObject.transform.parent = separated[0].gameObject.transform.parent;
+							separator.gameObject.transform.localScale = new Vector3(3f, 2f, 1f);
 							tipsItem.mTipsType = TipsItem.TipsType.Separated;
-							tipsItem.mSeparatedSprite = component;
-							separated.Add(component);
-							list.Add(tipsItem);
+							tipsItem.mSeparatedSprite = separator;
+							separated.Add(separator);
+							tips.Add(tipsItem);
 						}
 					}
-					num += 2;
+					labelIndex += 2;
 				}
 				else
 				{
-					if (labelList.Count > num)
+					if (labelList.Count > labelIndex)
 					{
-						labelList[num].text = this.TipStringHander(param[array[i]]);
+						labelList[labelIndex].text = this.TipStringHander(param[sectionKeys[i]]);
 					}
 					else
 					{
-						UILabel component2 = UnityEngine.Object.Instantiate<GameObject>(labelList[0].gameObject).GetComponent<UILabel>();
-						component2.gameObject.transform.parent = labelList[0].gameObject.transform.parent;
-						component2.gameObject.transform.localScale = Vector3.one;
-						component2.text = this.TipStringHander(param[array[i]]);
-						labelList.Add(component2);
+						UILabel label = UnityEngine.Object.Instantiate<GameObject>(labelList[0].gameObject).GetComponent<UILabel>();
+						label.gameObject.transform.parent = labelList[0].gameObject.transform.parent;
+						label.gameObject.transform.localScale = Vector3.one;
+						label.text = this.TipStringHander(param[sectionKeys[i]]);
+						labelList.Add(label);
 					}
-					labelList[num].fontSize = 22;
-					switch (array[i])
+					labelList[labelIndex].fontSize = 22;
+					switch (sectionKeys[i])
 					{
 					case "Stone":
 						tipsItem.mTipsType = TipsItem.TipsType.Stone;
 						tipsItem.mStoneItemList = stoneItemList;
 						break;
 					case "Power":
-						labelList[num].fontSize = 24;
+						labelList[labelIndex].fontSize = 24;
 						break;
 					case "UpgradeCount":
 						tipsItem.mTipsType = TipsItem.TipsType.UpgradeCount;
 						tipsItem.mUpgradeCountList = upgradeCountList;
 						break;
 					}
-					tipsItem.mDesp = labelList[num];
-					list.Add(tipsItem);
+					tipsItem.mDesp = labelList[labelIndex];
+					tips.Add(tipsItem);
 					if (param.Count > 0)
 					{
-						if (separated.Count > num)
+						if (separated.Count > labelIndex)
 						{
 							tipsItem = new TipsItem();
 							tipsItem.mTipsType = TipsItem.TipsType.Separated;
-							tipsItem.mSeparatedSprite = separated[num];
-							list.Add(tipsItem);
+							tipsItem.mSeparatedSprite = separated[labelIndex];
+							tips.Add(tipsItem);
 						}
 						else
 						{
 							tipsItem = new TipsItem();
-							UISprite component3 = UnityEngine.Object.Instantiate<GameObject>(separated[0].gameObject).GetComponent<UISprite>();
-							component3.gameObject.transform.parent = separated[0].gameObject.transform.parent;
-							component3.gameObject.transform.localScale = new Vector3(3f, 2f, 1f);
+							UISprite separator = UnityEngine.Object.Instantiate<GameObject>(separated[0].gameObject).GetComponent<UISprite>();
+							separator.gameObject.transform.parent = separated[0].gameObject.transform.parent;
+							separator.gameObject.transform.localScale = new Vector3(3f, 2f, 1f);
 							tipsItem.mTipsType = TipsItem.TipsType.Separated;
-							tipsItem.mSeparatedSprite = component3;
-							separated.Add(component3);
-							list.Add(tipsItem);
+							tipsItem.mSeparatedSprite = separator;
+							separated.Add(separator);
+							tips.Add(tipsItem);
 						}
 					}
-					num++;
+					labelIndex++;
 				}
-				param.Remove(array[i]);
+				param.Remove(sectionKeys[i]);
 			}
 			else
 			{
 				num2++;
 			}
 		}
-		this.Reposition(list, box);
+		this.Reposition(tips, box);
 		if (interItem != null && InterItemDef.IsRune(interItem.mTypeID))
 		{
 			this.RuneSellTf.gameObject.SetActive(true);
@@ -1031,8 +1031,8 @@ public class ItemTipPanel : MonoBehaviour
 
 	private void Reposition(List<TipsItem> tips, UISprite box)
 	{
-		float num = this.mTip_BG_One.BgSprite.transform.localPosition.x + 30f;
-		float num2 = 77f;
+		float left = this.mTip_BG_One.BgSprite.transform.localPosition.x + 30f;
+		float top = 77f;
 		box.transform.localPosition = new Vector3(-70f, 62f, 0f);
 		int numSpace = 0;
 		for (int i = 0; i < tips.Count; i++)
@@ -1041,43 +1041,43 @@ public class ItemTipPanel : MonoBehaviour
 			switch (mTipsType)
 			{
 			case TipsItem.TipsType.Normal:
-				tips[i].mDesp.transform.localPosition = new Vector3(num, -num2, 0f);
-				num2 += (float)tips[i].mDesp.height;
+				tips[i].mDesp.transform.localPosition = new Vector3(left, -top, 0f);
+				top += (float)tips[i].mDesp.height;
 				tips[i].mDesp.gameObject.SetActive(true);
 				continue;
 			case TipsItem.TipsType.Need:
-				tips[i].mDesp.transform.localPosition = new Vector3(num, -num2, 0f);
+				tips[i].mDesp.transform.localPosition = new Vector3(left, -top, 0f);
 				if (tips[i].mDesp1.text.Contains("需要性别"))
 				{
-					tips[i].mDesp1.transform.localPosition = new Vector3(num + 175f, -num2, 0f);
+					tips[i].mDesp1.transform.localPosition = new Vector3(left + 175f, -top, 0f);
 				}
 				else
 				{
-					tips[i].mDesp1.transform.localPosition = new Vector3(num + 175f, -num2 - 50f, 0f);
+					tips[i].mDesp1.transform.localPosition = new Vector3(left + 175f, -top - 50f, 0f);
 				}
-				num2 += (float)tips[i].mDesp.height;
+				top += (float)tips[i].mDesp.height;
 				tips[i].mDesp.gameObject.SetActive(true);
 				tips[i].mDesp1.gameObject.SetActive(true);
 				continue;
 			case TipsItem.TipsType.UpgradeCount:
-				tips[i].mDesp.transform.localPosition = new Vector3(num, -num2, 0f);
+				tips[i].mDesp.transform.localPosition = new Vector3(left, -top, 0f);
 				for (int j = 0; j < tips[i].mUpgradeCountList.Count; j++)
 				{
-					tips[i].mUpgradeCountList[j].transform.localPosition = new Vector3((float)(21 + 24 * j), -num2 - 8f, 0f);
+					tips[i].mUpgradeCountList[j].transform.localPosition = new Vector3((float)(21 + 24 * j), -top - 8f, 0f);
 				}
-				num2 += (float)tips[i].mDesp.height;
+				top += (float)tips[i].mDesp.height;
 				tips[i].mDesp.gameObject.SetActive(true);
 				continue;
 			case TipsItem.TipsType.Stone:
-				tips[i].mDesp.transform.localPosition = new Vector3(num, -num2, 0f);
+				tips[i].mDesp.transform.localPosition = new Vector3(left, -top, 0f);
 				for (int k = 0; k < tips[i].mStoneItemList.Count; k++)
 				{
 					if (tips[i].mStoneItemList[k].gameObject.activeSelf)
 					{
-						tips[i].mStoneItemList[k].transform.localPosition = new Vector3(num + 35f, -num2 - 70f + (float)((k - numSpace) * -74), 0f);
+						tips[i].mStoneItemList[k].transform.localPosition = new Vector3(left + 35f, -top - 70f + (float)((k - numSpace) * -74), 0f);
 					}
 				}
-				num2 += (float)tips[i].mDesp.height;
+				top += (float)tips[i].mDesp.height;
 				tips[i].mDesp.gameObject.SetActive(true);
 				continue;
 			case TipsItem.TipsType.Separated:
@@ -1092,14 +1092,14 @@ public class ItemTipPanel : MonoBehaviour
 			}
 			else
 			{
-				int num3 = 26;
-				tips[i].mSeparatedSprite.transform.localPosition = new Vector3(num, -num2 - (float)num3 * 0.5f, 0f);
-				num2 += (float)num3;
+				int separatorHeight = 26;
+				tips[i].mSeparatedSprite.transform.localPosition = new Vector3(left, -top - (float)separatorHeight * 0.5f, 0f);
+				top += (float)separatorHeight;
 				tips[i].mSeparatedSprite.gameObject.SetActive(true);
 			}
 		}
 		box.width = 380;
-		box.height = Mathf.Abs(-66 - (int)num2);
+		box.height = Mathf.Abs(-66 - (int)top);
 		if (box.height < 643)
 		{
 			box.height = (int)(643f * UICamera.mainCamera.orthographicSize);
@@ -1160,7 +1160,7 @@ public class ItemTipPanel : MonoBehaviour
 
 	private InterMsg.InterItemDef GetItemDef(int typeId, int keyPos, out InterMsg.InterItem item)
 	{
-		int num = 0;
+		int wornPosition = 0;
 		item = null;
 		if (!InterMsg.InterItemDef.IsEquipment(typeId) && !InterMsg.InterItemDef.IsMagicEquipment(typeId))
 		{
@@ -1190,16 +1190,16 @@ public class ItemTipPanel : MonoBehaviour
 		case 64:
 		case 42:
 		case 43:
-			num = ((keyPos != 0) ? 0 : (-(typeId / 10000 * 2)));
+			wornPosition = ((keyPos != 0) ? 0 : (-(typeId / 10000 * 2)));
 			break;
 		case 5:
-			num = ((keyPos != 0) ? -11 : -10);
+			wornPosition = ((keyPos != 0) ? -11 : -10);
 			break;
 		case 6:
-			num = ((keyPos != 0) ? -13 : -12);
+			wornPosition = ((keyPos != 0) ? -13 : -12);
 			break;
 		}
-		if (num == 0)
+		if (wornPosition == 0)
 		{
 			return null;
 		}
@@ -1208,7 +1208,7 @@ public class ItemTipPanel : MonoBehaviour
 			foreach (object obj in Global.mInterClient.mMainCharacter.mItems.Values)
 			{
 				item = (InterMsg.InterItem)obj;
-				if (item.mPosition == num)
+				if (item.mPosition == wornPosition)
 				{
 					lock (Global.mInterClient.mItemDesp2)
 					{
@@ -1242,32 +1242,32 @@ public class ItemTipPanel : MonoBehaviour
 	private string TipNameHander(string desp, InterMsg.InterItem interItem)
 	{
 		int startIndex = 0;
-		int num = 1;
-		int num2 = 4;
+		int lineCount = 1;
+		int minLines = 4;
 		desp = "                " + desp;
 		while (desp.IndexOf("\n", startIndex) >= 0)
 		{
 			startIndex = desp.IndexOf("\n", startIndex) + 1;
 			desp = desp.Insert(startIndex, "                ");
-			num++;
-			if (num == num2)
+			lineCount++;
+			if (lineCount == minLines)
 			{
 				return desp;
 			}
 		}
-		num = num2 - num;
-		for (int i = 0; i < num; i++)
+		lineCount = minLines - lineCount;
+		for (int i = 0; i < lineCount; i++)
 		{
 			desp += "\n";
 		}
 		return desp;
 	}
 
-	private void SetItemColor(int typeID, int num)
+	private void SetItemColor(int typeID, int tipIndex)
 	{
 		int mQuality = Global.mInterClient.mItemDesp2[typeID].mQuality;
 		InterMsg.InterItem item = null;
-		switch (num)
+		switch (tipIndex)
 		{
 		case 0:
 			item = this.interItem_one;
@@ -1282,7 +1282,7 @@ public class ItemTipPanel : MonoBehaviour
 		string effectColor = EquipUtil.GetEffectColor(mQuality, item);
 		if (!effectColor.Equals(string.Empty))
 		{
-			switch (num)
+			switch (tipIndex)
 			{
 			case 0:
 				this.ePanelEffectColor = effectColor;
@@ -1300,7 +1300,7 @@ public class ItemTipPanel : MonoBehaviour
 		}
 		else
 		{
-			switch (num)
+			switch (tipIndex)
 			{
 			case 0:
 				this.ePanelOpenEffect = false;

@@ -53,10 +53,10 @@ public class SmallAssistantPanel : MonoBehaviour
 		{
 			return;
 		}
-		float num = (float)Screen.height / 720f * 1280f;
-		float num2 = (float)Screen.width / num;
+		float fitWidth = (float)Screen.height / 720f * 1280f;
+		float scale = (float)Screen.width / fitWidth;
 		Transform contentTransform = this.bgAndContent.transform;
-		contentTransform.localScale *= num2;
+		contentTransform.localScale *= scale;
 	}
 
 	private void ShowLevel()
