@@ -494,70 +494,70 @@ public class KaiFuHuoDong : MonoBehaviour
             return;
         }
         char[] separator = new char[] { '_' };
-        string[] array = RightParam.Split(new char[] { ';' });
-        string[] array2 = array[0].Split(new char[] { '#' });
-        string[] array3 = array2[0].Split(separator);
-        int num = Convert.ToInt32(array3[0].Split('x')[0]);
-        int num2 = Convert.ToInt32(array3[0].Split('x')[1]);
-        int num3 = 0;
-        int num4 = 0;
-        if (array3.Length != 2)
+        string[] halves = RightParam.Split(new char[] { ';' });
+        string[] leaderParts = halves[0].Split(new char[] { '#' });
+        string[] leaderItems = leaderParts[0].Split(separator);
+        int leaderItemId1 = Convert.ToInt32(leaderItems[0].Split('x')[0]);
+        int leaderCount1 = Convert.ToInt32(leaderItems[0].Split('x')[1]);
+        int leaderItemId2 = 0;
+        int leaderCount2 = 0;
+        if (leaderItems.Length != 2)
         {
             hczb_equpItem2.gameObject.SetActive(false);
-            num3 = -1;
+            leaderItemId2 = -1;
         }
         else
         {
-            num3 = Convert.ToInt32(array3[1].Split('x')[0]);
-            num4 = Convert.ToInt32(array3[1].Split('x')[1]);
+            leaderItemId2 = Convert.ToInt32(leaderItems[1].Split('x')[0]);
+            leaderCount2 = Convert.ToInt32(leaderItems[1].Split('x')[1]);
         }
-        string[] array4 = array2[1].Split('@');
-        string text = array4[0];
-        array4 = array4[1].Split(separator);
-        huizhangBtnPreStr = array4[1];
-        huizhangbtnId = Convert.ToInt32(array4[2]);
-        string text2 = array4[3];
+        string[] leaderButton = leaderParts[1].Split('@');
+        string guildName = leaderButton[0];
+        leaderButton = leaderButton[1].Split(separator);
+        huizhangBtnPreStr = leaderButton[1];
+        huizhangbtnId = Convert.ToInt32(leaderButton[2]);
+        string leaderClaimState = leaderButton[3];
 
-        int num5 = Convert.ToInt32(RightParam.Split(';')[1].Split('#')[0].Split('_')[0].Split('x')[0]);
-        int num6 = Convert.ToInt32(RightParam.Split(';')[1].Split('#')[0].Split('_')[0].Split('x')[1]);
-        int num7 = 0;
-        int num8 = 0;
+        int memberItemId1 = Convert.ToInt32(RightParam.Split(';')[1].Split('#')[0].Split('_')[0].Split('x')[0]);
+        int memberCount1 = Convert.ToInt32(RightParam.Split(';')[1].Split('#')[0].Split('_')[0].Split('x')[1]);
+        int memberItemId2 = 0;
+        int memberCount2 = 0;
         try
         {
-            num7 = Convert.ToInt32(RightParam.Split(';')[1].Split('#')[0].Split('_')[1].Split('x')[0]);
-            num8 = Convert.ToInt32(RightParam.Split(';')[1].Split('#')[0].Split('_')[1].Split('x')[1]);
+            memberItemId2 = Convert.ToInt32(RightParam.Split(';')[1].Split('#')[0].Split('_')[1].Split('x')[0]);
+            memberCount2 = Convert.ToInt32(RightParam.Split(';')[1].Split('#')[0].Split('_')[1].Split('x')[1]);
         }
         catch
         {
-            num7 = -1;
+            memberItemId2 = -1;
         }
         chengyuanBtnPreStr = RightParam.Split(';')[1].Split('#')[1].Split('_')[1];
         chengyuanbtnId = Convert.ToInt32(RightParam.Split(';')[1].Split('#')[1].Split('_')[2]);
-        string text3 = RightParam.Split(';')[1].Split('#')[1].Split('_')[3];
-        hczb_guildName.text = text;
-        StartCoroutine(Hczb_LoadIcon(hczb_equpItem1, num));
-        if (num3 > 0)
+        string memberClaimState = RightParam.Split(';')[1].Split('#')[1].Split('_')[3];
+        hczb_guildName.text = guildName;
+        StartCoroutine(Hczb_LoadIcon(hczb_equpItem1, leaderItemId1));
+        if (leaderItemId2 > 0)
         {
-            StartCoroutine(Hczb_LoadIcon(hczb_equpItem2, num3));
+            StartCoroutine(Hczb_LoadIcon(hczb_equpItem2, leaderItemId2));
         }
-        StartCoroutine(Hczb_LoadIcon(hczb_equpItem3, num5));
-        if (num7 > 0)
+        StartCoroutine(Hczb_LoadIcon(hczb_equpItem3, memberItemId1));
+        if (memberItemId2 > 0)
         {
-            StartCoroutine(Hczb_LoadIcon(hczb_equpItem4, num7));
+            StartCoroutine(Hczb_LoadIcon(hczb_equpItem4, memberItemId2));
         }
-        if (num2 > 1)
+        if (leaderCount1 > 1)
         {
-            hczb_num1.text = num2.ToString();
+            hczb_num1.text = leaderCount1.ToString();
         }
         else
         {
             hczb_num1.text = string.Empty;
         }
-        if (num3 > 0)
+        if (leaderItemId2 > 0)
         {
-            if (num4 > 1)
+            if (leaderCount2 > 1)
             {
-                hczb_num2.text = num4.ToString();
+                hczb_num2.text = leaderCount2.ToString();
             }
             else
             {
@@ -568,20 +568,20 @@ public class KaiFuHuoDong : MonoBehaviour
         {
             hczb_num2.text = string.Empty;
         }
-        if (num5 > 1)
+        if (memberItemId1 > 1)
         {
-            hczb_num3.text = num6.ToString();
+            hczb_num3.text = memberCount1.ToString();
         }
         else
         {
             hczb_num3.text = string.Empty;
         }
-        if (num7 <= 0)
+        if (memberItemId2 <= 0)
         {
             hczb_equpItem4.gameObject.SetActive(false);
             hczb_num4.text = string.Empty;
         }
-        switch (text2)
+        switch (leaderClaimState)
         {
             case "E":
                 hczb_yilingqu1.gameObject.SetActive(false);
@@ -602,7 +602,7 @@ public class KaiFuHuoDong : MonoBehaviour
                 hczb_linqqu1Btn.gameObject.SetActive(false);
                 break;
         }
-        switch (text3)
+        switch (memberClaimState)
         {
             case "E":
                 hczb_yilingqu2.gameObject.SetActive(false);
