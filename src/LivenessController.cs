@@ -76,54 +76,54 @@ public class LivenessController : MonoBehaviour {
     {
         if (!string.IsNullOrEmpty(msg))
         {
-            string[] array1 = msg.Substring(0, msg.IndexOf("?")).Split(':');
-            if (array1.Length > 0)//每段为一个cell
+            string[] cells = msg.Substring(0, msg.IndexOf("?")).Split(':');
+            if (cells.Length > 0)//每段为一个cell
             {
-                foreach (string str1 in array1)
+                foreach (string cell in cells)
                 {
-                    string[] array2 = str1.Split('_');
-                    if (array2.Length > 0)
+                    string[] fields = cell.Split('_');
+                    if (fields.Length > 0)
                     {
                         LivenessItemData data = new LivenessItemData();
-                        string key = string.Empty;
-                        string value = string.Empty;
-                        string value2 = string.Empty;
+                        string itemName = string.Empty;
+                        string count = string.Empty;
+                        string iconId = string.Empty;
 
-                        string livename = array2[1].Split(';')[0];
+                        string livename = fields[1].Split(';')[0];
                         data.mLiveness = livename;
                         _livetype.Add(livename);
-                        if (array2[1].Split(';').Length > 1)
+                        if (fields[1].Split(';').Length > 1)
                         {
-                            string need = array2[1].Split(';')[1];
+                            string need = fields[1].Split(';')[1];
                             data.mNeedParam = need;
                         }
 
-                        for (int j = 0; j < array2.Length; j++)
+                        for (int j = 0; j < fields.Length; j++)
                         {
                             if (j > 1)
                             {
                                 if (j % 3 == 2)
                                 {
-                                    key = array2[j].Replace("##", string.Empty);
+                                    itemName = fields[j].Replace("##", string.Empty);
                                 }
                                 else if (j % 3 == 0)
                                 {
-                                    value = array2[j];
+                                    count = fields[j];
                                 }
                                 else if (j % 3 == 1)
                                 {
                                     int num = 0;
-                                    int.TryParse(array2[j], out num);
-                                    value2 = ToolsID2String.tran(num);
-                                    data.AddData(key, value, value2);
+                                    int.TryParse(fields[j], out num);
+                                    iconId = ToolsID2String.tran(num);
+                                    data.AddData(itemName, count, iconId);
                                 }
                             }
                         }
 
-                        GameObject obj = Instantiate(rewardPref, Vector3.one, Quaternion.identity) as GameObject;
-                        obj.transform.parent = rewardGrid.transform;
-                        obj.transform.localScale = Vector3.one;
-                        LivenessReward reward = obj.GetComponent<LivenessReward>();
+                        GameObject rewardObject = Instantiate(rewardPref, Vector3.one, Quaternion.identity) as GameObject;
+                        rewardObject.transform.parent = rewardGrid.transform;
+                        rewardObject.transform.localScale = Vector3.one;
+                        LivenessReward reward = rewardObject.GetComponent<LivenessReward>();
                         Rewards.Add(reward);
                         reward.SetData(data);
                     }
@@ -137,25 +137,25 @@ public class LivenessController : MonoBehaviour {
     {
         if (!string.IsNullOrEmpty(msg))
         {
-            string str = msg.Substring(0, msg.IndexOf("?"));
+            string head = msg.Substring(0, msg.IndexOf("?"));
 
-            string[] array = str.Split('_');//0:#$，1:number，2:message
-            if (array.Length > 1)
+            string[] fields = head.Split('_');//0:#$，1:number，2:message
+            if (fields.Length > 1)
             {
                 for (int i = 0; i < Rewards.Count; i++)
                 {//每个Reward只搜索能多取出的部分
 
-                    if (Rewards[i] != null && array.Length > i + 2)
+                    if (Rewards[i] != null && fields.Length > i + 2)
                     {
-                        Rewards[i].SetClickEvent(array[i+2]);
+                        Rewards[i].SetClickEvent(fields[i+2]);
                     }
                 }
 
-                int num = -1;
-                int.TryParse(array[1], out num);
-                if (num >= 0)
+                int claimBits = -1;
+                int.TryParse(fields[1], out claimBits);
+                if (claimBits >= 0)
                 {
-                    NumAnalysis(num);
+                    NumAnalysis(claimBits);
                 }
 
             }
@@ -169,80 +169,78 @@ public class LivenessController : MonoBehaviour {
             mHdList.Clear();
             Regex regex = new Regex("<(.*?)>");
             MatchCollection mc = regex.Matches(msg);
-            List<string> texts = new List<string>();
-            string sss = msg;
+            List<string> linkTexts = new List<string>();
+            string rest = msg;
 
             if (mc.Count > 0)
             {
-                string item = string.Empty;
+                string linkText = string.Empty;
                 foreach (Match ma in mc)
                 {
-                    item = ma.Value.Replace("<", string.Empty);
-                    item = item.Replace(">", string.Empty);
+                    linkText = ma.Value.Replace("<", string.Empty);
+                    linkText = linkText.Replace(">", string.Empty);
 
-                    texts.Add(item);
-                    sss = sss.Replace(ma.Value, string.Empty);
+                    linkTexts.Add(linkText);
+                    rest = rest.Replace(ma.Value, string.Empty);
                 }
             }
 
-            sss = sss.Replace("__", "_");
-            string[] array1 = sss.Substring(0, sss.IndexOf("?")).Split(':');
-            if (array1.Length > 0)
+            rest = rest.Replace("__", "_");
+            string[] rows = rest.Substring(0, rest.IndexOf("?")).Split(':');
+            if (rows.Length > 0)
             {
-                for (int i = 0; i < array1.Length; i++)
+                for (int i = 0; i < rows.Length; i++)
                 {
-                    string[] array2 = array1[i].Split('_');
-                    if (array2.Length > 4)
+                    string[] fields = rows[i].Split('_');
+                    if (fields.Length > 4)
                     {
                         HdData data = new HdData();
-                        data.Index = array2[0];
-                        data.Name = array2[1];
+                        data.Index = fields[0];
+                        data.Name = fields[1];
                         int Level = 0;
-                        int.TryParse(array2[2], out Level);
+                        int.TryParse(fields[2], out Level);
                         data.Level = Level;
-                        data.Process = array2[3];
-                        data.OneTaskLiveness = array2[4];
-                        data.LinkText = texts[i];
+                        data.Process = fields[3];
+                        data.OneTaskLiveness = fields[4];
+                        data.LinkText = linkTexts[i];
                         mHdList.Add(data);
                     }
                 }
             }
 
             int counter = 0;
-            int length = array1.Length;
+            int length = rows.Length;
             for (int i = 0; i < mHdList.Count; i++)
             {
                 length--;//反向取值
-                bool flag = false;
-                int live = 0;
-                int t = 0;
+                bool finished = false;
+                int taskLiveness = 0;
 
-                int.TryParse(mHdList[i].OneTaskLiveness, out t);
-                string[] array = mHdList[i].Process.Split('/');
-                if (array.Length > 1)
+                int.TryParse(mHdList[i].OneTaskLiveness, out taskLiveness);
+                string[] progress = mHdList[i].Process.Split('/');
+                if (progress.Length > 1)
                 {
-                    int p1 = 0;
-                    int.TryParse(array[0], out p1);
-                    int p2 = 0;
-                    int.TryParse(array[1], out p2);
-                    if (p1 == p2)
+                    int done = 0;
+                    int.TryParse(progress[0], out done);
+                    int total = 0;
+                    int.TryParse(progress[1], out total);
+                    if (done == total)
                     {
-                        flag = true;
+                        finished = true;
                     }
                 }
 
-                live = t;
-                NewHdItem item1 = Instantiate<NewHdItem>(mHdItemPref);
-                if (item1 != null)
+                NewHdItem hdItem = Instantiate<NewHdItem>(mHdItemPref);
+                if (hdItem != null)
                 {
-                    item1.transform.parent = mHdListTran;
-                    item1.transform.localScale = Vector3.one;
-                    item1.SetData(mHdList[i].Name,
+                    hdItem.transform.parent = mHdListTran;
+                    hdItem.transform.localScale = Vector3.one;
+                    hdItem.SetData(mHdList[i].Name,
                     mHdList[i].Level.ToString(),
                     mHdList[i].Process + string.Empty,
-                    "+  " + live,
+                    "+  " + taskLiveness,
                     mHdList[i].LinkText,
-                    flag);
+                    finished);
                     _grid.Reposition();
                     counter++;
                 }
@@ -255,14 +253,14 @@ public class LivenessController : MonoBehaviour {
         mCurLivenessLab.text = DisplayMap.mAllActivityLevelPoint.ToString();
     }
 
-    private void NumAnalysis(int num)
+    private void NumAnalysis(int claimBits)
     {
         //将num各位二进制化，表示当前能否领取第i个物品。
 
         if (_livetype == null || _livetype.Count == 0)
             return;
 
-        string str = constructStr(num, _livetype.Count);
+        string str = constructStr(claimBits, _livetype.Count);
 
         for (int i = 0; i < str.Length; i++)
         {
@@ -275,16 +273,16 @@ public class LivenessController : MonoBehaviour {
             }
             else
             {
-                throw new System.Exception("liveness message illegal:" + num);
+                throw new System.Exception("liveness message illegal:" + claimBits);
             }
         }
     }
 
-    private string constructStr(int msg, int count)
+    private string constructStr(int digits, int count)
     {
-        if (msg >= 0 && msg < System.Math.Pow(10, count))
+        if (digits >= 0 && digits < System.Math.Pow(10, count))
         {
-            string tempStr = System.Convert.ToString(msg);
+            string tempStr = System.Convert.ToString(digits);
             char[] charArray = tempStr.ToCharArray();
             System.Array.Reverse(charArray);
             tempStr = new string(charArray);
@@ -298,7 +296,7 @@ public class LivenessController : MonoBehaviour {
         }
         else
         {
-            throw new System.Exception("liveness message illegal: " + msg + " length great than " + count);
+            throw new System.Exception("liveness message illegal: " + digits + " length great than " + count);
         }
     }
 
