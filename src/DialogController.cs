@@ -144,16 +144,16 @@ public class DialogController : MonoBehaviour
 				{
 				case "content":
 				{
-					string text = string.Empty;
+					string ringText = string.Empty;
 					if (xmlNode.InnerText.Contains("[attach]"))
 					{
-						int num = xmlNode.InnerText.IndexOf("[attach]");
-						string innerText = xmlNode.InnerText.Substring(num);
-						int num2 = innerText.IndexOf("[-]");
-						text = innerText.Substring(8, num2 - 8);
-						if (!string.IsNullOrEmpty(text))
+						int attachStart = xmlNode.InnerText.IndexOf("[attach]");
+						string innerText = xmlNode.InnerText.Substring(attachStart);
+						int attachEnd = innerText.IndexOf("[-]");
+						ringText = innerText.Substring(8, attachEnd - 8);
+						if (!string.IsNullOrEmpty(ringText))
 						{
-							xmlNode.InnerText = xmlNode.InnerText.Replace(text, "\n (" + text + "环)");
+							xmlNode.InnerText = xmlNode.InnerText.Replace(ringText, "\n (" + ringText + "环)");
 							xmlNode.InnerText = xmlNode.InnerText.Replace("attach", "ffffff");
 						}
 					}
@@ -343,23 +343,23 @@ public class DialogController : MonoBehaviour
 		{
 			this.CloseDialog();
 		}
-		NGUILinkText component = sender.GetComponent<NGUILinkText>();
-		UILabel component2 = sender.GetComponent<UILabel>();
-		string text = string.Empty;
-		if (component2 != null)
+		NGUILinkText link = sender.GetComponent<NGUILinkText>();
+		UILabel label = sender.GetComponent<UILabel>();
+		string labelText = string.Empty;
+		if (label != null)
 		{
-			text = component2.text;
+			labelText = label.text;
 		}
-		if (component != null)
+		if (link != null)
 		{
-			this.mLinkText = component.linkText;
-			if (text != string.Empty)
+			this.mLinkText = link.linkText;
+			if (labelText != string.Empty)
 			{
-				this._xmlDataParse.ParseLinkText(component.linkText, text, false, 0);
+				this._xmlDataParse.ParseLinkText(link.linkText, labelText, false, 0);
 			}
 			else
 			{
-				this._xmlDataParse.GotoTheTarget(component.linkText);
+				this._xmlDataParse.GotoTheTarget(link.linkText);
 			}
 		}
 	}
@@ -394,13 +394,13 @@ public class DialogController : MonoBehaviour
 		DisplayMap.mDialogImgIndex = 0;
 		if (this._xmlDataParse.mRewardImgUrlList.Count > 0 && this.mRewardImgPref != null)
 		{
-			foreach (string text in this._xmlDataParse.mRewardImgUrlList)
+			foreach (string rewardSpec in this._xmlDataParse.mRewardImgUrlList)
 			{
-				string[] array = text.Split(new char[]
+				string[] fields = rewardSpec.Split(new char[]
 				{
 					'_'
 				});
-				if (array.Length > 2)
+				if (fields.Length > 2)
 				{
 					RewardItem rewardItem = UnityEngine.Object.Instantiate<RewardItem>(this.mRewardImgPref);
 					if (rewardItem != null)
@@ -408,25 +408,25 @@ public class DialogController : MonoBehaviour
 						rewardItem.gameObject.layer = this.mRewardImgListTran.gameObject.layer;
 						rewardItem.transform.parent = this.mRewardGrid.gameObject.transform;
 						rewardItem.transform.localScale = Vector3.one;
-						int num = 0;
-						string text2 = string.Empty;
-						if (int.TryParse(array[1], out num))
+						int count = 0;
+						string itemName = string.Empty;
+						if (int.TryParse(fields[1], out count))
 						{
-							text2 = array[2];
+							itemName = fields[2];
 						}
-						else if (int.TryParse(array[2], out num))
+						else if (int.TryParse(fields[2], out count))
 						{
-							text2 = array[1];
+							itemName = fields[1];
 						}
 						else
 						{
 							Debug.Log("任务奖励没有传数量");
 						}
-						rewardItem.AutoSetData("data/" + array[0], text2, num.ToString());
-						UIDragScrollView component = rewardItem.GetComponent<UIDragScrollView>();
-						if (component != null)
+						rewardItem.AutoSetData("data/" + fields[0], itemName, count.ToString());
+						UIDragScrollView dragView = rewardItem.GetComponent<UIDragScrollView>();
+						if (dragView != null)
 						{
-							component.scrollView = this.mRewardImgListTran.GetComponent<UIScrollView>();
+							dragView.scrollView = this.mRewardImgListTran.GetComponent<UIScrollView>();
 						}
 						DisplayMap.mDialogImgIndex++;
 					}
