@@ -29,21 +29,21 @@ public class DrawMount : MonoBehaviour
 			}
 			if (this._mountAnim != null)
 			{
-				tk2dSpriteCollectionData gameObject = this._mountAnim.GetGameObject();
-				if (gameObject != null)
+				tk2dSpriteCollectionData spriteCollection = this._mountAnim.GetGameObject();
+				if (spriteCollection != null)
 				{
 					Global.uiMsgReceive.HideLoadingTip();
-					this._targetMount.SetSprite(gameObject, this._mountFrame.ToString());
-					int num = 0;
-					int num2 = 0;
+					this._targetMount.SetSprite(spriteCollection, this._mountFrame.ToString());
+					int offsetX = 0;
+					int offsetY = 0;
 					if (this._isDrawMount)
 					{
 						int px = this._mountAnim.mVDD.getPX(this._mountFrame);
 						int py = this._mountAnim.mVDD.getPy(this._mountFrame);
-						num = 24 - (24 - px);
-						num2 = 16 - (16 - py);
+						offsetX = 24 - (24 - px);
+						offsetY = 16 - (16 - py);
 					}
-					this._targetMount.gameObject.transform.localPosition = new Vector3(this._offset.x + (float)num, this._offset.y + (float)num2, this._offset.z);
+					this._targetMount.gameObject.transform.localPosition = new Vector3(this._offset.x + (float)offsetX, this._offset.y + (float)offsetY, this._offset.z);
 					if (!this._isDrawMount && this._selectMountID == 310005)
 					{
 						this._targetMount.gameObject.transform.localPosition += new Vector3(0f, -80f, 0f);
