@@ -138,13 +138,13 @@ public class NewDialogButton : MonoBehaviour
 
 	private void PlayFlyEffect(string event_link)
 	{
-		int num = event_link.IndexOf("_FlyEffect");
-		if (num < 0)
+		int markIndex = event_link.IndexOf("_FlyEffect");
+		if (markIndex < 0)
 		{
 			return;
 		}
 		this._xmlDataParse.PlayFlyEffect();
-		this.event_link = event_link.Substring(0, num);
+		this.event_link = event_link.Substring(0, markIndex);
 	}
 
 	private void LoadGuide()
@@ -159,12 +159,12 @@ public class NewDialogButton : MonoBehaviour
 
 	private void Init_Guide()
 	{
-		GameObject original = Resources.Load("GuideTips/GuideTips", typeof(GameObject)) as GameObject;
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(original);
-		gameObject.transform.parent = Global.uiMsgReceive.fullShiledMgr.transform;
-		gameObject.transform.localScale = new Vector3(UICamera.mainCamera.orthographicSize, UICamera.mainCamera.orthographicSize, 1f);
-		gameObject.transform.localPosition = Vector3.zero;
-		Global.uiMsgReceive.GuidePanel = gameObject.GetComponent<GuideTip>();
+		GameObject guidePrefab = Resources.Load("GuideTips/GuideTips", typeof(GameObject)) as GameObject;
+		GameObject guide = UnityEngine.Object.Instantiate<GameObject>(guidePrefab);
+		guide.transform.parent = Global.uiMsgReceive.fullShiledMgr.transform;
+		guide.transform.localScale = new Vector3(UICamera.mainCamera.orthographicSize, UICamera.mainCamera.orthographicSize, 1f);
+		guide.transform.localPosition = Vector3.zero;
+		Global.uiMsgReceive.GuidePanel = guide.GetComponent<GuideTip>();
 		Global.uiMsgReceive.GuidePanel._XmlDataParse = Global.uiMsgReceive._xmlDataParse;
 	}
 
