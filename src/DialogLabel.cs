@@ -52,10 +52,10 @@ public class DialogLabel : MonoBehaviour
 		this.Label.ResizeCollider();
 		if (this.mCollider > 0)
 		{
-			UILabel component = base.gameObject.GetComponent<UILabel>();
-			BoxCollider component2 = base.gameObject.GetComponent<BoxCollider>();
-			component2.enabled = true;
-			component.ResizeCollider();
+			UILabel label = base.gameObject.GetComponent<UILabel>();
+			BoxCollider boxCollider = base.gameObject.GetComponent<BoxCollider>();
+			boxCollider.enabled = true;
+			label.ResizeCollider();
 		}
 	}
 

@@ -134,9 +134,9 @@ public class SevenDayCz : MonoBehaviour
                 }
             }
             mObjList.Clear();
-            int num1 = -1;
-            int.TryParse(msg.Split(new char[] { ':' })[0].Split(new char[] { '_' })[0], out num1);
-            mValueLab.text = (num1 / DuiHuanLv).ToString();
+            int value = -1;
+            int.TryParse(msg.Split(new char[] { ':' })[0].Split(new char[] { '_' })[0], out value);
+            mValueLab.text = (value / DuiHuanLv).ToString();
             for (int i = 0; i < msg.Split(new char[] { ':' })[1].Split(new char[] { '@' }).Length; i++)
             {
                 if (string.IsNullOrEmpty(msg.Split(new char[] { ':' })[1].Split(new char[] { '@' })[i]))

@@ -116,10 +116,10 @@ public class SevenDayObj : MonoBehaviour
             obj.transform.localPosition = new Vector3(interval * i, 0f, 0f);
             SevenDayItem sevenDayItem = obj.GetComponent<SevenDayItem>();
             sevenDayItem.init(gameObject);
-            int num2 = 0;
-            int.TryParse(strArray[i].Split(new char[] { '*' })[0], out num2);
-            sevenDayItem.TypeID = num2;
-            sevenDayItem.Init(num2);
+            int typeId = 0;
+            int.TryParse(strArray[i].Split(new char[] { '*' })[0], out typeId);
+            sevenDayItem.TypeID = typeId;
+            sevenDayItem.Init(typeId);
             sevenDayItem.Num.text = strArray[i].Split(new char[] { '*' })[1];
             StartCoroutine(GetItemTexture(sevenDayItem, 0f));
         }
