@@ -137,15 +137,7 @@ public static class NGUITools
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
 		GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
-		if (go != null && parent != null)
-		{
-			Transform t = go.transform;
-			t.parent = parent.transform;
-			t.localPosition = Vector3.zero;
-			t.localRotation = Quaternion.identity;
-			t.localScale = Vector3.one;
-			go.layer = parent.layer;
-		}
+		if (go != null && parent != null) Place(go, parent);
 		return go;
 	}
 
@@ -153,13 +145,18 @@ public static class NGUITools
 	public static GameObject AddChild(GameObject parent)
 	{
 		GameObject go = new GameObject();
+		Place(go, parent);
+		return go;
+	}
+
+	private static void Place(GameObject go, GameObject parent)
+	{
 		Transform t = go.transform;
 		t.parent = parent.transform;
 		t.localPosition = Vector3.zero;
 		t.localRotation = Quaternion.identity;
 		t.localScale = Vector3.one;
 		go.layer = parent.layer;
-		return go;
 	}
 
 	// Destroys the object; a GameObject leaves its parent at once, so grids and child counts see it gone.
