@@ -69,6 +69,7 @@ public class DrawFaBao : MonoBehaviour
                         mask_x = (24 - (24 - faBaoPX));
                         mask_y = (16 - (16 - faBaoPY));
                     }
+                    _targetFaBao.transform.localPosition = new Vector3(_offset.x + mask_x, _offset.y + mask_y, _offset.z);
 
                     _FaBaoFrame++;
                     if (_FaBaoFrame > 5)

@@ -61,6 +61,7 @@ namespace InterMsg
         public void TheInit(string ip, int port, IPAddress[] addresses)
         {
             mClosed = false;
+            AFEngine.FramePump.Get();   // the reading thread queues messages for the pump, which only the main thread may create
             mThread = new Thread(() => Run(ip, port, addresses));
             mThread.IsBackground = true;
             mThread.Name = "InterClient";
